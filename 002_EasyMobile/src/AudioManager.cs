@@ -1,0 +1,116 @@
+using UnityEngine;
+using MK.Toon.Tag;
+
+public partial class AudioManager : Singleton<AudioManager>
+{
+
+    [Header("NUMERO CANALI GESTITI")]
+    public int numeroCanali = 4;
+    [Header("LIMITA IL NUMERO DI SUONI CONTEMPORANEI")]
+    public bool limitaSuoniContemporanei;
+    [EnableIf("limitaSuoniContemporanei", true)]
+    public int maxSuoniContemporanei = 2;
+
+    //_____________________________________________________________________________
+    private AudioSource[] canali;
+
+    //_______________________________________AWAKE
+    public override void Awake()
+    {
+        base.Awake();
+
+        // The channel count is fixed here. Changing numeroCanali after Awake does not resize the
+        // array, and a channel index of numeroCanali or more goes out of range.
+        canali = new AudioSource[numeroCanali];
+        for (int i = 0; i < numeroCanali; i++)
+        {
+            AudioSource audi = gameObject.AddComponent<AudioSource>();
+            // Channels are 2D sources that stay silent until Play is called on them.
+            audi.playOnAwake = false;
+            audi.spatialBlend = 0;
+            canali[i] = audi;
+        }
+    }
+    //__________________________________________PLAY
+    public void Play(AudioClip clip, 
+    float pitch = 1, 
+    float randomPitch = 0, 
+    float volume = 1, 
+    int channel = 0, 
+    bool waitForComplete = false, 
+    bool playOnEmptyChannel=true)
+    {
+
+        // A busy channel hands the clip to the first stopped channel, but only when the caller
+        // neither waits for completion nor forbids switching channels. Otherwise the sound is
+        // dropped.
+        if (canali[channel].isPlaying)
+        {
+            if (!waitForComplete && playOnEmptyChannel)
+            {
+                FirstStopedChannel().Play(clip, pitch, randomPitch, volume, waitForComplete);
+                return;
+            }
+            else
+            {
+                return;
+            }
+        }
+        else if(canali[channel].isPlaying==false)
+        {
+            canali[channel].Play(clip, pitch, randomPitch, volume, waitForComplete);
+        }
+
+    }
+
+    public void Play(AudioClip[] arrayClip, 
+    float pitch = 1,
+    float randomPitch = 0, 
+    float volume = 1, 
+    int channel = 0,
+    bool waitForComplete = false, 
+    bool playOnEmptyChannel = true)
+    {
+
+        // Same routing as the single-clip overload. This path passes no waitForComplete to the
+        // channel.
+        if (canali[channel].isPlaying)
+        {
+            if (!waitForComplete && playOnEmptyChannel)
+            {
+                FirstStopedChannel().Play(arrayClip, pitch, randomPitch, volume);
+                return;
+            }
+            else
+            {
+                return;
+            }
+        }
+
+        canali[channel].Play(arrayClip, pitch, randomPitch, volume);
+
+
+    }
+
+    #region PLAY OVERLOADS
+    public void Play(AudioClip suono)
+    {
+        Play(suono, 1);
+    }
+
+    public void PlayWithRandomPitch(AudioClip suono)
+    {
+        // Pitch 1 with a random spread of 0.1.
+        Play(suono, 1, 0.1f);
+    }
+    #endregion
+
+
+    /// <summary>
+    /// Returns true while the given channel is sounding. The index must be below numeroCanali.
+    /// </summary>
+    public bool IsChannelPlaying(int canaleDaControllare) //ritorna true se qualcosa già suona
+    {
+        return canali[canaleDaControllare].isPlaying;
+    }
+}

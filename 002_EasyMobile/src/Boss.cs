@@ -1,0 +1,216 @@
+using UnityEngine;
+using Lean.Touch;
+using UnityEngine.SceneManagement;
+using System.Collections;
+using System.Collections.Generic;
+using NaughtyAttributes;
+using System;
+
+/// <summary>
+/// Holds the min/max pairs for each boss parameter; CalcolaLimiti turns a difficulty value into the
+/// values actually used.
+/// </summary>
+[Serializable]
+public class ParametriDifficoltaBoss
+{
+    [ReadOnly]
+    [Header(@"Valori attualmente in uso")]
+    public float tempoTappo;
+
+    /// <summary>
+    /// x is the value at difficulty 0 and y at difficulty 1; here the time shrinks from 0.3 to 0 as
+    /// difficulty rises.
+    /// </summary>
+    public Vector2 limitiTempoTappo = new Vector2(0.3f, 0.0f);
+
+    [ReadOnly]
+    [Header(@"Valori attualmente in uso")]
+    public float tempoProiettile;
+    public Vector2 limitiTempoProiettile = new Vector2(.75f, .41f);
+
+    [ReadOnly]
+    [Header(@"Valori attualmente in uso")]
+    public float intervalloSpariConsecutivi;
+    public Vector2 limitiIntervalloSpariConsecutivi;
+
+    [ReadOnly]
+    [Header(@"Valori attualmente in uso")]
+    public int vitaMano;
+    public Vector2Int limitiVitaMano;
+
+    [ReadOnly]
+    [Header(@"Valori attualmente in uso")]
+    public float intervalloTraAzioni;
+    public Vector2 limitiIntervalloTraAzioni;
+
+    public PercentualiAzioni percentualiAzioniDaCompiere;
+    public PercentualiAzioni percentualiNumeroProiettiliDaSparare;
+
+    /// <summary>
+    /// Mathf.Lerp clamps difficolta to 0..1, so values outside that range give the end values. With
+    /// limits (0.75, 0.41) and difficulty 0.5, tempoProiettile is 0.58.
+    /// </summary>
+    public void CalcolaLimiti(float difficolta)
+    {
+        tempoTappo = Mathf.Lerp(limitiTempoTappo.x, limitiTempoTappo.y, difficolta);
+        tempoProiettile = Mathf.Lerp(limitiTempoProiettile.x, limitiTempoProiettile.y, difficolta);
+        intervalloSpariConsecutivi = Mathf.Lerp(limitiIntervalloSpariConsecutivi.x, limitiIntervalloSpariConsecutivi.y, difficolta);
+        // Hand health is rounded to the nearest integer: limits (3, 8) at difficulty 0.5 give 5.5,
+        // which rounds to 6.
+        vitaMano = Mathf.RoundToInt(Mathf.Lerp(limitiVitaMano.x, limitiVitaMano.y, difficolta));
+        intervalloTraAzioni = Mathf.Lerp(limitiIntervalloTraAzioni.x, limitiIntervalloTraAzioni.y, difficolta);
+    }
+
+    [Serializable]
+    public class ValoreScalabile
+    {
+        public string nome;
+        public float limiteInferiore;
+        public float limiteSuperiore;
+
+        /// <summary>
+        /// Returns 1 when the parameter lies in [limiteInferiore, limiteSuperiore), otherwise 0. An
+        /// upper limit of exactly 0 means there is no upper bound.
+        /// </summary>
+        public float Calcola(float parametro)
+        {
+            return (parametro >= limiteInferiore && (parametro < limiteSuperiore || limiteSuperiore == 0)) ? 1 : 0;
+        }
+    }
+
+    [Serializable]
+    public class PercentualiAzioni
+    {
+        public ValoreScalabile[] limitiPercentuali;
+
+        /// <summary>
+        /// Returns one 0/1 flag per range, in the same order as limitiPercentuali. Ranges that
+        /// overlap can yield more than one 1. An empty array gives an empty result.
+        /// </summary>
+        public float[] Calcola(float parametro)
+        {
+            float[] percentuali = new float[limitiPercentuali.Length];
+            for (int i = 0; i < limitiPercentuali.Length; i++)
+            {
+                percentuali[i] = limitiPercentuali[i].Calcola(parametro);
+            }
+            return percentuali;
+        }
+    }
+}
+
+public class Boss : MonoBehaviour
+{
+    public bool isTutorial;
+    public bool CPU;
+
+    [ReadOnly]
+    public int colpiRicevuti = 0;
+
+    /// <summary>
+    /// Changing this in the inspector recomputes the parameters through AggiornaDifficolta.
+    /// </summary>
+    [RangeStackable(0, 1, unit = " /1")] [OnValueChanged("AggiornaDifficolta")]
+    public float difficolta;
+
+    public ManoBoss manoDestra;
+
+    [ReadOnly]
+    public ManoBoss manoSinistra;
+
+    public ParametriDifficoltaBoss parametriDifficolta;
+
+    [ReadOnly]
+    public ControllerLivello controllerLivello;
+
+    private bool isAzioneInCorso = false;
+
+    public void Inizializza(ControllerLivello controllerLivello)
+    {
+        this.controllerLivello = controllerLivello;
+
+        manoDestra.Inizializza(this, Mano.Destra, controllerLivello.editorLivelli.assetLivello.sprites.spriteManoDestra);
+        manoSinistra.Inizializza(this, Mano.Sinistra, controllerLivello.editorLivelli.assetLivello.sprites.spriteManoSinistra);
+    }
+
+    /// <summary>
+    /// Coroutines cannot start on an inactive object, so the entrance is skipped when the boss is
+    /// disabled.
+    /// </summary>
+    public void Entra(float delay = 1)
+    {
+        if(gameObject.activeInHierarchy)
+            StartCoroutine(EntraCoroutine(delay));
+    }
+
+    private IEnumerator EntraCoroutine(float delay = 1)
+    {
+        yield return new WaitForSeconds(delay);
+        manoDestra.Entra();
+        manoSinistra.Entra();
+    }
+
+    public void ColpisciGiocatoreConProiettile(Direzione direzione)
+    {
+        controllerLivello.ColpisciGiocatoreConProiettile(direzione);
+    }
+    
+    public void AggiornaDifficolta()
+    {
+        ImpostaDifficolta(difficolta);
+    }
+
+    public void ImpostaDifficolta(float difficolta)
+    {
+        parametriDifficolta.CalcolaLimiti(difficolta);
+    }
+
+    private IEnumerator TutorialBreakEnergySphere()
+    {
+        controllerLivello.pausaBossDaTutorial = true;
+        Tutorial.Instance.ShowTutorial(TutorialType.BreakEnergySphere);
+        yield return new WaitUntil(() => !controllerLivello.pausaBossDaTutorial);
+        Tutorial.Instance.CloseTutorial(TutorialType.BreakEnergySphere);
+    }
+
+    private IEnumerator TutorialDontTap()
+    {
+        controllerLivello.pausaBossDaTutorial = true;
+        Tutorial.Instance.ShowTutorial(TutorialType.DontTap);
+        yield return new WaitUntil(() => !controllerLivello.pausaBossDaTutorial);
+        Tutorial.Instance.CloseTutorial(TutorialType.DontTap);
+    }
+
+    public void ManoColpita(ManoBoss mano)
+    {
+        colpiRicevuti++;
+        if (isTutorial)
+        {
+            // In the tutorial a hit always makes a hand explode. The one chosen is the one whose
+            // dominant side differs from the hit hand, and the hit hand's side sets the explosion
+            // direction.
+            if(mano.manoDominante != manoDestra.manoDominante)
+                manoDestra.Esplodi(mano.manoDominante == Mano.Destra ? Direzione.Destra : Direzione.Sinistra);
+            else
+                manoSinistra.Esplodi(mano.manoDominante == Mano.Destra ? Direzione.Destra : Direzione.Sinistra);
+
+            // Once enough hits have been taken the shot is powered up. The count keeps rising, so
+            // this repeats on every later hit.
+            if (colpiRicevuti >= TutorialLivelloArcade.colpiPerCompletarlo)
+                controllerLivello.PotenziaColpo(3, -1f);
+            return;
+        }
+
+        // Outside the tutorial each hit pauses the boss and shows the energy-sphere tutorial until
+        // the controller clears pausaBossDaTutorial.
+        StartCoroutine(TutorialBreakEnergySphere());
+    }
+
+    public void ManoMorta()
+    {
+        controllerLivello.ColpisciGiocatoreConProiettile();
+        StartCoroutine(TutorialDontTap());
+        // Resets the hit count so the tutorial threshold is counted again from zero.
+        colpiRicevuti = 0;
+    }
+}

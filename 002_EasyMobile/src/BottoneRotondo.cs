@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BottoneRotondo : MonoBehaviour
+{
+    public GameObject badge;
+
+    /// <summary>
+    /// Chooses the role; idLeaderboard matters only for Leaderboard buttons.
+    /// </summary>
+    public TipoBottone tipoBottone;
+
+    public bool inspector_header;
+    public string idLeaderboard;
+    public Modalita modalita;
+    public Modale modale;
+    /// <summary>
+    /// Shown when the daily reward cannot be claimed yet.
+    /// </summary>
+    public GameObject scrittaComeBackTomorrow;
+    public Image sfondo;
+    public Image diamante;
+    /// <summary>
+    /// Grayed colours take the place of the normal ones while the button is disabled.
+    /// </summary>
+    public Color coloreSfondoGrayed;
+    public Color coloreDiamanteGrayed;
+
+    public enum TipoBottone
+    {
+        /// <summary>
+        /// Values are saved by number in scenes, so keep them fixed.
+        /// </summary>
+        Achievement = 0,
+        Leaderboard = 1,
+        Personalizzato = 2,
+        DailyReward = 3,
+        Shop = 4,
+    }
+}

@@ -1,0 +1,351 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
+{
+	public int vitaMassima;
+	[ReadOnly]
+	public int vita;
+	public ManoGrafica manoGrafica;
+	[ReadOnly]
+	public Direzione direzione;
+
+	public Muovi scriptMovimento;
+	public PoolSystem poolProiettili;
+	public Transform posizioneSpawnProiettile;
+
+
+	public ParticleSystem particellaSparo;
+	public ParticleSystem particellaTappa;
+
+	public AudioClip suonoSparo;
+	public AudioClip suonoColpita;
+	
+	public Transform posizioneColpitoDaMissile;
+	public AudioClip suonoSnap;
+	public AudioClip suonoTappo;
+	public AudioClip suonoMorte;
+
+	[ReadOnly]
+	public Boss boss;
+
+	[ReadOnly]
+	public Transform bersaglioProiettili;
+
+
+	[SerializeField, EnableInPlayMode, ButtonInspector]
+	private bool inspector_bottone_1011;
+
+	[SerializeField, EnableInPlayMode, ButtonInspector]
+	private bool inspector_bottone_10;
+
+	[SerializeField, EnableInPlayMode, ButtonInspector]
+	private bool inspector_bottone_101;
+
+	private Vector3 cursoreFiamma;
+	private WaitForSecondsRealtime tempoVelocitaCorsaFiamma;
+
+	
+	[ReadOnly]
+	public bool poolProiettiliInizializzato;
+
+	[HideInInspector]
+	public ProiettileBoss[] listaProiettili;
+	
+	private bool bersagliato;
+	private bool isMorendo;
+
+	[ReadOnly]
+	public bool isMorto;
+	[ReadOnly]
+	public bool isAzioneInCorso;
+	[ReadOnly]
+	public bool isAttaccoInCorso;
+	private bool azioneDispari = false;
+
+	private Coroutine coroutineAzione;
+	private Action[] azioniPossibili;
+
+    public bool Bersagliato { get => bersagliato; set => bersagliato = value; }
+    public Missile MissileCheMiBersaglia { get; set; }
+
+    public void Inizializza(Boss boss, Mano manoBersaglio, Direzione direzione) {
+        Debug.Log("ManoBoss.cs => Inizializza()");
+        transform.position = (direzione == Direzione.Destra) ? boss.spawnDestra.position : boss.spawnSinistra.position;
+		scriptMovimento.Inizializza(transform.position);
+		
+		this.boss = boss;
+		this.direzione = direzione;
+
+		// The right hand gets a sixth action that makes the left hand attack; the left hand has
+		// only five, so Random.Range over Length never picks index 5 for it.
+		azioniPossibili = new Action[direzione == Direzione.Destra ? 6 : 5];
+
+		azioniPossibili[0] = () => {
+			Spara(1, false);
+		};
+		azioniPossibili[1] = () => {
+			Tappa(false);
+		};
+		azioniPossibili[2] = () => {
+			Aspetta(false);
+		};
+		azioniPossibili[3] = () => {
+			Spara(2, false);
+		};
+		azioniPossibili[4] = () => {
+			manoBersaglio.Attacca(false);
+		};
+
+		if(direzione == Direzione.Destra) {
+			azioniPossibili[5] = () => {
+				boss.ManoSinistra.Attacca(false);
+			};
+		}
+
+		manoGrafica.Inizializza(boss.skin);
+	}
+
+	public void Entra() {
+		manoGrafica.AttivaOrologio(direzione == Direzione.Destra ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Sveglia);
+	}
+
+	private void CallbackPoolProiettiliInizializzato() {
+		int lunghezzaArray = poolProiettili.ListaSpawn.Count;
+		listaProiettili = new ProiettileBoss[lunghezzaArray];
+
+		for(int i = 0; i < lunghezzaArray; i++) {
+			ProiettileBoss proiettile = poolProiettili.ListaSpawn[i].GetComponent<ProiettileBoss>();
+
+			proiettile.InizializzaBossEDirezione(boss, direzione);
+			
+			listaProiettili[i] = proiettile;
+		}
+	}
+
+	public Transform PrendiTransform {
+		get {
+			return transform;
+		}
+	}
+
+	private void AzioneConclusa(TipoAzioneBoss azione) {
+		coroutineAzione = StartCoroutine(AzioneConclusaCoroutine(azione));
+	}
+
+	/// <summary>
+	/// A hand that was dying becomes dead here, goes burnt after a 0.07 s realtime flash and a 2 s
+	/// scaled wait, and then picks another action; a dead hand does nothing further.
+	/// </summary>
+	private IEnumerator AzioneConclusaCoroutine(TipoAzioneBoss azione) {
+		if(!isMorto) {
+			if(isMorendo) {
+				isMorto = true;
+				isMorendo = false;
+				manoGrafica.SetDanneggiato();
+				yield return new WaitForSecondsRealtime(0.07f);
+				manoGrafica.SetMaterial(manoGrafica.mesh, manoGrafica.materialeBruciato);
+				yield return new WaitForSeconds(2f);
+				ScegliProssimaAzione();
+			} else {
+				if(azione != TipoAzioneBoss.Muori) {
+					if(!bersagliato) {
+						// Unless the hand is targeted by a missile, the next step waits until the
+						// boss audio manager reports that only its base sounds are playing.
+						yield return new WaitWhile(() => !AudioBossManager.GetIstanza().SuoniSoloLopPung());
+					}
+
+					manoGrafica.SetOscurata(false);
+
+					// None means the action was a non-chained wait or plug, so the wrist stopwatch
+					// is shown only after a chained action.
+					if(azione != TipoAzioneBoss.None) {
+						manoGrafica.AttivaOrologio(direzione == Direzione.Destra ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Cronometro, "O");
+					}
+				}
+				yield break;
+			}
+		}
+	}
+
+	public void ScegliProssimaAzione() {
+
+		Debug.Log("ManoBoss.cs => ScegliProssimaAzione()");
+
+		if(!gameObject.activeSelf) {
+			return;
+		}
+
+		// Random.Range with ints excludes the upper bound, so index runs from 0 to Length minus 1.
+		int index = UnityEngine.Random.Range(0, azioniPossibili.Length);
+
+		if(direzione == Direzione.Destra) {
+			if(boss.manoDestra != null && boss.manoDestra != this) {
+				// While targeted, a shooting pick (one or two shots, indexes 0 and 3) is replaced
+				// with a wait.
+				if(bersagliato && (index == 0 || index == 3)) {
+					index = 2;
+				}
+			}
+		} else {
+			if(boss.manoSinistra != null && boss.manoSinistra != this) {
+				if(bersagliato && (index == 0 || index == 3)) {
+					index = 2;
+				}
+			}
+		}
+
+		azioniPossibili[index]();
+	}
+	
+	public void IniziaCPU() {
+		ScegliProssimaAzione();
+	}
+
+	public void Aspetta(bool eseguiAutomaticamenteAzioneDopo = true) {
+		StartCoroutine(AspettaCoroutine(eseguiAutomaticamenteAzioneDopo));
+	}
+
+	private IEnumerator AspettaCoroutine(bool eseguiAutomaticamenteAzioneDopo = true) {
+		manoGrafica.SetStatoAnimazione(StatoAnimazione.Aspetto, true);
+		// With no automatic follow-up the wait is zero seconds, so only the animation state is set
+		// before completion.
+		yield return new WaitForSeconds(eseguiAutomaticamenteAzioneDopo ? boss.manoBossImpostazioni.tempoTraAzioni : 0f);
+
+		if(!eseguiAutomaticamenteAzioneDopo) {
+			// Completion is skipped while either hand's time has run out.
+			if(!boss.tempoScadutoManoDestra && !boss.tempoScadutoManoSinistra) {
+				AzioneConclusa(TipoAzioneBoss.None);
+			}
+		} else {
+			AzioneConclusa(TipoAzioneBoss.Aspetta);
+		}
+	}
+	
+	public void Spara(int colpi = 1, bool eseguiAutomaticamenteAzioneDopo = true) {
+		StartCoroutine(SparaCoroutine(colpi, eseguiAutomaticamenteAzioneDopo));
+	}
+
+	private IEnumerator SparaCoroutine(int colpi = 1, bool eseguiAutomaticamenteAzioneDopo = true) {
+		// Each shot takes 0.2 s; two shots take 0.4 s before the optional pause between actions.
+		int colpiOriginali = colpi;
+
+		while(colpi > 0) {
+			manoGrafica.SetTriggerAnimazione(TriggerAnimazione.Spara);
+			yield return new WaitForSeconds(0.2f); //aspetto il frame in cui la mano ha il dito quasi incrociato
+			GeneraProiettile();
+			colpi--;
+		}
+
+		if(eseguiAutomaticamenteAzioneDopo) {
+			yield return new WaitForSeconds(boss.manoBossImpostazioni.tempoTraAzioni);
+			AzioneConclusa(TipoAzioneBoss.Spara);
+		}
+	}
+
+	public void Tappa(bool eseguiAutomaticamenteAzioneDopo = true) {
+		StartCoroutine(TappaCoroutine(eseguiAutomaticamenteAzioneDopo));
+	}
+
+	private IEnumerator TappaCoroutine(bool eseguiAutomaticamenteAzioneDopo = true) {
+		if(direzione == Direzione.Destra) {
+			manoGrafica.SetStatoAnimazione(StatoAnimazione.Tappo, true);
+		}
+		if(direzione == Direzione.Sinistra) {
+			manoGrafica.SetStatoAnimazione(StatoAnimazione.SpaccioTappo, true);
+		}
+		yield return new WaitForSeconds(eseguiAutomaticamenteAzioneDopo ? boss.manoBossImpostazioni.tempoTraAzioni : 0f);
+
+		if(!eseguiAutomaticamenteAzioneDopo) {
+			if(!boss.tempoScadutoManoDestra && !boss.tempoScadutoManoSinistra) {
+				AzioneConclusa(TipoAzioneBoss.None);
+			}
+		} else {
+			AzioneConclusa(TipoAzioneBoss.Tappa);
+		}
+	}
+
+	private ProiettileBoss PrendiProiettile(GameObject oggetto) {
+		return oggetto.GetComponent<ProiettileBoss>();
+	}
+
+    public void ColpitoDalMissile(Missile missile)
+	{
+		Debug.Log("ManoBoss.cs => ManoBoss.cs => ColpitoDalMissile()");
+		// The hit counts only while this hand is targeted or dying.
+		if(!Bersagliato && !isMorendo) {
+			return;
+		}
+		if(boss != null) {
+			boss.MissileCheLoColpisce = missile.gameObject; 
+
+			boss.FermaAttaccoManoLungo(direzione);
+			
+			AudioController.PlaySmart(suonoSnap);
+
+
+			
+			GameObject particellaAttiva = PoolSystem.SpawnIstantaneo(missile.particelleEsplosione.gameObject, transform);
+				
+			particellaAttiva.transform.position = posizioneColpitoDaMissile.position;
+
+			CurvaBezier curvaSalitaNormale = boss.GetCurvaSalitaNormale(direzione);
+			
+			// The missile is relaunched along the boss's rising curve, with this hand as its new
+			// target, and the hand jumps to the curve's exit.
+			missile.Lancia(curvaSalitaNormale, this);
+			transform.position = curvaSalitaNormale.uscitaCurva.position;
+
+
+			boss.ResetAnimazioni(direzione);
+
+
+			ScegliProssimaAzione();
+		}
+	}
+
+	public void PrendiDanno()
+	{
+		Debug.Log("ManoBoss.cs => PrendiDanno()");
+		// Damage is ignored while the hand is dying or targeted; the right hand passes 1 to the
+		// boss and the left hand passes 2.
+		if(!isMorendo && !bersagliato) {
+			if(direzione == Direzione.Destra) {
+				boss.PrendiDanno(1);
+			} else {
+				boss.PrendiDanno(2);
+			}
+			vita--;
+
+			AzioneConclusa(TipoAzioneBoss.None);
+
+			AudioController.PlaySmart(suonoColpita);
+		}
+	}
+
+	public void Muori() {
+		StartCoroutine(MuoriCoroutine());
+	}
+
+	private IEnumerator MuoriCoroutine() {
+
+		manoGrafica.SetOscurata(false);
+		
+		manoGrafica.SetTriggerAnimazione(TriggerAnimazione.Reset);
+		manoGrafica.SetStatoAnimazione(StatoAnimazione.MuoriRotolando, true);
+		
+		// The two-hand giant attack is stopped before the damage flash.
+		Boss.FermaAttaccoGiganteDueMani();
+
+		manoGrafica.SetDanneggiato();
+		yield return new WaitForSecondsRealtime(0.07f);
+		manoGrafica.SetMaterial(manoGrafica.mesh, manoGrafica.materialeDannoIstantaneo);
+		// isMorendo is set only after the flash, so the completion that follows runs the dying
+		// branch.
+		isMorendo = true;
+		boss.isFermo = true;
+		AzioneConclusa(TipoAzioneBoss.Muori);
+	}
+}

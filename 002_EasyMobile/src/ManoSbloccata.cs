@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serializable, so Unity saves both flags inside whatever object holds this.
+/// </summary>
+[Serializable]
+public class ManoSbloccata
+{
+    public bool sinistra;
+    public bool destra;
+}

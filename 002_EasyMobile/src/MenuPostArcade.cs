@@ -1,0 +1,145 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+/// <summary>
+/// Result screen after an arcade run: either shows the share snapshot first or slides the bars
+/// straight in, and can offer a revive for a watched ad.
+/// </summary>
+public class MenuPostArcade : MenuInterfaccia
+{
+    [Header("MenuPostArcade")]
+    public TMP_Text scrittaPunteggio;
+    public TMP_Text scrittaPunteggioRecord;
+    public GameObject gruppoPunteggio;
+    public PolaroidShare polaroid;
+    public GameObject intercettatore;
+    public Modale modaleRewardedAd;
+    public DatiModale datiModaleRinasci;
+    public StringaTradotta stringaModaleRinasciParteUno;
+    public StringaTradotta stringaModaleRinasciParteDue;
+    public Transizione bloccoNewRecord;
+    public Transizione bloccoYourBest;
+    public ParticleSystem particelleNewRecord;
+    public AudioClip suonoNewRecord;
+    public AudioClip suonoMeh;
+    public Transizione gruppoInferiore;
+    public Transizione gruppoSuperiore;
+
+    ControllerLivello controllerLivello;
+
+    //-----------------------------------------------------------------------------------------
+    //-----------------------------------------------------------------------------------------
+
+    public override void Start()
+    {
+        gameObject.SetActive(true);
+
+        // Looked up once by object name; a scene without an object called "ControllerLivello"
+        // throws here.
+        if (controllerLivello == null) controllerLivello = GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>();
+
+        bool risultatoPonteggio = controllerLivello.punteggioArcade;
+
+        // Only one entry path runs: the snapshot path brings both bars in itself once it is
+        // dismissed.
+        if (risultatoPonteggio) StartCoroutine(ApriPolaroid());
+
+        else StartCoroutine(EntraFasciaCoroutine());
+    }
+
+    IEnumerator EntraFasciaCoroutine()
+    {
+        // The upper bar waits until the lower bar has finished entering, so the two never animate
+        // together here.
+        yield return gruppoInferiore.EntraCoroutine();
+
+        gruppoSuperiore.Entra();
+    }
+
+    private void ApriModaleRinasci()
+    {
+        // The snapshot is closed before the modal opens so the two never overlap.
+        polaroid.Chiudi();
+
+        modaleRewardedAd.Apri();
+
+        // Data is loaded after Apri, so whatever Apri resets on the modal does not wipe the revive
+        // text.
+        modaleRewardedAd.CaricaDati(datiModaleRinasci);
+    }
+
+    IEnumerator ApriPolaroid()
+    {
+        // Audio is stopped before the snapshot appears.
+        GestoreAudio.Ferma();
+
+        polaroid.Apri();
+
+        // Polls in real time every 0.2 s, so a paused time scale does not stall the wait.
+        while (polaroid.mostraShare == actionPolaroid.aperta)
+        {
+            yield return new WaitForSecondsRealtime(0.2f);
+        }
+
+        polaroid.Chiudi();
+
+        gruppoInferiore.Entra();
+
+        gruppoSuperiore.Entra();
+    }
+
+    public void ModaleCerto()
+    {
+        // The revive runs only through the callback, so a closed or failed ad leaves the screen as
+        // it is.
+        RewardAd.RewardedAd.ShowAd(rewardType: Enumerators.tipoRewarded.rinasci, mediationCallback: CallbackRewardedAdGuardato);
+    }
+
+    void CallbackRewardedAdGuardato()
+    {
+        StartCoroutine(RinasciCoroutine());
+    }
+
+    IEnumerator RinasciCoroutine()
+    {
+        gruppoPunteggio.SetActive(false);
+
+        gruppoSuperiore.Esci();
+
+        // The flag is set only after the lower bar has fully left, so the revived state never
+        // shows under a visible bar.
+        yield return gruppoInferiore.EsciCoroutine();
+
+        controllerLivello.arcadeRinasci = true;
+
+        gruppoInferiore.Entra();
+
+        gruppoSuperiore.Entra();
+    }
+
+    public void ModaleNo()
+    {
+        StartCoroutine(EntraFasciaCoroutine());
+    }
+
+    //-----------------------------------------------------------------------------------------
+    //-----------------------------------------------------------------------------------------
+
+    public void PulsanteReset()
+    {
+        if (Application.isPlaying) StartCoroutine(GestoreGameplay.ResetCoroutine());
+    }
+
+    public void PulsanteHome()
+    {
+        if (Application.isPlaying) StartCoroutine(GestoreGameplay.HomeCoroutine());
+    }
+
+    public void PulsanteShop()
+    {
+        MetaManager.PopupShop.Apri(null);
+    }
+}

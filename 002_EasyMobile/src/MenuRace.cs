@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using UnityEngine.Video;
+
+/// <summary>
+/// Race mode screen: streams a promo video behind an animated poster and starts a race.
+/// </summary>
+public class MenuRace : MenuInterfaccia
+{
+    public bool debug;
+    [EnableIf("debug")]
+    public GiornoDellaSettimana giorno;
+
+    public Color coloreVideoPlayerIniziale;
+    public Color coloreVideoPlayerFinale;
+
+    public string[] linkVideo;
+
+    [Header("Daily Reward")]
+    public Modale modaleDailyReward;
+
+    public TMP_Text scrittaTempo, scrittaGiorno;
+    public BottoneRotondo bottoneLeaderboard;
+    public VideoPlayer playerVideo;
+    public VideoStreaming videoStreaming;
+    public ApriLinkUrl bottoneLinkVideo;
+    public Transizione posterAnimato;
+
+    //-----------------------------------------------------------------------------------------
+    //-----------------------------------------------------------------------------------------
+
+    public override void Start()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void CaricaVideo()
+    {
+        posterAnimato.Esci();
+
+        // Always streams the first link; an empty linkVideo array throws here.
+        videoStreaming.CaricaVideo(playerVideo, linkVideo[0]);
+    }
+
+    private void ApriPosterAnimato()
+    {
+        posterAnimato.gameObject.SetActive(true);
+
+        // Scale is reset before entering, in case an earlier exit left the poster shrunk.
+        posterAnimato.transform.localScale = Vector3.one;
+
+        posterAnimato.Entra();
+    }
+
+    //----------------------------------------------------
+    //----------------------------------------------------
+
+    public void PremiPulsantePlay()
+    {
+        MetaManager.audioManager.PrimoPlayDaDailyReward();
+
+        // The result of the unlock check is not used here.
+        MetaManager.ControllaSbloccoGif();
+
+        // Audio for the first play is set before the race mode starts.
+        GestoreGameplay.instance.ModalitaGioca(ModalitaGioca.race);
+    }
+
+}

@@ -1,0 +1,185 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class Missile : MonoBehaviour
+{
+	[Header("Impostazioni Movimento")]
+	public AnimationCurve curvaAnimazioneTraiettoria;
+	public float tempoPrimaDiAccendereFumo;
+
+	private float durataMassimaViaggio;
+	private float distanzaMassimaBersaglio;
+
+	[Header("Particelle")]
+	public ParticleSystem fumo;
+	public ParticleSystem particelleFiamme;
+	public ParticleSystem particelleEsplosione;
+
+	public Transizione transizione;
+
+
+
+	private Coroutine coroutineAccendiFumo;
+
+	private bool isAccendendoFumo;
+
+	public bool attivo;
+
+
+	public CurvaBezier traiettoria;
+	private float differenzialeDirezione;
+
+	public void Lancia(CurvaBezier traiettoria, IBersaglioPerMissile bersaglio)
+	{
+		bersaglio.MissileCheMiBersaglia = this;
+		StartCoroutine(LanciaCoroutine(traiettoria, bersaglio));
+	}
+
+	private IEnumerator LanciaCoroutine(CurvaBezier traiettoria, IBersaglioPerMissile bersaglio) {
+
+		// The flame-to-smoke sequence restarts on relaunch, so a previous one still running is
+		// stopped first.
+		if(isAccendendoFumo) {
+			StopCoroutine(coroutineAccendiFumo);
+		}
+
+		coroutineAccendiFumo = StartCoroutine(AccendiFumoCoroutine());
+
+		transform.position = traiettoria.partenzaCurva.position;
+		
+		this.traiettoria = traiettoria;
+
+		Transform mio = transform;
+
+		durataMassimaViaggio = traiettoria.durataViaggio;
+
+		// The value 9999 means that no detonation radius has been recorded yet.
+		distanzaMassimaBersaglio = 9999f; //raggio minimo prima della detonazione
+		float distanzaMassimaAllInizio = 1f; //raggio minimo a cui iniziare a seguire la nuova destinazione
+
+		bool overShootato = false; //quando finisce la curva di accelerazione mi stampo contro il muro
+
+		float velocitaBase = 1;
+		float velocitaGlobale = velocitaBase;
+
+		{
+			float deltaX = bersaglio.PrendiTransform.position.x - traiettoria.uscitaCurva.position.x;
+			float deltaY = bersaglio.PrendiTransform.position.y - traiettoria.uscitaCurva.position.y;
+
+			// Atan of deltaY/deltaX gives only -90 to 90 degrees, so targets on opposite sides
+			// give the same angle.
+			float angoloSeghetto = Mathf.Atan(deltaY/deltaX) * Mathf.Rad2Deg;
+			float angoloDifferenza = angoloSeghetto - traiettoria.uscitaCurva.rotation.eulerAngles.z;
+
+			differenzialeDirezione = angoloDifferenza;
+		}
+		
+		RaycastHit raggio;
+		
+		// The raycast result is not checked; with no hit, raggio.point stays at its default value.
+		Physics.Raycast(traiettoria.uscitaCurva.position, traiettoria.uscitaCurva.up, out raggio, Mathf.Infinity);
+
+		Vector3 direzioneOriginale = Vector3.Normalize(raggio.point - traiettoria.partenzaCurva.position);
+
+		Vector3 direzioneFinaleOriginale = Vector3.Normalize(traiettoria.arrivoCurva.position - traiettoria.uscitaCurva.position);
+
+
+		// t advances by velocita times the frame time and is divided by durataViaggio when the
+		// speed curve is evaluated.
+		for(float t = traiettoria.tempoMinimo; t <= traiettoria.tempoMassimo; t += traiettoria.velocita * Time.deltaTime) {
+			velocitaGlobale = velocitaBase * curvaAnimazioneTraiettoria.Evaluate(t / traiettoria.durataViaggio);
+
+			if(!overShootato) {
+				//se non ho overshootato non devo cercare un nuovo bersaglio
+
+				Vector3 posizioneTraiettoriaRispettoAPunto = mio.position - direzioneOriginale * Vector3.Distance(traiettoria.partenzaCurva.position, traiettoria.uscitaCurva.position);
+				Vector3 posizioneTraiettoriaCorretta = posizioneTraiettoriaRispettoAPunto + direzioneFinaleOriginale * Vector3.Distance(traiettoria.partenzaCurva.position, traiettoria.uscitaCurva.position);
+				Vector3 posizioneTraiettoriaCorrettaNormalizzata = Vector3.Normalize(posizioneTraiettoriaCorretta - mio.position); //posizone dove io devo stare
+
+				Vector3 posizioneTraiettoriaCorrettaCorpoDestinazione = (bersaglio.PrendiTransform.position - posizioneTraiettoriaCorretta);
+
+				// The pull toward the target grows with the square of the distance, scaled by
+				// 1/25; at 5 units the offset equals the full vector.
+				Vector3 differenzaDiDestinazione = posizioneTraiettoriaCorrettaCorpoDestinazione * Vector3.Distance(posizioneTraiettoriaCorretta, bersaglio.PrendiTransform.position) / 25;
+				Vector3 posizioneTraiettoriaCorrettaNormalizzataConDifferenzaDiDestinazione = Vector3.Normalize(differenzaDiDestinazione + posizioneTraiettoriaCorretta - mio.position);
+
+
+				Vector3 direzioneIstantanea = posizioneTraiettoriaCorrettaNormalizzata;
+				Vector3 direzioneIstantanea2 = posizioneTraiettoriaCorrettaNormalizzataConDifferenzaDiDestinazione;
+
+				Vector3 normale = AnglesAttBerli(direzioneIstantanea);
+				Vector3 normale2 = AnglesAttBerli(direzioneIstantanea2);
+				
+				// Negative z angles are mapped to 0 to 360; for example, -30 becomes 330.
+				float normale2LJ = (normale2.z < 0) ? normale2.z + 360 : normale2.z;
+
+				// Rotation eases toward the target at a rate of 5 times the frame time each frame.
+				mio.rotation = Quaternion.Slerp(mio.rotation, Quaternion.Euler(normale2.x, normale2.y, normale2LJ), Time.deltaTime * 5);
+
+				Debug.DrawLine(mio.position, mio.position + (normale2 * 3f), Color.white);
+				Debug.DrawLine(mio.position, mio.position + (normale * 3f), Color.black);
+
+				Debug.DrawLine(mio.position, mio.position + (fumo.transform.forward * 3f), Color.grey);
+				Debug.DrawLine(mio.position, mio.position + (direzioneIstantanea2 * 3f), Color.grey);
+				
+				Debug.DrawLine(mio.position, mio.position + (direzioneIstantanea * 3f), Color.red);
+
+
+
+				
+				mio.position = Vector3.Lerp(mio.position, mio.position + (direzioneIstantanea2 * velocitaGlobale), traiettoria.velocita * Time.deltaTime);
+				
+			} else {
+				
+				mio.position = mio.position + (mio.right * velocitaGlobale) * 1 * traiettoria.velocita * Time.deltaTime;
+
+			}
+			
+
+			Debug.DrawLine(mio.position, traiettoria.partenza.position, Color.blue, 1);
+			Debug.DrawLine(mio.position, bersaglio.PrendiTransform.position, Color.green, 1);
+
+
+			// Detonation checks run only once the missile is farther from the curve exit than the
+			// start-to-exit distance.
+			if(Vector3.Distance(traiettoria.uscitaCurva.position, mio.position) >= Vector3.Distance(traiettoria.partenzaCurva.position, traiettoria.uscitaCurva.position)) {
+				if(overShootato) {
+					// The first distance within 1 unit of the target becomes the radius; when the
+					// missile moves back out to it, it explodes.
+					if(Vector3.Distance(mio.position, bersaglio.PrendiTransform.position) <= distanzaMassimaAllInizio && distanzaMassimaBersaglio == 9999f) {
+						distanzaMassimaBersaglio = Vector3.Distance(mio.position, bersaglio.PrendiTransform.position);
+					}
+
+					if(Vector3.Distance(mio.position, bersaglio.PrendiTransform.position) >= distanzaMassimaBersaglio && distanzaMassimaBersaglio != 9999f) {
+						StartCoroutine(Esplodi());
+						yield break;
+					}
+				}
+			}
+
+			yield return new WaitForEndOfFrame();
+		}
+	}
+
+	private IEnumerator AccendiFumoCoroutine() {
+		attivo = true;
+		isAccendendoFumo = true;
+		particelleFiamme.Play();
+		yield return new WaitForSecondsRealtime(tempoPrimaDiAccendereFumo);
+		particelleFiamme.Stop();
+		fumo.Play();
+		isAccendendoFumo = false;
+	}
+
+	private IEnumerator Esplodi() {
+		attivo = false;
+		particelleFiamme.gameObject.SetActive(false);
+		fumo.gameObject.SetActive(false);
+		particelleEsplosione.Play();
+		// The transition starts at one fifth of the explosion particles' duration, in realtime.
+		yield return new WaitForSecondsRealtime(particelleEsplosione.main.duration / 5);
+		transizione.gameObject.SetActive(true);
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+/// <summary>
+/// Unity adds an AudioSource automatically wherever this component is attached.
+/// </summary>
+[RequireComponent(typeof(AudioSource))]
+public class MusicManager : SingletonIstanziabile<MusicManager>
+{
+    
+}

@@ -1,0 +1,123 @@
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Carousel card for one story level: shows its number and rating, lock state, and plays a particle
+/// burst and sound when it takes focus.
+/// </summary>
+public class SchedaCaroselloStory : ElementoCarosello
+{
+
+    public TMP_Text scritta;
+    public Bottone bottone;
+    public SpriteRenderer sfondo;
+    public Color coloreBloccato;
+    public GameObject[] stelline;
+    public GameObject iconaPlay;
+    public GameObject lucchetto;
+    public float distanzaStelline;
+    public GameObject diamante;
+    public AudioClip suonoCambiaElemento;
+
+
+    private MenuStory menu;
+    private int numeroLivello;
+    public Livello datiLivello;
+
+    /// <summary>
+    /// numeroLivello is zero-based; the label shows it plus one, so index 0 reads "1. ".
+    /// </summary>
+    public void Inizializza(MenuStory menu, Livello livello, ProgressoLivello progressoLivello, bool bloccato, int numeroLivello, bool livelloDaGiocare = false)
+    {
+	this.menu = menu;
+	this.numeroLivello = numeroLivello;
+	this.tipoElemento = TipoElemento.Livello;
+	this.datiLivello = livello;
+	//Setta testo
+	string testo = "" + (numeroLivello + 1) + ". ";
+
+	// A null progress leaves the label as the bare number with no rating symbols.
+	if (progressoLivello != null)
+	{
+	    // Bronze, silver and gold append one, two and three star characters; diamond appends a
+	    // single diamond character instead of stars.
+	    switch (progressoLivello.valutazioneLivello)
+	    {
+		case ProgressoLivello.Valutazione.Neutrale:
+		    break;
+		case ProgressoLivello.Valutazione.Bronzo:
+		    testo += ((char)Costanti.simboloStellaChar).ToString();
+		    break;
+		case ProgressoLivello.Valutazione.Argento:
+		    testo += ((char)Costanti.simboloStellaChar).ToString() + ((char)Costanti.simboloStellaChar).ToString();
+		    break;
+		case ProgressoLivello.Valutazione.Oro:
+		    testo += ((char)Costanti.simboloStellaChar).ToString() + ((char)Costanti.simboloStellaChar).ToString() + ((char)Costanti.simboloStellaChar).ToString();
+		    break;
+		case ProgressoLivello.Valutazione.Diamante:
+		    testo += ((char)Costanti.simboloDiamanteChar).ToString();
+		    break;
+	    }
+	}
+	scritta.text = testo;
+	lucchetto.SetActive(bloccato);
+	iconaPlay.SetActive(!bloccato);
+	// SetLocked only recolours the background when locking, so unlocking an already locked card
+	// keeps the locked colour.
+	SetLocked(bloccato);
+
+	//diamante
+	if (diamante != null)
+	    diamante.SetActive((livello.nomeLivello == "Story Man 16"));
+    }
+
+    /// <summary>
+    /// Locking disables the button and tints the background with coloreBloccato; passing false
+    /// never restores the original colour.
+    /// </summary>
+    public void SetLocked(bool valore)
+    {
+	bottone.Lock(valore);
+	if (valore)
+	    sfondo.color = coloreBloccato;
+    }
+
+    public override void FocusElemento(bool parametroUno = true)
+    {
+	base.FocusElemento(parametroUno);
+	bottone.EntraInFocus();
+	// The effect only plays while the game is in the menu state, so cards focused during other
+	// states stay silent.
+	if (suonoCambiaElemento != null && Controller.instance.gameState == Controller.GameState.Menu)
+	{
+	    var p = Controller.instance.particleGridCarosello;
+	    p.gameObject.SetActive(true);
+	    // With parametroUno true, the particles and the sound both wait 0.3 s so they start
+	    // together; false starts them at once.
+	    p.startDelay = parametroUno ? 0.3f : 0.0f;
+	    p.transform.position = gameObject.transform.position;
+	    p.Play();
+	    void Foo(AudioSource a) => a.PlayOneShot(suonoCambiaElemento);
+	    // The sound goes through the background music source as a one-shot, so it mixes over the
+	    // music instead of replacing it.
+	    StartCoroutine(Utility.DoAfter(parametroUno ? 0.3f : 0.0f, Foo, Controller.instance.backgroundMusic));
+	}
+
+	//Stelline
+	for (int i = 0; i < stelline.Length; i++)
+	{
+	    if (stelline[i] != null)
+	    {
+		// Stars are spread symmetrically around the centre: index 0 at -distanzaStelline, 1 at 0,
+		// 2 at +distanzaStelline.
+		stelline[i].transform.localPosition = new Vector3((i - 1) * distanzaStelline, stelline[i].transform.localPosition.y, stelline[i].transform.localPosition.z);
+	    }
+	}
+    }
+
+    public override void UnfocusElemento(bool parametroUno = true)
+    {
+	base.UnfocusElemento(parametroUno);
+	bottone.EsciDaFocus();
+    }
+}

@@ -1,0 +1,24 @@
+using Il2CppDummyDll;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// Calls callback when the back key is pressed. suono decides whether a sound is played.
+/// </summary>
+public class TastoBack : MonoBehaviour
+{
+	[FieldOffset(Offset = "0xC")]
+	public bool suono;
+
+	[FieldOffset(Offset = "0x10")]
+	public UnityEvent callback;
+
+	/// <summary>
+	/// Runs once per frame while the component is enabled, so key input is polled here.
+	/// </summary>
+	[Address(RVA = "0x4A158C", Offset = "0x4A158C", VA = "0x4A158C")]
+	private void Update()
+	{
+	}
+}

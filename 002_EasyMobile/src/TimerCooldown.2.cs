@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.AI;
+
+/// <summary>
+/// Cooldown timer component with no behaviour yet.
+/// </summary>
+public class TimerCooldown : MonoBehaviour
+{
+  
+}

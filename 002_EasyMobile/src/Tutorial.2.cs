@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Tutorial component; its Awake and Start hooks are empty.
+/// </summary>
+public class Tutorial : MonoBehaviour
+{
+    private void Awake() {
+        
+    }
+    private void Start() {
+    }
+}
