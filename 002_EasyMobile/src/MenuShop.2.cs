@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
 using UnityEngine.SceneManagement;
 
-public class MenuShop : MenuInterfaccia
+public partial class MenuShop : MenuInterfaccia
 {
     /// <summary>
     /// Each species gets a fresh instance seeded with Random.Range(1, 100); the int overload

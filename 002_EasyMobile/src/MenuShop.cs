@@ -8,7 +8,7 @@ using System.Linq;
 /// Shop menu: diamonds buy a spin of a wheel of hand skins; the wheel is built once per menu and
 /// reused for every re-spin.
 /// </summary>
-public class MenuShop : MenuInterfaccia {
+public partial class MenuShop : MenuInterfaccia {
 
 	/// <summary>
 	/// Snapshot of one wheel slot, used to rank candidates for the reveal; posseduta is read from

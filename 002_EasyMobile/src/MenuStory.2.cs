@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Story menu screen; it adds nothing to MenuInterfaccia.
 /// </summary>
-public class MenuStory : MenuInterfaccia
+public partial class MenuStory : MenuInterfaccia
 {
     
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Story menu: a carousel of level cards that recolours the menu sky for each setting.
 /// </summary>
-public class MenuStory : MenuInterfaccia {
+public partial class MenuStory : MenuInterfaccia {
 
 	public GestoreCarosello carosello;
 	public GameObject prefabScheda;

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 /// Unity adds an AudioSource automatically wherever this component is attached.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
-public class MusicManager : SingletonIstanziabile<MusicManager>
+public partial class MusicManager : SingletonIstanziabile<MusicManager>
 {
     
 }

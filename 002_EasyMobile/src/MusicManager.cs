@@ -8,7 +8,7 @@ using UnityEngine;
 /// the editor also adds it and Unity refuses to remove it while MusicManager is there.
 /// </summary>
 [Attribute(Name = "RequireComponent", RVA = "0x268284", Offset = "0x268284")]
-public class MusicManager : SingletonIstanziabile<MusicManager>
+public partial class MusicManager : SingletonIstanziabile<MusicManager>
 {
 	[FieldOffset(Offset = "0xC")]
 	[Attribute(Name = "TooltipAttribute", RVA = "0x275E1C", Offset = "0x275E1C")]

@@ -5,7 +5,7 @@ using UnityEngine.AI;
 /// <summary>
 /// Cooldown timer component with no behaviour yet.
 /// </summary>
-public class TimerCooldown : MonoBehaviour
+public partial class TimerCooldown : MonoBehaviour
 {
   
 }

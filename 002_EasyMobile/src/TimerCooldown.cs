@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Runs the three-two-one countdown before a level starts.
 /// </summary>
-public class TimerCooldown : MonoBehaviour
+public partial class TimerCooldown : MonoBehaviour
 {
 	[FieldOffset(Offset = "0xC")]
 	[Attribute(Name = "HeaderAttribute", RVA = "0x27630C", Offset = "0x27630C")]

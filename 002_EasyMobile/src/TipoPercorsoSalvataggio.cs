@@ -9,5 +9,5 @@ public enum TipoPercorsoSalvataggio
     /// <summary>
     /// Automatico is 0, so an unset field already selects the option in use.
     /// </summary>
-    Automatico, Portable, Manuale
+    Automatico, Portable, Manuale, CartellaProgetto, Desktop, SullaSD
 }

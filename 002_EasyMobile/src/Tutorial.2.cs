@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Tutorial component; its Awake and Start hooks are empty.
 /// </summary>
-public class Tutorial : MonoBehaviour
+public partial class Tutorial : MonoBehaviour
 {
     private void Awake() {
         

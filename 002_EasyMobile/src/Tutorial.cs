@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Shows a tutorial hint that the player can skip.
 /// </summary>
-public class Tutorial : MonoBehaviour
+public partial class Tutorial : MonoBehaviour
 {
 	[FieldOffset(Offset = "0xC")]
 	[Attribute(Name = "HeaderAttribute", RVA = "0x276384", Offset = "0x276384")]
