@@ -26,6 +26,11 @@ public partial class FpsCounter : MonoBehaviour
     private string stringaFps;
     private string stringaMillisecondi;
 
+    private bool IsTMP()
+    {
+        return GetComponent<TMP_Text>() != null;
+    }
+
     private void Update()
     {
         timer += Time.deltaTime;

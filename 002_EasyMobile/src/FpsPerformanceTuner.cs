@@ -91,6 +91,12 @@ public partial class FpsPerformanceTuner : MonoBehaviour
         listaEventi = nuovaLista.ToArray();
     }
 
+    private void AggiungiEvento25()
+    {
+        AggiungiEvento();
+        listaEventi[listaEventi.Length - 1].sogliaFPS = 25;
+    }
+
     IEnumerator Start()
     {
         if (onStart)

@@ -1436,17 +1436,6 @@ public enum ImpostazioniInput
     TutUtTapLongPressSwipe
 }
 
-public enum DatiMosseConsentite
-{
-    TuttoConsentito,
-    EsclusoVerticale,
-    OrizzontaleConsentito
-}
 
-public enum TipoComandoInput
-{
-    Vuoto,
-    Salta
-}
 
 #endregion
