@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class AchievementManager : MonoBehaviour
@@ -8,8 +9,28 @@ public class AchievementManager : MonoBehaviour
     public Achievement[] listaAchievement;
 
     /// <summary>
+    /// Called by Controller.InizializzaManager: once the player is signed in, the achievements
+    /// completed in the save are unlocked on the game service too.
+    /// </summary>
+    public void Init()
+    {
+        StartCoroutine(SincronizzaAchievement());
+    }
+
+    IEnumerator SincronizzaAchievement()
+    {
+        while (!EasyMobileProManager.Instance.isLoggedIn)
+            yield return null;
+        for (int i = 0; i < listaAchievement.Length; i++)
+        {
+            if (IsCompletato(i))
+                EasyMobileProManager.Instance.SbloccaAchievement(listaAchievement[i].idAchievement);
+        }
+    }
+
+    /// <summary>
     /// Equality achievements complete only on an exact value; the rest complete at the threshold or
-    /// above, so repeated calls can complete the same one again.
+    /// above, and below it report their progress. A completed achievement is skipped.
     /// </summary>
     public void ControllaAchievement(EventoAchievement evento, int valore)
     {
@@ -18,7 +39,7 @@ public class AchievementManager : MonoBehaviour
         {
             // The index in listaAchievement is passed along, so reordering the array changes which
             // number each achievement reports.
-            if (listaAchievement[i].evento == evento)
+            if (listaAchievement[i].evento == evento && !IsCompletato(i))
             {
                 if (listaAchievement[i].controllaUguaglianzaAlValore)
                 {
@@ -27,11 +48,29 @@ public class AchievementManager : MonoBehaviour
                 }
                 else if (valore >= listaAchievement[i].valore)
                     CompletaAchievement(listaAchievement[i], i);
+                else
+                    EasyMobileProManager.Instance.AumentaProgressoAchievement(listaAchievement[i].idAchievement, 100f * valore / listaAchievement[i].valore);
             }
         }
     }
+    bool IsCompletato(int numeroAchievement)
+    {
+        ProgressoAchievement progresso = controller.salvataggio.listaProgressoAchievement[numeroAchievement];
+        return progresso != null && progresso.completato;
+    }
+
+    /// <summary>
+    /// Marks the achievement done in the save, unlocks it on the game service and shows the toast.
+    /// </summary>
     void CompletaAchievement(Achievement achievement, int numeroAchievement)
     {
-        controller.achievement.CompletaAchievement(achievement, numeroAchievement);
+        ProgressoAchievement[] listaProgresso = controller.salvataggio.listaProgressoAchievement;
+        if (listaProgresso[numeroAchievement] == null)
+            listaProgresso[numeroAchievement] = new ProgressoAchievement() { idAchievement = achievement.idAchievement };
+        listaProgresso[numeroAchievement].completato = true;
+        controller.Salva();
+
+        EasyMobileProManager.Instance.SbloccaAchievement(achievement.idAchievement);
+        controller.Toast(toastDiamante);
     }
 }

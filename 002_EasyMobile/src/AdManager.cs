@@ -45,8 +45,8 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
     const string placementId = "video";
     const string rewardedPlacementId = "rewardedVideo";
 
-    private Action callbackSuccessoRewardedAd;
-    private Action callbackFallimentoRewardedAd;
+    public Action callbackSuccessoRewardedAd;
+    public Action callbackFallimentoRewardedAd;
 
     public void RimuoviAds()
     {
@@ -59,6 +59,14 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
     IEnumerator Start()
     {
         yield return new WaitForSeconds(delayInizializzazione);
+        Inizializza();
+    }
+
+    /// <summary>
+    /// Called by Controller.InizializzaManager.
+    /// </summary>
+    public void Init()
+    {
         Inizializza();
     }
 
@@ -107,7 +115,7 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
 
     #if (UNITY_IOS || UNITY_IPHONE)
         Advertisement.Initialize(gameIdApple, testMode);
-    #elif (UNITY_ANDROID)
+    #elif (UNITY_ANDROID || UNITY_EDITOR)
         Advertisement.Initialize(gameIdAndroid, testMode);
     #endif
 
@@ -116,12 +124,12 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
 
     public void ShowAd()
     {
-        if (adRimossi)
+        if (adRimossi || Controller.Instance.salvataggio.pubblicitaRimosse)
         {
             return;
         }
 
-        if (adMostrati > adMassimiInUnaSessione)
+        if (adMostrati >= adMassimiInUnaSessione)
         {
             Debug.Log("Superato il limite giornaliero di annunci mostrati");
             return;
@@ -132,13 +140,6 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
             adMostrati++;
             Advertisement.AddListener(this);
             Advertisement.Show(placementId);
-
-
-            if (Application.internetReachability == NetworkReachability.NotReachable)
-            {
-                FindObjectOfType<GestoreCoda>().CallGestoreAtTheEndOfFrame();
-            }
-
         }
         else
         {
@@ -153,12 +154,20 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
     {
         if (adRimossi)
         {
+            if (callbackFallimento != null)
+            {
+                callbackFallimento();
+            }
             return;
         }
 
-        if (rewardedAdMostrati > rewardedAdMassimiInUnaSessione)
+        if (rewardedAdMostrati >= rewardedAdMassimiInUnaSessione)
         {
             Debug.Log("Superato il limite giornaliero di annunci rewarded");
+            if (callbackFallimento != null)
+            {
+                callbackFallimento();
+            }
             return;
         }
 
@@ -169,12 +178,6 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
             rewardedAdMostrati++;
             Advertisement.AddListener(this);
             Advertisement.Show(rewardedPlacementId);
-
-            if (Application.internetReachability == NetworkReachability.NotReachable)
-            {
-                FindObjectOfType<GestoreCoda>().CallGestoreAtTheEndOfFrame();
-            }
-
         }
         else
         {
@@ -183,6 +186,17 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
             {
                 callbackFallimento();
             }
+        }
+    }
+
+    /// <summary>
+    /// Dà la ricompensa senza mostrare l'annuncio.
+    /// </summary>
+    public void Gratis()
+    {
+        if (callbackSuccessoRewardedAd != null)
+        {
+            callbackSuccessoRewardedAd();
         }
     }
 
@@ -244,11 +258,20 @@ public class AdManager : Singleton<AdManager>, IUnityAdsListener
                     callbackSuccessoRewardedAd();
                 }
             }
+            callbackSuccessoRewardedAd = null;
+            callbackFallimentoRewardedAd = null;
         }
     }
 
     public void OnUnityAdsDidError(string message)
     {
+        Debug.Log("Errore annuncio: " + message);
+        if (callbackFallimentoRewardedAd != null)
+        {
+            callbackFallimentoRewardedAd();
+        }
+        callbackSuccessoRewardedAd = null;
+        callbackFallimentoRewardedAd = null;
     }
 
     public void OnUnityAdsDidStart(string placementId)

@@ -15,6 +15,15 @@ public class AssetAmbientazione : ScriptableObject
 
 	public ColoreCielo coloreCielo;
 
+	/// <summary>
+	/// Skybox of the setting and the materials of the protagonists and ostriches in its scene.
+	/// </summary>
+	public Material materiale;
+
+	public Material[] materialiProtagonista;
+
+	public Material[] materialiIostruzzo;
+
 	public GameObject[] oggettiVolanti;
 
 	public GameObject oggettiAllaBase;

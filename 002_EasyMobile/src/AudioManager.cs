@@ -1,5 +1,6 @@
 using UnityEngine;
 using MK.Toon.Tag;
+using DarkTonic.MasterAudio;
 
 public partial class AudioManager : Singleton<AudioManager>
 {
@@ -13,6 +14,7 @@ public partial class AudioManager : Singleton<AudioManager>
 
     //_____________________________________________________________________________
     private AudioSource[] canali;
+    private float volumeMaster = 1, volumeMusica = 1, volumeSFX = 1;
 
     //_______________________________________AWAKE
     public override void Awake()
@@ -40,6 +42,7 @@ public partial class AudioManager : Singleton<AudioManager>
     bool waitForComplete = false, 
     bool playOnEmptyChannel=true)
     {
+        volume *= volumeMaster * volumeSFX;
 
         // A busy channel hands the clip to the first stopped channel, but only when the caller
         // neither waits for completion nor forbids switching channels. Otherwise the sound is
@@ -71,6 +74,7 @@ public partial class AudioManager : Singleton<AudioManager>
     bool waitForComplete = false, 
     bool playOnEmptyChannel = true)
     {
+        volume *= volumeMaster * volumeSFX;
 
         // Same routing as the single-clip overload. This path passes no waitForComplete to the
         // channel.
@@ -103,8 +107,57 @@ public partial class AudioManager : Singleton<AudioManager>
         // Pitch 1 with a random spread of 0.1.
         Play(suono, 1, 0.1f);
     }
+
+    /// <summary>
+    /// The channels are 2D, so the position of the sound is not used.
+    /// </summary>
+    public void Play(AudioClip suono, Vector3 posizione)
+    {
+        Play(suono);
+    }
+
+    public void Play(AudioClip suono, Transform origine)
+    {
+        Play(suono);
+    }
     #endregion
 
+    #region VOLUMI
+    /// <summary>
+    /// The master volume scales both the music bus and the effects played on the channels.
+    /// </summary>
+    public void SetVolumeMasterGruppo(float volume)
+    {
+        volumeMaster = volume;
+        SetVolumeMusica(volumeMusica);
+    }
+
+    public void SetVolumeMusica(float volume)
+    {
+        volumeMusica = volume;
+        MasterAudio.SetBusVolumeByName("Musiche", volumeMaster * volumeMusica);
+        if (MusicManager.IsCreato) MusicManager.Instance.ImpostaVolumeMassimo(volumeMaster * volumeMusica);
+    }
+
+    public void SetVolumeSFX(float volume)
+    {
+        volumeSFX = volume;
+    }
+    #endregion
+
+
+    /// <summary>
+    /// The first channel not sounding; when every channel is busy, channel 0 is cut and reused.
+    /// </summary>
+    private AudioSource FirstStopedChannel()
+    {
+        for (int i = 0; i < canali.Length; i++)
+        {
+            if (!canali[i].isPlaying)
+                return canali[i];
+        }
+        return canali[0];
+    }
 
     /// <summary>
     /// Returns true while the given channel is sounding. The index must be below numeroCanali.

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Lets a clip or clip array call Play directly. Every call goes through AudioManager.main, so an
-/// instance must already exist.
+/// Lets a clip or clip array call Play directly. Every call goes through AudioManager.Instance, so an
+/// instance must already exist. The AudioSource overloads are what AudioManager plays its channels with.
 /// </summary>
 public static class AudioManagerExtensionMethod
 {
@@ -14,7 +14,7 @@ public static class AudioManagerExtensionMethod
     bool waitForComplete = false,
     bool playOnEmptyChannel = true)
     {
-        AudioManager.main.Play(arrayClip, pitch, randomPitch, volume, channel, waitForComplete, playOnEmptyChannel);
+        AudioManager.Instance.Play(arrayClip, pitch, randomPitch, volume, channel, waitForComplete, playOnEmptyChannel);
         
     }
 
@@ -26,7 +26,29 @@ public static class AudioManagerExtensionMethod
     bool waitForComplete = false,
     bool playOnEmptyChannel = true)
     {
-        AudioManager.main.Play(suono, pitch, randomPitch, volume, channel, waitForComplete, playOnEmptyChannel);
+        AudioManager.Instance.Play(suono, pitch, randomPitch, volume, channel, waitForComplete, playOnEmptyChannel);
         
+    }
+
+    /// <summary>
+    /// Plays the clip on this source with a pitch spread of ±randomPitch; with waitForComplete a
+    /// source still sounding is left alone.
+    /// </summary>
+    public static void Play(this AudioSource canale, AudioClip suono, float pitch, float randomPitch, float volume, bool waitForComplete)
+    {
+        if (waitForComplete && canale.isPlaying)
+            return;
+        canale.clip = suono;
+        canale.pitch = pitch + Random.Range(-randomPitch, randomPitch);
+        canale.volume = volume;
+        canale.Play();
+    }
+
+    /// <summary>
+    /// Plays a clip picked at random from the array.
+    /// </summary>
+    public static void Play(this AudioSource canale, AudioClip[] arrayClip, float pitch, float randomPitch, float volume)
+    {
+        canale.Play(arrayClip[Random.Range(0, arrayClip.Length)], pitch, randomPitch, volume, false);
     }
 }

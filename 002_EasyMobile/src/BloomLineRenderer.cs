@@ -173,7 +173,7 @@ public class BloomLineRenderer : MonoBehaviour
         {
             // The tween drives value from 0 to 1; width and, unless nonCambiareAlfa, alpha grow
             // with it, e.g. at 0.5 width is half of spessore.
-            tweenAppari = Tween.To((valore) =>
+            tweenAppari = LorrariaTween.Valore(gameObject, 0f, 1f, durata).SetOnUpdate((float valore) =>
             {
                 lineRenderer.widthMultiplier = Mathf.Lerp(0, spessore, valore);
 
@@ -196,9 +196,7 @@ public class BloomLineRenderer : MonoBehaviour
                     };
                 }
                 lineRenderer.colorGradient = gradiente;
-            },
-            durata,
-            () =>
+            }).SetOnComplete(() =>
             {
                 // Exceptions from the final width write are caught and ignored, so the callback
                 // below still runs.
@@ -238,7 +236,7 @@ public class BloomLineRenderer : MonoBehaviour
         {
             // Mirror of Appari, from full width and alpha down to zero; the end sets width to
             // exactly 0.
-            tweenScompari = Tween.To((valore) =>
+            tweenScompari = LorrariaTween.Valore(gameObject, 0f, 1f, durata).SetOnUpdate((float valore) =>
             {
                 lineRenderer.widthMultiplier = Mathf.Lerp(spessore, 0, valore);
 
@@ -261,9 +259,7 @@ public class BloomLineRenderer : MonoBehaviour
                     };
                 }
                 lineRenderer.colorGradient = gradiente;
-            },
-            durata,
-            () =>
+            }).SetOnComplete(() =>
             {
                 try
                 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the name of the current month, taken from UtilityManager.Date.
+/// Shows the name of the current month, taken from today's date.
 /// </summary>
 public class BollinoData : MonoBehaviour
 {
@@ -20,6 +20,6 @@ public class BollinoData : MonoBehaviour
         }
         // Month runs 1 to 12, so nomiMesi needs twelve entries starting with the first month;
         // March gives index 2.
-        scritta.text = UiManager.PrendiScritta(nomiMesi[UtilityManager.Date.Month - 1]);
+        scritta.text = nomiMesi[System.DateTime.Now.Month - 1].GetStringaTradotta();
     }
 }

@@ -101,17 +101,17 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
     [System.Serializable]
     public class Callback
     {
-        public EventoWrapped onTap;
-        public EventoWrapped onLongPress;
-        public EventoWrapped onPress;
-        public EventoWrapped onKeep;
-        public EventoWrapped onRelease;
-        public EventoWrapped onExit;
-        public EventoWrapped onBeginDrag;
-        public EventoWrapped onDrag;
-        public EventoWrapped onEndDrag;
-        public EventoWrapped onAttiva;
-        public EventoWrapped onDisattiva;
+        public EventoWrapped onTap = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onLongPress = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onPress = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onKeep = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onRelease = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onExit = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onBeginDrag = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onDrag = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onEndDrag = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onAttiva = new EventoWrapped { evento = new UnityEvent() };
+        public EventoWrapped onDisattiva = new EventoWrapped { evento = new UnityEvent() };
     }
 
     #endregion
@@ -461,7 +461,7 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
     #endregion
 
-    public Callback callback;
+    public Callback callback = new Callback();
 
 
     [SpaceStackable(0)]
@@ -470,7 +470,7 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
     [Colorato(PURPLE)]
     [Reordable("gameObject", "elemento.gameObject", "Object n°")]
-    public List<Elemento> elementi;
+    public List<Elemento> elementi = new List<Elemento>();
 
 
     [ButtonInspector("Get Initial Value", "PrendiValoriIniziali")]
@@ -529,10 +529,9 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
             callback = new Callback();
 
         // Listener to scroll...
-        scrollRect = UnityEngine.Object.FindObjectOfType<ScrollRect>();
-        // Any change in the ScrollRect returned by FindObjectOfType marks the gesture as
-        // cancelled, so scrolling a list does not end in a tap. Only that one ScrollRect in the
-        // scene is watched.
+        scrollRect = GetComponentInParent<ScrollRect>();
+        // Any change in the ScrollRect that holds the button marks the gesture as cancelled, so
+        // scrolling a list does not end in a tap.
         if (scrollRect != null)
             scrollRect.onValueChanged.AddListener(delegate { hasCanceled = true; });
 
@@ -694,12 +693,12 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
     #region Trigger Gestures
     /// <summary>
-    /// A press is ignored while hasCanceled is set. OnPress cannot run while the flag is set, so
-    /// only OnEndDrag clears it here. After a scroll, the button ignores presses until a drag ends.
+    /// Each press starts a new gesture: OnPress clears hasCanceled, so a scroll only cancels the
+    /// press it happened in.
     /// </summary>
     public void OnPointerDown()
     {
-        if (!attivo || !IsInteractable() || hasCanceled) return;
+        if (!attivo || !IsInteractable()) return;
         OnPress();
     }
     /// <summary>
@@ -724,12 +723,14 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
         if (isInsideScrollRect) return;
 
         hasDragged = true;
+        if (callback != null) { callback.onBeginDrag?.Invoke(); }
     }
     public void OnDrag()
     {
         if (!attivo || !IsInteractable()) return;
         if (isInsideScrollRect) return;
 
+        if (callback != null) { callback.onDrag?.Invoke(); }
         if (hasDragged)
             OnCancel();
     }
@@ -744,6 +745,7 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
         hasDragged = false;
         hasCanceled = false;
+        if (callback != null) { callback.onEndDrag?.Invoke(); }
     }
     /// <summary>
     /// A pointer leaving the button cancels the pending press.
@@ -767,6 +769,9 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
     {
         if (attivo && IsInteractable())
         {
+            if (premuto)
+                OnKeep();
+
             #region LONG PRESS
             if (HasLongPress() && premuto)
             {
@@ -1015,14 +1020,14 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
             #region Valori finali
             // The target scale is the base value times the curve value at 1, divided by
-            // animationTime. Example: base (1,1,1), curve ending at 1.2 and animationTime 0.6 give
+            // durata. Example: base (1,1,1), curve ending at 1.2 and durata 0.6 give
             // (2,2,2). With usaRectTransform, the base is the rect width and height with z set to
             // 0. With the channel off, the current scale is kept.
             Vector3 scalaDaImpostare = elemento.SCALA ? elemento.scala.usaRectTransform ?
             new Vector3(t.rect.width, t.rect.height, 0) *
-            pm.animationCurve.Evaluate(1) / pm.animationTime :
+            pm.curva.Evaluate(1) / pm.durata :
             elemento.scala.valoreIniziale *
-            pm.animationCurve.Evaluate(1) / pm.animationTime
+            pm.curva.Evaluate(1) / pm.durata
 
             :
 
@@ -1033,18 +1038,18 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
             // (10,0,0), curve end 1 and time 0.5 give (20,0,0).
             Vector3 posizioneDaImpostare = elemento.MOVIMENTO
                  ? Vector3.zero +
-                   pmL.animationCurve.Evaluate(1) * (elemento.movimento.valoreIniziale) / pmL.animationTime
+                   pmL.curva.Evaluate(1) * (elemento.movimento.valoreIniziale) / pmL.durata
                  : posizioneDaAnimare
             ;
 
             Vector3 rotazioneDaImpostare = elemento.ROTAZIONE
-             ? Vector3.zero + pmR.animationCurve.Evaluate(1) * (elemento.rotazione.valoreIniziale) / pmR.animationTime
+             ? Vector3.zero + pmR.curva.Evaluate(1) * (elemento.rotazione.valoreIniziale) / pmR.durata
              : rotazioneDaAnimare
             ;
 
             // The multiply and divide act on all four colour channels, alpha included.
             Color coloreDaImpostare = elemento.COLORE
-            ? pmC.animationCurve.Evaluate(1) * (elemento.colore.valoreIniziale) / pmC.animationTime
+            ? pmC.curva.Evaluate(1) * (elemento.colore.valoreIniziale) / pmC.durata
             : coloreDaAnimare
             ;
             #endregion
@@ -1056,68 +1061,116 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
                      ? t.localScale
                      : elemento.gameObject.transform.localScale,
                      scalaDaImpostare,
-                     istantaneo ? 1 : pm.animationCurve.Evaluate(1));
+                     istantaneo ? 1 : pm.curva.Evaluate(1));
 
             Vector3 posizioneDaImpostareDalluogo = Vector3.Lerp(elemento.gameObject.transform.localPosition,
                     posizioneDaImpostare,
-                    istantaneo ? 1 : pmL.animationCurve.Evaluate(1));
+                    istantaneo ? 1 : pmL.curva.Evaluate(1));
 
             // The start point is read from rotation.eulerAngles, which is world space, while the
             // target is built from local angles.
             Vector3 rotazioneDaImpostareDalluogo = Vector3.Lerp(elemento.gameObject.transform.rotation.eulerAngles,
                     rotazioneDaImpostare,
-                    istantaneo ? 1 : pmR.animationCurve.Evaluate(1));
+                    istantaneo ? 1 : pmR.curva.Evaluate(1));
 
             Color coloreDaImpostareDalluogo = Color.Lerp(elemento.graphic == null ? default(Color) : elemento.graphic.color,
                 coloreDaImpostare,
-                istantaneo ? 1 : pmC.animationCurve.Evaluate(1));
+                istantaneo ? 1 : pmC.curva.Evaluate(1));
             #endregion
 
             // Costante per eseguire le animazioni in base alle variabili inserite nell'editor
-            float runtimeFattoreMoltiplicazione = istantaneo ? 0 : pm.animationTime;
+            float runtimeFattoreMoltiplicazione = istantaneo ? 0 : pm.durata;
 
 
             #region SCALA
             if (elemento.SCALA &&
-                (tipoAnimazione.Equals(TipoAnimazione.Premi) && elemento.scala.onPress.animation ||
-                tipoAnimazione.Equals(TipoAnimazione.Rilascia) && elemento.scala.onRelease.animation ||
-                tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.scala.onCancel.animation ||
-                tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.scala.onActivate.animation ||
-                tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.scala.onDeactivate.animation)
-                ) StartCoroutine(pm.animation.Do(elemento.gameObject, scalaDaImpostareDalluogo, runtimeFattoreMoltiplicazione, t, elemento.scala.valoreIniziale, elemento.scala.usaRectTransform));
+                (tipoAnimazione.Equals(TipoAnimazione.Premi) && elemento.scala.onPress.curva != null ||
+                tipoAnimazione.Equals(TipoAnimazione.Rilascia) && elemento.scala.onRelease.curva != null ||
+                tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.scala.onCancel.curva != null ||
+                tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.scala.onActivate.curva != null ||
+                tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.scala.onDeactivate.curva != null)
+                ) StartCoroutine(AnimaScala(elemento.gameObject, scalaDaImpostareDalluogo, runtimeFattoreMoltiplicazione, t, elemento.scala.valoreIniziale, elemento.scala.usaRectTransform));
             #endregion
 
             #region MOVIMENTO
             if (elemento.MOVIMENTO &&
-                (tipoAnimazione.Equals(TipoAnimazione.Premi) && elemento.movimento.onPress.animation ||
-                tipoAnimazione.Equals(TipoAnimazione.Rilascia) && elemento.movimento.onRelease.animation ||
-                tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.movimento.onCancel.animation ||
-                tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.movimento.onActivate.animation ||
-                tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.movimento.onDeactivate.animation)
-                ) StartCoroutine(pmL.animation.Do(elemento.gameObject, posizioneDaImpostareDalluogo, runtimeFattoreMoltiplicazione));
+                (tipoAnimazione.Equals(TipoAnimazione.Premi) && elemento.movimento.onPress.curva != null ||
+                tipoAnimazione.Equals(TipoAnimazione.Rilascia) && elemento.movimento.onRelease.curva != null ||
+                tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.movimento.onCancel.curva != null ||
+                tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.movimento.onActivate.curva != null ||
+                tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.movimento.onDeactivate.curva != null)
+                ) StartCoroutine(AnimaMovimento(elemento.gameObject, posizioneDaImpostareDalluogo, runtimeFattoreMoltiplicazione));
             #endregion
 
             #region ROTAZIONE
             if (elemento.ROTAZIONE &&
-               (tipoAnimazione.Equals(TipoAnimazione.Premi) && elemento.rotazione.onPress.animation ||
-               tipoAnimazione.Equals(TipoAnimazione.Rilascia) && elemento.rotazione.onRelease.animation ||
-               tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.rotazione.onCancel.animation ||
-               tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.rotazione.onActivate.animation ||
-               tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.rotazione.onDeactivate.animation)
-               ) StartCoroutine(pmR.animation.Do(elemento.gameObject, rotazioneDaImpostareDalluogo, runtimeFattoreMoltiplicazione));
+               (tipoAnimazione.Equals(TipoAnimazione.Premi) && elemento.rotazione.onPress.curva != null ||
+               tipoAnimazione.Equals(TipoAnimazione.Rilascia) && elemento.rotazione.onRelease.curva != null ||
+               tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.rotazione.onCancel.curva != null ||
+               tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.rotazione.onActivate.curva != null ||
+               tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.rotazione.onDeactivate.curva != null)
+               ) StartCoroutine(AnimaRotazione(elemento.gameObject, rotazioneDaImpostareDalluogo, runtimeFattoreMoltiplicazione));
             #endregion
 
             #region COLORE
             if (elemento.COLORE &&
-               (tipoAnimazione.Equals(TipoAnimazione.Premi) && elemento.colore.onPress.animation ||
-               tipoAnimazione.Equals(TipoAnimazione.Rilascia) && elemento.colore.onRelease.animation ||
-               tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.colore.onCancel.animation ||
-               tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.colore.onActivate.animation ||
-               tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.colore.onDeactivate.animation)
-               ) StartCoroutine(pmC.animation.Do(elemento.graphic, coloreDaImpostareDalluogo, elemento.graphic ? elemento.graphic.color : Color.black, runtimeFattoreMoltiplicazione));
+               (tipoAnimazione.Equals(TipoAnimazione.Premi) && elemento.colore.onPress.curva != null ||
+               tipoAnimazione.Equals(TipoAnimazione.Rilascia) && elemento.colore.onRelease.curva != null ||
+               tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.colore.onCancel.curva != null ||
+               tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.colore.onActivate.curva != null ||
+               tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.colore.onDeactivate.curva != null)
+               ) StartCoroutine(AnimaColore(elemento.graphic, coloreDaImpostareDalluogo, elemento.graphic ? elemento.graphic.color : Color.black, runtimeFattoreMoltiplicazione));
             #endregion
 
         });
+    }
+
+    /// <summary>
+    /// Brings the scale from its current value to the target in durata seconds (at once when durata is 0).
+    /// </summary>
+    private System.Collections.IEnumerator AnimaScala(GameObject oggetto, Vector3 scala, float durata, RectTransform rectTransform, Vector3 scalaIniziale, bool usaRectTransform)
+    {
+        Transform bersaglio = usaRectTransform && rectTransform != null ? rectTransform : oggetto.transform;
+        Vector3 partenza = bersaglio.localScale;
+        for (float tempo = 0; tempo < durata; tempo += Time.deltaTime)
+        {
+            bersaglio.localScale = Vector3.Lerp(partenza, scala, tempo / durata);
+            yield return null;
+        }
+        bersaglio.localScale = scala;
+    }
+
+    private System.Collections.IEnumerator AnimaMovimento(GameObject oggetto, Vector3 posizione, float durata)
+    {
+        Vector3 partenza = oggetto.transform.localPosition;
+        for (float tempo = 0; tempo < durata; tempo += Time.deltaTime)
+        {
+            oggetto.transform.localPosition = Vector3.Lerp(partenza, posizione, tempo / durata);
+            yield return null;
+        }
+        oggetto.transform.localPosition = posizione;
+    }
+
+    private System.Collections.IEnumerator AnimaRotazione(GameObject oggetto, Vector3 rotazione, float durata)
+    {
+        Vector3 partenza = oggetto.transform.localEulerAngles;
+        for (float tempo = 0; tempo < durata; tempo += Time.deltaTime)
+        {
+            oggetto.transform.localEulerAngles = Vector3.Lerp(partenza, rotazione, tempo / durata);
+            yield return null;
+        }
+        oggetto.transform.localEulerAngles = rotazione;
+    }
+
+    private System.Collections.IEnumerator AnimaColore(Graphic graphic, Color colore, Color partenza, float durata)
+    {
+        if (graphic == null) yield break;
+        for (float tempo = 0; tempo < durata; tempo += Time.deltaTime)
+        {
+            graphic.color = Color.Lerp(partenza, colore, tempo / durata);
+            yield return null;
+        }
+        graphic.color = colore;
     }
 
     #endregion
@@ -1134,6 +1187,8 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
         if (attivo) return;
 
         attivo = true;
+        Suona(Suono.TipoSuono.OnActivate);
+        if (callback != null) { callback.onAttiva?.Invoke(); }
         Anima(TipoAnimazione.Attiva, animazioneIstantantea);
     }
     public void Attiva() { Attiva(false); }
@@ -1148,6 +1203,8 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
         if (!attivo) return;
 
         attivo = false;
+        Suona(Suono.TipoSuono.OnDeactivate);
+        if (callback != null) { callback.onDisattiva?.Invoke(); }
         Anima(TipoAnimazione.Disattiva, animazioneIstantantea);
     }
     public void Disattiva() { Disattiva(false); }

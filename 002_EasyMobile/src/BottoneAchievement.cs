@@ -5,4 +5,11 @@ using UnityEngine;
 /// </summary>
 public class BottoneAchievement : MonoBehaviour
 {
+    /// <summary>
+    /// Opens the game service's achievements view (wired to the button's tap).
+    /// </summary>
+    public void Apri()
+    {
+        EasyMobile.GameServices.ShowAchievementsUI();
+    }
 }

@@ -12,4 +12,13 @@ public class Camera2dController : MonoBehaviour
 
     public Transform transformCamera;
     public Giocatore giocatore;
+
+    private void LateUpdate()
+    {
+        // L'inclinazione va da zero alla massima man mano che il giocatore sale verso la coordinata.
+        float inclinazione = Mathf.Lerp(0f, inclinazioneMassima, giocatore.posizioneAttuale.y / coordinataInclinazioneMassima);
+
+        Quaternion rotazione = Quaternion.Euler(inclinazione, 0f, 0f);
+        transformCamera.localRotation = Quaternion.Slerp(transformCamera.localRotation, rotazione, velocitaLerp * Time.deltaTime);
+    }
 }

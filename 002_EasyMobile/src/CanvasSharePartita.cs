@@ -27,4 +27,16 @@ public class CanvasSharePartita : MonoBehaviour
 
     [SerializeField]
     private bool inspector_bottone_35;
+
+    /// <summary>
+    /// Fills the image to share: mode icon, title, score (levels in story, metres otherwise) and date badge.
+    /// </summary>
+    public void Imposta(Modalita modalita, string titolo, int punteggio)
+    {
+        icona.sprite = modalita == Modalita.Arcade ? iconaArcade : modalita == Modalita.Race ? iconaRace : iconaStoria;
+        scrittaTitolo.text = ombraScrittaTitolo.text = titolo;
+        StringaTradotta unita = modalita == Modalita.Arcade || modalita == Modalita.Race ? stringaMetri : stringaLivello;
+        scrittaPunteggio.text = ombraScrittaPunteggio.text = unita.GetStringaTradotta() + " " + punteggio;
+        bollinoData.Imposta();
+    }
 }

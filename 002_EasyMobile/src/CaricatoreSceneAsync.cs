@@ -31,11 +31,27 @@ public class CaricatoreSceneAsync
         else callbackFallimento?.Invoke();
     }
 
+    public CaricatoreSceneAsync() { }
+
+    /// <summary>
+    /// Follows a load the caller has already started, on the caller's coroutines.
+    /// </summary>
+    public CaricatoreSceneAsync(MonoBehaviour chiamante, AsyncOperation operazioneAsincrona, bool attivaScenaAlCompletamento = false, Action callbackOnCaricata = null, Action<float> callbackOnUpdate = null)
+    {
+        this.operazioneAsincrona = operazioneAsincrona;
+        chiamante.StartCoroutine(CoroutineAttendiCaricamento(attivaScenaAlCompletamento, callbackOnCaricata, callbackOnUpdate));
+    }
+
     public IEnumerator CoroutineCaricaScenaAsync(string nomeScena, bool attivaScenaAlCompletamento = false, bool additiva = false, Action callbackOnCaricata = null, Action<float> callbackOnUpdate = null)
+    {
+        operazioneAsincrona = SceneManager.LoadSceneAsync(nomeScena, additiva ? LoadSceneMode.Additive : LoadSceneMode.Single);
+        yield return CoroutineAttendiCaricamento(attivaScenaAlCompletamento, callbackOnCaricata, callbackOnUpdate);
+    }
+
+    private IEnumerator CoroutineAttendiCaricamento(bool attivaScenaAlCompletamento, Action callbackOnCaricata, Action<float> callbackOnUpdate)
     {
         scenaCaricata = false;
         progresso = 0;
-        operazioneAsincrona = SceneManager.LoadSceneAsync(nomeScena, additiva ? LoadSceneMode.Additive : LoadSceneMode.Single);
         operazioneAsincrona.allowSceneActivation = attivaScenaAlCompletamento;
 
         // With activation held back, Unity stops progress at 0.9 until activation, so waiting for

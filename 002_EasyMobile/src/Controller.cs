@@ -25,6 +25,7 @@ public class Controller : SingletonIstanziabile<Controller>
     [SerializeField] private bool inspector_header_131;
     public int accensioniMinimePerValutazione;
     public int livelloStoriaMinimoPerValutazione;
+    public Modale modaleValutazione;
 
     [VELTEREL.HeaderStackable('-', 1, 0, "Ad")]
     [SerializeField] private bool inspector_header_13124;
@@ -106,6 +107,12 @@ public class Controller : SingletonIstanziabile<Controller>
     {
         Application.targetFrameRate = 60;
 
+        // The save written by the last run is read back before the debug settings and the
+        // services are applied to it.
+        this.listaLivelli = Risorse.PrendiTuttiLivelli();
+        this.CaricaSalvataggioLocale();
+        this.ApplicaImpostazioni();
+
         //Povero ma potente
         if (this.IsPlayMode()) MasterAudio.PlaySound("Intro");
 
@@ -127,7 +134,7 @@ public class Controller : SingletonIstanziabile<Controller>
         // story selection menu.
         if (this.impostazioniDebug.saltaIntroAStoria)
         {
-            CaricaLivelloInRam(Livello.Livello_1_1.ToString());
+            CaricaLivelloInRam("Livello_1_1");
         }
         else
         {
@@ -145,6 +152,11 @@ public class Controller : SingletonIstanziabile<Controller>
     private bool IsPlayMode()
     {
         return Application.isPlaying;
+    }
+
+    private void Update()
+    {
+        AumentaTimerAd(Time.deltaTime);
     }
 
     /// <summary>
@@ -169,7 +181,7 @@ public class Controller : SingletonIstanziabile<Controller>
         {
             if (this.isInterstitialAdReady)
             {
-                this.adManager.ShowInterstitialAd();
+                this.adManager.ShowAd();
                 this.timerInterstitialAd = 0;
             }
         }
@@ -195,22 +207,22 @@ public class Controller : SingletonIstanziabile<Controller>
 
     public void EntraLoader()
     {
-        this.loader.Entra();
+        this.loader.AppariLoader();
     }
 
     public void EsciLoader()
     {
-        this.loader.Esci();
+        this.loader.ScompariLoader();
     }
 
     public void EntraSpinner()
     {
-        this.spinner.ChiamaTransizione("SpinnerEntra");
+        this.spinner.Appari();
     }
 
     public void EsciSpinner()
     {
-        this.spinner.ChiamaTransizione("SpinnerEsci");
+        this.spinner.Scompari();
     }
 
     private void ToastDiProva()
@@ -223,26 +235,26 @@ public class Controller : SingletonIstanziabile<Controller>
     /// </summary>
     public void Toast(DatiToast datiToast, float durataToast = 3, TipoToast? tipoToast = null)
     {
-        Animazione animToast = this.poolToast.Prendi();
+        GameObject animToast = this.poolToast.GetItemDisponibile();
 
         if (tipoToast == null) tipoToast = TipoToast.Alto;
 
-        animToast.GetComponent<Toast>().Init(datiToast, durataToast, (TipoToast)tipoToast);
+        animToast.GetComponent<Toast>().Inizializza(datiToast, (TipoToast)tipoToast, this, durataToast);
     }
 
     /// <summary>
-    /// Does not remove toasts directly. It flags every active one to expire, so each toast runs its
+    /// Does not remove toasts directly. It asks every active one to leave, so each toast runs its
     /// own exit.
     /// </summary>
     public void TogliToastAttivi()
     {
-        if (this.poolToast.listaSpiritiAttivi.Count <= 0) return;
+        if (this.poolToast.oggettiPool.Length <= 0) return;
 
-        for (int i = 0; i < this.poolToast.listaSpiritiAttivi.Count; i++)
+        for (int i = 0; i < this.poolToast.oggettiPool.Length; i++)
         {
-            Toast toastDaTogliere = this.poolToast.listaSpiritiAttivi[i].GetComponent<Toast>();
+            Toast toastDaTogliere = this.poolToast.oggettiPool[i].GetComponent<Toast>();
 
-            toastDaTogliere.faiScadereIlToast = true;
+            if (toastDaTogliere.isAttivo) toastDaTogliere.Scompari();
         }
     }
 
@@ -276,7 +288,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
     public void CaricaLivelloInRam(string nomeLivello)
     {
-        CaricaLivello(nomeLivello, Modalita.Storia);
+        CaricaLivello(nomeLivello, Modalita.Story);
     }
 
     /// <summary>
@@ -297,7 +309,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
         // Sounds attached to this object are stopped so they do not carry over into the next
         // scene.
-        MasterAudio.StopAllSoundsOfTransform(Controller.main.transform);
+        MasterAudio.StopAllSoundsOfTransform(Controller.Instance.transform);
 
         this.controllerMenu.CambiaScena("Spostamento", new object[] { nomeLivello, null });
     }
@@ -343,25 +355,27 @@ public class Controller : SingletonIstanziabile<Controller>
         // list sizes are refreshed after the debug edits.
         this.Carica(salvataggio);
 
-        if (imp.saltaInizializzazioneServizi) this.InizializzaManager();
-        if (imp.saltaCaricamentoCloud) this.CaricaTuttiPunteggiOnline();
+        if (!imp.saltaInizializzazioneServizi) this.InizializzaManager();
+        if (!imp.saltaCaricamentoCloud) this.CaricaTuttiPunteggiOnline();
 
-        SavesManager.main.Salva();
+        SaveManager.Salva(this.nomeSalvataggio, this.salvataggio);
     }
 
     /// <summary>
     /// A result equal to the old record also counts as a new record. The arcade score is reported
     /// online even when no record was set.
     /// </summary>
-    public RisultatoArcade NuovoPunteggioArcade(int metriPercorsi)
+    public RisultatiArcade NuovoPunteggioArcade(int metriPercorsi)
     {
-        RisultatoArcade risultatoArcade = new RisultatoArcade();
+        RisultatiArcade risultatoArcade = new RisultatiArcade();
 
         SalvataggioClimbTheLadder salvataggio = this.salvataggio;
 
-        risultatoArcade.recordInfranto = !(metriPercorsi < salvataggio.recordArcade);
+        risultatoArcade.risultato = !(metriPercorsi < salvataggio.recordArcade) ? RisultatoArcade.NewRecord : RisultatoArcade.Normal;
+        risultatoArcade.metriPercorsi = metriPercorsi;
+        risultatoArcade.recordAttuale = salvataggio.recordArcade;
 
-        if (risultatoArcade.recordInfranto)
+        if (risultatoArcade.risultato == RisultatoArcade.NewRecord)
         {
             salvataggio.recordArcade = metriPercorsi;
             this.Salva();
@@ -378,7 +392,7 @@ public class Controller : SingletonIstanziabile<Controller>
     /// </summary>
     public int GetNumeroLivello(Livello livello, bool parteDaZero = false)
     {
-        string nomeLivello = livello.ToString();
+        string nomeLivello = livello.name;
 
         string numeroLivello = nomeLivello.Replace("Livello_", "");
 
@@ -386,9 +400,9 @@ public class Controller : SingletonIstanziabile<Controller>
         //Esempio: Livello_1_2 -> 1.2
         for (int i = 0; i < numeroLivello.Length; i++)
         {
-            int numero = numeroLivello[i];
+            char numero = numeroLivello[i];
 
-            if (int.TryParse(numero.ToString(), out int risultato) || i == 1)
+            if (int.TryParse(numero.ToString(), out int risultato))
             {
                 //Sono numeri interi
             }
@@ -409,7 +423,7 @@ public class Controller : SingletonIstanziabile<Controller>
             //devo incrementarlo in 1.X
             if (nomeLivello[0] == '0')
             {
-                nomeLivello = nomeLivello.Replace('0', '1');
+                nomeLivello = "1" + nomeLivello.Substring(1);
             }
         }
 
@@ -426,7 +440,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
         int indexLivello = GetNumeroLivello(livello);
 
-        if (this.modalita != Modalita.Storia) indexLivello = 0;
+        if (this.modalita != Modalita.Story) indexLivello = 0;
 
         if (indexLivello > salvataggio.listaProgressoLivelli.Length - 1)
         {
@@ -446,9 +460,9 @@ public class Controller : SingletonIstanziabile<Controller>
         }
 
         // Stars only ever go up. A worse replay never lowers the best result.
-        if (stelle > salvataggio.listaProgressoLivelli[indexLivello].stelle)
+        if (stelle > salvataggio.listaProgressoLivelli[indexLivello].stelline)
         {
-            salvataggio.listaProgressoLivelli[indexLivello].stelle = stelle;
+            salvataggio.listaProgressoLivelli[indexLivello].stelline = stelle;
         }
 
         // The reward hand is granted on any run with stars. Granting an owned hand again only sets
@@ -488,7 +502,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
         switch (modalita)
         {
-            case Modalita.Storia:
+            case Modalita.Story:
                 salvataggio.tempoModalitaStoria += tempoDaAggiungere;
                 break;
             case Modalita.Arcade:
@@ -511,7 +525,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
         int indexLivello = this.GetNumeroLivello(livello);
 
-        salvataggio.listaProgressoLivelli[indexLivello].morti += 1;
+        salvataggio.listaProgressoLivelli[indexLivello].numeroMorti += 1;
 
         this.Salva();
     }
@@ -535,10 +549,12 @@ public class Controller : SingletonIstanziabile<Controller>
     /// </summary>
     public void Salva(bool salvaAncheInCloud = true)
     {
-        this.salvataggio.timeStampSalvataggio = (uint)Math.Round(DateTime.UtcNow.GetTimestampMillisecondi() / 1000f, 0);
+        this.salvataggio.timeStampSalvataggio = (uint)Math.Round(DateTime.UtcNow.GetTimestampMillisecondi() / 1000d, 0);
 
         if (this.salvataggioCriptato)
         {
+            this.ConvertiSalvataggioInBytes();
+            File.WriteAllBytes(Application.persistentDataPath + "/" + this.nomeSalvataggio + ".json", this.salvataggioInBytes);
         }
         else
         {
@@ -697,6 +713,31 @@ public class Controller : SingletonIstanziabile<Controller>
     }
 
     /// <summary>
+    /// Reads back the local file that Salva writes, in the form salvataggioCriptato sets, and hands
+    /// it to Carica. With no file the save held by the scene stays.
+    /// </summary>
+    public void CaricaSalvataggioLocale()
+    {
+        string percorsoSalvataggio = Application.persistentDataPath + "/" + this.nomeSalvataggio + ".json";
+
+        if (!File.Exists(percorsoSalvataggio)) return;
+
+        if (this.salvataggioCriptato)
+        {
+            this.salvataggioInBytes = File.ReadAllBytes(percorsoSalvataggio);
+            this.salvataggioInJSON = EncryptionHelper.Decrypt(this.salvataggioInBytes, "SAVE_ENCRYPTION_KEY_PLACEHOLDER");
+        }
+        else
+        {
+            this.salvataggioInJSON = File.ReadAllText(percorsoSalvataggio);
+        }
+
+        Debug.Log("Salvataggio locale caricato: " + percorsoSalvataggio);
+
+        this.Carica(JsonUtility.FromJson<SalvataggioClimbTheLadder>(this.salvataggioInJSON));
+    }
+
+    /// <summary>
     /// Uploads happen only in play mode and only after game services are initialized. Otherwise the
     /// local file is the only copy written.
     /// </summary>
@@ -721,7 +762,11 @@ public class Controller : SingletonIstanziabile<Controller>
         // The upload is sent one frame later.
         yield return null;
 
-        GameServices.SaveGame(this.nomeSalvataggioCloud, Encoding.UTF8.GetBytes(salvataggioInJSON), SalvataggioInCloudCompletato);
+        this.easyMobile.ApriSalvataggioCloud(this.nomeSalvataggioCloud, (salvataggioAperto, errore) =>
+        {
+            if (string.IsNullOrEmpty(errore)) this.easyMobile.ScriviSalvataggioCloud(salvataggioAperto, Encoding.UTF8.GetBytes(salvataggioInJSON), SalvataggioInCloudCompletato);
+            else SalvataggioInCloudCompletato(salvataggioAperto, errore);
+        });
     }
 
     /// <summary>
@@ -736,7 +781,7 @@ public class Controller : SingletonIstanziabile<Controller>
             if (this.IsPlayMode()) Debug.Log("Salvataggio in cloud finito!");
 
             //Dico il progresso di achievement "Indomabile salvando online"
-            ProEasyMobile.GetUnlockedAchievement(0, 0, 1);
+            this.easyMobile.AumentaProgressoAchievement("Indomabile", 1);
         }
         else
         {
@@ -751,9 +796,9 @@ public class Controller : SingletonIstanziabile<Controller>
     {
         for (int i = 0; i < this.quantitaDiamondPacks.Length; i++)
         {
-            if (this.quantitaDiamondPacks[i].tipoPack == pack)
+            if (this.quantitaDiamondPacks[i].tipo == pack)
             {
-                return this.quantitaDiamondPacks[i].quantitaDiamanti;
+                return this.quantitaDiamondPacks[i].quantita;
             }
         }
 
@@ -799,6 +844,15 @@ public class Controller : SingletonIstanziabile<Controller>
 
         this.Salva();
     }
+
+    /// <summary>
+    /// ID dei prodotti IAP del black market, gli stessi della lista di IAPManager.
+    /// </summary>
+    public static string IAPStringDiamanti_1() { return "diamanti_tiny"; }
+    public static string IAPStringDiamanti_2() { return "diamanti_medium"; }
+    public static string IAPStringDiamanti_3() { return "diamanti_large"; }
+    public static string IAPStringDiamanti_4() { return "diamanti_huge"; }
+    public static string IAPStringRemoveAds() { return "rimuovi_ads"; }
 
     public void CompraRimuoviAd()
     {
@@ -855,9 +909,9 @@ public class Controller : SingletonIstanziabile<Controller>
 
         if (accensioni >= accensioniMinime && salvataggio.PrendiLivelloDaGiocare() >= livelloStoriaMinimo)
         {
-            IntercettatoreUi.main.ApriIngamePopUp("Atej uspela zbierať?",
-                "Ak sa vám táto hra páči, ohodnoťte ju.\n<b>Dosť to pomôže a je to rýchle.</b>",
-                IngamePopUp.OpzioniPopUp.PopUpRating);
+            this.modaleValutazione.scrittaTitolo.text = "Atej uspela zbierať?";
+            this.modaleValutazione.scrittaSottotitolo.text = "Ak sa vám táto hra páči, ohodnoťte ju.\n<b>Dosť to pomôže a je to rýchle.</b>";
+            this.modaleValutazione.Apri();
         }
 
         salvataggio.valutazioneChiesta = true;
@@ -876,7 +930,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
         if (this.impostazioniDebug.mostraAdAlloStartUpAltrimentiVaiSubito)
         {
-            ad.ShowRewardedAd();
+            ad.ShowRewardedAd(callbackSuccesso, callbackFallimento);
         }
         else
         {
@@ -886,12 +940,12 @@ public class Controller : SingletonIstanziabile<Controller>
 
     public void ShowAd()
     {
-        this.adManager.Show();
+        this.adManager.ShowAd();
     }
 
     public void OnApplicationQuit()
     {
-        EsceDalGioco.Invoke();
+        this.Salva();
     }
 
     [Serializable]
@@ -939,6 +993,12 @@ public class Controller : SingletonIstanziabile<Controller>
         public bool pubblicitaRimosse;
 
         public bool valutazioneChiesta;
+
+        public bool downSalvato;
+
+        public string IDDownload;
+
+        public int downloadsTotali;
 
         public ProgressoDailyReward dailyReward;
 
@@ -989,15 +1049,16 @@ public class Controller : SingletonIstanziabile<Controller>
 
                     // An empty list is rebuilt at full length with tolteTutteLeStelle set on every
                     // entry, so the diff below is then 0.
-                    this.listaProgressoLivelli = new ProgressoLivello[Controller.main.listaLivelli.Length];
+                    this.listaProgressoLivelli = new ProgressoLivello[Controller.Instance.listaLivelli.Length];
 
                     for (int i = 0; i < this.listaProgressoLivelli.Length; i++)
                     {
+                        this.listaProgressoLivelli[i] = new ProgressoLivello();
                         this.listaProgressoLivelli[i].tolteTutteLeStelle = true;
                     }
                 }
 
-                int diff = Controller.main.listaLivelli.Length - this.listaProgressoLivelli.Length;
+                int diff = Controller.Instance.listaLivelli.Length - this.listaProgressoLivelli.Length;
 
                 Debug.Log("Differenza: " + diff);
 
@@ -1009,21 +1070,21 @@ public class Controller : SingletonIstanziabile<Controller>
 
                     this.listaProgressoLivelli = new ProgressoLivello[copiaListaProgressoLivelli.Length + diff];
 
-                    for (int i = 0; i < copiaListaProgressoLivelli.Length; i++)
+                    for (int i = 0; i < this.listaProgressoLivelli.Length; i++)
                     {
-                        this.listaProgressoLivelli[i] = copiaListaProgressoLivelli[i];
+                        this.listaProgressoLivelli[i] = i < copiaListaProgressoLivelli.Length ? copiaListaProgressoLivelli[i] : new ProgressoLivello();
                     }
                 }
 
                 // Slot 0 with zero deaths is treated as uninitialized. It is replaced with three
                 // stars and done, and any other values in it are dropped.
-                if (this.listaProgressoLivelli[0].morti == 0)
+                if (this.listaProgressoLivelli[0].numeroMorti == 0)
                 {
                     Debug.LogWarning("La lita progresso livelli del salvataggio non aveva inizializzato il tutorial, quindi lo inizializzo adesso");
 
                     this.listaProgressoLivelli[0] = new ProgressoLivello()
                     {
-                        stelle = 3,
+                        stelline = 3,
 
                         isDone = true
                     };
@@ -1043,7 +1104,7 @@ public class Controller : SingletonIstanziabile<Controller>
                     Debug.LogWarning("Lista progresso achievement vuota!");
                 }
 
-                int diff = Controller.main.achievementManager.generaLista.Count - this.listaProgressoAchievement.Length;
+                int diff = Controller.Instance.achievementManager.listaAchievement.Length - this.listaProgressoAchievement.Length;
 
                 Debug.Log("Differenza: " + diff);
 
@@ -1215,13 +1276,13 @@ public class Controller : SingletonIstanziabile<Controller>
             {
                 ProgressoLivello item = this.listaProgressoLivelli[i];
 
-                if (item.stelle == 4)
+                if (item.stelline == 4)
                 {
                     if (includiPerfect) stelleTotali += 1;
                 }
                 else
                 {
-                    stelleTotali += this.listaProgressoLivelli[i].stelle;
+                    stelleTotali += this.listaProgressoLivelli[i].stelline;
                 }
             }
 
@@ -1261,7 +1322,7 @@ public class Controller : SingletonIstanziabile<Controller>
                 this.listaProgressoLivelli[i].isDone = true;
             }
 
-            Controller.main.Toast(Controller.main.toastDiProva);
+            Controller.Instance.Toast(Controller.Instance.toastDiProva);
         }
 
         public void BloccaTuttiLivelli()
@@ -1276,7 +1337,7 @@ public class Controller : SingletonIstanziabile<Controller>
                 this.listaProgressoLivelli[i].isDone = false;
             }
 
-            Controller.main.Toast(Controller.main.toastDiProva);
+            Controller.Instance.Toast(Controller.Instance.toastDiProva);
         }
     }
 

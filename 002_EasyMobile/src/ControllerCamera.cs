@@ -117,6 +117,8 @@ public class ControllerCamera : MonoBehaviour
 		// the camera can jump at the end.
 		transform.position = new Vector3(0f, rotazioneVelocitaMassima.position.y, 0f) + offsetIniziale;
 
+		isInPanoramica = false;
+
 		if (callbackPanoramicaCompletata != null)
 			callbackPanoramicaCompletata();
 	}
@@ -126,6 +128,24 @@ public class ControllerCamera : MonoBehaviour
 	{
 		// Non procedere se non inizializzata
 		if (!inizializzata) return;
+
+		// Durante la panoramica la posizione la scrive la coroutine
+		if (isInPanoramica) return;
+
+		// Segue il giocatore con l'offset iniziale, solo oltre la soglia minima
+		Vector3 destinazione = giocatore.posizioneAttuale + offsetIniziale;
+
+		if (Vector3.Distance(transform.position, destinazione) > sogliaDistanzaMinimaLerp)
+			transform.position = Vector3.Lerp(transform.position, destinazione, velocitaLerpMovimento * Time.deltaTime);
+
+		// Lo shake della combo cresce con la velocità del giocatore
+		velocitaNormalizzata = Mathf.Clamp01(giocatore.velocita / giocatore.velocitaMassima);
+	}
+
+	// Scossa a ogni passo in rage mode e all'uscita da essa
+	public void FXStep()
+	{
+		shakerCombo.OneShot(shakeMassimoCombo * velocitaNormalizzata);
 	}
 
 	// Morte
@@ -156,7 +176,7 @@ public class ControllerCamera : MonoBehaviour
 	// Shake al morire
 	public void Shake()
 	{
-		shaker.ShakePosition();
+		shaker.OneShot();
 	}
 
 	public void EntraTeletrasporto()
@@ -164,11 +184,11 @@ public class ControllerCamera : MonoBehaviour
 		particelleBucoNero.gameObject.SetActive(true);
 		particelleBucoNero.Play();
 
-		faderTeletrasporto.TransizioneEntrata();
+		faderTeletrasporto.Appari();
 	}
 
 	public void EsciTeletrasporto()
 	{
-		faderTeletrasporto.TransizioneUscita();
+		faderTeletrasporto.Scompari();
 	}
 }

@@ -1,5 +1,206 @@
+using System.Collections;
 using UnityEngine;
 
+/// <summary>
+/// Controller of the running level: builds the rungs from the Livello, starts the countdown, follows the
+/// player to the top or to a death and the respawn at the checkpoint, and writes the stars into the save.
+/// </summary>
 public class ControllerLivello : MonoBehaviour
 {
+    [Header("Livello")]
+    public Livello livello;
+    public Ambientazione ambientazioneDaUsare;
+    public Piolo prefabPiolo;
+    public Transform contenitorePioli;
+    [Tooltip("Altezza del primo piolo sopra il piano")]
+    public float altezzaBase;
+    [Tooltip("Altezza del primo piolo nel mondo")]
+    public float altezzaVeraBase;
+    [ReadOnly] public Piolo[] pioli;
+
+    [Header("Riferimenti")]
+    public Giocatore giocatore;
+    public TimerCooldown timerCooldown;
+    public Interfaccia interfaccia;
+    public MenuPostStory menuPostStory;
+    public OrologioDaPolso orologio;
+
+    [Header("Batteria")]
+    public Renderer batteria;
+    public Color coloreCaricaDiDefault = Color.white;
+    public Color coloreCambioCaricaComboCompletata = Color.green;
+    public Color coloreCambioCaricaComboInterrotta = Color.red;
+    public Color coloreCambioCaricaRageMode = Color.yellow;
+
+    [Header("Checkpoint")]
+    [ReadOnly] public Piolo spawnPiolo;
+    [ReadOnly] public Piolo checkpointAttuale;
+    [ReadOnly] public Vector3 posizioneSpawnMani;
+    public float tempoPrimaDiRinascere = 1.5f;
+
+    [Header("Stato")]
+    [ReadOnly] public bool partitaIniziata;
+    [ReadOnly] public bool modalitaBarra;
+    [ReadOnly] public bool passaAStoryProssimoLivello;
+    [ReadOnly] public bool punteggioStory;
+    [ReadOnly] public bool livelloNuovo;
+    [ReadOnly] public int idLivello;
+    [ReadOnly] public int morti;
+    [ReadOnly] public float tempoPartita;
+
+    /// <summary>
+    /// Posizione del piolo di indice dato: i pioli salgono di Costanti.distanzaPioliY a partire dall'altezza base.
+    /// </summary>
+    public static Vector3 GetPosizionePiolo(int indice, float altezzaBase)
+    {
+        return new Vector3(0f, altezzaBase + indice * Costanti.distanzaPioliY, 0f);
+    }
+
+    /// <summary>
+    /// Altezza del piano sotto la coordinata x: il piano della scala è piatto, a zero.
+    /// </summary>
+    public static float GetAltezzaPiano(float x)
+    {
+        return 0f;
+    }
+
+    private void Start()
+    {
+        if (livello == null) livello = Controller.Instance.livelloDaCaricare;
+
+        ambientazioneDaUsare = livello.ambientazione;
+        idLivello = Controller.Instance.GetNumeroLivello(livello);
+
+        CreaPioli();
+
+        giocatore.controllerLivello = this;
+        giocatore.mosseConsentite = livello.mosseConsentite;
+        giocatore.SetCanTap(false);
+
+        StartCoroutine(giocatore.Inizializza());
+
+        CambiaColoreBatteria(coloreCaricaDiDefault);
+
+        timerCooldown.controllerLivello = this;
+        timerCooldown.IniziaCooldown();
+    }
+
+    /// <summary>
+    /// Un piolo per ogni elemento della mappa del livello; il primo è lo spawn e il primo checkpoint.
+    /// </summary>
+    private void CreaPioli()
+    {
+        pioli = new Piolo[livello.mappa.Length];
+
+        for (int i = 0; i < livello.mappa.Length; i++)
+        {
+            Piolo piolo = Instantiate(prefabPiolo, GetPosizionePiolo(i, altezzaVeraBase), Quaternion.identity, contenitorePioli);
+            piolo.name = "Piolo_" + i;
+            piolo.Inizializza(this, livello.mappa[i]);
+            pioli[i] = piolo;
+        }
+
+        spawnPiolo = pioli[0];
+        checkpointAttuale = spawnPiolo;
+        posizioneSpawnMani = spawnPiolo.transform.position;
+    }
+
+    /// <summary>
+    /// Chiamato dal conto alla rovescia: il giocatore può toccare.
+    /// </summary>
+    public void IniziaPartita()
+    {
+        partitaIniziata = true;
+        giocatore.SetCanTap(true);
+    }
+
+    private void Update()
+    {
+        if (!partitaIniziata) return;
+
+        tempoPartita += Time.deltaTime;
+
+        // Un piolo superato dal centro delle mani diventa il checkpoint.
+        foreach (Piolo piolo in pioli)
+        {
+            if (piolo.transform.position.y > checkpointAttuale.transform.position.y && giocatore.posizioneAttuale.y >= piolo.transform.position.y)
+            {
+                checkpointAttuale = piolo;
+                posizioneSpawnMani = piolo.transform.position;
+            }
+        }
+
+        if (giocatore.isMorto)
+        {
+            StartCoroutine(MorteCoroutine());
+        }
+        else if (giocatore.posizioneAttuale.y >= pioli[pioli.Length - 1].transform.position.y)
+        {
+            Vittoria();
+        }
+    }
+
+    private IEnumerator MorteCoroutine()
+    {
+        partitaIniziata = false;
+
+        morti++;
+        Controller.Instance.AumentaMortiProgressoLivello(livello);
+
+        giocatore.controllerCamera.Muori();
+
+        yield return new WaitForSeconds(tempoPrimaDiRinascere);
+
+        giocatore.Rinasci();
+        giocatore.controllerCamera.Rinasci();
+
+        timerCooldown.IniziaCooldown();
+    }
+
+    public void Vittoria()
+    {
+        partitaIniziata = false;
+
+        giocatore.CompletaCombo(true, true, true);
+        giocatore.Vittoria();
+
+        int stelle = TrovaStelleStory();
+        passaAStoryProssimoLivello = stelle > 0;
+        livelloNuovo = !Controller.Instance.salvataggio.listaProgressoLivelli[idLivello].isDone;
+
+        Controller.Instance.SalvaProgressoLivello(livello, stelle);
+        Controller.Instance.AggiungiTempoDiGioco(tempoPartita, Modalita.Story);
+
+        interfaccia.bloccoGioco.SetActive(false);
+        interfaccia.bloccoPostGioco.SetActive(true);
+        menuPostStory.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Tre stelle senza morti, due con una o due morti, una con più morti; nessuna se il livello non è finito.
+    /// </summary>
+    public int TrovaStelleStory()
+    {
+        if (!giocatore.vinto) return 0;
+
+        if (morti == 0) return 3;
+        if (morti <= 2) return 2;
+        return 1;
+    }
+
+    public void CambiaColoreBatteria(Color colore)
+    {
+        batteria.material.SetColor("_Color", colore);
+    }
+
+    public void OrologioScomparireESpostarSulGiocatore()
+    {
+        orologio.orologio.SetActive(false);
+        orologio.transform.position = giocatore.posizioneAttuale;
+    }
+
+    public void OrologioTornareSulGiocatore()
+    {
+        orologio.orologio.SetActive(true);
+    }
 }

@@ -29,4 +29,13 @@ public static class Costanti
 	public const int comboPerRaggiungereUberMode = 100;
 
 	public const float volumeMassimoMusica = 0.3f;
+
+	/// <summary>
+	/// Tags and child name GestoreMateriali looks up to give each setting's materials to the scene objects.
+	/// </summary>
+	public const string TAG_PROTAGONISTA = "Protagonista";
+
+	public const string TAG_IOSTRUZZO = "Iostruzzo";
+
+	public const string NOME_SFERA = "Sfera";
 }

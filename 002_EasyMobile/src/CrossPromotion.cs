@@ -18,6 +18,11 @@ public class CrossPromotion : MonoBehaviour
     [SerializeField]
     public GiocoMoreGames giocoDaPubblicizzare;
 
+    public void Init()
+    {
+        MostraAppCrossPromotion(Controller.Instance.salvataggio.accensioniTotaliUtente);
+    }
+
     public void MostraAppCrossPromotion(int accensioniGiaFatte = 0)
     {
         //Controllo se il totale di avvii supera il limite necessario a mostrare la app cross promotion
@@ -27,8 +32,9 @@ public class CrossPromotion : MonoBehaviour
             int randomica = UnityEngine.Random.Range(0, listaGiochi.Length);
             giocoDaPubblicizzare = listaGiochi[randomica];
 
-            video.NuovoVideo(giocoDaPubblicizzare.video);
-            scrittaNomeGioco.Aggiorna(giocoDaPubblicizzare.nomeGioco);
+            video.videoPlayer.clip = giocoDaPubblicizzare.videoClip;
+            video.Play();
+            scrittaNomeGioco.SetText(giocoDaPubblicizzare.titoloGioco);
 
             interfaccia.SetActive(true);
         }
@@ -48,11 +54,12 @@ public class CrossPromotion : MonoBehaviour
         Analytics analytics;
         analytics = new Analytics("crossPromotion");
 
-        if (GameManager.main.data.cpMostrate.Value.Length == 1)
-            analytics.PostaEventoTestoBase("mostrata_" + giocoDaPubblicizzare.titolo);
+        if (PlayerPrefs.GetInt(giocoDaPubblicizzare.chiavePlayerPrefs, 0) == 0)
+            analytics.PostaEventoTestoBase("mostrata_" + giocoDaPubblicizzare.titoloGioco);
+        PlayerPrefs.SetInt(giocoDaPubblicizzare.chiavePlayerPrefs, 1);
 
         analytics.TerminaManualmente(true);
 
-        Application.OpenURL(giocoDaPubblicizzare.linkPlayStore);
+        Application.OpenURL(giocoDaPubblicizzare.linkAndroid);
     }
 }

@@ -48,15 +48,14 @@ public class CurvaBezier {
     /// <param name="percentuale"></param>
     /// <returns></returns>
     public Vector3 GetPosizione(float percentuale) {
-        // Both branches read the four transforms, so all of them must be assigned whatever
-        // usaTransform says.
+        // The transforms are read in play mode with usaTransform, the four vectors otherwise.
         if ((Application.isPlaying && usaTransform)) {
             // Nested lerps give the cubic Bézier; at percentuale 0.5 the weights of the four
             // points are 1/8, 3/8, 3/8, 1/8.
             return Vector3.Lerp(Vector3.Lerp(Vector3.Lerp(puntoInizialeTransform.position, manigliaInizialeTransform.position, percentuale), Vector3.Lerp(manigliaInizialeTransform.position, manigliaFinaleTransform.position, percentuale), percentuale), Vector3.Lerp(Vector3.Lerp(manigliaInizialeTransform.position, manigliaFinaleTransform.position, percentuale), Vector3.Lerp(manigliaFinaleTransform.position, puntoFinaleTransform.position, percentuale), percentuale), percentuale);
         }
         else {
-            return Vector3.Lerp(Vector3.Lerp(Vector3.Lerp(puntoInizialeTransform.position, manigliaInizialeTransform.position, percentuale), Vector3.Lerp(manigliaInizialeTransform.position, manigliaFinaleTransform.position, percentuale), percentuale), Vector3.Lerp(Vector3.Lerp(manigliaInizialeTransform.position, manigliaFinaleTransform.position, percentuale), Vector3.Lerp(manigliaFinaleTransform.position, puntoFinaleTransform.position, percentuale), percentuale), percentuale);
+            return Vector3.Lerp(Vector3.Lerp(Vector3.Lerp(puntoIniziale, manigliaIniziale, percentuale), Vector3.Lerp(manigliaIniziale, manigliaFinale, percentuale), percentuale), Vector3.Lerp(Vector3.Lerp(manigliaIniziale, manigliaFinale, percentuale), Vector3.Lerp(manigliaFinale, puntoFinale, percentuale), percentuale), percentuale);
         }
     }
 

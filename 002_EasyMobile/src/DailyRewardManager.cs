@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
-#if DEVELOPMENT_BUILD && UNITY_ANDROID
 using EasyMobile;
-#endif
 
 #if UNITY_EDITOR
 using UnityEditor;
@@ -23,6 +21,8 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
 
     public DatiToast toastDailyReward;
 
+    public Modale modaleDailyReward;
+
     [Header("Stringhe da tradurre")]
     public StringaTradotta stringaTitoloStoria;
     public StringaTradotta stringaSottotitoloStoriaParteUno;
@@ -40,18 +40,33 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
     [SerializeField]
     private int oggiController;
 
+    /// <summary>
+    /// Called by Controller.InizializzaManager once the save is loaded.
+    /// </summary>
+    public void Init()
+    {
+        AggiornaDailyReward();
+    }
+
+    /// <summary>
+    /// On a new day the saved statuses restart and the day's objectives are picked; the reminders
+    /// are then scheduled again.
+    /// </summary>
     public void AggiornaDailyReward()
     {
-        if(Effetti.isPreloadStile2Finito)
+        ProgressoDailyReward progresso = controller.salvataggio.dailyReward;
         {
             oggiController = DateTime.Now.DayOfYear + 365 * DateTime.Now.Year;
 
-            if (Int32.Parse(gameManager.iD.GetVariable("OggiDailyReward").ToString()) != oggiController)
+            if (progresso.oggi != oggiController)
             {
+                progresso.ieri = progresso.oggi;
+                progresso.AzzeraObiettivi();
+
 #if !REMOVE_GENERIC_NO_GUI
                 if (obiettivoArcade.isAttivo)
                 {
-                    if (obiettivoArcade.eventoUno == EventoDailyReward.CompletaArcadeVincendo)
+                    if (obiettivoArcade.eventoUno == EventoDailyReward.PartitaArcadeCompletata)
                     {
                         obiettivoArcade.valoreEventoUno = 3;
                     }
@@ -64,42 +79,10 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
 
                 if (obiettivoRace.isAttivo)
                 {
-                    switch (UnityEngine.Random.Range(0, 8))
-                    {
-
-                        case 0:
-                            obiettivoArcade.modalitaOriginale = Modalita.Vanilla;
-                            break;
-                        case 1:
-                            obiettivoArcade.modalitaOriginale = Modalita.Bimba;
-                            break;
-                        case 2:
-                            obiettivoArcade.modalitaOriginale = Modalita.Dizzy;
-                            break;
-                        case 3:
-                            obiettivoArcade.modalitaOriginale = Modalita.Peter;
-                            break;
-                        case 4:
-                            obiettivoArcade.modalitaOriginale = Modalita.Jerry;
-                            break;
-                        case 5:
-                            obiettivoArcade.modalitaOriginale = Modalita.Sonic;
-                            break;
-                        case 6:
-                            obiettivoArcade.modalitaOriginale = Modalita.Gigi;
-                            break;
-                        case 7:
-                            obiettivoArcade.modalitaOriginale = Modalita.Bender;
-                            break;
-
-
-
-                    }
-
                     switch (UnityEngine.Random.Range(0, 2))
                     {
                         case 0:
-                            obiettivoRace.eventoUno = EventoDailyReward.CompletaCorsaVincendo;
+                            obiettivoRace.eventoUno = EventoDailyReward.CorsaCompletata;
                             obiettivoRace.valoreEventoUno = 5;
                             obiettivoRace.eventoDue = EventoDailyReward.SuperaCorsaArrivandoSecondo;
                             obiettivoRace.valoreEventoDue = 0;
@@ -115,51 +98,29 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
 
             }
 
-            gameManager.iD.SetVariable("OggiDailyReward", oggiController);
+            progresso.oggi = oggiController;
+            controller.Salva();
 
-            NotificationManager.ScheduleTimes.Clear();
+            Notifications.CancelAllPendingLocalNotifications();
 
-            for (int w = 1; w < obiettivoStoria.giorniUnLocco.Count; w++)
+            for (int w = 0; w < obiettivoStoria.giorniUnLocco.Count; w++)
             {
-                NotificationManager.ScheduleNotification(stringaSottotitoloStoriaParteUno.testoTradotto, stringaSottotitoloStoriaParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoStoria.giorniUnLocco[w]), 0);
+                ProgrammaNotifica(stringaSottotitoloStoriaParteUno, stringaSottotitoloStoriaParteDue, obiettivoStoria.giorniUnLocco[w]);
             }
-            for (int w = 1; w < obiettivoArcade.giorniUnLocco.Count; w++)
+            for (int w = 0; w < obiettivoArcade.giorniUnLocco.Count; w++)
             {
-                switch (obiettivoArcade.modalitaOriginale)
-                {
-                    case Modalita.Vanilla:
-                        NotificationManager.ScheduleNotification(stringaSottotitoloArcadeParteUno.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoArcade.giorniUnLocco[w]), 1);
-                        break;
-                    case Modalita.Bimba:
-                        NotificationManager.ScheduleNotification(stringaSottotitoloArcadeParteUno.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoArcade.giorniUnLocco[w]), 2);
-                        break;
-                    case Modalita.Dizzy:
-                        NotificationManager.ScheduleNotification(stringaSottotitoloArcadeParteUno.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoArcade.giorniUnLocco[w]), 3);
-                        break;
-                    case Modalita.Peter:
-                        NotificationManager.ScheduleNotification(stringaSottotitoloArcadeParteUno.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoArcade.giorniUnLocco[w]), 4);
-                        break;
-                    case Modalita.Jerry:
-                        NotificationManager.ScheduleNotification(stringaSottotitoloArcadeParteUno.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoArcade.giorniUnLocco[w]), 5);
-                        break;
-                    case Modalita.Sonic:
-                        NotificationManager.ScheduleNotification(stringaSottotitoloArcadeParteUno.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoArcade.giorniUnLocco[w]), 6);
-                        break;
-                    case Modalita.Gigi:
-                        NotificationManager.ScheduleNotification(stringaSottotitoloArcadeParteUno.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoArcade.giorniUnLocco[w]), 7);
-                        break;
-                    case Modalita.Bender:
-                        NotificationManager.ScheduleNotification(stringaSottotitoloArcadeParteUno.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoArcade.giorniUnLocco[w]), 8);
-                        break;
-                    default:
-                        break;
-                }
+                ProgrammaNotifica(stringaSottotitoloArcadeParteUno, stringaSottotitoloArcadeParteDue, obiettivoArcade.giorniUnLocco[w]);
             }
-            for (int w = 1; w < obiettivoRace.giorniUnLocco.Count; w++)
+            for (int w = 0; w < obiettivoRace.giorniUnLocco.Count; w++)
             {
-                NotificationManager.ScheduleNotification(stringaSottotitoloRace.testoTradotto, stringaSottotitoloArcadeParteDue.testoTradotto, DateTime.Now.AddDays(obiettivoRace.giorniUnLocco[w]), 9);
+                ProgrammaNotifica(stringaSottotitoloRace, stringaSottotitoloArcadeParteDue, obiettivoRace.giorniUnLocco[w]);
             }
         }
+    }
+
+    private void ProgrammaNotifica(StringaTradotta titolo, StringaTradotta testo, int giorniDaOggi)
+    {
+        Notifications.ScheduleLocalNotification(DateTime.Now.AddDays(giorniDaOggi), new NotificationContent() { title = titolo.GetStringaTradotta(), body = testo.GetStringaTradotta() });
     }
 
     public void ControllaDailyReward(EventoDailyReward evento, int valore)
@@ -175,14 +136,14 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
         switch (evento)
         {
 #if !REMOVE_GENERIC_NO_GUI
-            case EventoDailyReward.CompletaArcadeVincendo:
+            case EventoDailyReward.PartitaArcadeCompletata:
                 if (obiettivoArcade.isAttivo && obiettivoArcade.eventoUno == evento && obiettivoArcade.eventoUnoCompletato == false)
                 {
                     obiettivoArcade.eventoUnoCompletato = true;
                 }
                 break;
 #endif 
-            case EventoDailyReward.CompletaCorsaVincendo:
+            case EventoDailyReward.CorsaCompletata:
                 if (obiettivoRace.isAttivo && obiettivoRace.eventoUno == evento && obiettivoRace.eventoUnoCompletato == false)
                 {
                     obiettivoRace.eventoUnoCompletato = true;
@@ -194,7 +155,7 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
                     obiettivoRace.eventoUnoCompletato = true;
                 }
                 break;
-            case EventoDailyReward.CompletaStoriaGold:
+            case EventoDailyReward.LivelloStoriaCompletato:
                 if (obiettivoStoria.isAttivo && obiettivoStoria.eventoUno == evento && obiettivoStoria.eventoUnoCompletato == false)
                 {
                     obiettivoStoria.eventoUnoCompletato = true;
@@ -223,58 +184,53 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
                 break;
                 
         }
+
+        // A mode's diamond can be claimed once all its events are done; the story objective has
+        // only its first event.
+        ProgressoDailyReward progresso = controller.salvataggio.dailyReward;
+        bool pronto = false;
+        if (obiettivoStoria.eventoUnoCompletato && progresso.story == StatoDailyReward.DaFare) { progresso.story = StatoDailyReward.DaRitirareDiamante; pronto = true; }
+        if (obiettivoArcade.eventoUnoCompletato && obiettivoArcade.eventoDueCompletato && progresso.arcade == StatoDailyReward.DaFare) { progresso.arcade = StatoDailyReward.DaRitirareDiamante; pronto = true; }
+        if (obiettivoRace.eventoUnoCompletato && obiettivoRace.eventoDueCompletato && progresso.race == StatoDailyReward.DaFare) { progresso.race = StatoDailyReward.DaRitirareDiamante; pronto = true; }
+        if (pronto)
+        {
+            controller.Salva();
+            controller.Toast(toastDailyReward);
+        }
     }
 
     public void RitiraDiamanteDailyReward(Modalita modalita)
     {
-        Modalita[] modalitaArcade = { Modalita.Vanilla, Modalita.Bimba, Modalita.Dizzy, Modalita.Peter, Modalita.Jerry, Modalita.Sonic, Modalita.Gigi, Modalita.Bender };
+        ProgressoDailyReward progresso = controller.salvataggio.dailyReward;
 
-        obiettivoArcade.hadRitiratoDiamante = true;
+        (modalita.IsStory() ? obiettivoStoria : modalita.IsArcade() ? obiettivoArcade : obiettivoRace).hadRitiratoDiamante = true;
+        if (modalita.IsStory()) progresso.story = StatoDailyReward.Completata;
+        else if (modalita.IsArcade()) progresso.arcade = StatoDailyReward.Completata;
+        else progresso.race = StatoDailyReward.Completata;
 
+        controller.salvataggio.diamanti += 1;
+        controller.Salva();
 
-        gameManager.contatoreDiamanti.AumentaContatoreDiamanti(1);
-
-        ImpostaModaleDaily(modalita == Modalita.Storia ? Modale.DailyRewardStoriaRitirata : modalitaArcade.Contains(modalita) ? Modale.DailyRewardArcadeRitirata : Modale.DailyRewardRaceRitirata, modalita);
+        ImpostaModaleDaily(modaleDailyReward, modalita);
         
     }
     public void ImpostaModaleDaily(Modale modale, Modalita modalita)
     {
-        Modalita[] modalitaArcade = { Modalita.Vanilla, Modalita.Bimba, Modalita.Dizzy, Modalita.Peter, Modalita.Jerry, Modalita.Sonic, Modalita.Gigi, Modalita.Bender };
-
-        if (modale == Modale.DailyRewardStoriaRitirata)
+        if (modalita.IsStory())
         {
-            gameManager.modaliAperti[(int)Modale.DailyRewardStoriaRitirata].transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text = stringaTitoloStoria.testoTradotto;
-            gameManager.modaliAperti[(int)Modale.DailyRewardStoriaRitirata].transform.GetChild(0).transform.GetChildOtherWay("StringaScopoModale").GetChild(1).GetComponent<TextMesh>().text = stringaSottotitoloStoriaParteUno.testoTradotto;
-            gameManager.modaliAperti[(int)Modale.DailyRewardStoriaRitirata].transform.GetChild(0).transform.GetChildOtherWay("StringaScopoModale").GetChild(2).GetComponent<TextMesh>().text = stringaSottotitoloStoriaParteDue.testoTradotto;
-            gameManager.modaliAperti[(int)Modale.DailyRewardStoriaRitirata].transform.GetChild(0).transform.GetChildOtherWay("StringaStonkinoTesto").GetChild(1).GetComponent<TextMesh>().text = (!SuperContatoreStonkini.contatoreStonkini.caricatoStonkinoNero) ? "+1" : LeanLocalization.GetTranslationText("VveyRwpK");
-
-            gameManager.modaliAperti[(int)Modale.DailyRewardStoriaRitirata].GetComponent<CheckModaleAperto>().modaleAperto = true;
-            gameManager.modaliApertiBackup[(int)Modale.DailyRewardStoriaRitirata] = null;
-            gameManager.AggiornaBackground();
-            gameManager.MetteLoadingChipChop(null, LeanLocalization.GetTranslationText("a8Nrz6l6"));
+            modale.scrittaTitolo.text = stringaTitoloStoria.GetStringaTradotta();
+            modale.scrittaSottotitolo.text = stringaSottotitoloStoriaParteUno.GetStringaTradotta() + " " + stringaSottotitoloStoriaParteDue.GetStringaTradotta();
         }
-        else if (modalitaArcade.Contains(modalita))
+        else if (modalita.IsArcade())
         {
-            gameManager.modaliAperti[(int)Modale.DailyRewardArcadeRitirata].transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text = stringaTitoloArcade.testoTradotto;
-            gameManager.modaliAperti[(int)Modale.DailyRewardArcadeRitirata].transform.GetChild(0).transform.GetChildOtherWay("StringaScopoModale").GetChild(1).GetComponent<TextMesh>().text = stringaSottotitoloArcadeParteUno.testoTradotto;
-            gameManager.modaliAperti[(int)Modale.DailyRewardArcadeRitirata].transform.GetChild(0).transform.GetChildOtherWay("StringaScopoModale").GetChild(2).GetComponent<TextMesh>().text = stringaSottotitoloArcadeParteDue.testoTradotto;
-            gameManager.modaliAperti[(int)Modale.DailyRewardArcadeRitirata].transform.GetChild(0).transform.GetChildOtherWay("StringaStonkinoTesto").GetChild(1).GetComponent<TextMesh>().text = (!SuperContatoreStonkini.contatoreStonkini.caricatoStonkinoNero) ? "+1" : LeanLocalization.GetTranslationText("VveyRwpK");
-
-            gameManager.modaliAperti[(int)Modale.DailyRewardArcadeRitirata].GetComponent<CheckModaleAperto>().modaleAperto = true;
-            gameManager.modaliApertiBackup[(int)Modale.DailyRewardArcadeRitirata] = null;
-            gameManager.AggiornaBackground();
-            gameManager.MetteLoadingChipChop(null, LeanLocalization.GetTranslationText("a8Nrz6l6"));
+            modale.scrittaTitolo.text = stringaTitoloArcade.GetStringaTradotta();
+            modale.scrittaSottotitolo.text = stringaSottotitoloArcadeParteUno.GetStringaTradotta() + " " + stringaSottotitoloArcadeParteDue.GetStringaTradotta();
         }
         else
         {
-            gameManager.modaliAperti[(int)Modale.DailyRewardRaceRitirata].transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text = stringaTitoloRace.testoTradotto;
-            gameManager.modaliAperti[(int)Modale.DailyRewardRaceRitirata].transform.GetChild(0).transform.GetChildOtherWay("StringaScopoModale").GetChild(1).GetComponent<TextMesh>().text = stringaSottotitoloRace.testoTradotto;
-            gameManager.modaliAperti[(int)Modale.DailyRewardRaceRitirata].transform.GetChild(0).transform.GetChildOtherWay("StringaStonkinoTesto").GetChild(1).GetComponent<TextMesh>().text = (!SuperContatoreStonkini.contatoreStonkini.caricatoStonkinoNero) ? "+1" : LeanLocalization.GetTranslationText("VveyRwpK");
-
-            gameManager.modaliAperti[(int)Modale.DailyRewardRaceRitirata].GetComponent<CheckModaleAperto>().modaleAperto = true;
-            gameManager.modaliApertiBackup[(int)Modale.DailyRewardRaceRitirata] = null;
-            gameManager.AggiornaBackground();
-            gameManager.MetteLoadingChipChop(null, LeanLocalization.GetTranslationText("a8Nrz6l6"));
+            modale.scrittaTitolo.text = stringaTitoloRace.GetStringaTradotta();
+            modale.scrittaSottotitolo.text = stringaSottotitoloRace.GetStringaTradotta();
         }
+        modale.Apri();
     }
 }

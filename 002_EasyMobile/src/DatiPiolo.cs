@@ -52,4 +52,23 @@ public class DatiPiolo
 	[RangeStackable(0f, 1f)]
 	[EnableIf("tipo", TipoPiolo.Mobile, TipoPiolo.Ghiacciato)]
 	public float fase; // 0x18
+
+	// Posizioni e distanze del piolo (Piolo.Posizione e la sincronizzazione dell'editor)
+	public float posizioneOrigineDelPiolo;
+	public float posizioneSospensioneDelPiolo;
+	public float posizioneSpezzataDelPiolo;
+	public float distanzaMaxDelPiolo;
+	public float longevitaAnimazione;
+	public int prezzo;
+	public float velocitaDaTastoAMano;
+	public float velocitaTornaPosizioneOriginaria;
+
+	// Molla del piolo flessibile
+	public float frequenzaSelf, ampiezzaSelf, dampingSelf, delaySelf;
+	public float bounceMolla, toleranza, bounce, damping, delay, impatto;
+
+	// Distanze dei pioli magnetico, teletrasporto e invertito
+	public float distanzaMagnete;
+	public float distanzaTeletrasporto;
+	public float distanzaInvertito;
 }

@@ -8,6 +8,8 @@ public class DatiSchedaCaroselloMain : ScriptableObject
 {
 	public Sprite icona;
 
+	public Sprite sfondo;
+
 	public StringaTradotta scritta;
 
 	public TipoMenu destinazione;
@@ -18,4 +20,10 @@ public class DatiSchedaCaroselloMain : ScriptableObject
 	/// Stars required before this tab unlocks. Zero means no stars are required.
 	/// </summary>
 	public int stelleNecessarie;
+
+	/// <summary>
+	/// Whether the card is built with its notification badge on.
+	/// </summary>
+	[HideInInspector]
+	public bool mostraNotifica;
 }

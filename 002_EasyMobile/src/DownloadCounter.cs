@@ -4,6 +4,9 @@ using UnityEngine;
 
 public class DownloadCounter : MonoBehaviour
 {
+    /// <summary>
+    /// Nessun indirizzo predefinito: la scena (o il test) lo imposta.
+    /// </summary>
     [Header("URL del file php che si occupa di salvare i downloads")]
     public string urlFilePHP;
 
@@ -14,31 +17,31 @@ public class DownloadCounter : MonoBehaviour
     // Start is called before the first frame update
     IEnumerator Start()
     {
+        networkManager = new NetworkManager(this);
         yield return new WaitForSeconds(delay);
-        if (!GameManager.main.data.downSalvato.Value)
+        if (!Controller.Instance.salvataggio.downSalvato)
             NuovoUtente();
     }
 
     void NuovoUtente()
     {
-        networkManager.NetworkStart(NetworkManager.TipoInterazione.POST, (x) => tp());
+        Controller.SalvataggioClimbTheLadder data = Controller.Instance.salvataggio;
 
-        void tp()
+        // takes the download ID of this install
+        if (string.IsNullOrEmpty(data.IDDownload))
+            data.IDDownload = System.Guid.NewGuid().ToString();
+        string download = data.IDDownload;
+
+        // adding the string to the WWWForm object as paired data
+        WWWForm wwwForm = new WWWForm();
+        wwwForm.AddField("downloadsNuovo", download);
+
+        // success only when the answer has come with no error
+        networkManager.CaricaValore(urlFilePHP, wwwForm, delegate (string risposta)
         {
-            // takes the download ID of this install
-            string download = GameManager.main.data.IDDownload;
-
-            // adding the string to the WWWForm object as paired data
-            networkManager.wwwForm.AddField("downloadsNuovo", download);
-
-            networkManager.NetworkStart(NetworkManager.TipoInterazione.POST, delegate
-            {
-                if (networkManager.www.isDone && networkManager.www.error == null)
-                {
-                    GameManager.main.data.downloadsTotali.Value++;
-                    GameManager.main.data.downSalvato.Value = true;
-                }
-            });
-        }
+            data.downloadsTotali++;
+            data.downSalvato = true;
+            Controller.Instance.Salva();
+        });
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using EasyMobile;
@@ -26,10 +27,11 @@ public class EasyMobileProManager : SingletonIstanziabile<EasyMobileProManager>
     }
 
     /// <summary>
-    /// Starts false and changes only through the login events below, so it does not reflect a
-    /// sign-out made through SignOut.
+    /// Starts false; set by the login events below and cleared by SignOut.
     /// </summary>
     public bool isLoggedIn;
+
+    private bool isLoginInCorso;
 
     public SavedGame salvataggioCloud;
 
@@ -57,6 +59,32 @@ public class EasyMobileProManager : SingletonIstanziabile<EasyMobileProManager>
     public void Inizializza()
     {
         RuntimeManager.Init();
+    }
+
+    /// <summary>
+    /// Called by Controller.InizializzaManager: starts the runtime and signs the player in to the game services.
+    /// </summary>
+    public void Init()
+    {
+        Inizializza();
+        InizializzaGameServices();
+    }
+
+    /// <summary>
+    /// Signs in and waits for the login events; callback gets whether the player is signed in.
+    /// </summary>
+    public IEnumerator LogIn(Action<bool> callback)
+    {
+        if (!GameServices.IsInitialized())
+        {
+            isLoginInCorso = true;
+            InizializzaGameServices();
+            while (isLoginInCorso)
+                yield return null;
+        }
+        else
+            isLoggedIn = true;
+        callback(isLoggedIn);
     }
 
     //Inizializzazione dei Game Services da Google Play
@@ -95,11 +123,15 @@ public class EasyMobileProManager : SingletonIstanziabile<EasyMobileProManager>
         GameServices.ReportAchievementProgress(nomeAchievement, percentuale);
     }
 
-    public void ApriSalvataggioCloud(string nomeSalvataggio)
+    public void ApriSalvataggioCloud(string nomeSalvataggio, Action<SavedGame, string> callback = null)
     {
         // The open is asynchronous: salvataggioCloud is not set yet when this returns, only later
-        // inside CallbackSalvataggioAperto.
-        GameServices.SavedGames.OpenWithAutomaticConflictResolution(nomeSalvataggio, CallbackSalvataggioAperto);
+        // inside CallbackSalvataggioAperto, and then callback is told.
+        GameServices.SavedGames.OpenWithAutomaticConflictResolution(nomeSalvataggio, (salvataggio, errore) =>
+        {
+            CallbackSalvataggioAperto(salvataggio, errore);
+            if (callback != null) callback(salvataggio, errore);
+        });
     }
 
     private void CallbackSalvataggioAperto(SavedGame salvataggio, string errore)
@@ -122,21 +154,25 @@ public class EasyMobileProManager : SingletonIstanziabile<EasyMobileProManager>
         GameServices.SavedGames.ReadSavedGameData(salvataggio, callback);
     }
 
-    public void SignOut()
+    public void SignOut(Action<bool> callback = null)
     {
         GameServices.SignOut();
+        isLoggedIn = false;
+        if (callback != null) callback(true);
     }
 
     //se e' andato tutto bene con l'auth
     private void OnUserLoginSucceeded()
     {
         isLoggedIn = true;
+        isLoginInCorso = false;
     }
 
     //se l'auth fallisce
     private void OnUserLoginFailed()
     {
         isLoggedIn = false;
+        isLoginInCorso = false;
     }
 
 

@@ -5,11 +5,17 @@ using System.Reflection;
 using System.Linq;
 
 /// <summary>
-/// One colour and alpha API over UI graphics, sprites, TextMesh and generic renderers.
+/// One colour and alpha API over UI graphics, sprites, TextMesh and generic renderers, as the component
+/// that transitions and tweens find on the object.
 /// </summary>
 [Serializable]
-public class ElementoGrafico
+public class ElementoGrafico : MonoBehaviour
 {
+    /// <summary>
+    /// The "no element" value that tweens compare against.
+    /// </summary>
+    public static readonly ElementoGrafico Null = null;
+
     [Serializable]
     public class Componenti
     {
@@ -55,9 +61,8 @@ public class ElementoGrafico
     }
 
  
-    public GameObject gameObject;
-    [ButtonInspector, SerializeField] private bool inspector_bottone;
-    public Componenti componenti;
+    [ButtonInspector("AggiornaComponenti"), SerializeField] private bool inspector_bottone;
+    public Componenti componenti = new Componenti();
     private int _numeroMaterialiApplicati;
     private bool sopprimiLog;
 
@@ -240,6 +245,7 @@ public class ElementoGrafico
     /// In caso non spedisci niente come parametro (il valore è null o una stringa vuota), viene usata la proprietà color (o colour) del Material.</param>
     public float GetAlpha(String nomeProprietaColore = null)
     {
+        if (this.componenti.canvasGroup != null) return this.componenti.canvasGroup.alpha;
         return this.GetColore(nomeProprietaColore).a;
     }
 
@@ -262,6 +268,8 @@ public class ElementoGrafico
     /// <param name="istanziaNuovoMaterial">in caso di Material su un componente di tipo Renderer, il Material viene istanziato in automatico per ogni indice (esclusi quelli con shader interni).</param>
     public void SetAlpha(float alfa, bool istanziaNuovoMaterial = true, String nomeProprietaColore = null)
     {
+        // A CanvasGroup fades the whole group, so it takes the alpha alone.
+        if (this.componenti.canvasGroup != null) { this.componenti.canvasGroup.alpha = alfa; return; }
         // Reads the colour before writing it, so RGB stays as it is; for a Renderer that colour
         // comes from the first readable material and is written to all of them.
         Color colore = this.GetColore(nomeProprietaColore);
@@ -270,7 +278,57 @@ public class ElementoGrafico
     }
 
 
+    #region Transform e tween
+
+    public Vector3 GetScale() { return this.transform.localScale; }
+    public Vector3 GetPosition() { return this.transform.position; }
+    public Vector3 GetLocalPosition() { return this.transform.localPosition; }
+    public Vector3 GetEuler() { return this.transform.eulerAngles; }
+
+    /// <summary>
+    /// True when the children carry graphic elements of their own besides this one.
+    /// </summary>
+    public bool IsPiuGrafici()
+    {
+        return this.GetComponentsInChildren<ElementoGrafico>(true).Length > 1;
+    }
+
+    public void KillTween()
+    {
+        LorrariaTween.Cancella(this.gameObject);
+    }
+
+    public void KillAllTweens()
+    {
+        foreach (ElementoGrafico elemento in this.GetComponentsInChildren<ElementoGrafico>(true))
+            elemento.KillTween();
+    }
+
+    /// <summary>
+    /// Sets the opacity through the material property named by the animation when the object has a
+    /// Renderer; false when the object shows nothing that has an opacity.
+    /// </summary>
+    public bool SetOpacity(float opacita, Transizione.AnimazioneOpacita animazioneOpacita)
+    {
+        if (!this.componenti.AlmenoUnComponenteOttenuto()) return false;
+        this.SetAlpha(opacita, true, this.IsRenderer() ? animazioneOpacita.nomeProprietaColore : null);
+        return true;
+    }
+
+    public bool GetOpacity(Transizione.AnimazioneOpacita animazioneOpacita, out float opacita)
+    {
+        opacita = this.GetAlpha(this.IsRenderer() ? animazioneOpacita.nomeProprietaColore : null);
+        return this.componenti.AlmenoUnComponenteOttenuto();
+    }
+
+    #endregion
+
     #region Inizializzazione
+
+    private void Awake()
+    {
+        this.AggiornaComponenti();
+    }
 
     public void AggiornaComponenti()
     {

@@ -56,10 +56,10 @@ public static class ExtensionMethod
             case Modalita.Race: tipoMenu = TipoMenu.Race; break;
             case Modalita.TutorialStory: tipoMenu = TipoMenu.Story; break;
             // The arcade tutorial goes back to the main menu rather than to the arcade menu.
-            case Modalita.TutorialArcade: tipoMenu = TipoMenu.Menu; break;
+            case Modalita.TutorialArcade: tipoMenu = TipoMenu.Main; break;
             default:
                 Debug.LogWarning("Modalità non prevista");
-                tipoMenu = TipoMenu.Menu;
+                tipoMenu = TipoMenu.Main;
                 break;
         }
         return tipoMenu;
@@ -116,9 +116,8 @@ public static class ExtensionMethod
 
     public static System.DayOfWeek ConvertiGiornoSettimana(this GiornoDellaSettimana giorno)
     {
-        // Value 0 maps to Saturday, and every other value is cast directly onto DayOfWeek. This
-        // only round-trips if the enum numbering matches.
-        return ((int)giorno == 0) ? System.DayOfWeek.Saturday : (System.DayOfWeek)((int)giorno);
+        // Monday is 0 here and 1 in DayOfWeek, so every day but Sunday is one further on there.
+        return (giorno == GiornoDellaSettimana.Domenica) ? System.DayOfWeek.Sunday : (System.DayOfWeek)((int)giorno + 1);
     }
 
     /// <summary>

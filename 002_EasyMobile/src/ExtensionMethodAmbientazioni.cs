@@ -6,15 +6,12 @@ public static class ExtensionMethodAmbientazioni
     //Get
     public static AssetAmbientazione PrendiAsset(this Ambientazione ambientazione)
     {
-        // Lookup compares asset names with the enum's name, so renaming an enum value breaks the
-        // match silently.
-        AmbientazioniData ambientazioni = ProgramController.instance.db.assetsAmbientazioni;
+        // Lookup compares each asset's setting with the requested one.
+        AssetAmbientazione[] assetAmbientazione = Risorse.PrendiTuttiAssetAmbientazione();
 
-        List<AssetAmbientazione> assetAmbientazione = ambientazioni.assetAmbientazione;
-
-        for (int i = 0; i < assetAmbientazione.Count; i++)
+        for (int i = 0; i < assetAmbientazione.Length; i++)
         {
-            if (assetAmbientazione[i].nome == ambientazione.ToString())
+            if (assetAmbientazione[i].ambientazione == ambientazione)
                 return assetAmbientazione[i];
         }
 

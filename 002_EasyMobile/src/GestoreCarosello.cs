@@ -28,6 +28,12 @@ public class GestoreCarosello : MonoBehaviour
 
     [Space]
     public Transform blocco;
+    [Tooltip("Distanza tra le schede aggiunte con AggiungiScheda.")]
+    public float distanzaOggetti = 2f;
+    /// <summary>
+    /// Index of the card in focus; Fwd and Back bring the carousel to it.
+    /// </summary>
+    [HideInInspector] public int numeroInFocus = 0;
 
     private Tween tweenInerzia;
     private float[] listaDeltaToccoSmooth;
@@ -105,9 +111,7 @@ public class GestoreCarosello : MonoBehaviour
 
         this.ApplicaScala();
 
-        // A zero-length, paused, non-auto-killed tween reused for every release so inertia needs
-        // no new allocation.
-        this.tweenInerzia = this.blocco.DOMove(this.blocco.position, 0f).SetAutoKill(false).Pause();
+        this.posizioneInizialeBlocco = this.blocco.localPosition;
         // At least one sample slot is kept, so the average never divides by zero.
         if (this.frameSamplingDirezioneInerzia <= 0) this.frameSamplingDirezioneInerzia = 1;
         this.listaDeltaToccoSmooth = new float[this.frameSamplingDirezioneInerzia];
@@ -149,11 +153,10 @@ public class GestoreCarosello : MonoBehaviour
 
         
 
-        if (this.tweenInerzia != null)
         {
             // When idle, the sample buffer is cleared and the block snapped to y 0 before
             // rescaling.
-            if (!this.tweenInerzia.IsPlaying() && this.isScrolling == false)
+            if (!this.IsInerziaInCorso() && this.isScrolling == false)
             {
                 this.listaDeltaToccoSmooth = new float[this.frameSamplingDirezioneInerzia];
                 this.blocco.localPosition = new Vector2(this.blocco.localPosition.x, 0f);
@@ -205,6 +208,7 @@ public class GestoreCarosello : MonoBehaviour
                     }
                     else this.elementiCarosello[i].SetFocus(true);
                     schedaInFocus = i;
+                    this.numeroInFocus = i;
                 }
                 continue;
             }
@@ -257,9 +261,8 @@ public class GestoreCarosello : MonoBehaviour
 
     public void OnKeepScroller(Tocco tocco)
     {
-        // Mixes block world x with the previous screen x of the touch, so the units depend on how
-        // the camera maps the screen.
-        float deltaPosizione = this.blocco.position.x - tocco.posizioneSchermoPrecedente.x;
+        // How far the finger moved along x since the last frame, in world units.
+        float deltaPosizione = tocco.posizioneWorld.x - tocco.posizioneWorldPrecedente.x;
 
         this.listaDeltaToccoSmooth[this.listaDeltaToccoSmooth.Length - 1] = deltaPosizione;
 
@@ -278,9 +281,8 @@ public class GestoreCarosello : MonoBehaviour
     public void OnReleaseScroller(Tocco tocco)
     {
         this.isScrolling = false;
-        if (this.tweenInerzia != null)
         {
-            if (!this.tweenInerzia.IsPlaying())
+            if (!this.IsInerziaInCorso())
             {
                 float spostamentoMedioDaMemoria = this.PrendiSpostamentoDeltaTocco();
 
@@ -296,10 +298,7 @@ public class GestoreCarosello : MonoBehaviour
                 {
                     destinazione = this.limiti.y;
                 }
-                this.tweenInerzia.ChangeValues(this.blocco.localPosition, new Vector2(destinazione, this.blocco.localPosition.y), this.durataInerzia);
-                this.tweenInerzia.SetId(this.GetHashCode());
-                this.tweenInerzia.SetEase(this.curvaInerzia);
-                this.tweenInerzia.Restart();
+                this.MuoviBlocco(destinazione, this.durataInerzia);
             }
         }
     }
@@ -310,8 +309,96 @@ public class GestoreCarosello : MonoBehaviour
     /// </summary>
     public void CancellaTweenInerzia()
     {
-        this.tweenInerzia.Pause();
-        this.blocco.position = this.blocco.position;
+        if (this.tweenInerzia != null) LorrariaTween.Cancella(this.tweenInerzia);
+        this.tweenInerzia = null;
+    }
+
+    private bool IsInerziaInCorso()
+    {
+        return this.tweenInerzia != null && this.tweenInerzia.isPlaying;
+    }
+
+    /// <summary>
+    /// Slides the block along x to destinazione with the inertia curve (at once when durata is 0).
+    /// </summary>
+    private void MuoviBlocco(float destinazione, float durata)
+    {
+        this.CancellaTweenInerzia();
+        Vector2 arrivo = new Vector2(destinazione, this.blocco.localPosition.y);
+        if (durata <= 0f)
+        {
+            this.blocco.localPosition = arrivo;
+            this.ApplicaScala();
+            return;
+        }
+        this.tweenInerzia = LorrariaTween.Valore(this.blocco.gameObject, (Vector2)this.blocco.localPosition, arrivo, durata)
+            .SetCurvaAnimazione(this.curvaInerzia)
+            .SetOnUpdate((Vector2 posizione) => { this.blocco.localPosition = posizione; this.ApplicaScala(); });
+    }
+    #endregion
+
+    #region NAVIGAZIONE
+    /// <summary>
+    /// Puts a card at the end of the row, distanzaOggetti after the last one.
+    /// </summary>
+    public void AggiungiScheda(GameObject scheda)
+    {
+        scheda.transform.SetParent(this.blocco, false);
+        scheda.transform.localPosition = Vector3.right * this.distanzaOggetti * this.listaSchede.Count;
+        this.listaSchede.Add(scheda.transform);
+    }
+
+    /// <summary>
+    /// Builds the carousel from the cards added and centres the card numeroInFocus.
+    /// </summary>
+    public void CreaCarosello()
+    {
+        this.blocco.localPosition = Vector3.zero;
+        this.InizializzaCarosello();
+        if (this.inizializzato) this.VaiAllaScheda(0f);
+    }
+
+    /// <summary>
+    /// Takes a card out of the row and closes the gap.
+    /// </summary>
+    public void EliminaIndice(int indice)
+    {
+        Transform scheda = this.listaSchede[indice];
+        this.listaSchede.RemoveAt(indice);
+        Destroy(scheda.gameObject);
+        if (this.numeroInFocus >= this.listaSchede.Count) this.numeroInFocus = this.listaSchede.Count - 1;
+        this.Resetta();
+    }
+
+    /// <summary>
+    /// Lines the cards up again (the children of the block when none were added) and centres the
+    /// card numeroInFocus.
+    /// </summary>
+    public void Resetta()
+    {
+        if (this.listaSchede.Count == 0) this.PrendiSchede();
+        for (int i = 0; i < this.listaSchede.Count; i++)
+            this.listaSchede[i].localPosition = Vector3.right * this.distanzaOggetti * i;
+        this.blocco.localPosition = Vector3.zero;
+        this.InizializzaCarosello();
+        if (this.inizializzato) this.VaiAllaScheda(0f);
+    }
+
+    public void Fwd()
+    {
+        this.VaiAllaScheda(this.durataInerzia);
+    }
+
+    public void Back()
+    {
+        this.VaiAllaScheda(this.durataInerzia);
+    }
+
+    private void VaiAllaScheda(float durata)
+    {
+        if (this.listaSchede.Count == 0) return;
+        this.numeroInFocus = Mathf.Clamp(this.numeroInFocus, 0, this.listaSchede.Count - 1);
+        this.MuoviBlocco(-this.listaSchede[this.numeroInFocus].localPosition.x, durata);
     }
     #endregion
 

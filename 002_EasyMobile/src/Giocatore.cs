@@ -55,7 +55,7 @@ public partial class Giocatore : MonoBehaviour
     [Header("Input")]
     public float tempoCodaInput;
 
-    [ReadOnly] public TipoComandoInput comandoInCoda = TipoComandoInput.Vuoto;
+    [ReadOnly] public TipoComandoInput comandoInCoda = TipoComandoInput.Nessuno;
     [SerializeField][ReadOnly] private float timerCodaInput;
 
     [Header("Rage mode")]
@@ -151,35 +151,40 @@ public partial class Giocatore : MonoBehaviour
     {
         // The player registers itself with the powerup manager before any Start runs.
         PowerupManager.Instance.giocatore = this;
+
+        vibrationManager = VibrationManager.Instance;
     }
 
     public IEnumerator Inizializza()
     {
-        manoSinistra.inizializzataCorrettamente = false;
-        manoDestra.inizializzataCorrettamente = false;
-
-        manoSinistra.FinitoCaricamento();
-        manoDestra.FinitoCaricamento();
+        // The hands are made from the (inactive) prefab and activated once both know the player,
+        // because each one looks up the other in its Awake.
+        manoSinistra = Instantiate(prefabMano, transform).GetComponent<Mano>();
+        manoDestra = Instantiate(prefabMano, transform).GetComponent<Mano>();
+        manoSinistra.tipoMano = TipoMano.Sinistra;
+        manoDestra.tipoMano = TipoMano.Destra;
+        manoSinistra.giocatore = this;
+        manoDestra.giocatore = this;
+        manoSinistra.transform.position = controllerLivello.posizioneSpawnMani;
+        manoDestra.transform.position = controllerLivello.posizioneSpawnMani + new Vector3(0, Costanti.distanzaPioliY, 0);
+        manoSinistra.gameObject.SetActive(true);
+        manoDestra.gameObject.SetActive(true);
 
         // Waits one frame so both hands finish loading before the level-finished setup.
         yield return null;
 
-        manoSinistra.PerLivelloFinito();
+        manoSinistra.Inizializza(impostazioniMano, skinSinistra);
         // The centre is sampled after the left hand's setup and before the right hand's.
         posizioneAttuale = centro.position;
 
-        manoSinistra.inizializzataCorrettamente = true;
-
-        manoDestra.PerLivelloFinito();
-
-        manoDestra.inizializzataCorrettamente = true;
+        manoDestra.Inizializza(impostazioniMano, skinDestra);
     }
 
     public Mano PrendiManoPiuInAlto(bool snap = true)
     {
         // The placeholder's mano field stays null unless the snap check below picks a hand, and
         // that null is what triggers the height comparison.
-        Mano manoInAlto = new Mano();
+        Mano manoInAlto = null;
 
         if (snap)
         {
@@ -192,23 +197,8 @@ public partial class Giocatore : MonoBehaviour
 
         if (ManiInizializzate())
         {
-            if (manoInAlto.mano == null)
-            {
-                if (impostazioniMano == ImpostazioniMano.ManiAlineate)
-                {
-                    if (manoSinistra.transform.position.y >= manoDestra.transform.position.y)
-                        manoInAlto = manoSinistra;
-                    else
-                        manoInAlto = manoDestra;
-                }
-                else if (impostazioniMano == ImpostazioniMano.ManiOpposte)
-                {
-                    if (manoSinistra.transform.position.y >= manoDestra.transform.position.y)
-                        manoInAlto = manoDestra;
-                    else
-                        manoInAlto = manoSinistra;
-                }
-            }
+            if (manoInAlto == null)
+                manoInAlto = manoSinistra.IsManoPiuInAlto() ? manoSinistra : manoDestra;
 
             return manoInAlto;
         }
@@ -218,7 +208,7 @@ public partial class Giocatore : MonoBehaviour
 
     public Mano PrendiManoPiuInBasso(bool snap = true)
     {
-        Mano manoInBasso = new Mano();
+        Mano manoInBasso = null;
 
         if (snap)
         {
@@ -230,23 +220,8 @@ public partial class Giocatore : MonoBehaviour
 
         if (ManiInizializzate())
         {
-            if (manoInBasso.mano == null)
-            {
-                if (impostazioniMano == ImpostazioniMano.ManiAlineate)
-                {
-                    if (manoSinistra.transform.position.y <= manoDestra.transform.position.y)
-                        manoInBasso = manoSinistra;
-                    else
-                        manoInBasso = manoDestra;
-                }
-                else if (impostazioniMano == ImpostazioniMano.ManiOpposte)
-                {
-                    if (manoSinistra.transform.position.y <= manoDestra.transform.position.y)
-                        manoInBasso = manoDestra;
-                    else
-                        manoInBasso = manoSinistra;
-                }
-            }
+            if (manoInBasso == null)
+                manoInBasso = manoSinistra.IsManoPiuInBasso() ? manoSinistra : manoDestra;
 
             return manoInBasso;
         }
@@ -256,7 +231,7 @@ public partial class Giocatore : MonoBehaviour
 
     private bool ManiInizializzate()
     {
-        if (manoSinistra.inizializzataCorrettamente && manoDestra.inizializzataCorrettamente)
+        if (manoSinistra != null && manoDestra != null && manoSinistra.inizializzata && manoDestra.inizializzata)
             return true;
         else
             return false;
@@ -266,13 +241,13 @@ public partial class Giocatore : MonoBehaviour
     {
         if (ManiInizializzate())
         {
-            Vector3 m1 = manoDestra.posizioneAttuale;
-            Vector3 m2 = manoSinistra.posizioneAttuale;
+            Vector3 m1 = manoDestra.transform.position;
+            Vector3 m2 = manoSinistra.transform.position;
 
             if (isRageMode)
-                return Vector3.Lerp(manoDestra.posizioneAttuale, manoSinistra.posizioneAttuale, .5f);
+                return Vector3.Lerp(manoDestra.transform.position, manoSinistra.transform.position, .5f);
 
-            if (mosseConsentite == DatiMosseConsentite.TuttoConsentito)
+            if (mosseConsentite.saliAttivo)
             {
                 float baricentroMassimo = Vector3.Distance(m1, m2);
 
@@ -280,12 +255,12 @@ public partial class Giocatore : MonoBehaviour
                 // and d is the distance between the hands. Level hands give 0.5, the midpoint.
                 // With right at (0,0) and left at (0,2): d = 2, dy = 2, weight = 1, so the result
                 // lands on the left hand.
-                return Vector3.Lerp(m1, m2, ((manoSinistra.posizioneAttuale.y - manoDestra.posizioneAttuale.y) + baricentroMassimo) / (baricentroMassimo * 2));
+                return Vector3.Lerp(m1, m2, ((manoSinistra.transform.position.y - manoDestra.transform.position.y) + baricentroMassimo) / (baricentroMassimo * 2));
             }
 
-            else if (mosseConsentite == DatiMosseConsentite.OrizzontaleConsentito)
+            else if (!mosseConsentite.saliAttivo)
             {
-                return Vector3.Lerp(manoDestra.mano.transform.localPosition, manoSinistra.mano.transform.localPosition, .5f);
+                return Vector3.Lerp(manoDestra.transform.localPosition, manoSinistra.transform.localPosition, .5f);
             }
         }
 
@@ -303,15 +278,15 @@ public partial class Giocatore : MonoBehaviour
             }
             else
             {
-                if (mosseConsentite == DatiMosseConsentite.TuttoConsentito)
+                if (mosseConsentite.saliAttivo)
                 {
-                    float distanza = Vector3.Distance(manoDestra.mano.transform.position, manoSinistra.mano.transform.position);
+                    float distanza = Vector3.Distance(manoDestra.transform.position, manoSinistra.transform.position);
 
                     // The height difference is expressed as a percentage of the distance between
                     // the hands. For example, a 1 unit rise over a distance of 4 returns 25.
-                    return ((manoSinistra.posizioneAttuale.y - manoDestra.posizioneAttuale.y) * 100f) / distanza;
+                    return ((manoSinistra.transform.position.y - manoDestra.transform.position.y) * 100f) / distanza;
                 }
-                else if (mosseConsentite == DatiMosseConsentite.OrizzontaleConsentito)
+                else if (!mosseConsentite.saliAttivo)
                 {
                     return 0;
                 }
@@ -330,25 +305,33 @@ public partial class Giocatore : MonoBehaviour
             velocitaMassima = 30f;
 
         if (timerCodaInput <= 0f)
-            comandoInCoda = TipoComandoInput.Vuoto;
+            comandoInCoda = TipoComandoInput.Nessuno;
 
         timerCodaInput -= Time.deltaTime;
         timerCombo -= Time.deltaTime;
+
+        // A combo (or the rage it led to) ends when no grab came within sogliaTempoCombo.
+        if (isCombo && timerCombo <= 0f && !timerComboBloccato)
+        {
+            if (!InterrompiRageMode())
+                InterrompiCombo();
+        }
 
         // This is speed in units per second, taken from the centre's movement since the previous
         // frame. posizioneOldFrame is only updated at the end of this block, so the order matters.
         velocita = (posizioneOldFrame - posizioneAttuale).magnitude / Time.deltaTime;
 
-        manoSinistra.AnimaMano(velocita);
-        manoDestra.AnimaMano(velocita);
+        manoSinistra.manoGrafica.SetStatoAnimazione(StatoAnimazione.MuoviMano, velocita > 0);
+        manoDestra.manoGrafica.SetStatoAnimazione(StatoAnimazione.MuoviMano, velocita > 0);
 
         valoreManoEvidenziata = Mathf.Lerp(valoreManoEvidenziataOld, 2, 4 * Time.deltaTime);
+        valoreManoEvidenziataOld = valoreManoEvidenziata;
 
         if (Mathf.Approximately(valoreManoEvidenziata, 2))
             valoreManoEvidenziata = 0;
 
-        manoDestra.volumeSpriteMano.SetValoreEvidenzia(valoreManoEvidenziata);
-        manoSinistra.volumeSpriteMano.SetValoreEvidenzia(valoreManoEvidenziata);
+        manoDestra.manoGrafica.EvidenziaMano(valoreManoEvidenziata);
+        manoSinistra.manoGrafica.EvidenziaMano(valoreManoEvidenziata);
 
         // ritmoRaw is clamped to 0..100 before the decay step.
         if (ritmoRaw > 100)
@@ -362,8 +345,8 @@ public partial class Giocatore : MonoBehaviour
         // For example, a decay speed of 10 at 0.02 s per frame removes 0.2 each frame.
         ritmoRaw = Mathf.MoveTowards(ritmoRaw, -1, velocitaAzzeramentoRitmo * Time.deltaTime);
 
-        manoDestra.SetRitmo(ritmoRaw);
-        manoSinistra.SetRitmo(ritmoRaw);
+        manoDestra.manoGrafica.SetAnimationSpeed(1f + ritmoRaw / 100f);
+        manoSinistra.manoGrafica.SetAnimationSpeed(1f + ritmoRaw / 100f);
 
         // ritmo is a smoothed copy that trails ritmoRaw, and the combo rewards scale off this
         // smoothed value.
@@ -373,7 +356,7 @@ public partial class Giocatore : MonoBehaviour
 
         // Reaching the launcher point's height arms rocket mode. The next Sali then equips the
         // launcher instead of climbing.
-        if (posizioneAttuale.y >= controllerLanciaRazzi.punto.position.y && !lanciarazziEquipaggiato)
+        if (posizioneAttuale.y >= controllerLanciaRazzi.transform.position.y && !lanciarazziEquipaggiato)
             modalitaLanciaRazzi = true;
 
         if (isRageMode)
@@ -382,9 +365,9 @@ public partial class Giocatore : MonoBehaviour
             // early for its whole duration.
             combo = comboNecessariePerRageMode;
 
-            volumeShakerIncandescente.SetValue(100);
+            volumeShakerIncandescente.intensitaAlCentro = 100;
 
-            if (Physics.Raycast(manoSinistra.punto.position, -Vector3.up, out RaycastHit manoSinistraHit, 1000))
+            if (Physics.Raycast(manoSinistra.puntoDiControlloAzioneFinita.position, -Vector3.up, out RaycastHit manoSinistraHit, 1000))
             {
                 if (!particelleRageMode.isPlaying)
                     particelleRageMode.Play();
@@ -395,9 +378,8 @@ public partial class Giocatore : MonoBehaviour
         }
         else
         {
-            // combo is an int, so Clamp01 only yields 0 or 1. The glow is therefore either 0 or
-            // 7.5, never a gradient.
-            volumeShakerIncandescente.SetValue(7.5f * Mathf.Clamp01(combo));
+            // The glow grows with the combo and is at its maximum after comboMassimaShake steps.
+            volumeShakerIncandescente.intensitaAlCentro = 7.5f * Mathf.Clamp01(combo / (float)comboMassimaShake);
 
             particelleRageMode.Stop();
         }
@@ -450,10 +432,13 @@ public partial class Giocatore : MonoBehaviour
         if (audioSourceRageMode.pitch < pitchMassimoSuonoCombo)
             audioSourceRageMode.pitch += 0.025f;
 
-        // The combo count is compared with the pitch cap value. At or above it, each step adds 2
-        // rhythm instead of 0.1, and rage mode doubles either amount.
-        if (combo >= pitchMassimoSuonoCombo)
+        // At the rage threshold the step adds 2 rhythm instead of 0.1 and rage mode starts; rage
+        // mode doubles either amount.
+        if (combo >= comboNecessariePerRageMode)
+        {
             AumentaRitmo(2);
+            EntraInRageMode();
+        }
         else
             AumentaRitmo(.1f);
 
@@ -550,31 +535,22 @@ public partial class Giocatore : MonoBehaviour
         if (lanciarazziEquipaggiato)
             return;
 
-        // CompletaCombo sets combo to 0 on its first call, so the loop bound shrinks at once and
-        // the later iterations never run.
-        for (int i = 0; i < combo; i++)
-            CompletaCombo();
+        CompletaCombo();
 
         lanciarazziEquipaggiato = true;
-        manoSinistra.modalitaLanciaRazzi = true;
-
-        impostazioniMano = ImpostazioniMano.ManiAlineate;
 
         canTap = false;
 
-        manoSinistra.volumeSpriteMano.SetColore(0.55f, 0f);
-        manoSinistra.volumeSpriteMano.SetSpriteMano(manoSinistra.spriteModalitaLanciarazzi);
+        manoSinistra.manoGrafica.SetOscurata(true);
 
         // The hands are set 1.25 times the left hand's x scale to either side of the player. For
         // example, a scale of 2 puts them 2.5 units out.
-        manoDestra.posizioneRiferimento = this.transform.position - new Vector3(
-            manoSinistra.mano.transform.localScale.x +
-            (manoSinistra.mano.transform.localScale.x / 4f), 0, 0);
-        manoSinistra.posizioneRiferimento = this.transform.position + new Vector3(
-            manoSinistra.mano.transform.localScale.x +
-            (manoSinistra.mano.transform.localScale.x / 4f), 0, 0);
-
-        manoSinistra.PerLanciaRazzi();
+        manoDestra.transform.position = this.transform.position - new Vector3(
+            manoSinistra.transform.localScale.x +
+            (manoSinistra.transform.localScale.x / 4f), 0, 0);
+        manoSinistra.transform.position = this.transform.position + new Vector3(
+            manoSinistra.transform.localScale.x +
+            (manoSinistra.transform.localScale.x / 4f), 0, 0);
 
         particelleCaduta.Stop();
         particelleSalita.Stop();
@@ -588,59 +564,37 @@ public partial class Giocatore : MonoBehaviour
         if (!lanciarazziEquipaggiato)
             return;
 
-        manoDestra.transform.localPosition = this.transform.position;
-        manoSinistra.transform.localPosition = this.transform.position;
+        manoDestra.transform.position = this.transform.position;
+        manoSinistra.transform.position = this.transform.position;
 
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-        manoSinistra.modalitaLanciaRazzi = false;
         manoSinistra.transform.localScale = Vector3.one;
-
-        // A hand that has not arrived yet keeps the enlarged first-rung scale.
-        if(!manoSinistra.arrivata)
-            manoSinistra.transform.localScale *= manoSinistra.scalaMassimaPrimoPioloAttaccato;
 
         lanciarazziEquipaggiato = false;
 
         canTap = true;
 
-        manoSinistra.volumeSpriteMano.SetColore(0f);
-        manoSinistra.volumeSpriteMano.SetSpriteMano(manoSinistra.spriteDefault);
-
-        manoSinistra.posizioneRiferimento = this.transform.position - new Vector3(manoSinistra.boundsSpriteMano.max.x, 0, 0);
-
-        manoSinistra.PerLanciaRazzi();
+        manoSinistra.manoGrafica.SetOscurata(false);
     }
 
     public void PioloPreso(Mano mano, bool nonContareCombo = false, bool canTapAttivo = true)
     {
         if (combo > 0 && !nonContareCombo)
         {
-            // As in EntraInModalitaLanciarazzi, only the first CompletaCombo call does any work.
-            // After it combo is 0, and further calls would return early anyway.
-            for (int i = 0; i <= combo; i++)
-                CompletaCombo();
+            CompletaCombo();
 
             AumentaRitmo(ritmo * 0.5f);
         }
 
         MMVibrationManager.Haptic(HapticTypes.MediumImpact);
 
-        manoSinistra.primoPioloAttaccato = false;
-        manoSinistra.SetAltezza(0f);
-        manoDestra.SetAltezza(0f);
-
-        manoSinistra.PerNuovoPiolo();
-        manoDestra.PerNuovoPiolo();
-
         if (canTapAttivo && !lanciarazziEquipaggiato)
             canTap = true;
 
         AumentaRitmo(ritmo * 0.1f);
 
-        if (mosseConsentite == DatiMosseConsentite.EsclusoVerticale)
+        if (!mosseConsentite.saliAttivo)
         {
-            if (mano.lato == Lato.Destra)
+            if (mano.IsDestra())
                 manoDestra.PioloPreso();
             else
 
@@ -663,11 +617,11 @@ public partial class Giocatore : MonoBehaviour
 
         particelleVittoria.Play();
 
-        manoSinistra.Vittoria();
-        manoDestra.Vittoria();
+        manoSinistra.manoGrafica.PlayTapTapFinale();
+        manoDestra.manoGrafica.PlayTapTapFinale();
 
-        manoSinistra.volumeSpriteMano.DissolviPieno();
-        manoDestra.volumeSpriteMano.DissolviPieno();
+        manoSinistra.manoGrafica.SetOscurata(true);
+        manoDestra.manoGrafica.SetOscurata(true);
 
         audioSourceRageMode.PlayOneShot(suonoVittoria, 1f);
 
@@ -680,8 +634,8 @@ public partial class Giocatore : MonoBehaviour
     {
         canTap = false;
 
-        manoSinistra.volumeSpriteMano.DissolviPieno();
-        manoDestra.volumeSpriteMano.DissolviPieno();
+        manoSinistra.manoGrafica.SetOscurata(true);
+        manoDestra.manoGrafica.SetOscurata(true);
 
         if (togliOrologio)
             controllerLivello.OrologioScomparireESpostarSulGiocatore();
@@ -726,33 +680,24 @@ public partial class Giocatore : MonoBehaviour
 
         yield return new WaitForSeconds(delay);
 
-        manoSinistra.volumeSpriteMano.DissolviPieno();
-        manoDestra.volumeSpriteMano.DissolviPieno();
+        manoSinistra.manoGrafica.SetOscurata(true);
+        manoDestra.manoGrafica.SetOscurata(true);
 
-        if (manoSinistra.promessaCursore != null)
-            manoSinistra.promessaCursore.Revoke();
 
-        if (manoDestra.promessaCursore != null)
-            manoDestra.promessaCursore.Revoke();
 
-        if (tipoMorte == TipoMorte.Appeso)
+        if (tipoMorte == TipoMorte.Caduta)
         {
             manoSinistra.transform.parent = null;
             manoDestra.transform.parent = null;
 
-            // Both hands end up at the right hand's reference y. The second line only copies that
-            // value back.
-            manoSinistra.posizioneRiferimento.y = manoDestra.posizioneRiferimento.y;
-            manoDestra.posizioneRiferimento.y = manoSinistra.posizioneRiferimento.y;
-
-            // For a hanging death the hands are unparented, and the right hand is processed first.
-            manoDestra.PerMorte();
-            manoSinistra.PerMorte();
+            // For a falling death the hands are unparented, and the right hand is processed first.
+            manoDestra.Muori(tipoMorte);
+            manoSinistra.Muori(tipoMorte);
         }
         else
         {
-            manoSinistra.PerMorte();
-            manoDestra.PerMorte();
+            manoSinistra.Muori(tipoMorte);
+            manoDestra.Muori(tipoMorte);
         }
 
         VibraHeavy();
@@ -765,18 +710,14 @@ public partial class Giocatore : MonoBehaviour
 
         CancellaComandoInCoda();
 
-        manoSinistra.volumeSpriteMano.DissolviPieno();
-        manoDestra.volumeSpriteMano.DissolviPieno();
+        manoSinistra.manoGrafica.SetOscurata(true);
+        manoDestra.manoGrafica.SetOscurata(true);
 
         // Muori only schedules the death, so these revokes run before the delayed ones inside
         // MorteCoroutine.
-        Muori(TipoMorte.Appeso);
+        Muori(TipoMorte.Caduta);
 
-        if (manoSinistra.promessaCursore != null)
-            manoSinistra.promessaCursore.Revoke();
         
-        if (manoDestra.promessaCursore != null)
-            manoDestra.promessaCursore.Revoke();
     }
 
     public void Brucia()
@@ -786,7 +727,7 @@ public partial class Giocatore : MonoBehaviour
 
         CancellaComandoInCoda();
 
-        Muori(TipoMorte.Incendiato);
+        Muori(TipoMorte.BruciaNormale);
     }
 
     public void Blocca()
@@ -796,7 +737,7 @@ public partial class Giocatore : MonoBehaviour
 
         CancellaComandoInCoda();
 
-        Muori(TipoMorte.Tagliato);
+        Muori(TipoMorte.Buca);
     }
 
     public void Rinasci()
@@ -827,32 +768,26 @@ public partial class Giocatore : MonoBehaviour
 
         canTap = false;
 
-        manoSinistra.volumeSpriteMano.SetSpriteMano(manoSinistra.spriteDefault);
-        manoSinistra.volumeSpriteMano.SetColore(0f);
+        manoSinistra.manoGrafica.SetOscurata(false);
 
-        manoDestra.volumeSpriteMano.SetSpriteMano(manoDestra.spriteDefault);
-        manoDestra.volumeSpriteMano.SetColore(0f);
-
-        manoSinistra.resetPosizioneDopoSecondi = null;
-        manoDestra.resetPosizioneDopoSecondi = null;
+        manoDestra.manoGrafica.SetOscurata(false);
 
         // The hands start at zero scale and are repositioned below.
         manoSinistra.transform.localScale = Vector3.zero;
         manoDestra.transform.localScale = Vector3.zero;
 
-        // This is 87.5% of the way from the spawn rung's y to the checkpoint's y, then halved. For
-        // example, spawn at 10 and checkpoint at 2 give 3, and halved that is 1.5.
-        float posMano = Mathf.Lerp(controllerLivello.spawnPiolo.transform.position.y, controllerLivello.checkpointAttuale.t.position.y, 0.875f) / 2f;
+        // The hands come back on the checkpoint, one rung apart, under the player.
+        manoSinistra.transform.parent = transform;
+        manoDestra.transform.parent = transform;
 
+        manoSinistra.transform.position = controllerLivello.posizioneSpawnMani;
+        manoDestra.transform.position = controllerLivello.posizioneSpawnMani + new Vector3(0, Costanti.distanzaPioliY, 0);
 
-        manoDestra.transform.position = controllerLivello.posizioneSpawnMani;
-        manoDestra.posizioneRiferimento = new Vector3(controllerLivello.posizioneSpawnMani.x, posMano - manoDestra.distanzaRispettoAlPiolo, 0);
-        manoDestra.PerMorte();
+        manoSinistra.transform.localScale = Vector3.one;
+        manoDestra.transform.localScale = Vector3.one;
 
-        // The left hand uses the same 1.25 × x scale offset as in launcher mode.
-        manoSinistra.transform.position = controllerLivello.posizioneSpawnMani - new Vector3(manoSinistra.mano.transform.localScale.x + (manoSinistra.mano.transform.localScale.x / 4f), 0, 0);
-        manoSinistra.posizioneRiferimento = new Vector3(controllerLivello.posizioneSpawnMani.x, posMano - manoSinistra.distanzaRispettoAlPiolo, 0) - new Vector3(manoSinistra.mano.transform.localScale.x + (manoSinistra.mano.transform.localScale.x / 4f), 0, 0);
-        manoSinistra.PerMorte();
+        manoSinistra.SetPioloCorrente(controllerLivello.checkpointAttuale);
+        manoDestra.SetPioloCorrente(controllerLivello.checkpointAttuale);
 
         VibraMedium();
     }
@@ -869,7 +804,10 @@ public partial class Giocatore : MonoBehaviour
         VibraHeavy();
 
         controllerLivello.CambiaColoreBatteria(controllerLivello.coloreCambioCaricaRageMode);
-        volumeShakerIncandescente.powerValue = 100;
+        volumeShakerIncandescente.intensitaAlCentro = 100;
+
+        manoSinistra.manoGrafica.SetRageMode(true);
+        manoDestra.manoGrafica.SetRageMode(true);
     }
 
     public bool InterrompiRageMode()
@@ -881,11 +819,7 @@ public partial class Giocatore : MonoBehaviour
 
         audioSourceRageMode.PlayOneShot(suonoInterrompiRageMode, 1f);
 
-        if (manoSinistra.promessaCursore != null)
-            manoSinistra.promessaCursore.Revoke();
 
-        if (manoDestra.promessaCursore != null)
-            manoDestra.promessaCursore.Revoke();
 
         controllerLivello.CambiaColoreBatteria(controllerLivello.coloreCaricaDiDefault);
 
@@ -893,21 +827,21 @@ public partial class Giocatore : MonoBehaviour
         // rage combo is credited as completed.
         CompletaCombo();
 
-        if (manoSinistra.audioSourceBolla.clip != null)
-            manoSinistra.audioSource.Stop();
+        if (manoSinistra.audioSourceIncandescente.clip != null)
+            manoSinistra.audioSourceIncandescente.Stop();
 
-        if (manoDestra.audioSourceBolla.clip != null)
-            manoDestra.audioSource.Stop();
+        if (manoDestra.audioSourceIncandescente.clip != null)
+            manoDestra.audioSourceIncandescente.Stop();
 
         AumentaRitmo(ritmo * 0.4f);
 
-        manoSinistra.volumeSpriteMano.DissolviPieno();
-        manoDestra.volumeSpriteMano.DissolviPieno();
+        manoSinistra.manoGrafica.SetOscurata(true);
+        manoDestra.manoGrafica.SetOscurata(true);
 
         StartCoroutine(RipristinaSpriteMani());
 
-        manoSinistra.PerArrivo(posizioneAttuale.y, true);
-        manoDestra.PerArrivo(posizioneAttuale.y, true);
+        manoSinistra.manoGrafica.SetRageMode(false);
+        manoDestra.manoGrafica.SetRageMode(false);
 
         particelleRageMode.Stop();
         particelleEsplosione.Play();
@@ -924,11 +858,9 @@ public partial class Giocatore : MonoBehaviour
             // Waits for the full dissolve to play before restoring the sprites.
             yield return new WaitForSeconds(.35f);
 
-            manoSinistra.volumeSpriteMano.SetColore(0f);
-            manoSinistra.volumeSpriteMano.SetSpriteMano(manoSinistra.spriteDefault);
+            manoSinistra.manoGrafica.SetOscurata(false);
 
-            manoDestra.volumeSpriteMano.SetColore(0f);
-            manoDestra.volumeSpriteMano.SetSpriteMano(manoDestra.spriteDefault);
+            manoDestra.manoGrafica.SetOscurata(false);
         }
     }
 
@@ -941,7 +873,7 @@ public partial class Giocatore : MonoBehaviour
 
     public bool ControllaComandoInCoda()
     {
-        if (comandoInCoda == TipoComandoInput.Salta)
+        if (comandoInCoda == TipoComandoInput.Tap)
         {
             Salta();
             return true;
@@ -953,16 +885,16 @@ public partial class Giocatore : MonoBehaviour
     public void EseguiComandoInCoda()
     {
         // A queued jump is kept. Only other commands are cleared here.
-        if (comandoInCoda == TipoComandoInput.Salta)
+        if (comandoInCoda == TipoComandoInput.Tap)
             return;
 
-        comandoInCoda = TipoComandoInput.Vuoto;
+        comandoInCoda = TipoComandoInput.Nessuno;
         timerCodaInput = 0f;
     }
 
     public void CancellaComandoInCoda()
     {
-        comandoInCoda = TipoComandoInput.Vuoto;
+        comandoInCoda = TipoComandoInput.Nessuno;
         timerCodaInput = 0f;
     }
 
@@ -987,13 +919,13 @@ public partial class Giocatore : MonoBehaviour
 
     public void OnSwipe(Tocco tocco)
     {
-        if (tocco.direzione == Direzione.Giu)
+        if (tocco.direzione == Direzione.Down)
             SwipeDown();
-        else if (tocco.direzione == Direzione.Su)
+        else if (tocco.direzione == Direzione.Up)
             SwipeUp();
-        else if (tocco.direzione == Direzione.Destra)
+        else if (tocco.direzione == Direzione.Right)
             SwipeRight();
-        else if (tocco.direzione == Direzione.Sinistra)
+        else if (tocco.direzione == Direzione.Left)
             SwipeLeft();
     }
 
@@ -1019,12 +951,12 @@ public partial class Giocatore : MonoBehaviour
 
     public void SwipeUp()
     {
-        return;
+        Sali();
     }
 
     public void LongPress()
     {
-        return;
+        Appenditi();
     }
 
     public void SwipeDown()
@@ -1039,6 +971,7 @@ public partial class Giocatore : MonoBehaviour
 
     public void SwipeLeft()
     {
+        Shimmy(DirezioneShimmy.Sinistra);
     }
 
     #endregion Input
@@ -1058,34 +991,10 @@ public partial class Giocatore : MonoBehaviour
             return;
         }
 
-        // This read happens before impostazioniMano is switched to ManiOpposte below. The hand
-        // written at 1014 is chosen under ManiOpposte, so it can differ from the hand whose
-        // position was read here.
-        Vector3 posizioneManoPiuInAlto = PrendiManoPiuInAlto().posizioneRiferimento;
+        canTap = false;
 
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-        manoSinistra.SetAltezza(0);
-        manoDestra.SetAltezza(0);
-
-        manoDestra.distanzaRispettoAlPiolo = +manoDestra.distanzaMassimaRispettoAlPiolo;
-        manoSinistra.distanzaRispettoAlPiolo = +manoDestra.distanzaMassimaRispettoAlPiolo;
-
-        if (lanciarazziEquipaggiato)
-        {
-            manoSinistra.posizioneRiferimento = new Vector3(posizioneManoPiuInAlto.x, (posizioneManoPiuInAlto.y + 10), 0);
-        }
-        else
-        {
-            // This is selected under ManiOpposte, so it picks the physically lower hand, while the
-            // position was read from the hand chosen before the switch.
-            PrendiManoPiuInAlto().posizioneRiferimento = new Vector3(posizioneManoPiuInAlto.x, (posizioneManoPiuInAlto.y + manoDestra.distanzaSaltoMano), 0);
-        }
-
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-        PrendiManoPiuInAlto().distanzaRispettoAlPiolo = -manoDestra.distanzaMassimaRispettoAlPiolo;
-        PrendiManoPiuInBasso().distanzaRispettoAlPiolo = +manoDestra.distanzaMassimaRispettoAlPiolo;
+        // The lower hand goes up past the upper one.
+        PrendiManoPiuInBasso().Sali();
 
         if (coroutinePostSalto != null)
             StopCoroutine(coroutinePostSalto);
@@ -1098,22 +1007,10 @@ public partial class Giocatore : MonoBehaviour
 
         vibrationManager.VibrazioneBreve(0);
 
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
+        canTap = false;
 
-        manoSinistra.distanzaRispettoAlPiolo = -manoSinistra.distanzaMassimaRispettoAlPiolo;
-        manoDestra.distanzaRispettoAlPiolo = -manoSinistra.distanzaMassimaRispettoAlPiolo;
-
-        manoSinistra.SetAltezza(0);
-        manoDestra.SetAltezza(0);
-
-        Vector3 posizioneManoPiuInBasso = PrendiManoPiuInBasso().posizioneRiferimento;
-
-        PrendiManoPiuInBasso().posizioneRiferimento = new Vector3(posizioneManoPiuInBasso.x, (posizioneManoPiuInBasso.y - manoSinistra.distanzaSaltoMano), 0);
-
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-        PrendiManoPiuInBasso().distanzaRispettoAlPiolo = +manoSinistra.distanzaMassimaRispettoAlPiolo;
-        PrendiManoPiuInAlto().distanzaRispettoAlPiolo = -manoSinistra.distanzaMassimaRispettoAlPiolo;
+        // The upper hand goes down past the lower one.
+        PrendiManoPiuInAlto().Scendi();
 
         if (coroutinePostSalto != null)
             StopCoroutine(coroutinePostSalto);
@@ -1125,7 +1022,7 @@ public partial class Giocatore : MonoBehaviour
         // A pioloSalterino jump bypasses the lock.
         if (canTap == false && !pioloSalterino)
         {
-            AggiungiComandoInCoda(TipoComandoInput.Salta);
+            AggiungiComandoInCoda(TipoComandoInput.Tap);
             return;
         }
 
@@ -1134,37 +1031,14 @@ public partial class Giocatore : MonoBehaviour
         if (!pioloSalterino)
             vibrationManager.VibrazioneBreve(1);
 
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-        Mano manoPiuInAlto = PrendiManoPiuInAlto();
-        Mano manoPiuInBasso = PrendiManoPiuInBasso();
-
-        if (lanciarazziEquipaggiato)
+        if (lanciarazziEquipaggiato || modalitaLanciaRazzi)
         {
-            manoPiuInAlto.distanzaRispettoAlPiolo = 0;
-            // With the launcher equipped, the upper hand is pulled down by its reference y minus
-            // 1.15 sprite heights, with the flag passed to SetAltezza.
-            manoPiuInAlto.SetAltezza(-((manoPiuInAlto.posizioneRiferimento.y - manoPiuInAlto.boundsSpriteMano.size.y) - (manoPiuInAlto.boundsSpriteMano.size.y * 0.15f)), true);
-        }
-        else if (modalitaLanciaRazzi)
-        {
-            manoPiuInAlto.distanzaRispettoAlPiolo = 0;
-            // This is the same as the launcher case, but with a 0.55 sprite-height margin.
-            manoPiuInAlto.SetAltezza(-((manoPiuInAlto.posizioneRiferimento.y - manoPiuInAlto.boundsSpriteMano.size.y) - (manoPiuInAlto.boundsSpriteMano.size.y * 0.55f)), true);
-
-        }
-        else
-        {
-            manoPiuInAlto.distanzaRispettoAlPiolo += manoPiuInAlto.distanzaSaltoMano;
-
-            manoPiuInAlto.arrivata = true;
-
-            manoPiuInAlto.SetAltezza(manoPiuInAlto.distanzaSaltoMano);
+            Sali();
+            return;
         }
 
-        manoPiuInBasso.distanzaRispettoAlPiolo = 0;
-        // The lower hand drops by the left hand's jump distance, whichever hand is lower.
-        manoPiuInBasso.SetAltezza(-(manoSinistra.distanzaSaltoMano));
+        // The jump climbs one step: the lower hand reaches over the upper one.
+        PrendiManoPiuInBasso().Sali(2, false, true);
 
         CooldownBlocco();
 
@@ -1175,54 +1049,23 @@ public partial class Giocatore : MonoBehaviour
             coroutinePostSalto = StartCoroutine(CoroutinePostSalto());
     }
 
+    /// <summary>
+    /// After a jump taps stay locked for tempoCantTapDopoUnSalto; the hand's landing gives them back.
+    /// </summary>
+    private void CooldownBlocco()
+    {
+        canTap = false;
+    }
+
     private IEnumerator CoroutinePostSalto()
     {
-        // After half a second, a hand that has settled within 1 unit of its reference is
-        // re-anchored around it.
-        yield return new WaitForSeconds(0.5f);
+        // Once the lock is over, a tap queued during the jump is run.
+        yield return new WaitForSeconds(tempoCantTapDopoUnSalto);
 
-        if (modalitaLanciaRazzi)
-            yield break;
+        yield return new WaitUntil(() => canTap || isMorto);
 
-        if (Mathf.Abs(PrendiManoPiuInBasso().posizioneAttuale.y - PrendiManoPiuInBasso().posizioneRiferimento.y) < 1f)
-        {
-            // A settled lower hand that sits below the player moves the pair up from it. Otherwise
-            // the pair is rebuilt down from the upper hand.
-            if (PrendiManoPiuInBasso().posizioneRiferimento.y < this.transform.position.y)
-            {
-                PrendiManoPiuInBasso().PerArrivo(PrendiManoPiuInBasso().posizioneRiferimento.y);
-                PrendiManoPiuInAlto().PerArrivo(PrendiManoPiuInBasso().posizioneRiferimento.y + manoSinistra.distanzaSaltoMano);
-
-                impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-                PrendiManoPiuInBasso().distanzaRispettoAlPiolo = 0f;
-                PrendiManoPiuInAlto().distanzaRispettoAlPiolo = manoSinistra.distanzaSaltoMano;
-
-                PrendiManoPiuInAlto().distanzaRispettoAlPiolo += PrendiManoPiuInAlto().distanzaSaltoMano;
-
-                PrendiManoPiuInAlto().arrivata = true;
-                PrendiManoPiuInAlto().SetAltezza(PrendiManoPiuInAlto().distanzaSaltoMano);
-
-                impostazioniMano = ImpostazioniMano.ManiOpposte;
-            }
-            else
-            {
-                PrendiManoPiuInAlto().PerArrivo(PrendiManoPiuInAlto().posizioneRiferimento.y);
-                PrendiManoPiuInBasso().PerArrivo(PrendiManoPiuInAlto().posizioneRiferimento.y - manoSinistra.distanzaSaltoMano);
-
-                impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-                PrendiManoPiuInAlto().distanzaRispettoAlPiolo = +manoSinistra.distanzaSaltoMano;
-                PrendiManoPiuInBasso().distanzaRispettoAlPiolo = +manoSinistra.distanzaSaltoMano;
-
-                PrendiManoPiuInBasso().distanzaRispettoAlPiolo += PrendiManoPiuInAlto().distanzaSaltoMano;
-
-                PrendiManoPiuInBasso().arrivata = true;
-                PrendiManoPiuInBasso().SetAltezza(PrendiManoPiuInAlto().distanzaSaltoMano);
-
-                impostazioniMano = ImpostazioniMano.ManiOpposte;
-            }
-        }
+        if (!isMorto)
+            ControllaComandoInCoda();
 
         coroutinePostSalto = null;
     }
@@ -1234,22 +1077,9 @@ public partial class Giocatore : MonoBehaviour
 
         vibrationManager.VibrazioneBreve(0);
 
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
+        canTap = false;
 
-        // The new reference is one sprite width left and about 0.71 sprite heights, plus a random
-        // 1 to 1.5, below the centre, corrected by the current rung offset. The false flag skips
-        // the death-position snap.
-        PrendiManoPiuInBasso(false).posizioneRiferimento = posizioneAttuale - new Vector3(PrendiManoPiuInBasso(false).boundsSpriteMano.size.x, (PrendiManoPiuInBasso(false).boundsSpriteMano.size.y - (PrendiManoPiuInBasso(false).boundsSpriteMano.size.y / 3.5f)) + Random.Range(1f, 1.5f) - PrendiManoPiuInBasso(false).distanzaRispettoAlPiolo, 0);
-
-        PrendiManoPiuInBasso(false).distanzaRispettoAlPiolo = 0;
-
-        PrendiManoPiuInBasso(false).SetAltezza(0);
-        PrendiManoPiuInAlto(false).SetAltezza(0);
-
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-        PrendiManoPiuInBasso(false).distanzaRispettoAlPiolo = +manoDestra.distanzaMassimaRispettoAlPiolo;
-        PrendiManoPiuInAlto(false).distanzaRispettoAlPiolo = -manoDestra.distanzaMassimaRispettoAlPiolo;
+        PrendiManoPiuInBasso(false).Appenditi();
     }
 
     public void ScambiaMani(bool controllaSePossibile = true)
@@ -1260,18 +1090,9 @@ public partial class Giocatore : MonoBehaviour
         if (stato == StatoGiocatore.Elettrizzato)
             return;
 
-        if (controllaSePossibile)
-        {
-            // The swap is refused when the lower hand cannot touch and the upper reference is more
-            // than 0.25 below the current checkpoint's local y.
-            if (!PrendiManoPiuInBasso().possibileToccare && PrendiManoPiuInAlto().posizioneRiferimento.y < controllerLivello.checkpointAttuale.t.localPosition.y - .25f)
-                return;
-
-            // The swap is also refused if the upper reference would sit less than two thirds of a
-            // sprite height above the lower hand, or while its extension is still running.
-            if (PrendiManoPiuInAlto().posizioneRiferimento.y < (PrendiManoPiuInBasso().posizioneAttuale.y + (PrendiManoPiuInBasso().boundsSpriteMano.size.y / 1.5f)) || PrendiManoPiuInAlto().estensioneAncoraInCorso)
-                return;
-        }
+        // The swap is refused while the lower hand is on a rung that forbids it.
+        if (controllaSePossibile && PrendiManoPiuInBasso().IsOnPioloVietatoScambiareMani())
+            return;
 
         vibrationManager.VibrazioneBreve(0);
 
@@ -1281,23 +1102,17 @@ public partial class Giocatore : MonoBehaviour
 
         AumentaCombo();
 
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
+        canTap = false;
 
-        PrendiManoPiuInAlto().SetAltezza(0);
+        Mano manoInAlto = PrendiManoPiuInAlto();
 
-        Vector3 temp = PrendiManoPiuInAlto().posizioneRiferimento;
+        // The lower hand goes up and the upper one comes down: the hands swap places.
+        PrendiManoPiuInBasso().Sali(1, true);
+        manoInAlto.Scendi(1);
 
-        // Both new references use the old upper hand's x. The lower hand's new y at 1208 depends
-        // on the value written here, so the two assignments must keep this order.
-        PrendiManoPiuInAlto().posizioneRiferimento = new Vector3(temp.x, PrendiManoPiuInBasso(false).posizioneRiferimento.y + PrendiManoPiuInBasso(false).boundsSpriteMano.size.y-.125f - PrendiManoPiuInAlto().distanzaRispettoAlPiolo, 0);
-
-        PrendiManoPiuInBasso().SetAltezza(0);
-
-        PrendiManoPiuInBasso().posizioneRiferimento = new Vector3(temp.x, PrendiManoPiuInAlto(false).posizioneRiferimento.y - PrendiManoPiuInAlto(false).boundsSpriteMano.size.y+.125f + PrendiManoPiuInBasso().distanzaRispettoAlPiolo, 0);
-
-        // If the upper hand's centre ends below the checkpoint, the swap counts as leaving the
+        // If the upper hand ends below the checkpoint, the swap counts as leaving the
         // checkpoint. Otherwise it counts as a powerup use.
-        if (PrendiManoPiuInAlto().posizioneRiferimento.y + PrendiManoPiuInAlto().boundsSpriteMano.size.y / 2f < controllerLivello.checkpointAttuale.t.position.y)
+        if (manoInAlto.transform.position.y < controllerLivello.checkpointAttuale.transform.position.y)
         {
             PowerupManager.Instance.ScambioUsciteDaCheckpoint();
         }
@@ -1312,38 +1127,7 @@ public partial class Giocatore : MonoBehaviour
 
         vibrationManager.VibrazioneBreve(1);
 
-        if (lato == Direzione.Destra)
-        {
-            controllerLanciaRazzi.PegasoLanciaRazzo(0);
-
-            manoDestra.SetRotazione(0f);
-
-            // The firing hand moves a tenth of a sprite width off centre at the lower hand's
-            // height. The other hand keeps its height.
-            manoDestra.posizioneRiferimento = new Vector3(manoDestra.boundsSpriteMano.size.x / 10, PrendiManoPiuInBasso().posizioneRiferimento.y, 0);
-            manoSinistra.posizioneRiferimento = new Vector3(-(manoSinistra.boundsSpriteMano.size.x / 10), manoSinistra.posizioneRiferimento.y, 0);
-        }
-        else if (lato == Direzione.Sinistra)
-        {
-            controllerLanciaRazzi.PegasoLanciaRazzo(1);
-
-            manoSinistra.SetRotazione(0f);
-
-            manoSinistra.posizioneRiferimento = new Vector3(-(manoSinistra.boundsSpriteMano.size.x / 10), PrendiManoPiuInBasso().posizioneRiferimento.y, 0);
-            manoDestra.posizioneRiferimento = new Vector3(manoDestra.boundsSpriteMano.size.x / 10, manoDestra.posizioneRiferimento.y, 0);
-        }
-
-        PrendiManoPiuInBasso().distanzaRispettoAlPiolo = 0;
-        PrendiManoPiuInAlto().distanzaRispettoAlPiolo = 0;
-
-        PrendiManoPiuInAlto().SetAltezza(-(PrendiManoPiuInAlto().boundsSpriteMano.size.y - (PrendiManoPiuInAlto().boundsSpriteMano.size.y / 3.5f)), true);
-        PrendiManoPiuInBasso().SetAltezza(-(PrendiManoPiuInBasso().boundsSpriteMano.size.y - (PrendiManoPiuInBasso().boundsSpriteMano.size.y / 3.5f)), true);
-
-        impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-        // The ±10 offsets apply under ManiOpposte, so the physically upper hand receives +10.
-        PrendiManoPiuInBasso().distanzaRispettoAlPiolo = 10f;
-        PrendiManoPiuInAlto().distanzaRispettoAlPiolo = -10f;
+        controllerLanciaRazzi.Spara(lato);
 
         StartCoroutine(TolgoSalvataggio());
 
@@ -1364,26 +1148,10 @@ public partial class Giocatore : MonoBehaviour
 
         vibrationManager.VibrazioneBreve(1);
 
-        // The vertical shimmy gives the upper hand +max and the lower hand -max, the reverse of
-        // Sali.
-        if (direzione == DirezioneShimmy.Verticale)
-        {
-            manoSinistra.SetAltezza(0f);
-            manoDestra.SetAltezza(0f);
+        canTap = false;
 
-            impostazioniMano = ImpostazioniMano.ManiOpposte;
-
-            PrendiManoPiuInAlto().distanzaRispettoAlPiolo = +manoDestra.distanzaMassimaRispettoAlPiolo;
-            PrendiManoPiuInBasso().distanzaRispettoAlPiolo = -manoDestra.distanzaMassimaRispettoAlPiolo;
-        }
-        else if (direzione == DirezioneShimmy.Orizzontale)
-        {
-            manoDestra.SetAltezza(0f);
-            manoSinistra.SetAltezza(0f);
-
-            manoDestra.distanzaRispettoAlPiolo = -manoDestra.spostamentoOrizzontale;
-            manoSinistra.distanzaRispettoAlPiolo = -manoSinistra.spostamentoOrizzontale;
-        }
+        manoSinistra.Shimmy(direzione);
+        manoDestra.Shimmy(direzione);
     }
 
     #endregion Mosse
@@ -1405,7 +1173,7 @@ public partial class Giocatore : MonoBehaviour
 
     public void SetElettrizzato(bool valore)
     {
-        CambiaStato(valore ? StatoGiocatore.Elettrizzato : StatoGiocatore.Normale);
+        CambiaStato(valore ? StatoGiocatore.Elettrizzato : StatoGiocatore.Idle);
     }
 
     public void SetEsploso(float delay = 0f, float velocita = 1f)

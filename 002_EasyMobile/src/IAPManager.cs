@@ -33,8 +33,6 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
     private void AggiungiProdottoAllaLista()
     {
         ProdottoIAP prodottoNuovo = new ProdottoIAP();
-        prodottoNuovo.autoConferma = true;
-        prodottoNuovo.ottienereForzato = true;
 
         List<ProdottoIAP> nuovaLista = new List<ProdottoIAP>(listaProdotti);
         nuovaLista.Add(prodottoNuovo);
@@ -44,6 +42,14 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
     IEnumerator Start()
     {
         yield return new WaitForSeconds(delayInizializzazione);
+        InizializzaIAP();
+    }
+
+    /// <summary>
+    /// Called by Controller.InizializzaManager.
+    /// </summary>
+    public void Init()
+    {
         InizializzaIAP();
     }
 
@@ -61,8 +67,7 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
 
             for (int i = 0; i < listaProdotti.Length; i++)
             {
-                listaProdotti[i].consumabile = listaProdotti[i].tipo == ProductType.Consumable;
-                builder.AddProduct(listaProdotti[i].idIAP, listaProdotti[i].tipo);
+                builder.AddProduct(listaProdotti[i].id, listaProdotti[i].tipoProdotto);
             }
 
             UnityPurchasing.Initialize(this, builder);
@@ -130,17 +135,19 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
         }
     }
 
+    /// <summary>
+    /// Il prezzo locale scritto nel prodotto da OnInitialized.
+    /// </summary>
     public string GetPrice(string idProdotto)
     {
-        Product prodotto = controllerStore.products.WithID(idProdotto);
-        ProdottoIAP prodottoIAP = listaProdotti.GetProdottoIAPID(idProdotto);
+        ProdottoIAP prodottoIAP = PrendiProdotto(idProdotto);
 
-        return prodottoIAP.testo.Replace("{prezzoLocale}", prodotto.metadata.localizedPriceString);
+        return prodottoIAP.prezzo;
     }
 
     public ProdottoIAP PrendiProdotto(string idProdotto)
     {
-        ProdottoIAP prodottoIAP = listaProdotti.GetProdottoIAPID(idProdotto);
+        ProdottoIAP prodottoIAP = System.Array.Find(listaProdotti, p => p.id == idProdotto);
         return prodottoIAP;
     }
 
@@ -154,19 +161,10 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
         for (int i = 0; i < listaProdotti.Length; i++)
         {
             ProdottoIAP prodotto = listaProdotti[i];
-            Product prodottoController = controllerStore.products.WithID(prodotto.idIAP);
+            Product prodottoController = controllerStore.products.WithID(prodotto.id);
 
-            for (int j = 0; j < prodotto.valoriSalvabiliWindowsPhone.Length; j++)
-            {
-                if (prodottoController.metadata.localizedPriceString == prodotto.valoriSalvabiliWindowsPhone[j].prezzo)
-                {
-                    listaProdotti[i].textoValore = prodottoController.metadata.localizedPriceString;
-                    listaProdotti[i].valore = prodotto.valoriSalvabiliWindowsPhone[j].valore;
-                }
-            }
-
-            if (prodotto.eventoDaChiamareDopoInizializzazione != null)
-                prodotto.eventoDaChiamareDopoInizializzazione.Invoke();
+            //Il prezzo in inspector viene sostituito da quello locale dello store
+            listaProdotti[i].prezzo = prodottoController.metadata.localizedPriceString;
         }
 
         RestorePurchases();
@@ -192,75 +190,11 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
             ProdottoIAP prodotto = listaProdotti[i];
 
             //Scorri la lista e cerca il pacchetto
-            if (string.Equals(acquisto.purchasedProduct.definition.id, prodotto.idIAP, System.StringComparison.Ordinal))
+            if (string.Equals(acquisto.purchasedProduct.definition.id, prodotto.id, System.StringComparison.Ordinal))
             {
-                if (listaProdotti[i].ottienereForzato)
-                {
-                    listaProdotti[i].valore = listaProdotti[i].valoriSalvabiliWindowsPhone[0].valore;
-                    listaProdotti[i].textoValore = listaProdotti[i].valoriSalvabiliWindowsPhone[0].prezzo;
+                prodotto.callbackSuccesso.Invoke();
 
-                    prodotto.eventoIAPCompletato.Invoke();
-
-                    if (prodotto.eventoAnalytics.usaEventoAggiuntivo)
-                        analytics.PostaEventoTestoBase(prodotto.eventoAnalytics.eventoAggiuntivo);
-                }
-                else
-                {
-#if UNITY_WSA
-                    for (int j = 0; j < prodotto.valoriSalvabiliWindowsPhone.Length; j++)
-                    {
-                        if (acquisto.purchasedProduct.metadata.localizedPriceString == prodotto.valoriSalvabiliWindowsPhone[j].prezzo)
-                        {
-                            prodotto.valore = prodotto.valoriSalvabiliWindowsPhone[j].valore;
-                            prodotto.textoValore = prodotto.valoriSalvabiliWindowsPhone[j].prezzo;
-                        }
-                    }
-#else
-                    switch (acquisto.purchasedProduct.metadata.localizedPriceString)
-                    {
-                        case "$0.99":
-                            prodotto.valore = prodotto.valoriSalvabiliAltro[2].valore;
-                            prodotto.textoValore = prodotto.valoriSalvabiliAltro[2].prezzo;
-
-                            Debug.Log(prodotto.textoValore + " valore: " + prodotto.valore);
-                            break;
-                        case "$1.99":
-                            prodotto.valore = prodotto.valoriSalvabiliAltro[4].valore;
-                            prodotto.textoValore = prodotto.valoriSalvabiliAltro[4].prezzo;
-                            Debug.Log(prodotto.textoValore + " valore: " + prodotto.valore);
-                            break;
-                        case "$2.99":
-                            prodotto.valore = prodotto.valoriSalvabiliAltro[6].valore;
-                            prodotto.textoValore = prodotto.valoriSalvabiliAltro[6].prezzo;
-                            Debug.Log(prodotto.textoValore + " valore: " + prodotto.valore);
-                            break;
-                        case "$3.99":
-                            prodotto.valore = prodotto.valoriSalvabiliAltro[8].valore;
-                            prodotto.textoValore = prodotto.valoriSalvabiliAltro[8].prezzo;
-                            Debug.Log(prodotto.textoValore + " valore: " + prodotto.valore);
-                            break;
-                        case "$4.99":
-                            prodotto.valore = prodotto.valoriSalvabiliAltro[9].valore;
-                            prodotto.textoValore = prodotto.valoriSalvabiliAltro[9].prezzo;
-                            Debug.Log(prodotto.textoValore + " valore: " + prodotto.valore);
-                            break;
-                        case "$5.00":
-                            prodotto.valore = prodotto.valoriSalvabiliAltro[10].valore;
-                            prodotto.textoValore = prodotto.valoriSalvabiliAltro[10].prezzo;
-                            Debug.Log(prodotto.textoValore + " valore: " + prodotto.valore);
-                            break;
-                        default:
-                            Debug.Log("Prezzo los " + acquisto.purchasedProduct.metadata.localizedPriceString);
-                            break;
-                    }
-#endif
-                    prodotto.eventoIAPCompletato.Invoke();
-
-                    if (prodotto.eventoAnalytics.usaEventoAggiuntivo)
-                        analytics.PostaEventoTestoBase(prodotto.eventoAnalytics.eventoAggiuntivo);
-                }
-
-                analytics.PostaEventoTestoBase(prodotto.idIAP);
+                analytics.PostaEventoTestoBase(prodotto.id);
 
                 analytics.PostaEventoValore(CrittografiaValoreType.Fattori, acquisto.purchasedProduct.metadata.localizedPrice);
                 analytics.PostaEventoValore(CrittografiaValoreType.Operazione, 2.54f);

@@ -43,14 +43,14 @@ public class IncavoStella : MonoBehaviour
         if (this.particella != null) this.particella.gameObject.SetActive(true);
         else Debug.LogWarning("Incavo    "+this.gameObject.name+"   non ha una particella associata");
 
-        if (this.stella != null) this.stella.Attiva();
+        if (this.stella != null) this.stella.Appari();
         else Debug.LogWarning("Incavo    "+this.gameObject.name+"   non ha una stella associata");
 
-        ManagerAudio manager = ManagerAudio.PrendiIstanza();
+        AudioManager manager = AudioManager.Instance;
         if (this.suonoIncavo != null)
         {
             // The sound is skipped silently when no audio manager instance exists.
-            manager?.EseguiSoundEffect(new AudioRequestData(this.suonoIncavo));
+            manager?.Play(this.suonoIncavo);
         }
 
         yield return new WaitForSeconds(.1f);

@@ -21,6 +21,14 @@ public class IntercettatoreWorld : SingletonIstanziabile<IntercettatoreWorld>
         this.AttaccaAllaTelecamera();
     }
 
+    /// <summary>
+    /// Called by Controller.InizializzaManager: attaches the catcher to the camera.
+    /// </summary>
+    public void Init()
+    {
+        this.AttaccaAllaTelecamera();
+    }
+
 
     /// <summary>
     /// Rebuilds the catcher on every call: any earlier copy is destroyed first so only one is ever
@@ -110,7 +118,7 @@ public class IntercettatoreWorld : SingletonIstanziabile<IntercettatoreWorld>
             MonoBehaviour.Destroy(this.intercettatoreSpawnato);
         }
 
-        Destroy(IntercettatoreWorld.istanza.gameObject);
+        Destroy(IntercettatoreWorld.Instance.gameObject);
     }
 
 }

@@ -47,4 +47,37 @@ public class Interfaccia : MonoBehaviour
     private bool inspector_bottone_17;
 
     private float timerIdle;
+
+    private void Update()
+    {
+        Giocatore giocatore = controllerLivello.giocatore;
+
+        if (!inizializzato)
+        {
+            moduloEmissioneParticelleRage = particelleRageMode.emission;
+            inizializzato = true;
+        }
+
+        // Combo: numero, barra verso la rage mode e gruppo aperto finché la combo è in corso.
+        scrittaCombo.text = giocatore.combo.ToString();
+        barraCombo.localScale = new Vector3(Mathf.Clamp01(giocatore.combo / (float)giocatore.comboNecessariePerRageMode), 1f, 1f);
+        gruppoCombo.transform.position = giocatore.isCombo ? posizioneComboAperta.position : posizioneComboChiusa.position;
+
+        // Rage: etichetta e particelle, l'emissione cresce con il ritmo.
+        labelRage.gameObject.SetActive(giocatore.isRageMode);
+
+        if (giocatore.isRageMode && !particelleRageMode.isPlaying)
+        {
+            particelleEntraRageMode.Play();
+            particelleRageMode.Play();
+        }
+        else if (!giocatore.isRageMode && particelleRageMode.isPlaying)
+            particelleRageMode.Stop();
+
+        moduloEmissioneParticelleRage.rateOverTime = Mathf.Lerp(emissioneMinimaParticelleRageMode, emissioneMassimaParticelleRageMode, giocatore.ritmo / 100f);
+
+        // Il tasto home si sveglia dopo sogliaTempoIdlePulsanteHome secondi senza toccare.
+        timerIdle = giocatore.canTap ? timerIdle + Time.deltaTime : 0f;
+        gruppoInAlto.gameObject.SetActive(timerIdle >= sogliaTempoIdlePulsanteHome);
+    }
 }

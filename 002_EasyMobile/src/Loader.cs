@@ -22,7 +22,8 @@ public class Loader : MonoBehaviour
     public void InizializzaRandomizer()
     {
         randomizer=null;
-        randomizer=new RandomizerNonRipete(0,frasiLoader.Length-1);
+        randomizer=new RandomizerNonRipete();
+        randomizer.AggiornaLimiti(0,frasiLoader.Length-1);
     }
 
 
@@ -31,15 +32,15 @@ public class Loader : MonoBehaviour
     /// </summary>
     public void AppariLoader(bool istantaneo = false)
     {
-        int numeroFrase=randomizer.PrendiNumero();
-        this.scrittaFraseLoader.text=SceneController.PrendiStringaTradotta(this.frasiLoader[numeroFrase]);
+        int numeroFrase=randomizer.Estrai();
+        this.scrittaFraseLoader.text=this.frasiLoader[numeroFrase].GetStringaTradotta();
 
-        this.transizione.Attiva(istantaneo);
+        this.transizione.Appari();
     }
 
 
     public void ScompariLoader(bool istantaneo = false)
     {
-        this.transizione.Disattiva(istantaneo);
+        this.transizione.Scompari();
     }
 }

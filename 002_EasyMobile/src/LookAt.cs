@@ -45,13 +45,13 @@ public class LookAt : MonoBehaviour
 
         if (guardaCamera)
         {
-            target = CameraManager.getCamera().transform;
+            target = Camera.main != null ? Camera.main.transform : null;
 
             if (target == null)
             {
-                GameManager.getInstance().pulisciScheduledTasks();
+                CancelInvoke();
 
-                GameManager.getInstance().runTask(() => { Start(); });
+                Invoke(nameof(Start), 0f);
 
                 return;
             }
@@ -69,13 +69,13 @@ public class LookAt : MonoBehaviour
 
         if (guardaCamera)
         {
-            target = CameraManager.getCamera().transform;
+            target = Camera.main != null ? Camera.main.transform : null;
 
             if (target == null)
             {
                 Reset();
 
-                GameManager.getInstance().runTask(() => { LateUpdate(); }, 0.5f);
+                Invoke(nameof(LateUpdate), 0.5f);
 
                 return;
             }
@@ -101,8 +101,6 @@ public class LookAt : MonoBehaviour
 
         if (target == null && !guardaCamera)
         {
-            Start();
-
             return;
         }
 
@@ -114,7 +112,7 @@ public class LookAt : MonoBehaviour
         }
         else
         {
-            posizioneTarget = CameraManager.getCamera().transform.position;
+            posizioneTarget = Camera.main.transform.position;
         }
 
         Vector3 dirFromAtoB = (posizioneTarget - myTrans.position).normalized;
@@ -133,7 +131,7 @@ public class LookAt : MonoBehaviour
             #endif
             if(target == null)
             {
-                myTrans.rotation = Quaternion.LookRotation(Vector3.Scale(invert, posizioneTarget - myTrans.position), asseLocalUp == Asse.None ? Vector3.up : Asse.Traduci(asseLocalUp));
+                myTrans.rotation = Quaternion.LookRotation(Vector3.Scale(invert, posizioneTarget - myTrans.position), Traduci(asseLocalUp));
             }
             else
             {
@@ -141,11 +139,11 @@ public class LookAt : MonoBehaviour
 
                 if (target.eulerAngles.y > 0 && target.eulerAngles.y < 180)
                 {
-                    assePresoDaMaterials = Asse.Traduci(asseLocalUp);
+                    assePresoDaMaterials = Traduci(asseLocalUp);
                 }
                 else
                 {
-                    assePresoDaMaterials = -Asse.Traduci(asseLocalUp);
+                    assePresoDaMaterials = -Traduci(asseLocalUp);
                 }
 
                 if (allineaAsseTarget)
@@ -167,6 +165,14 @@ public class LookAt : MonoBehaviour
         soloOnStart = false;
 
         invertiAsse = false;
+    }
+
+    /// <summary>
+    /// The unit vector of the axis, e.g. Y gives (0,1,0).
+    /// </summary>
+    static Vector3 Traduci(Asse asse)
+    {
+        return asse == Asse.X ? Vector3.right : (asse == Asse.Y ? Vector3.up : Vector3.forward);
     }
 
     void PrendiReferences()

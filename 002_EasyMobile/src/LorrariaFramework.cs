@@ -284,43 +284,25 @@ public static class LorrariaFramework
         if (array.Count <= 1) return;
 
         T temporanesa;
-        if (loop)
+        // Come l'array: loop porta il primo in fondo, senza loop l'ultimo in prima posizione; indietreggia inverte il verso
+        if (loop != indietreggia)
         {
-
-            if (indietreggia)
+            temporanesa = array[0];
+            for (int i = 0; i < array.Count; i++)
             {
-                temporanesa = array[0];
-                for (int i = 0; i < array.Count; i++)
-                {
-                    if (i == array.Count - 1) array[i] = temporanesa;
-                    else array[i] = array[i + 1];
-                }
+                if (i == array.Count - 1) array[i] = temporanesa;
+                else array[i] = array[i + 1];
             }
-            else
-            {
-                temporanesa = array[array.Count - 1];
-                for (int i = array.Count - 1; i > 0; i--)
-                {
-                    array[i] = array[i - 1];
-                }
-                array[0] = temporanesa;
-
-            }
-
         }
         else
         {
             temporanesa = array[array.Count - 1];
-            array[array.Count - 1] = array[0];
+            for (int i = array.Count - 1; i > 0; i--)
+            {
+                array[i] = array[i - 1];
+            }
             array[0] = temporanesa;
 
-            for (int i = 0; i < array.Count - 1; i++)
-            {
-                array[i] = array[i + 1];
-
-            }
-
-            array[array.Count - 2] = temporanesa;
         }
     }
 
@@ -569,9 +551,9 @@ public static class LorrariaFramework
 
     public static Vector3 AzzeraAsse(this Vector3 vector3, Asse asseDaEscludere = Asse.Z)
     {
-        vector3.x = 0;
-        vector3.y = 0;
-        vector3.z = 0;
+        if (asseDaEscludere == Asse.X) vector3.x = 0;
+        if (asseDaEscludere == Asse.Y) vector3.y = 0;
+        if (asseDaEscludere == Asse.Z) vector3.z = 0;
 
         return vector3;
     }
@@ -1097,15 +1079,13 @@ public static class LorrariaFramework
     #region Box/Sfera
     public static bool IsInside(this Vector3 posizione, Box box)
     {
-        return posizione.x.IsCompreso(box.Min, box.Max) &&
-               posizione.y.IsCompreso(box.Min, box.Max) &&
-               posizione.z.IsCompreso(box.Min, box.Max);
+        return box.IsPositionInside(posizione);
 
     }
 
     public static bool IsInside(this Vector3 posizione, Sfera sfera, bool superficieConsiderataInterno = true)
     {
-        return posizione.IsInside(sfera.origine, sfera.raggio, superficieConsiderataInterno);
+        return posizione.IsInside(sfera.origineSfera, sfera.raggioSfera, superficieConsiderataInterno);
     }
 
     public static bool IsInside(this Vector3 posizione, Vector3 centroSfera, float raggioSfera, bool superficieConsiderataInterno = true)
@@ -1164,7 +1144,7 @@ public static class LorrariaFramework
         var halfGridWidth = gridWidth / 2f;
 
         var snappatoAllositoDellaGriglia = coordinataLocale >= -halfGridWidth && coordinataLocale < halfGridWidth;
-        if (tipoSnap == TipoSnap.AllositoSuperiore)
+        if (tipoSnap == TipoSnap.Ceil)
             return snappatoAllositoDellaGriglia ? valoreSnappatoRispettoAlleCoordinateDellaGriglia + halfGridWidth : valoreSnappatoRispettoAlleCoordinateDellaGriglia + dimensioneGriglia;
 
         return snappatoAllositoDellaGriglia ? valoreSnappatoRispettoAlleCoordinateDellaGriglia - halfGridWidth : valoreSnappatoRispettoAlleCoordinateDellaGriglia;
@@ -1178,7 +1158,7 @@ public static class LorrariaFramework
     public static float Modulo(this float numero, float numeroDaDividere)
     {
         float divisione = numero / numeroDaDividere;
-        double calcoloModulo = (divisione - Mathf.Floor(divisione)) + 0.05f;
+        double calcoloModulo = (divisione - Mathf.Floor(divisione));
         float risultato = (float)(calcoloModulo * numeroDaDividere);
 
 
@@ -1261,9 +1241,10 @@ public static class LorrariaFramework
     {
         float xRandomizzato, yRandomizzato, zRandomizzato;
 
-        xRandomizzato = UnityEngine.Random.Range(box.Min, box.Max);
-        yRandomizzato = UnityEngine.Random.Range(box.Min, box.Max);
-        zRandomizzato = UnityEngine.Random.Range(box.Min, box.Max);
+        box.Aggiorna();
+        xRandomizzato = UnityEngine.Random.Range(box.xMinima, box.xMassima);
+        yRandomizzato = UnityEngine.Random.Range(box.yMinima, box.yMassima);
+        zRandomizzato = UnityEngine.Random.Range(box.zMinima, box.zMassima);
 
         Vector3 posizioneRandomizzata = new Vector3(xRandomizzato, yRandomizzato, zRandomizzato);
 
@@ -1272,19 +1253,19 @@ public static class LorrariaFramework
 
     public static Vector3 RandomInsideBox(float xMinima, float xMassima, float yMinima, float yMassima, float zMinima, float zMassima)
     {
-        Box box = new Box(xMinima, xMassima, yMinima, yMassima, zMinima, zMassima);
-        return box.RandomInside();
+        Box box = new Box { tipoBox = Box.TipoBox.Coordinate, xMinima = xMinima, xMassima = xMassima, yMinima = yMinima, yMassima = yMassima, zMinima = zMinima, zMassima = zMassima };
+        return RandomInsideBox(box);
     }
 
     public static Vector3 RandomInsideBox(float xMinima, float xMassima, float yMinima, float yMassima)
     {
-        return new Box(xMinima, xMassima, yMinima, yMassima).RandomInside();
+        return RandomInsideBox(xMinima, xMassima, yMinima, yMassima, 0, 0);
     }
 
     /// <summary>Se diamo in input le posizioni di 2 angoli come se noi guardassimo nel centro della scena, mi restituisce un punto random all'interno di queste posizioni</summary>
     public static Vector3 RandomInsideBox(Vector3 verticeUno, Vector3 verticeDue)
     {
-        return new Box(verticeUno, verticeDue).RandomInside();
+        return RandomInsideBox(new Box { tipoBox = Box.TipoBox.Vertici, verticeAngoloUno = verticeUno, verticeAngoloDue = verticeDue });
     }
 
     /// <summary>PARTI DA VERTICE UNO E DIMMI SE VUOI CHE SU X E SU Y è LIMITATO O ILLIMITATO, spunta le caselle */
@@ -1293,13 +1274,13 @@ public static class LorrariaFramework
     /// /// </summary>
     public static Vector3[] RandomInsideBox(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Box box, int tentativiMassimi = 100)
     {
-        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.Box, box: box, tentativiMassimi: tentativiMassimi);
+        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.InsideBox, box: box, tentativiMassimi: tentativiMassimi);
     }
 
     /// <summary>Come RandomInside3DColliderPosition, specifico però se non voglio che va tra determinate posizioni, e le genera lontano da esse  */
     public static Vector3 RandomInsideBox(Vector3 posizioneDaNonIntersecare, float raggioPosizioniDaNonIntersecare, Box box, int tentativiMassimi = 100)
     {
-        return RandomInsideBox(posizioneDaNonIntersecare.Singola3D(), raggioPosizioniDaNonIntersecare, box, tentativiMassimi);
+        return RandomInsideBox(new Vector3[] { posizioneDaNonIntersecare }, raggioPosizioniDaNonIntersecare, box, tentativiMassimi);
     }
 
     /// <summary>Come RandomInside3DColliderPosition, specifico però se non voglio che va tra determinate posizioni, e le genera lontano da esse  */
@@ -1307,7 +1288,7 @@ public static class LorrariaFramework
     {
         var posizioneCasuale = RandomInsideBox(1, raggioPosizioniDaNonIntersecare, box, tentativiMassimi)[0];
 
-        var inoltraRichiesta = posizioniDaNonIntersecare.VediSeEsiste();
+        var inoltraRichiesta = posizioniDaNonIntersecare != null && posizioniDaNonIntersecare.Length > 0;
 
         if (inoltraRichiesta)
         {
@@ -1332,7 +1313,7 @@ public static class LorrariaFramework
 
     public static Vector3 RandomInsideSphere(Sfera sfera)
     {
-        return RandomInsideSphere(sfera.origine, sfera.raggio);
+        return RandomInsideSphere(sfera.origineSfera, sfera.raggioSfera);
     }
 
     /// <summary>Prendi un centro di una sfera e un raggio, e lo ritorna in una posizione random dentro di essa</summary>
@@ -1347,7 +1328,7 @@ public static class LorrariaFramework
 
     public static Vector3[] RandomInsideSphere(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Sfera sfera, int tentativiMassimi = 100)
     {
-        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.Sfera, sfera: sfera, tentativiMassimi: tentativiMassimi);
+        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.InsideSphere, sfera: sfera, tentativiMassimi: tentativiMassimi);
     }
     #endregion
 
@@ -1355,7 +1336,7 @@ public static class LorrariaFramework
 
     public static Vector3 RandomOnSphere(Sfera sfera)
     {
-        return RandomOnSphere(sfera.origine, sfera.raggio);
+        return RandomOnSphere(sfera.origineSfera, sfera.raggioSfera);
     }
 
     /// <summary>Prendi un centro di una sfera e un raggio, e lo ritorna in una posizione random sul bordo di essa</summary>
@@ -1374,7 +1355,7 @@ public static class LorrariaFramework
     /// </summary>
     public static Vector3[] RandomOnSphere(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Sfera sfera, int tentativiMassimi = 100)
     {
-        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.SuSfera, sfera: sfera, tentativiMassimi: tentativiMassimi);
+        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.OnSphere, sfera: sfera, tentativiMassimi: tentativiMassimi);
     }
     #endregion
 
@@ -1391,15 +1372,15 @@ public static class LorrariaFramework
             Vector3 posizioneDaGenerareCasualmente = new Vector3();
             switch (tipoPosizioneRandom)
             {
-                case TipoPosizioneRandom.Sfera:
+                case TipoPosizioneRandom.InsideSphere:
                     posizioneDaGenerareCasualmente = RandomInsideSphere(sfera);
                     break;
 
-                case TipoPosizioneRandom.SuSfera:
+                case TipoPosizioneRandom.OnSphere:
                     posizioneDaGenerareCasualmente = RandomOnSphere(sfera);
                     break;
 
-                case TipoPosizioneRandom.Box:
+                case TipoPosizioneRandom.InsideBox:
                     posizioneDaGenerareCasualmente = RandomInsideBox(box);
                     break;
             }
@@ -1525,6 +1506,19 @@ public static class LorrariaFramework
     public static bool Contains(this string source, string parolaDaTrovare, StringComparison tipoComparazione)
     {
         return source.IndexOf(parolaDaTrovare, tipoComparazione) >= 0;
+    }
+
+    /// <summary>Mette in maiuscolo la prima lettera della stringa</summary>
+    public static string CapitalizeFirst(this string stringa)
+    {
+        if (string.IsNullOrEmpty(stringa)) return stringa;
+        return char.ToUpper(stringa[0]) + stringa.Substring(1);
+    }
+
+    /// <summary>Restituisce il testo del nome dell'oggetto che segue l'ultima occorrenza del separatore</summary>
+    public static string GetTextAfterAllLast(this UnityEngine.Object oggetto, string separatore)
+    {
+        return oggetto.name.Substring(oggetto.name.LastIndexOf(separatore) + separatore.Length);
     }
     #endregion
 
@@ -1703,13 +1697,7 @@ public static class LorrariaFramework
 /// <summary>Limita la posizione all'interno della box</summary>
 public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
 {
-        if (vettoreDaClampare.x > boxContainer.Max) vettoreDaClampare.x = boxContainer.Max;
-        if (vettoreDaClampare.x < boxContainer.Min) vettoreDaClampare.x = boxContainer.Min;
-        if (vettoreDaClampare.y > boxContainer.Max) vettoreDaClampare.y = boxContainer.Max;
-        if (vettoreDaClampare.y < boxContainer.Min) vettoreDaClampare.y = boxContainer.Min;
-        if (vettoreDaClampare.z > boxContainer.Max) vettoreDaClampare.z = boxContainer.Max;
-        if (vettoreDaClampare.z < boxContainer.Min) vettoreDaClampare.z = boxContainer.Min;
-        return vettoreDaClampare;
+        return boxContainer.Clampa(vettoreDaClampare);
 }
 
     #endregion
@@ -1887,7 +1875,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
     public static T ConvertiInOggetto<T>(string stringa)
     {
         PacchettoSalvataggio<T> pacchetto;
-        var jsonString = stringa.FromBase64(false);
+        var jsonString = stringa.TrimStart().StartsWith("{") ? stringa : stringa.FromBase64(false);
         pacchetto = JsonUtility.FromJson<PacchettoSalvataggio<T>>(jsonString);
         return pacchetto.valore;
     }
@@ -1902,7 +1890,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
     /// <summary>Prende una DateTime e la converte in stringa, di default in formato orario, impostare false se si vuole solo la data</summary>
     public static string ConvertiDateTimeInStringa(DateTime dateTime, bool orario = true)
     {
-        JsonDateTime jdt = dateTime;
+        JsonDateTime jdt = orario ? dateTime : dateTime.Date;
         return jdt.value.ToString();
     }
 
@@ -1926,6 +1914,12 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
     public static string ToStringa(this DateTime dateTime, bool orario = true)
     {
         return ConvertiDateTimeInStringa(dateTime, orario);
+    }
+
+    /// <summary>Millisecondi trascorsi dal 1 gennaio 1970 UTC (Unix)</summary>
+    public static long GetTimestampMillisecondi(this DateTime dateTime)
+    {
+        return new DateTimeOffset(dateTime.ToUniversalTime()).ToUnixTimeMilliseconds();
     }
 
     private struct JsonDateTime

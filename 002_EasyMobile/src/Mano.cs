@@ -85,8 +85,8 @@ public class Mano : MonoBehaviour
     Mano manoInversa;
 
     //Distanza tra i blocchi sia in Y che in X
-    float distanzaPioliY;
-    float distanzaPioliX;
+    float distanzaPioliY = Costanti.distanzaPioliY;
+    float distanzaPioliX = Costanti.distanzaPioliX;
 
     [HideInInspector]
     public float timerBruciato;
@@ -116,11 +116,11 @@ public class Mano : MonoBehaviour
         {
             //Se è destra, prendo la mano sinistra
             case TipoMano.Destra:
-                return giocatore.manoSin;
+                return giocatore.manoSinistra;
 
                 //Se è sinistra, prendo la destra
             case TipoMano.Sinistra:
-                return giocatore.manoDes;
+                return giocatore.manoDestra;
         }
         // Only reached when tipoMano is neither Destra nor Sinistra.
         return null;
@@ -152,9 +152,6 @@ public class Mano : MonoBehaviour
         //Assegno le impostazioniMano passate tramite parametro a quelle della mano
         impostazioniMano = impostazioni;
 
-        //Assegno le componenti della mano grafica
-        manoGrafica.dainiDos = giocatore.dainiDos;
-
         // Every finish collider is switched on at init. PrendiColliderToccato returns the first
         // enabled one, and SvuotaCollider switches them all off again.
         foreach (var c in colliderAzioneFinita)
@@ -170,29 +167,9 @@ public class Mano : MonoBehaviour
         }
 
         #region Setto la skin alla mano
-        //Setto le skin delle mani a quelle passate come parametro
-        manoGrafica.body.sprite = skin.ombra;
-        manoGrafica.bodyMano.sprite = skin.body;
-
-        //Controllo il tipo della mano
-        switch (tipoMano)
-        {
-            //Se è destra, setto la mano destra
-            case TipoMano.Destra:
-                manoGrafica.manoGenerica.sprite = skin.destra;
-                manoGrafica.pugnoGenericoDestra.sprite = skin.pugnoDestra;
-                manoGrafica.elementoPioloSpingi.sprite = skin.destra;
-                break;
-
-            //Se è sinistra, setto la mano sinistra
-            case TipoMano.Sinistra:
-                manoGrafica.manoGenerica.sprite = skin.sinistra;
-                // The left fist sprite is also stored in pugnoGenericoDestra, so one renderer
-                // serves both hands.
-                manoGrafica.pugnoGenericoDestra.sprite = skin.pugnoSinistra;
-                manoGrafica.elementoPioloSpingi.sprite = skin.sinistra;
-                break;
-        }
+        //Setto la skin della mano a quella passata come parametro
+        manoGrafica.tipo = tipoMano;
+        manoGrafica.Inizializza(skin);
         #endregion
 
         //La flaggo come inizializzata
@@ -218,24 +195,24 @@ public class Mano : MonoBehaviour
     void Update ()
     {
         //Se non sono in pausa
-        if (!giocatore.isPaused)
+        if (giocatore.canTap)
         {
             //Se non c'ė un pioloCorrente esco
             if (pioloCorrente == null)
                 return;
 
             //Se il piolo non è bucato ed il timer del piolo è maggiore della soglia di bruciatura
-            if (!pioloCorrente.isBucato && timerBruciato >= impostazioniMano.sogliaBruciato && !isBruciando)
+            if (timerBruciato >= impostazioniMano.sogliaBruciato && !isBruciando)
             {
-                //Setto isBruciando a true com un parametro di setBruciamento passando la mano del giocatore
-                pioloCorrente.SetBruciamento(true, this);
+                //Setto isBruciando a true
+                SetBruciando(true);
 
                 //isBruciando è true
                 isBruciando = true;
             }
 
             //Se non sono in pausa
-            if (!giocatore.isPaused)
+            if (giocatore.canTap)
             {
                 //Incremento il timer dei secondi passati
                 timerBruciato += Time.deltaTime;
@@ -283,19 +260,19 @@ public class Mano : MonoBehaviour
     {
         #region Animazione sprite
         //Setto l'index dell'animazione in base al centro delle mani
-        int index = (int)(giocatore.CoordinataCentroManiDiscretizzato() - pioli);
+        int index = (int)((giocatore.posizioneAttuale.y / distanzaPioliY) - pioli);
 
         //Se l'index è pari a 10 o maggiore
         if (index >= 10)
         {
             //Setto l'index della grafica a quello mod 10
-            giocatore.dainiDos.SetAnimatoreSprite(index % 10);
+            manoGrafica.SetAnimatoreSprite(index % 10);
         }
         //Altrimenti
         else
         {
             //Setto l'index a quello normale
-            giocatore.dainiDos.SetAnimatoreSprite(index);
+            manoGrafica.SetAnimatoreSprite(index);
         }
         #endregion
 
@@ -312,11 +289,11 @@ public class Mano : MonoBehaviour
 
             if (tipoMano.IsDestra())
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() + pioli * distanzaPioliX - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x + pioli * distanzaPioliX - giocatore.centro.GetChild(i).position.x);
             }
             else
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() - pioli * distanzaPioliX - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x - pioli * distanzaPioliX - giocatore.centro.GetChild(i).position.x);
             }
 
             if (calcolo < distanzaMinima)
@@ -343,9 +320,9 @@ public class Mano : MonoBehaviour
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, destinazione);
 
         //Animazione della salita
-        tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
+        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
         {
-            AzioneCompletata(TipoAzione.Salita, nonContareCombo, canTapAttivo, permettiDueManiSulloStessoPiolo);
+            AzioneCompletata(TipoAzione.Sali, nonContareCombo, canTapAttivo, permettiDueManiSulloStessoPiolo);
         });
 
         //Setto il suono alla mano
@@ -359,19 +336,19 @@ public class Mano : MonoBehaviour
     {
         #region Animazione sprite
         //Setto l'index dell'animazione in base al centro delle mani
-        int index = (int)(giocatore.CoordinataCentroManiDiscretizzato() - pioli);
+        int index = (int)((giocatore.posizioneAttuale.y / distanzaPioliY) - pioli);
 
         //Se l'index è pari a 10 o maggiore
         if (index >= 10)
         {
             //Setto l'index della grafica a quello mod 10
-            giocatore.dainiDos.SetAnimatoreSprite(index % 10);
+            manoGrafica.SetAnimatoreSprite(index % 10);
         }
         //Altrimenti
         else
         {
             //Setto l'index a quello normale
-            giocatore.dainiDos.SetAnimatoreSprite(index);
+            manoGrafica.SetAnimatoreSprite(index);
         }
         #endregion
 
@@ -386,11 +363,11 @@ public class Mano : MonoBehaviour
 
             if (IsDestra())
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() + pioli * distanzaPioliX - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x + pioli * distanzaPioliX - giocatore.centro.GetChild(i).position.x);
             }
             else
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() - pioli * distanzaPioliX - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x - pioli * distanzaPioliX - giocatore.centro.GetChild(i).position.x);
             }
 
             if (calcolo < distanzaMinima)
@@ -416,9 +393,9 @@ public class Mano : MonoBehaviour
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, myTransform.position.y + (pioli * distanzaPioliY * direzione));
 
         //Animazione della salita
-        tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), velocita, () =>
+        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), velocita, () =>
         {
-            AzioneCompletata(TipoAzione.Volo, nonContareCombo);
+            AzioneCompletata(TipoAzione.VolandoRazzo, nonContareCombo);
         });
 
         //Setto il suono alla mano
@@ -435,29 +412,33 @@ public class Mano : MonoBehaviour
     public void ScendiDelay(int pioli = 2, float velocita = 0, float delay = 0)
     {
         // Scendi runs only after the delay, through a tween created on this GameObject.
-        EasyTween.CreateEasyTween(gameObject,delay, () =>
+        LorrariaTween.DelayedCall(gameObject, () =>
         {
             Scendi(pioli, velocita);
-        });
+        }, delay);
     }
 
     public void Scendi(int pioli = 2, float velocita = 0)
     {
+        //Senza velocità data uso quella della discesa
+        if (velocita == 0)
+            velocita = impostazioniMano.velocitaDiscesa;
+
         #region Animazione sprite
         //Setto l'index dell'animazione in base al centro delle mani
-        int index = (int)(giocatore.CoordinataCentroManiDiscretizzato() + pioli);
+        int index = (int)((giocatore.posizioneAttuale.y / distanzaPioliY) + pioli);
 
         //Se l'index è pari a 10 o maggiore
         if (index >= 10)
         {
             //Setto l'index della grafica a quello mod 10
-            giocatore.dainiDos.SetAnimatoreSprite(index % 10);
+            manoGrafica.SetAnimatoreSprite(index % 10);
         }
         //Altrimenti
         else
         {
             //Setto l'index a quello normale
-            giocatore.dainiDos.SetAnimatoreSprite(index);
+            manoGrafica.SetAnimatoreSprite(index);
         }
         #endregion
 
@@ -472,11 +453,11 @@ public class Mano : MonoBehaviour
 
             if (IsDestra())
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() + pioli * distanzaPioliX - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x + pioli * distanzaPioliX - giocatore.centro.GetChild(i).position.x);
             }
             else
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() - pioli * distanzaPioliX - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x - pioli * distanzaPioliX - giocatore.centro.GetChild(i).position.x);
             }
 
             if (calcolo < distanzaMinima)
@@ -502,7 +483,7 @@ public class Mano : MonoBehaviour
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, myTransform.position.y + (pioli * distanzaPioliY * direzione));
 
         //Scala della mani
-        tweenScala = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localScaleTween(new Vector3(0.7f,0.7f,0.7f), 0.3f, () =>
+        tweenScala = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localScaleTween(new Vector3(0.7f,0.7f,0.7f), 0.3f, () =>
         {
             //Setto il suono alla mano
             Suono(impostazioniMano.suonoScendi);
@@ -510,12 +491,12 @@ public class Mano : MonoBehaviour
         );
 
         //Animazione della discesa
-        tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), velocita, () =>
+        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), velocita, () =>
         {
             //Mando una vibrazione della mano per far capire che c'è stata una discesa
             StartCoroutine(manoGrafica.CoroutineVibraMano());
 
-            AzioneCompletata(TipoAzione.Discesa);
+            AzioneCompletata(TipoAzione.Scendi);
         });
         #endregion
     }
@@ -531,19 +512,19 @@ public class Mano : MonoBehaviour
         Scendi(2);
 
         //Setto l'index dell'animazione in base al centro delle mani
-        int index = (int)(giocatore.CoordinataCentroManiDiscretizzato());
+        int index = (int)((giocatore.posizioneAttuale.y / distanzaPioliY));
 
         //Se l'index è pari a 10 o maggiore
         if (index >= 10)
         {
             //Setto l'index della grafica a quello mod 10
-            giocatore.dainiDos.SetAnimatoreSprite(index % 10);
+            manoGrafica.SetAnimatoreSprite(index % 10);
         }
         //Altrimenti
         else
         {
             //Setto l'index a quello normale
-            giocatore.dainiDos.SetAnimatoreSprite(index);
+            manoGrafica.SetAnimatoreSprite(index);
         }
 
         #region Animazione mano
@@ -578,11 +559,11 @@ public class Mano : MonoBehaviour
 
             if (IsDestra())
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() + distanzaPalazzo - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x + distanzaPalazzo - giocatore.centro.GetChild(i).position.x);
             }
             else
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() + distanzaPalazzo - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x + distanzaPalazzo - giocatore.centro.GetChild(i).position.x);
             }
 
             if (calcolo < distanzaMinima)
@@ -593,7 +574,7 @@ public class Mano : MonoBehaviour
         }
 
         //Scala della mani
-        tweenScala = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localScaleTween(new Vector3(0.7f, 0.7f, 0.7f), 0.2f, () =>
+        tweenScala = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localScaleTween(new Vector3(0.7f, 0.7f, 0.7f), 0.2f, () =>
         {
             // The y move is (pioli - 2) spacings. For example, with pioli 12 and spacing 1 the
             // hand moves 10 here, on top of the 2 from Scendi. This runs only after the 0.2 s
@@ -622,13 +603,13 @@ public class Mano : MonoBehaviour
             Suono(impostazioniMano.suonoSali);
 
             //Animazione del salto
-            tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild(((int)tipoMano * 2) + 1).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset * 2, 0), impostazioniMano.velocitaSalto, () =>
+            tweenMovimento = giocatore.centro.GetChild(0).GetChild(((int)tipoMano * 2) + 1).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset * 2, 0), impostazioniMano.velocitaSalto, () =>
             {
                 //Setto la nuova coordianta x
-                CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, giocatore.movimento.GetCoordinata() + ((tipoMano.IsDestra()) ? pioli : pioli * -1) * distanzaPioliX);
+                CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, giocatore.posizioneAttuale.x + ((tipoMano.IsDestra()) ? pioli : pioli * -1) * distanzaPioliX);
 
                 //Salto completato
-                AzioneCompletata(TipoAzione.Salto);
+                AzioneCompletata(TipoAzione.Salta);
             });
         });
         #endregion
@@ -667,19 +648,19 @@ public class Mano : MonoBehaviour
         }
 
         //Setto l'index dell'animazione in base al centro delle mani
-        int index = (int)(giocatore.CoordinataCentroManiDiscretizzato() + (distanzaPioliY));
+        int index = (int)((giocatore.posizioneAttuale.y / distanzaPioliY) + (distanzaPioliY));
 
         //Se l'index è pari a 10 o maggiore
         if (index >= 10)
         {
             //Setto l'index della grafica a quello mod 10
-            giocatore.dainiDos.SetAnimatoreSprite(index % 10);
+            manoGrafica.SetAnimatoreSprite(index % 10);
         }
         //Altrimenti
         else
         {
             //Setto l'index a quello normale
-            giocatore.dainiDos.SetAnimatoreSprite(index);
+            manoGrafica.SetAnimatoreSprite(index);
         }
 
         #region Animazione mano
@@ -693,11 +674,11 @@ public class Mano : MonoBehaviour
 
             if (IsDestra())
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() + (distanzaPioliX * direzione) - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x + (distanzaPioliX * direzione) - giocatore.centro.GetChild(i).position.x);
             }
             else
             {
-                calcolo = Mathf.Abs(giocatore.movimento.GetCoordinata() - (distanzaPioliX * direzione) - giocatore.movimento.myTransform.GetChild(i).position.x);
+                calcolo = Mathf.Abs(giocatore.posizioneAttuale.x - (distanzaPioliX * direzione) - giocatore.centro.GetChild(i).position.x);
             }
 
             if (calcolo < distanzaMinima)
@@ -708,7 +689,7 @@ public class Mano : MonoBehaviour
         }
 
         //Setto la nuova coordianta x
-        CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, giocatore.movimento.myTransform.GetChild(volte).position.x);
+        CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, giocatore.centro.GetChild(volte).position.x);
 
         //Setto la nuova coordianta y
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, myTransform.position.y + (distanzaPioliY * direzione));
@@ -717,9 +698,9 @@ public class Mano : MonoBehaviour
         Suono(impostazioniMano.suonoAppendi);
 
         //Animazione appendimento
-        tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset * 2, 0), impostazioniMano.velocitaAppenditi, () =>
+        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset * 2, 0), impostazioniMano.velocitaAppenditi, () =>
         {
-            AzioneCompletata(TipoAzione.Appendi);
+            AzioneCompletata(TipoAzione.Appenditi);
         });
         #endregion
 
@@ -747,13 +728,13 @@ public class Mano : MonoBehaviour
         }
 
         //Setto la nuova coordianta x
-        CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, giocatore.movimento.GetCoordinata() + direzionePalazzo);
+        CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, giocatore.posizioneAttuale.x + direzionePalazzo);
 
         //Setto il suono alla mano
         Suono(impostazioniMano.suonoScambiaMani);
 
         //Animazione dello shimmy
-        tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, UnityEngine.Random.Range(-manoGrafica.distanzaOffset/2, -manoGrafica.distanzaOffset), 0), impostazioniMano.velocitaShimmy, () =>
+        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, UnityEngine.Random.Range(-manoGrafica.distanzaOffset/2, -manoGrafica.distanzaOffset), 0), impostazioniMano.velocitaShimmy, () =>
         {
             AzioneCompletata(TipoAzione.Shimmy);
         });
@@ -810,9 +791,6 @@ public class Mano : MonoBehaviour
             }
             #endregion
 
-            //Aggiorno il modificatore servendo a shrink e crescere con la mano
-            myTransform.UpdateModificatoreScalaUguaglianza(0f);
-
             #region Animazione dello scopiazzo
             //Setto il suono alla mano
             Suono(impostazioniMano.suonoScambiaMani);
@@ -820,10 +798,10 @@ public class Mano : MonoBehaviour
             // Move, then grow back over a third of velocitaTeletrasporto. Only at that point is
             // the pause cleared and TeletrasportoFinale reported, so the player stays paused for
             // the whole sequence.
-            tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaTeletrasporto, () =>
+            tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaTeletrasporto, () =>
             {
                 //Animazione dallo shrink e non
-                tweenScala = giocatore.transform.GetChild(0).localScaleTween(new Vector3(1, 1, 1), impostazioniMano.velocitaTeletrasporto / 3, () => { giocatore.isPaused = false; AzioneCompletata(TipoAzione.TeletrasportoFinale); });
+                tweenScala = giocatore.transform.GetChild(0).localScaleTween(new Vector3(1, 1, 1), impostazioniMano.velocitaTeletrasporto / 3, () => { giocatore.canTap = true; AzioneCompletata(TipoAzione.Teletrasporto); });
             });
             #endregion
 
@@ -844,7 +822,7 @@ public class Mano : MonoBehaviour
             // This needs a current rung, and the particle timer switches them off later.
             case TipoMorte.Buca:
                 #region Animazione Foxy
-                giocatore.dainiDos.SetAnimatoreSprite(Mathf.FloorToInt(giocatore.CoordinataCentroManiDiscretizzato()), 3);
+                manoGrafica.SetAnimatoreSprite(Mathf.FloorToInt((giocatore.posizioneAttuale.y / distanzaPioliY)), 3);
                 #endregion
 
                 #region Animazioni della mano
@@ -854,9 +832,9 @@ public class Mano : MonoBehaviour
                 //Setto il suono alla mano
                 Suono(impostazioniMano.suonoScendi);
 
-                tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
+                tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
                 {
-                    AzioneCompletata(TipoAzione.Morte);
+                    AzioneCompletata(TipoAzione.Morendo);
                 });
                 #endregion
 
@@ -871,7 +849,7 @@ public class Mano : MonoBehaviour
                 particelleBucato.transform.position = posizioneAggiustataParticelle;
 
                 //Setto tramite un timer la disattivazione del particle system
-                GestioneParticelle.CreaTimerParticelle(particelleBucato.gameObject, 2.5f);
+                LorrariaTween.DelayedCall(particelleBucato.gameObject, () => particelleBucato.gameObject.SetActive(false), 2.5f);
 
                 //Stop del particle system
                 particelleBucato.Stop();
@@ -888,7 +866,7 @@ public class Mano : MonoBehaviour
             case TipoMorte.BruciaNormale:
                 #region Animazione Foxy
                 //Muore bruciato
-                giocatore.dainiDos.SetAnimatoreSprite(Mathf.FloorToInt(giocatore.CoordinataCentroManiDiscretizzato()), 2);
+                manoGrafica.SetAnimatoreSprite(Mathf.FloorToInt((giocatore.posizioneAttuale.y / distanzaPioliY)), 2);
                 #endregion
 
                 #region Animazioni della mano
@@ -898,9 +876,9 @@ public class Mano : MonoBehaviour
                 //Setto il suono alla mano
                 Suono(impostazioniMano.suonoScendi);
 
-                tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
+                tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
                 {
-                    AzioneCompletata(TipoAzione.Morte);
+                    AzioneCompletata(TipoAzione.Morendo);
                 });
                 #endregion
 
@@ -915,7 +893,7 @@ public class Mano : MonoBehaviour
                 particelleFumo.transform.position = posizioneAggiustataParticelleNormale;
 
                 //Setto tramite un timer la disattivazione del particle system
-                GestioneParticelle.CreaTimerParticelle(particelleFumo.gameObject, 3);
+                LorrariaTween.DelayedCall(particelleFumo.gameObject, () => particelleFumo.gameObject.SetActive(false), 3);
 
                 //Stop del particle system
                 particelleFumo.Stop();
@@ -931,7 +909,7 @@ public class Mano : MonoBehaviour
             case TipoMorte.BruciaIncandescente:
                 #region Animazione Foxy
                 //Muore bruciato
-                giocatore.dainiDos.SetAnimatoreSprite(Mathf.FloorToInt(giocatore.CoordinataCentroManiDiscretizzato()), 2);
+                manoGrafica.SetAnimatoreSprite(Mathf.FloorToInt((giocatore.posizioneAttuale.y / distanzaPioliY)), 2);
                 #endregion
 
                 #region Animazioni della mano
@@ -941,9 +919,9 @@ public class Mano : MonoBehaviour
                 //Setto il suono alla mano
                 Suono(impostazioniMano.suonoScendi);
 
-                tweenMovimento = giocatore.movimento.myTransform.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
+                tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
                 {
-                    AzioneCompletata(TipoAzione.Morte);
+                    AzioneCompletata(TipoAzione.Morendo);
                 });
                 #endregion
 
@@ -956,7 +934,7 @@ public class Mano : MonoBehaviour
                 particelleBruciando.transform.localPosition = Vector3.zero;
 
                 //Setto tramite un timer la disattivazione del particle system
-                GestioneParticelle.CreaTimerParticelle(particelleBruciando.gameObject, 2.5f);
+                LorrariaTween.DelayedCall(particelleBruciando.gameObject, () => particelleBruciando.gameObject.SetActive(false), 2.5f);
 
                 //Stop del particle system
                 particelleBruciando.Stop();
@@ -989,57 +967,45 @@ public class Mano : MonoBehaviour
         #region Caso di salto non completato
         // The pause is cleared before anything else. As a result, the isPaused checks below see
         // false unless a call made in between sets it again.
-        giocatore.isPaused = false;
+        giocatore.canTap = true;
 
         //Se l'azione è un salto
-        if (azione == TipoAzione.Salto)
+        if (azione == TipoAzione.Salta)
         {
             //Se c'è un piolo corrente
             if (pioloCorrente != null)
             {
                 //Se non sono in pausa e non è stata contata la combo in passato
-                if (!giocatore.isPaused && giocatore.IsAzionePossibile())
+                if (giocatore.canTap && !giocatore.isMorto)
                 {
                     //Il centro delle mani si trova nel punto corretto
-                    giocatore.CentraMani(() =>
+                    CentraMani(() =>
                     {
                         //Impostare le impostazioni
-                        giocatore.IncrementaCombo();
-                    }, (pioloCorrente != null));
+                        giocatore.AumentaCombo();
+                    });
                 }
-
-                //Gestisco il piolo
-                pioloCorrente.Gestisci(this, true);
             }
             //Se non ho un piolo corrente
             else
             {
                 //Centro il corpo del personaggio
-                giocatore.CentraMani();
+                CentraMani();
 
                 //Faccio cadere le mani, perché bucato
                 if (!IsOnPioloVietatoScambiareMani())
-                    giocatore.CadiMano();
+                    giocatore.PioloMancato();
             }
-
-            //Se non tutti i pioli sono spezzati
-            if (!giocatore.AreTuttiPioliSpezzati())
-            {
-                //Ogni piolo fa muovere il corrispettivo sporco
-                Piolo.CreaAnimazioneSporco(out List<Tween> _, out List<ParticleSystem> _);
-            }
-            
         }
 
-        // A descent ends with the final tap animation and a re-centre. TipoAzione.Man is handled
-        // the same way.
-        if (azione == TipoAzione.Discesa || azione == TipoAzione.Man)
+        // A descent ends with the final tap animation and a re-centre.
+        if (azione == TipoAzione.Scendi)
         {
             //Riproduco in modo vibroso l'atterraggio della foxy
-            giocatore.dainiDos.PlayTapTapFinale();
+            manoGrafica.PlayTapTapFinale();
 
             //Centro il corpo del personaggio
-            giocatore.CentraMani();
+            CentraMani();
         }
         #endregion
 
@@ -1047,26 +1013,26 @@ public class Mano : MonoBehaviour
         if (pioloCorrente != null)
         {
             //Passo al piolo le azioni da gestire
-            pioloCorrente.Gestisci(this, true);
+            pioloCorrente.Toccato(this);
         }
 
         #region Caso di azioni concluse
 
         #region Calcolo del delta movimento tra l'ultimo e il penultimo frame
         //Setto la posizione attuale dei pioli sottoforma del blocco iniziale
-        Vector3 posizioneIniziale = new Vector3(giocatore.movimento.myTransform.position.x, 0, 0);
+        Vector3 posizioneIniziale = new Vector3(giocatore.centro.position.x, 0, 0);
 
         // Keeps the hand's own y, so the delta is only the root's vertical offset from this hand.
         posizioneIniziale.y = myTransform.position.y;
 
         //Calcolo qual ė il delta della nuova posizione rispetto alla vecchia
-        deltaMovimento = giocatore.movimento.myTransform.position - posizioneIniziale;
+        deltaMovimento = giocatore.centro.position - posizioneIniziale;
 
         //Se c'è stato un movimento
         if (deltaMovimento != Vector3.zero)
         {
             //Setto la vecchia posizione della piattaforma
-            giocatore.movimento.myTransform.position = posizioneIniziale;
+            giocatore.centro.position = posizioneIniziale;
         }
 
         #endregion
@@ -1074,13 +1040,13 @@ public class Mano : MonoBehaviour
         #region Azioni da fare
 
         //Se non sono in pausa e non è stata contata la combo in passato
-        if (!giocatore.isPaused && giocatore.IsAzionePossibile() && pioloCorrente.tipoPiolo != TipoPiolo.Spezzato)
+        if (giocatore.canTap && !giocatore.isMorto && pioloCorrente != null && pioloCorrente.dati.tipo != TipoPiolo.Spezzato)
         {
             //Il centro delle mani si trova nel punto corretto
-            giocatore.CentraMani(() =>
+            CentraMani(() =>
             {
                 //Impostare le impostazioni
-                giocatore.IncrementaCombo();
+                giocatore.AumentaCombo();
             });
         }
 
@@ -1090,11 +1056,6 @@ public class Mano : MonoBehaviour
         //Disattivo l'audio source
         audioSource.gameObject.SetActive(false);
 
-        #endregion
-
-        #region Aggiorno l'altezza totale salita
-        // The climbed height is updated from the snapped nearest-rung y, not from the raw hand y.
-        giocatore.IncrementaAltezzaSalita(CoordinataPioloPiuVicino(TipoSnap.Snap));
         #endregion
 
         #region Salvo l'ultimo e il penultimo piolo preso
@@ -1135,7 +1096,7 @@ public class Mano : MonoBehaviour
         #region Impostazioni del tap attivo
         // The tap state is set for every action. The default is true, and only Sali passes its own
         // value through.
-        giocatore.SetTapAttivo(canTapAttivo);
+        giocatore.SetCanTap(canTapAttivo);
         #endregion
 
         #region Azioni per terminare l'azione
@@ -1143,8 +1104,11 @@ public class Mano : MonoBehaviour
         // the same action.
         if (!permettiDueManiSulloStessoPiolo)
         {
-            //Faccio la chiamata al giocatore di azione completata
-            giocatore.AzioneCompletata(azione);
+            //Faccio la chiamata al giocatore di azione completata: piolo preso, o mancato se non c'è
+            if (pioloCorrente != null)
+                giocatore.PioloPreso(this, nonContareCombo, canTapAttivo);
+            else
+                giocatore.PioloMancato();
         }
         #endregion
 
@@ -1170,7 +1134,7 @@ public class Mano : MonoBehaviour
         StartCoroutine(manoGrafica.CoroutineVibraMano());
 
         //Dico a Foxy di bruciarsi
-        giocatore.dainiDos.SetAnimatoreSprite(Mathf.FloorToInt(giocatore.CoordinataCentroManiDiscretizzato()), 2);
+        manoGrafica.SetAnimatoreSprite(Mathf.FloorToInt((giocatore.posizioneAttuale.y / distanzaPioliY)), 2);
 
         #region Animazione della mano
         //Setto la velocità a 0
@@ -1189,7 +1153,7 @@ public class Mano : MonoBehaviour
         particelleFumo.transform.position = posizioneAggiustataParticelle;
 
         //Setto tramite un timer la disattivazione del particle system
-        GestioneParticelle.CreaTimerParticelle(particelleFumo.gameObject, 2.5f);
+        LorrariaTween.DelayedCall(particelleFumo.gameObject, () => particelleFumo.gameObject.SetActive(false), 2.5f);
 
         //Stop del particle system
         particelleFumo.Stop();
@@ -1203,13 +1167,13 @@ public class Mano : MonoBehaviour
     private IEnumerator CoroutinePioloElettricoToccato()
     {
         //Passo due secondi
-        yield return new WaitForSeconds(Tutorial.isActive ? TutorialSystem.delayFoxy : 2);
+        yield return new WaitForSeconds(2);
 
         // The pause is cleared right before the death call.
-        giocatore.isPaused = false;
+        giocatore.canTap = true;
 
         //Faccio la chiamata al giocatore di morto tocco
-        giocatore.Morte(TipoMorte.BruciaNormale);
+        giocatore.Muori(TipoMorte.BruciaNormale);
     }
     #endregion
 
@@ -1217,7 +1181,7 @@ public class Mano : MonoBehaviour
     public void ToccaPioloMagnetico(Piolo piolo)
     {
         //Faccio la chiamata al giocatore di morto tocco
-        giocatore.Morte(TipoMorte.BruciaNormale);
+        giocatore.Muori(TipoMorte.BruciaNormale);
     }
     #endregion
 
@@ -1232,7 +1196,7 @@ public class Mano : MonoBehaviour
         giocatore.velocita = 0;
 
         //Calcolo la distanza tra il centro delle mani e il piolo
-        float distanzaDalPiolo = giocatore.movimento.GetCoordinata() - piolo.transform.position.x;
+        float distanzaDalPiolo = giocatore.posizioneAttuale.x - piolo.transform.position.x;
 
         //Setto l'index a 7
         int index = 7;
@@ -1245,10 +1209,10 @@ public class Mano : MonoBehaviour
         }
 
         //Dico a Foxy di cadere dal basso
-        giocatore.dainiDos.SetAnimatoreSprite(index);
+        manoGrafica.SetAnimatoreSprite(index);
 
         //Faccio la chiamata al giocatore di morto tocco
-        giocatore.Morte(TipoMorte.Buca);
+        giocatore.Muori(TipoMorte.Buca);
     }
     #endregion
 
@@ -1266,8 +1230,6 @@ public class Mano : MonoBehaviour
         //Mando una vibrazione della mano per far capire che c'è stato il tocco
         StartCoroutine(manoGrafica.CoroutineVibraMano());
 
-        //Setto l'invertimento del giocatore
-        giocatore.IsCoordinataInvertita = true;
     }
     #endregion
 
@@ -1276,12 +1238,6 @@ public class Mano : MonoBehaviour
     {
         //Mando una vibrazione della mano per far capire che c'è stato il tocco
         StartCoroutine(manoGrafica.CoroutineVibraMano());
-
-        //Faccio incrementare il numero di movimenti con la mano
-        Costanti.NUMERO_MOVIMENTI_CON_LE_MANI++;
-
-        //Faccio incrementare il numero di belvederi presi
-        Costanti.NUMERO_BELVEDERI_CAZZACCI_PRESI++;
 
         //Setto l'index a un valore non null
         int index = 0;
@@ -1315,8 +1271,9 @@ public class Mano : MonoBehaviour
                 break;
         }
 
-        //Triggerizzo il metodo di teletrasporta di questo giocatore
-        giocatore.Teletrasporta(index);
+        //Triggerizzo il teletrasporto delle due mani del giocatore
+        Teletrasporta(index, giocatore.posizioneAttuale.x);
+        manoInversa.Teletrasporta(index, giocatore.posizioneAttuale.x);
     }
     #endregion
 
@@ -1329,25 +1286,22 @@ public class Mano : MonoBehaviour
         StartCoroutine(manoGrafica.CoroutineVibraMano());
 
         //Coroutine per l'impostazione del piolo spezzato
-        StartCoroutine(ToccaPioloSpezzatoCoroutine());
+        StartCoroutine(ToccaPioloSpezzatoCoroutine(piolo));
 
         #endregion
     }
 
-    private IEnumerator ToccaPioloSpezzatoCoroutine()
+    private IEnumerator ToccaPioloSpezzatoCoroutine(Piolo piolo)
     {
         //Aspetto la fine del frame
         yield return new WaitForEndOfFrame();
 
-        //Se c'è l'animazione dello sporco
-        if (pioloCorrente.brocchePioloSporco != null && pioloCorrente.brocchePioloSporco.Count > 0)
-        {
-            //Uccido la tween poiché il piolo si è cancellato e quindi spezzato
-            pioloCorrente.brocchePioloSporco.ForEach(_offset => _offset.offsetTween.Kill());
-        }
+        //Aspetto che il piolo spezzato sparisca o che la mano lo lasci
+        yield return new WaitUntil(() => piolo == null || pioloCorrente != piolo);
 
-        //Chiamo il metodo per gestire i pioli spezzati
-        giocatore.GestisciPioliSpezzati(pioloCorrente.linkPioloSpezzato);
+        //Se la mano era ancora sul piolo spezzato, cade
+        if (pioloCorrente == null)
+            giocatore.PioloMancato();
     }
     #endregion
 
@@ -1364,11 +1318,12 @@ public class Mano : MonoBehaviour
     /// </summary>
     private IEnumerator ToccaPioloRazzoCoroutine(Piolo piolo)
     {
-        //Apro il fuoco del razzo
-        giocatore.ApriFuocoRazzo(piolo);
+        //Aspetto la detonazione del razzo
+        yield return new WaitForSeconds(piolo.moduloRazzo.delay);
 
-        //Aspetto un secondo
-        yield return new WaitForSeconds(1);
+        //Il razzo esplode e fa volare la mano
+        piolo.RazzoEsplodi();
+        Vola(Costanti.distanzaRazzo);
     }
     #endregion
 
@@ -1376,10 +1331,10 @@ public class Mano : MonoBehaviour
     public void ToccaPioloIncandescente(Piolo piolo)
     {
         //Dico a Foxy di bruciarsi
-        giocatore.dainiDos.SetAnimatoreSprite(Mathf.FloorToInt(giocatore.CoordinataCentroManiDiscretizzato()), 2);
+        manoGrafica.SetAnimatoreSprite(Mathf.FloorToInt((giocatore.posizioneAttuale.y / distanzaPioliY)), 2);
 
         //Faccio la chiamata al giocatore di morto tocco
-        giocatore.Morte(TipoMorte.BruciaIncandescente);
+        giocatore.Muori(TipoMorte.BruciaIncandescente);
     }
     #endregion
 
@@ -1401,7 +1356,7 @@ public class Mano : MonoBehaviour
         #region Animazioni
 
         //Dico a Foxy di ghiacciarsi
-        giocatore.dainiDos.SetAnimatoreSprite(Mathf.FloorToInt(giocatore.CoordinataCentroManiDiscretizzato()), 5);
+        manoGrafica.SetAnimatoreSprite(Mathf.FloorToInt((giocatore.posizioneAttuale.y / distanzaPioliY)), 5);
 
         #region Animazione della mano
         //Setto la velocità a 0
@@ -1415,9 +1370,6 @@ public class Mano : MonoBehaviour
 
         //Setto la posizione delle particelle
         particellePreso.transform.position = posizioneAggiustataParticelle;
-
-        //Assegno il giocatore che deve fermarsi
-        Costanti.ASSIGN_FERMATO = giocatore;
 
         //Setto l'onda del particle system
         particellePreso.GetComponentInChildren<LevaParticellaOnGhiaccio>().transform.localScale = new Vector3((tipoMano.IsDestra() ? 1 : -1), 1, 1);
@@ -1440,10 +1392,10 @@ public class Mano : MonoBehaviour
         //Aspetto il frame successivo
         yield return new WaitForSeconds(0);
 
-        giocatore.isPaused = false;
+        giocatore.canTap = true;
 
         //Faccio la chiamata al giocatore di morto tocco
-        giocatore.Morte(TipoMorte.BruciaNormale);
+        giocatore.Muori(TipoMorte.BruciaNormale);
     }
     #endregion
     #endregion
@@ -1491,7 +1443,7 @@ public class Mano : MonoBehaviour
     {
         #region Se non sono in pausa
         //Se non sono in pausa
-        if (!giocatore.isPaused)
+        if (giocatore.canTap)
         {
             #region Caso del piolo come piolo comune
             //Se il tag è quello del piolo
@@ -1528,7 +1480,7 @@ public class Mano : MonoBehaviour
         StartCoroutine(manoGrafica.CoroutineVibraMano());
 
         //Riproduce il taptap finale della Foxy
-        giocatore.dainiDos.PlayTapTapFinale();
+        manoGrafica.PlayTapTapFinale();
 
         // Faccio partire il particle system
         particellePreso.Play();
@@ -1554,14 +1506,48 @@ public class Mano : MonoBehaviour
         pioloCorrente = piolo;
 
         //Setto le impostazioni quando ho preso il piolo
-        giocatore.SetImpostazioniAPiolo(pioloCorrente.tipoPiolo);
+        SetImpostazioniAPiolo(pioloCorrente);
+    }
 
-        // Sets the rope end for every item in mettiFine.
-        foreach (var item in manoGrafica.mettiFine)
+    /// <summary>
+    /// Ogni tipo di piolo toccato ha la sua reazione della mano.
+    /// </summary>
+    private void SetImpostazioniAPiolo(Piolo piolo)
+    {
+        switch (piolo.dati.tipo)
         {
-            // This is relative to the hand, so it must be set after pioloCorrente is assigned.
-            item.endRope = new Vector3(pioloCorrente.transform.position.x - myTransform.position.x, 0, 0);
+            case TipoPiolo.Elettrico: ToccaPioloElettrico(piolo); break;
+            case TipoPiolo.Magnetico: ToccaPioloMagnetico(piolo); break;
+            case TipoPiolo.Spinato: ToccaPioloSpinato(piolo); break;
+            case TipoPiolo.Salterino: ToccaPioloSalterino(piolo); break;
+            case TipoPiolo.Invertito: ToccaPioloInvertito(piolo); break;
+            case TipoPiolo.Teletrasporto: ToccaPioloTeletrasporto(piolo); break;
+            case TipoPiolo.Spezzato: ToccaPioloSpezzato(piolo); break;
+            case TipoPiolo.Razzo: ToccaPioloRazzo(piolo); break;
+            case TipoPiolo.Incandescente: ToccaPioloIncandescente(piolo); break;
+            case TipoPiolo.Mobile: ToccaPioloMobile(piolo); break;
+            case TipoPiolo.Ghiacciato: ToccaPioloGhiacciato(piolo); break;
         }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        //Se la mano lascia il suo piolo corrente
+        if (pioloCorrente != null && other.gameObject == pioloCorrente.gameObject)
+        {
+            pioloCorrente.Lasciato(this);
+            PioloLasciato();
+        }
+    }
+
+    /// <summary>
+    /// Centra il corpo del personaggio tra le due mani, poi fa la chiamata data.
+    /// </summary>
+    private void CentraMani(Action chiamata = null)
+    {
+        giocatore.centro.position = (myTransform.position + manoInversa.myTransform.position) / 2f;
+
+        chiamata?.Invoke();
     }
     #endregion
 
@@ -1811,7 +1797,7 @@ public class Mano : MonoBehaviour
         #region Restituisci se il piolo attuale della mano ha il tipo che blocchi la salita di una mano e la conseguente discesa dell'altra
         // Electric, incandescent and frozen rungs block swapping hands. A jump that ends without a
         // rung does not drop the hand while such a rung is current.
-        return pioloCorrente.tipoPiolo == TipoPiolo.Elettrico || pioloCorrente.tipoPiolo == TipoPiolo.Incandescente || pioloCorrente.tipoPiolo == TipoPiolo.Ghiacciato;
+        return pioloCorrente.dati.tipo == TipoPiolo.Elettrico || pioloCorrente.dati.tipo == TipoPiolo.Incandescente || pioloCorrente.dati.tipo == TipoPiolo.Ghiacciato;
         #endregion
     }
     #endregion

@@ -1,11 +1,18 @@
 using System.Collections;
 using System.Collections.Generic;
+using MoreMountains.NiceVibrations;
 using UnityEngine;
 
 public class ManoGrafica : MonoBehaviour
 {
 	[Header("Orologio")]
 	public Animator animator;
+
+	//Lato della mano mostrata
+	public TipoMano tipo;
+
+	//Distanza (locale) del movimento della grafica della mano rispetto al piolo
+	public float distanzaOffset = 1f;
 
 
 	[Space, Header("Orologio")]
@@ -27,6 +34,10 @@ public class ManoGrafica : MonoBehaviour
 	public Material[] materialiNormali;
 
 	private Coroutine coroutineDanneggiato;
+
+	//Fotogramma e stato dell'animazione della mano (2 bruciata, 3 bucata, 5 ghiacciata)
+	[ReadOnly]
+	public int indiceSprite, statoSprite;
 
 	[Space, Header("Inizializza")]
 	public bool inizializzaOnStart;
@@ -57,7 +68,7 @@ public class ManoGrafica : MonoBehaviour
 
 			// Child 0 is disabled when attivaTextureBascoSpark is off, and child 1 is disabled
 			// when it is on.
-			if(!skin.attivaTextureBascoSpark) {
+			if(!scriptSkin.attivaTextureBascoSpark) {
 				mano.transform.GetChild(0).gameObject.SetActive(false);
 			} else {
 				mano.transform.GetChild(1).gameObject.SetActive(false);
@@ -65,15 +76,15 @@ public class ManoGrafica : MonoBehaviour
 		}
 
 		animator = scriptSkin.animatorMano;
-		mesh = scriptSkin.meshSkin;
+		mesh = scriptSkin.meshRenderer;
 
 		// Both branches set texture slot 0; the second slot's texture is set only when
 		// attivaTextureBascoSpark is on.
-		if(!skin.attivaTextureBascoSpark) {
-			scriptSkin.materialiMano[0].mainTexture = skin.texture;
+		if(!scriptSkin.attivaTextureBascoSpark) {
+			scriptSkin.materialiMano[0].mainTexture = scriptSkin.texture;
 		} else {
-			scriptSkin.materialiMano[0].mainTexture = skin.texture;
-			scriptSkin.materialiMano[1].mainTexture = skin.textureRetro;
+			scriptSkin.materialiMano[0].mainTexture = scriptSkin.texture;
+			scriptSkin.materialiMano[1].mainTexture = scriptSkin.textureRetro;
 		}
 
 		mesh.materials = scriptSkin.materialiMano;
@@ -141,7 +152,7 @@ public class ManoGrafica : MonoBehaviour
 	}
 
 	public void SetTriggerAnimazione(TriggerAnimazione trigger) {
-		if(trigger == TriggerAnimazione.Spara) {
+		if(trigger == TriggerAnimazione.Boss_Spara) {
 			animator.SetTrigger("Spara");
 		}
 		if(trigger == TriggerAnimazione.Reset) {
@@ -207,6 +218,38 @@ public class ManoGrafica : MonoBehaviour
 	}
 
 	public void EvidenziaMano(float valoreManoEvidenziata) {
+		// Every material of the hand gets the highlight value.
+		foreach(Material materiale in mesh.materials) {
+			materiale.SetFloat("Evidenzia", valoreManoEvidenziata);
+		}
+	}
+
+	/// <summary>
+	/// Imposta il fotogramma dell'animazione della mano (index) e il suo stato: 2 bruciata, 3 bucata, 5 ghiacciata.
+	/// </summary>
+	public void SetAnimatoreSprite(int index, int stato = 0) {
+		indiceSprite = index;
+		statoSprite = stato;
+	}
+
+	public void PlayTapTapFinale() {
+		animator.SetTrigger("TapTapFinale");
+	}
+
+	/// <summary>
+	/// Vibrazione della mano: un haptic leggero e la grafica che trema per qualche frame.
+	/// </summary>
+	public IEnumerator CoroutineVibraMano() {
+		MMVibrationManager.Haptic(HapticTypes.LightImpact);
+
+		Vector3 posizioneIniziale = transform.localPosition;
+
+		for(int i = 0; i < 6; i++) {
+			transform.localPosition = posizioneIniziale + (Vector3)(Random.insideUnitCircle * distanzaOffset * 0.05f);
+			yield return null;
+		}
+
+		transform.localPosition = posizioneIniziale;
 	}
 
 	public void SetMaterial(SkinnedMeshRenderer mesh, Material material) {
@@ -239,14 +282,10 @@ public class ManoGrafica : MonoBehaviour
 	}
 
 	public bool IsDestra() {
-		// The match is by reference against the graphics of the three right-hand instances;
-		// IsSinistra does the same for left hands.
-		return (this == ManoDestra.manoDestra.manografica || this == ManoDestraCompagna.manoDestra.manografica || 
-		this == ManoDestraAlleata.manoDestra.manografica);
+		return tipo == TipoMano.Destra;
 	}
 
 	public bool IsSinistra() {
-		return (this == ManoSinistra.manoSinistra.manografica || this == ManoSinistraCompagna.manoSinistra.manografica || 
-		this == ManoSinistraAlleata.manoSinistra.manografica);
+		return tipo == TipoMano.Sinistra;
 	}
 }

@@ -8,4 +8,7 @@ public class ManoSbloccata
 {
     public bool sinistra;
     public bool destra;
+    public TipoMano tipo;
+    public Skin skin;
+    public bool sbloccata;
 }

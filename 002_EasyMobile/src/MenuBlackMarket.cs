@@ -21,42 +21,53 @@ public partial class MenuBlackMarket : MenuInterfaccia
     public override void Start()
     {
 	base.Start();
+	SetScritte();
+    }
+
+    /// <summary>
+    /// Writes the diamonds of each pack and of the save, and shows the remove-ads row until ads are removed.
+    /// </summary>
+    public void SetScritte()
+    {
+	Controller controller = Controller.Instance;
+	scrittaDiamantiTiny.text = controller.PrendiQuantitaDiamondPack(TipoDiamondPack.Tiny).ToString();
+	scrittaDiamantiMedium.text = controller.PrendiQuantitaDiamondPack(TipoDiamondPack.Medium).ToString();
+	scrittaDiamantiLarge.text = controller.PrendiQuantitaDiamondPack(TipoDiamondPack.Large).ToString();
+	scrittaDiamantiHuge.text = controller.PrendiQuantitaDiamondPack(TipoDiamondPack.Huge).ToString();
+	scrittaDiamantiAttuali.text = controller.salvataggio.diamanti.ToString();
+	rigaRemoveAd.SetActive(!controller.salvataggio.pubblicitaRimosse);
+	rigaAdRimossi.SetActive(controller.salvataggio.pubblicitaRimosse);
     }
 
     public void CompraDiamantiTiny()
     {
-	EasyMobile.InAppPurchasing.PurchaseConsumable(Controller.IAPStringDiamanti_1());
+	Controller.Instance.iAPManager.Acquista(Controller.IAPStringDiamanti_1(), CallbackDiamanti);
     }
 
     public void CompraDiamantiMedium()
     {
-	EasyMobile.InAppPurchasing.PurchaseConsumable(Controller.IAPStringDiamanti_2());
+	Controller.Instance.iAPManager.Acquista(Controller.IAPStringDiamanti_2(), CallbackDiamanti);
     }
 
     public void CompraDiamantiLarge()
     {
-	EasyMobile.InAppPurchasing.PurchaseConsumable(Controller.IAPStringDiamanti_3());
+	Controller.Instance.iAPManager.Acquista(Controller.IAPStringDiamanti_3(), CallbackDiamanti);
     }
 
     public void CompraDiamantiHuge()
     {
-	EasyMobile.InAppPurchasing.PurchaseConsumable(Controller.IAPStringDiamanti_4());
+	Controller.Instance.iAPManager.Acquista(Controller.IAPStringDiamanti_4(), CallbackDiamanti);
     }
 
     public void CompraRemoveAds()
     {
-	Controller.instance.GetComponent<IAPManager>().buyProductID(Controller.IAPStringRemoveAds());
+	Controller.Instance.iAPManager.Acquista(Controller.IAPStringRemoveAds(), AdRimossi);
 	SetScritte();
     }
 
-    //UnityIAP
-    private void CallbackRemoveAds() {
-	Controller.instance.GetComponent<IAPManager>().buyProductID(Controller.IAPStringRemoveAds());
-    }
-
     /// <summary>
-    /// Diamond purchases are finished by polling, so the counters refresh only after the purchase
-    /// flag is set and the menu is active.
+    /// Called by IAPManager once the purchase is answered paid, after the product's callback has put
+    /// the diamonds in the save.
     /// </summary>
     private void CallbackDiamanti()
     {
@@ -65,30 +76,18 @@ public partial class MenuBlackMarket : MenuInterfaccia
 
     private IEnumerator CallbackIAPCoroutine()
     {
-	// Waits for Controller.purchaseEffectuated to be raised elsewhere; if it is never set, this
-	// coroutine runs for as long as the object lives.
-	while(!Controller.purchaseEffectuated)
-	{
-	    yield return null;
-	}
+	yield return null;
 
-	while(Controller.instance.gameState != Controller.GameState.Menu)
-	    yield return null;
-
-	Controller.instance.un.UpdateDiamanti();
 	SetScritte();
-	// The flag is cleared only after the UI refresh, so the next purchase waits for its own
-	// confirmation.
-	Controller.purchaseEffectuated = false;
     }
 
     private void AdRimossi()
     {
-	Controller.instance.un.RemoveAds();
+	SetScritte();
     }
 
     public void RestorePurchases()
     {
-	Controller.instance.GetComponent<IAPManager>().RestorePurchaseOnIos();
+	Controller.Instance.iAPManager.RestorePurchases();
     }
 }

@@ -17,7 +17,7 @@ public abstract class MenuInterfaccia : MonoBehaviour {
 	[ReadOnly] public Controller controller;
 
 	public bool HasTransizione() {
-		return transizione != null && transizione.tweenAnimazioneTransizione != null;
+		return transizione != null && (transizione.ENTRATA || transizione.USCITA);
 	}
 
 	//METODI____METODI____METODI____METODI____METODI____METODI____METODI____METODI____METODI____METODI____METODI
@@ -28,7 +28,7 @@ public abstract class MenuInterfaccia : MonoBehaviour {
 	private void PrendiTransizione() {
 		// A MenuLoader never picks up a transition here. Any other menu takes the one on its first
 		// child, so that child must exist.
-		if (transizione == null && tipoMenu != TipoMenu.MenuLoader) {
+		if (transizione == null && tipoMenu != TipoMenu.Loader) {
 			transizione = transform.GetChild(0).GetComponent<Transizione>();
 		}
 	}
@@ -40,34 +40,34 @@ public abstract class MenuInterfaccia : MonoBehaviour {
 	public virtual void Entra([Optional] MenuInterfaccia menuChiamante) {
 		gameObject.SetActive(true);
 		PrendiTransizione();
-		if (transizione && transizione.inspector_animaEntrata) {
-			transizione.Entra();
+		if (transizione && transizione.ENTRATA) {
+			transizione.Appari();
 		}
-		if (tipoMenu == TipoMenu.MenuPausa) {
+		if (tipoMenu == TipoMenu.Pausa) {
 			// A pause menu stops game time on entry; Esci sets it back to 1.
 			Time.timeScale = 0f;
 		}
 	}
 
 	public virtual void Esci(bool distruggiAllUscita = true) {
-		if (tipoMenu == TipoMenu.MenuPausa) {
+		if (tipoMenu == TipoMenu.Pausa) {
 			Time.timeScale = 1f;
 		}
 		if (transizione) {
-			if (transizione.inspector_animaUscita) {
+			if (transizione.USCITA) {
 				// With an exit animation, deactivation and Chiudi run only when the animation
 				// completes.
-				transizione.Esci(() => {
+				transizione.Scompari(() => {
 					gameObject.SetActive(false);
-					Chiudi();
-				}, distruggiAllUscita);
+					if (distruggiAllUscita) Chiudi();
+				});
 			} else {
 				gameObject.SetActive(false);
-				Chiudi();
+				if (distruggiAllUscita) Chiudi();
 			}
 		} else {
 			gameObject.SetActive(false);
-			Chiudi();
+			if (distruggiAllUscita) Chiudi();
 		}
 	}
 

@@ -21,8 +21,8 @@ public class MenuLeaderboard : MenuInterfaccia
 	    // Row i sits at offsetRighe + distanzaRighe * (i - 1), so row 0 is one spacing below the
 	    // offset.
 	    rigaLeaderboard.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, offsetRighe - distanzaRighe + (distanzaRighe * i), 0);
-	    LogicaRigaLeaderboard logica = rigaLeaderboard.GetComponent<LogicaRigaLeaderboard>();
-	    logica.Inizializza(datiLeaderboard[i].nomeGiocatore, datiLeaderboard[i].punteggio);
+	    RigaLeaderboard logica = rigaLeaderboard.GetComponent<RigaLeaderboard>();
+	    logica.Inizializza(datiLeaderboard[i]);
 	}
     }
 }

@@ -10,6 +10,8 @@ public class MenuMain : MenuInterfaccia
 
     public List<DatiSchedaCaroselloMain> datiSchedeCarosello = new List<DatiSchedaCaroselloMain>();
 
+    private List<SchedaCaroselloMain> schede = new List<SchedaCaroselloMain>();
+
     public DatiToast toastEsci;
     private bool isToastEsciAttivo;
 
@@ -36,9 +38,8 @@ public class MenuMain : MenuInterfaccia
 
     private void OnEnable()
     {
-	if (Controller.instance != null)
-	    if (GestoreGestiSblocco.instance != null)
-		if (Controller.instance.gameState == Controller.GameState.Menu)
+	if (Controller.Instance != null)
+	    if (this.schede.Count > 0)
 		{
 		    bool newAchievements = PlayerPrefs.GetInt("NewAchievements", 0) == 1;
 		    bool newIndovinelli = false;
@@ -53,12 +54,9 @@ public class MenuMain : MenuInterfaccia
 		    {
 			// Slots 3 and 5 are hidden only when every condition is false; otherwise
 			// ImpostaNotifiche decides per slot.
-			datiSchedeCarosello[3].notifica.SetActive(false);
-			datiSchedeCarosello[5].notifica.SetActive(false);
+			schede[3].SetNotifica(false);
+			schede[5].SetNotifica(false);
 		    }
-		    if (MyAds.instance != null)
-			MyAds.instance.ShowBanner();
-
 		}
     }
 
@@ -76,7 +74,9 @@ public class MenuMain : MenuInterfaccia
 	{
 
 	    GameObject schedaMainMenu = Instantiate(prefabScheda);
-	    schedaMainMenu.GetComponent<LogicheSchedaMainMenu>().Inizializza(this, dato);
+	    SchedaCaroselloMain scheda = schedaMainMenu.GetComponentInChildren<SchedaCaroselloMain>(true);
+	    scheda.Inizializza(this, dato, dato.mostraNotifica);
+	    this.schede.Add(scheda);
 	    carosello.AggiungiScheda(schedaMainMenu);
 	}
 	carosello.CreaCarosello();
@@ -86,20 +86,20 @@ public class MenuMain : MenuInterfaccia
 
     public bool ControllaNotifica(DatiSchedaCaroselloMain dati)
     {
-	switch (dati.tipoMenu)
+	switch (dati.destinazione)
 	{
-	    case TipoMenu.MenuCollections:
+	    case TipoMenu.Collection:
 		return PlayerPrefs.GetInt("maniCollezionateConNotifica", 0) == 0;
-	    case TipoMenu.MenuAchievements:
+	    case TipoMenu.Achievement:
 		bool newAchievements = PlayerPrefs.GetInt("NewAchievements", 0) == 1;
 		bool newIndovinelli = false;
 		for (int i = 0; i < 10; i++)
 		    if (PlayerPrefs.GetInt("hoVintoIndovino" + i, 0) == 0)
 			newIndovinelli = true;
 		return newAchievements || newIndovinelli;
-	    case TipoMenu.MenuOptions:
+	    case TipoMenu.Options:
 		return PlayerPrefs.GetInt("cosmeticiSbloccatiConNotifica", 0) == 0;
-	    case TipoMenu.MenuStory:
+	    case TipoMenu.Story:
 		return PlayerPrefs.GetInt("timerStoryObliviousConNotifica", 0) == 0;
 	    default:
 		break;
@@ -110,47 +110,20 @@ public class MenuMain : MenuInterfaccia
     public void ImpostaNotifiche()
     {
 	// Slot 3 is set twice; only the second call, which includes the riddles, has any effect.
-	datiSchedeCarosello[3].notifica.SetActive(PlayerPrefs.GetInt("NewAchievements", 0) == 1);
+	schede[3].SetNotifica(PlayerPrefs.GetInt("NewAchievements", 0) == 1);
 	bool newIndovinelli = false;
 	for (int i = 0; i < 10; i++)
 	    if (PlayerPrefs.GetInt("hoVintoIndovino" + i, 0) == 0)
 		newIndovinelli = true;
-	datiSchedeCarosello[3].notifica.SetActive(PlayerPrefs.GetInt("NewAchievements", 0) == 1 || newIndovinelli);
-	datiSchedeCarosello[5].notifica.SetActive(PlayerPrefs.GetInt("cosmeticiSbloccatiConNotifica", 0) == 0);
-	datiSchedeCarosello[1].notifica.SetActive(PlayerPrefs.GetInt("timerStoryObliviousConNotifica", 0) == 0);
+	schede[3].SetNotifica(PlayerPrefs.GetInt("NewAchievements", 0) == 1 || newIndovinelli);
+	schede[5].SetNotifica(PlayerPrefs.GetInt("cosmeticiSbloccatiConNotifica", 0) == 0);
+	schede[1].SetNotifica(PlayerPrefs.GetInt("timerStoryObliviousConNotifica", 0) == 0);
     }
 
 
     public void SchedaCaroselloPremuta(TipoMenu menuDestinazione, bool aspettaCheSiaUscito = false)
     {
-	MenuInterfaccia m;
-	switch (menuDestinazione)
-	{
-	    case TipoMenu.MenuStory:
-		m = Controller.instance.menuStory;
-		break;
-	    case TipoMenu.MenuArcade:
-		m = Controller.instance.menuArcade;
-		break;
-	    // MenuInfinite and unknown types return without navigating anywhere.
-	    case TipoMenu.MenuInfinite:
-		return;
-	    case TipoMenu.MenuCollections:
-		m = Controller.instance.menuCollections;
-		break;
-	    case TipoMenu.MenuOptions:
-		m = Controller.instance.menuOptions;
-		break;
-	    case TipoMenu.MenuLeaderboard:
-		m = Controller.instance.menuLeaderboard;
-		break;
-	    case TipoMenu.MenuCredits:
-		m = Controller.instance.menuCredits;
-		break;
-	    default:
-		return;
-	}
-	Menu(m, aspettaCheSiaUscito);
+	ControllerMenu.Instance.CambiaMenu(menuDestinazione, aspettaCheSiaUscito);
     }
 
     public void PremiTastoBack()
@@ -161,16 +134,14 @@ public class MenuMain : MenuInterfaccia
 	    Application.Quit();
 	else
 	{
-	    toastEsci.BottoneCliccato();
+	    Controller.Instance.Toast(toastEsci);
 	    coroutineEsci = StartCoroutine(EsciCoroutine());
 	}
     }
 
     private IEnumerator EsciCoroutine()
     {
-	// Arming waits until StartController exists and is enabled, then another 0.1 s, so one tap
-	// cannot count as two presses.
-	yield return new WaitUntil(() => StartController.instance != null && StartController.instance.enabled);
+	// Arming waits another 0.1 s, so one tap cannot count as two presses.
 	yield return new WaitForSeconds(0.1f);
 	isToastEsciAttivo = true;
     }

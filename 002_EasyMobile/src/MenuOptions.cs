@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
+using System.Text;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,15 +44,11 @@ public class MenuOptions : MenuInterfaccia
     {
 	base.Start();
 	isLoading = false;
-	opzioniManager = GetComponent<OpzioniManager>();
+	opzioniManager = OpzioniManager.Instance;
 
-	if (Social.instance != null)
+	if (EasyMobileProManager.Instance != null)
 	{
-	    // A local save recovered earlier also switches on the logged-in buttons; the isLogged
-	    // check right after then sets the final button state.
-	    if (Social.instance.recuperoSalvataggioLocale())
-		CallbackLoggedIn();
-	    if (Social.instance.isLogged)
+	    if (EasyMobileProManager.Instance.isLoggedIn)
 	    {
 		CallbackLoggedIn();
 	    }
@@ -68,12 +65,12 @@ public class MenuOptions : MenuInterfaccia
 
     private void ImpostaSlider()
     {
-	sliderVolume.value = PlayerPrefs.GetFloat("Volume", 1.0f);
-	sliderMusica.value = PlayerPrefs.GetFloat("MusicaVolume", 1.0f);
-	sliderRisoluzione.value = PlayerPrefs.GetInt("Risoluzione", 1);
-	// Vibration counts as on unless the stored style is exactly -1; the default 0 means on.
-	toggleVibrazione.isOn = PlayerPrefs.GetInt("stileVibrazioneAttuale", 0) != -1 ? true : false;
-	toggleBatterySave.isOn = PlayerPrefs.GetInt("BatterySave", 0) == 0 ? false : true;
+	sliderVolume.value = opzioniManager.opzioniAudio.volume;
+	sliderMusica.value = opzioniManager.opzioniAudio.volumeMusica;
+	sliderRisoluzione.value = opzioniManager.opzioniGrafiche.renderScale;
+	toggleVibrazione.isOn = opzioniManager.opzioniVarie.vibrazione;
+	// Battery save is on while the frame rate is held below 60.
+	toggleBatterySave.isOn = opzioniManager.opzioniGrafiche.fpsMassimi < 60;
     }
 
     private void CallbackLoggedIn()
@@ -100,16 +97,16 @@ public class MenuOptions : MenuInterfaccia
 	isLoading = true;
 	// The login callback resets isLoading whether it succeeds or fails; without that, the menu
 	// could never be closed again.
-	StartCoroutine(Social.instance.LogIn(esito =>
+	StartCoroutine(EasyMobileProManager.Instance.LogIn(esito =>
 	{
 	    if (esito)
 	    {
 		CallbackLoggedIn();
-		toastLoginEffettuato.BottoneCliccato();
+		Controller.Instance.Toast(toastLoginEffettuato);
 	    }
 	    else
 	    {
-		toastLoginFallito.BottoneCliccato();
+		Controller.Instance.Toast(toastLoginFallito);
 	    }
 	    isLoading = false;
 	}));
@@ -124,17 +121,17 @@ public class MenuOptions : MenuInterfaccia
     private IEnumerator LogoutCoroutine()
     {
 	isLoading = true;
-	Social.instance.LogOut(esito =>
+	EasyMobileProManager.Instance.SignOut(esito =>
 	{
 	    if (esito)
 	    {
 		CallbackLoggedOut();
-		toastLogoutEffettuato.BottoneCliccato();
+		Controller.Instance.Toast(toastLogoutEffettuato);
 	    }
 	    else
 	    {
 		// A failed logout reuses the login-failed toast.
-		toastLoginFallito.BottoneCliccato();
+		Controller.Instance.Toast(toastLoginFallito);
 	    }
 	    isLoading = false;
 	});
@@ -150,78 +147,36 @@ public class MenuOptions : MenuInterfaccia
     {
 	isLoading = true;
 	bool salvataggioCloudLetto = false;
-	StartCoroutine(Social.instance.ReadSavedGame(Stringhe.CaricamentoFile, 30,
-	savedGame =>
+	EasyMobileProManager.Instance.ApriSalvataggioCloud(Controller.Instance.nomeSalvataggioCloud,
+	(savedGame, erroreApertura) =>
 	{
-	    StartCoroutine(Social.instance.LoadBytesFromSavedGame(savedGame,
-			(salvataggioInByte) =>
-			{
-			    Controller.SalvataggioClimbTheLadder salvataggioCloud = (Controller.SalvataggioClimbTheLadder)Utility.StreamToBinarySave(salvataggioInByte);
-
-			    // When the check returns 2 or more, riddle keys 0 and 1 are marked as won before
-			    // the restore.
-			    if (Utility.ProveAltamenteProbabili() >= 2)
-			    {
-				PlayerPrefs.SetInt("hoVintoIndovino0", 1);
-				PlayerPrefs.SetInt("hoVintoIndovino1", 1);
-			    }
-
-			    PlayerPrefs.SetInt("MorteTry", salvataggioCloud.morteTry);
-			    PlayerPrefs.SetInt("Stella", salvataggioCloud.stella);
-
-			    PlayerPrefs.SetInt("SelectedLevel", salvataggioCloud.selectedLevel);
-			    PlayerPrefs.SetInt("maniMorteDestra", salvataggioCloud.maniMorteDestra);
-			    PlayerPrefs.SetInt("maniMorteSinistra", salvataggioCloud.maniMorteSinistra);
-			    PlayerPrefs.SetInt("ManoSceltaFantasma", salvataggioCloud.manoSceltaFantasma);
-
-			    PlayerPrefs.SetInt("maniCollezionate", salvataggioCloud.maniCollezionate);
-			    PlayerPrefs.SetInt("SkinScelta", salvataggioCloud.skinScelta);
-
-			    ArcadeManager.setArcadeActive(salvataggioCloud.arcadeMode);
-			    ArcadeManager.setMaxArcadeScore(salvataggioCloud.maxScoreArcade);
-
-			    StartCoroutine(Social.instance.CallbackIan(ok =>
-			    {
-
-				// Uses the play time stored with the cloud save when it is above 0.1 s; otherwise
-				// it uses the local downloadable time times 10.
-				bool risultatoSalvataggio = salvataggioCloud.SalvaSuProgressoCompleto((savedGame.TotalTimePlayed.TotalSeconds > 0.1) ? (int)savedGame.TotalTimePlayed.TotalSeconds : (int)PlayerPrefs.GetInt("TempoTotaleScaricabile", 0) * 10) && ok;
-
-				if (risultatoSalvataggio)
-				{
-				    toastSalvataggioCaricato.BottoneCliccato();
-				    foreach (GameObject go in GestoreGestiSblocco.instance.omini)
-				    {
-					// Unlocks every level whose threshold is strictly below the restored death
-					// progress, then writes that progress for each level.
-					if (salvataggioCloud.progressoMorte > go.GetComponent<Livello>().progressoMortePerSblocco)
-					{
-					    GestoreGestiSblocco.SbloccaLivello(go.GetComponent<Livello>());
-					}
-					PlayerPrefs.SetFloat("progressoMorte_" + go.name, salvataggioCloud.progressoMorte);
-				    }
-				    // The start screen is rebuilt only after a successful restore.
-				    StartController.instance.Inizializza();
-				}
-				else
-				{
-				    toastLoginFallito.BottoneCliccato();
-				}
-
-				isLoading = false;
-				salvataggioCloudLetto = true;
-			    }));
-			}
-		));
-	},
-
-	(savedGame, salvataggioInByte, stringaErrore) =>
-	{
-	    toastLoginFallito.BottoneCliccato();
-	    isLoading = false;
-	    salvataggioCloudLetto = true;
-	}
-	));
+	    if (!string.IsNullOrEmpty(erroreApertura))
+	    {
+		Controller.Instance.Toast(toastLoginFallito);
+		isLoading = false;
+		salvataggioCloudLetto = true;
+		return;
+	    }
+	    EasyMobileProManager.Instance.LeggiSalvataggioCloud(savedGame,
+	    (salvataggioLetto, salvataggioInByte, stringaErrore) =>
+	    {
+		// The cloud copy is the save's JSON that Controller.Salva uploads; Carica keeps it only
+		// when it is not older than the save on the phone.
+		if (string.IsNullOrEmpty(stringaErrore) && salvataggioInByte.Length > 0)
+		{
+		    Controller.SalvataggioClimbTheLadder salvataggioCloud = JsonUtility.FromJson<Controller.SalvataggioClimbTheLadder>(Encoding.UTF8.GetString(salvataggioInByte));
+		    Controller.Instance.Carica(salvataggioCloud);
+		    Controller.Instance.Salva(false);
+		    Controller.Instance.Toast(toastSalvataggioCaricato);
+		}
+		else
+		{
+		    Controller.Instance.Toast(toastLoginFallito);
+		}
+		isLoading = false;
+		salvataggioCloudLetto = true;
+	    });
+	});
 	// The coroutine stays alive until either the success path or the error callback sets the flag.
 	while(!salvataggioCloudLetto)
 	    yield return null;
@@ -229,32 +184,32 @@ public class MenuOptions : MenuInterfaccia
 
     public void ToggleVibrazione(bool valore)
     {
-	opzioniManager.ToggleVibrazione(valore);
+	opzioniManager.SetVibrazione(valore);
     }
 
     public void ToggleBatterySave(bool valore)
     {
-	opzioniManager.ToggleBatterySave(valore);
+	opzioniManager.SetFpsMassimi(valore ? 30 : 60);
     }
 
     public void SliderVolume(float valore)
     {
-	opzioniManager.SliderVolume(valore);
+	opzioniManager.SetVolumeGlobale(valore);
     }
 
     public void SliderMusica(float valore)
     {
-	opzioniManager.SliderMusica(valore);
+	opzioniManager.SetVolumeMusica(valore);
     }
 
     public void SliderRisoluzione(float valore)
     {
-	opzioniManager.SliderRisoluzione(valore);
+	opzioniManager.SetRenderScale(valore);
     }
 
     public void BottoneCheckMyGames()
     {
-	Utility.OpenLinkJSPlugin(Link.RALNEMEX_GAMES);
+	Application.OpenURL("https://play.google.com/store/apps/dev?id=DEVELOPER_ID");
     }
 
 }

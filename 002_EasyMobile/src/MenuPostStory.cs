@@ -63,17 +63,13 @@ public class MenuPostStory : MenuInterfaccia
 
     IEnumerator AccendiStelleCoroutine()
     {
-        // Always lights all three sockets 0.24 s apart, whatever the star count; the callers
-        // decide whether to call it.
-        incaviStelle[0].Accendi();
+        // Lights one socket per star earned, 0.24 s apart.
+        for (int i = 0; i < stelleOttenute; i++)
+        {
+            if (i > 0) yield return new WaitForSecondsRealtime(0.24f);
 
-        yield return new WaitForSecondsRealtime(0.24f);
-
-        incaviStelle[1].Accendi();
-
-        yield return new WaitForSecondsRealtime(0.24f);
-
-        incaviStelle[2].Accendi();
+            incaviStelle[i].Accendi();
+        }
     }
 
     public override void Start()
@@ -101,9 +97,9 @@ public class MenuPostStory : MenuInterfaccia
         {
             // A level is treated as new only when moving on to the next one; otherwise
             // isStoryNuovo stays false.
-            isStoryNuovo = MetaManager.PWSStoryMedaglie.LivelloStoryCompletato(controllerLivello.idLivello);
+            isStoryNuovo = controllerLivello.livelloNuovo;
 
-            if (!isStoryNuovo) GestoreAudio.instance.PlaySoloMusicaLivelloConRandom();
+            if (!isStoryNuovo) MusicManager.Instance.Riprendi();
         }
 
         if (!isStoryNuovo)
@@ -122,11 +118,11 @@ public class MenuPostStory : MenuInterfaccia
 
                 particelleDiamante.Stop();
 
-                gruppoInferiore.Entra();
+                gruppoInferiore.Appari();
 
-                gruppoSuperiore.Entra();
+                gruppoSuperiore.Appari();
 
-                // Stars are lit only when at least one was earned, but then all three light up.
+                // Stars are lit only when at least one was earned.
                 if (stelleOttenute > 0) StartCoroutine(AccendiStelleCoroutine());
             }
         }
@@ -169,9 +165,9 @@ public class MenuPostStory : MenuInterfaccia
 
         particelleDiamante.Stop();
 
-        gruppoInferiore.Entra();
+        gruppoInferiore.Appari();
 
-        gruppoSuperiore.Entra();
+        gruppoSuperiore.Appari();
     }
 
     //-----------------------------------------------------------------------------------------
@@ -199,9 +195,9 @@ public class MenuPostStory : MenuInterfaccia
 
         particelleDiamante.Stop();
 
-        gruppoInferiore.Entra();
+        gruppoInferiore.Appari();
 
-        gruppoSuperiore.Entra();
+        gruppoSuperiore.Appari();
     }
 
     //-----------------------------------------------------------------------------------------
@@ -212,17 +208,13 @@ public class MenuPostStory : MenuInterfaccia
         // The bars leave only on the unlock path; on other paths they stay as they are.
         if (isEntrandoGif)
         {
-            gruppoInferiore.Esci();
+            gruppoInferiore.Scompari();
 
-            gruppoSuperiore.Esci();
+            gruppoSuperiore.Scompari();
         }
 
-        bool isSbloccabile = MetaManager.ControllaSbloccoGif();
-
-        // Unlocks the trail when allowed; otherwise only shows a preview of the trail still to
-        // unlock.
-        if (isSbloccabile) MetaManager.SbloccaTrail();
-        else MetaManager.ImpostaAnteprimaTrailDaSbloccare();
+        // Goes on to the story level the save has unlocked next.
+        Controller.Instance.CaricaLivelloInRam(Controller.Instance.listaLivelli[Controller.Instance.salvataggio.PrendiLivelloDaGiocare() - 1].name);
 
         // Blocks input again once the play action has been handed over.
         intercettatore.SetActive(true);
@@ -230,11 +222,11 @@ public class MenuPostStory : MenuInterfaccia
 
     public void PulsanteHome()
     {
-        if (Application.isPlaying) StartCoroutine(GestoreGameplay.HomeCoroutine());
+        if (Application.isPlaying) Controller.Instance.CambiaScena(TipoMenu.StorySelection);
     }
 
     public void PulsanteShop()
     {
-        MetaManager.PopupShop.Apri(null);
+        Controller.Instance.controllerMenu.CambiaMenu(TipoMenu.Shop);
     }
 }

@@ -29,32 +29,23 @@ public class Modale : MonoBehaviour {
 	}
 
 	public void ImpostaModale() {
-		// All four texts depend on impostaTitolo alone. When it is false, each one is passed on as
-		// null.
-		StringaTradotta titolo = datiModale.impostaTitolo ? datiModale.stringaTitolo : null;
-		StringaTradotta sottotitolo = datiModale.impostaTitolo ? datiModale.stringaSottotitolo : null;
-		StringaTradotta bottoneSi = datiModale.impostaTitolo ? datiModale.stringaBottoneSi : null;
-		StringaTradotta bottoneNo = datiModale.impostaTitolo ? datiModale.stringaBottoneNo : null;
-
-		ImpostaModale(datiModale.iconaSi, titolo, sottotitolo, bottoneSi, bottoneNo);
+		ImpostaModale(datiModale);
 	}
 
-	private void ImpostaModale(DatiModale datiModale) {
-		StringaTradotta titolo = datiModale.impostaTitolo ? datiModale.stringaTitolo : null;
-		StringaTradotta sottotitolo = datiModale.impostaTitolo ? datiModale.stringaSottotitolo : null;
-		StringaTradotta bottoneSi = datiModale.impostaTitolo ? datiModale.stringaBottoneSi : null;
-		StringaTradotta bottoneNo = datiModale.impostaTitolo ? datiModale.stringaBottoneNo : null;
-
-		ImpostaModale(datiModale.iconaSi, titolo, sottotitolo, bottoneSi, bottoneNo);
+	/// <summary>
+	/// Takes the data of the dialog, then shows its icon and the translation of its four texts.
+	/// </summary>
+	public void ImpostaModale(DatiModale datiModale) {
+		this.datiModale = datiModale;
+		ImpostaModale(datiModale.iconaSi, datiModale.titolo, datiModale.sottotitolo, datiModale.si, datiModale.no);
 	}
 
 	private void ImpostaModale(Sprite iconaSi, StringaTradotta stringaTitolo, StringaTradotta stringaSottotitolo, StringaTradotta stringaBottoneSi, StringaTradotta stringaBottoneNo) {
-		// The icon is always assigned, even when impostaTitolo is false.
 		this.iconaSi.sprite = iconaSi;
-		scrittaTitolo.ImpostaStringaTradotta(stringaTitolo);
-		scrittaSottotitolo.ImpostaStringaTradotta(stringaSottotitolo);
-		scrittaBottoneSi.ImpostaStringaTradotta(stringaBottoneSi);
-		scrittaBottoneNo.ImpostaStringaTradotta(stringaBottoneNo);
+		scrittaTitolo.text = stringaTitolo.GetStringaTradotta();
+		scrittaSottotitolo.text = stringaSottotitolo.GetStringaTradotta();
+		scrittaBottoneSi.text = stringaBottoneSi.GetStringaTradotta();
+		scrittaBottoneNo.text = stringaBottoneNo.GetStringaTradotta();
 	}
 
 	public void Apri() {

@@ -262,7 +262,6 @@ public class Muovi : MonoBehaviour
 			isPlaying = false;
 			animazioneOneShotConclusa = false;
 		}
-		EditorFunction.SetDirty(gameObject, transform);
 	}
 
 	/// <summary>

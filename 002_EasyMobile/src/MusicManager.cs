@@ -18,7 +18,7 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Attribute(Name = "HeaderAttribute", RVA = "0x275E50", Offset = "0x275E50")]
 	[Attribute(Name = "ReadOnly", RVA = "0x275E50", Offset = "0x275E50")]
 	[SerializeField]
-	private float volumeMassimo;
+	private float volumeMassimo = 1f;
 
 	/// <summary>
 	/// Kept separate from isPlaying because a paused track is still loaded. Both are serialized
@@ -113,41 +113,51 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Address(RVA = "0x41C690", Offset = "0x41C690", VA = "0x41C690", Slot = "4")]
 	public override void Awake()
 	{
+		base.Awake();
+		if (audioSource == null) audioSource = GetComponent<AudioSource>();
 	}
 
 	[Address(RVA = "0x41C798", Offset = "0x41C798", VA = "0x41C798")]
 	private void PlayInspector()
 	{
+		Play(debug.nomeTraccia, debug.durataTransizione);
 	}
 
 	[Address(RVA = "0x41C84C", Offset = "0x41C84C", VA = "0x41C84C")]
 	private void StopInspector()
 	{
+		Stop(debug.durataTransizione);
 	}
 
 	[Address(RVA = "0x41C8EC", Offset = "0x41C8EC", VA = "0x41C8EC")]
 	private void PausaInspector()
 	{
+		Pausa(debug.durataTransizione);
 	}
 
 	[Address(RVA = "0x41C970", Offset = "0x41C970", VA = "0x41C970")]
 	private void RiprendiInspector()
 	{
+		Riprendi(debug.durataTransizione);
 	}
 
 	[Address(RVA = "0x41C9F4", Offset = "0x41C9F4", VA = "0x41C9F4")]
 	private void ImpostaVolumeMassimoInspector()
 	{
+		ImpostaVolumeMassimo(debug.volumeDaImpostare, debug.durataTransizione);
 	}
 
 	[Address(RVA = "0x41CAA8", Offset = "0x41CAA8", VA = "0x41CAA8")]
 	private void CambiaTracciaInspector()
 	{
+		CambiaTraccia(debug.nomeTracciaSuccessiva, debug.durataTransizione, debug.durataTransizione);
 	}
 
 	[Address(RVA = "0x41CB98", Offset = "0x41CB98", VA = "0x41CB98")]
 	private void FermaCoroutineMultimedia()
 	{
+		if (coroutineMultimedia != null) base.StopCoroutine(coroutineMultimedia);
+		coroutineMultimedia = null;
 	}
 
 	/// <summary>
@@ -157,6 +167,8 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Address(RVA = "0x41C888", Offset = "0x41C888", VA = "0x41C888")]
 	public void Stop(float durataFadeOut = 0f, bool chiamaGarbageCollector = false, Action callbackCompletata = null)
 	{
+		FermaCoroutineMultimedia();
+		coroutineMultimedia = StartCoroutine(StopCoroutine(durataFadeOut, chiamaGarbageCollector, callbackCompletata));
 	}
 
 	/// <summary>
@@ -167,14 +179,32 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x281380", Offset = "0x281380")]
 	private IEnumerator StopCoroutine(float durataFadeOut = 0f, bool chiamaGarbageCollector = false, Action callbackCompletata = null)
 	{
-		return null;
+		isAzioneInCorso = true;
+		yield return StopGenericCoroutine(durataFadeOut, chiamaGarbageCollector);
+		isAzioneInCorso = false;
+		callbackCompletata?.Invoke();
 	}
 
 	[Address(RVA = "0x41CC98", Offset = "0x41CC98", VA = "0x41CC98")]
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x2813F0", Offset = "0x2813F0")]
 	private IEnumerator StopGenericCoroutine(float durataFadeOut = 0f, bool chiamaGarbageCollector = false)
 	{
-		return null;
+		float volumeIniziale = audioSource.volume;
+		for (float t = 0f; t < durataFadeOut; t += Time.unscaledDeltaTime)
+		{
+			audioSource.volume = Mathf.Lerp(volumeIniziale, 0f, t / durataFadeOut);
+			yield return null;
+		}
+		audioSource.volume = 0f;
+		audioSource.Stop();
+		audioSource.clip = null;
+		SetIsPlaying(false);
+		SetIsPaused(false);
+		if (chiamaGarbageCollector)
+		{
+			yield return Resources.UnloadUnusedAssets();
+			GC.Collect();
+		}
 	}
 
 	/// <summary>
@@ -184,13 +214,18 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Address(RVA = "0x41C7E8", Offset = "0x41C7E8", VA = "0x41C7E8")]
 	public void Play(string nomeTraccia, float durataFadeIn = 0f, Action callbackCompletata = null)
 	{
+		FermaCoroutineMultimedia();
+		coroutineMultimedia = StartCoroutine(PlayCoroutine(nomeTraccia, durataFadeIn, callbackCompletata));
 	}
 
 	[Address(RVA = "0x41CD70", Offset = "0x41CD70", VA = "0x41CD70")]
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x281460", Offset = "0x281460")]
 	private IEnumerator PlayCoroutine(string nomeTraccia, float durataFadeIn = 0f, Action callbackCompletata = null)
 	{
-		return null;
+		isAzioneInCorso = true;
+		yield return PlayGenericCouroutine(nomeTraccia, durataFadeIn);
+		isAzioneInCorso = false;
+		callbackCompletata?.Invoke();
 	}
 
 	/// <summary>
@@ -200,7 +235,19 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x2814D0", Offset = "0x2814D0")]
 	private IEnumerator PlayGenericCouroutine(string nomeTraccia, float durataFadeIn = 0f)
 	{
-		return null;
+		richiestaCaricamentoRisorsa = Resources.LoadAsync<AudioClip>(nomeTraccia);
+		yield return richiestaCaricamentoRisorsa;
+		audioSource.clip = (AudioClip)richiestaCaricamentoRisorsa.asset;
+		audioSource.volume = 0f;
+		audioSource.Play();
+		SetIsPlaying(true);
+		SetIsPaused(false);
+		for (float t = 0f; t < durataFadeIn; t += Time.unscaledDeltaTime)
+		{
+			audioSource.volume = Mathf.Lerp(0f, volumeMassimo, t / durataFadeIn);
+			yield return null;
+		}
+		audioSource.volume = volumeMassimo;
 	}
 
 	/// <summary>
@@ -209,30 +256,58 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Address(RVA = "0x41CF34", Offset = "0x41CF34", VA = "0x41CF34")]
 	public void TogglePausa(float durataFade = 0f, Action callbackCompletata = null)
 	{
+		if (isPaused) Riprendi(durataFade, callbackCompletata);
+		else Pausa(durataFade, callbackCompletata);
 	}
 
 	[Address(RVA = "0x41C91C", Offset = "0x41C91C", VA = "0x41C91C")]
 	public void Pausa(float durataFade = 0f, Action callbackCompletata = null)
 	{
+		FermaCoroutineMultimedia();
+		coroutineMultimedia = StartCoroutine(PausaCoroutine(durataFade, callbackCompletata));
 	}
 
 	[Address(RVA = "0x41CF48", Offset = "0x41CF48", VA = "0x41CF48")]
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x281540", Offset = "0x281540")]
 	private IEnumerator PausaCoroutine(float durataFade = 0f, Action callbackCompletata = null)
 	{
-		return null;
+		isAzioneInCorso = true;
+		float volumeIniziale = audioSource.volume;
+		for (float t = 0f; t < durataFade; t += Time.unscaledDeltaTime)
+		{
+			audioSource.volume = Mathf.Lerp(volumeIniziale, 0f, t / durataFade);
+			yield return null;
+		}
+		audioSource.volume = 0f;
+		audioSource.Pause();
+		SetIsPaused(true);
+		isAzioneInCorso = false;
+		callbackCompletata?.Invoke();
 	}
 
 	[Address(RVA = "0x41C9A0", Offset = "0x41C9A0", VA = "0x41C9A0")]
 	public void Riprendi(float durataFade = 0f, Action callbackCompletata = null)
 	{
+		FermaCoroutineMultimedia();
+		coroutineMultimedia = StartCoroutine(RiprendiCoroutine(durataFade, callbackCompletata));
 	}
 
 	[Address(RVA = "0x41D020", Offset = "0x41D020", VA = "0x41D020")]
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x2815B0", Offset = "0x2815B0")]
 	private IEnumerator RiprendiCoroutine(float durataFade = 0f, Action callbackCompletata = null)
 	{
-		return null;
+		isAzioneInCorso = true;
+		audioSource.UnPause();
+		SetIsPaused(false);
+		float volumeIniziale = audioSource.volume;
+		for (float t = 0f; t < durataFade; t += Time.unscaledDeltaTime)
+		{
+			audioSource.volume = Mathf.Lerp(volumeIniziale, volumeMassimo, t / durataFade);
+			yield return null;
+		}
+		audioSource.volume = volumeMassimo;
+		isAzioneInCorso = false;
+		callbackCompletata?.Invoke();
 	}
 
 	/// <summary>
@@ -242,13 +317,19 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Address(RVA = "0x41CB24", Offset = "0x41CB24", VA = "0x41CB24")]
 	public void CambiaTraccia(string nomeTraccia, float durataFadeOut = 0f, float durataFadeIn = 0f, bool chiamaGarbageCollector = false, Action callbackCompletata = null)
 	{
+		FermaCoroutineMultimedia();
+		coroutineMultimedia = StartCoroutine(CambiaTracciaCoroutine(nomeTraccia, durataFadeOut, durataFadeIn, chiamaGarbageCollector, callbackCompletata));
 	}
 
 	[Address(RVA = "0x41D0F8", Offset = "0x41D0F8", VA = "0x41D0F8")]
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x281620", Offset = "0x281620")]
 	private IEnumerator CambiaTracciaCoroutine(string nomeTraccia, float durataFadeOut = 0f, float durataFadeIn = 0f, bool chiamaGarbageCollector = false, Action callbackCompletata = null)
 	{
-		return null;
+		isAzioneInCorso = true;
+		yield return StopGenericCoroutine(durataFadeOut, chiamaGarbageCollector);
+		yield return PlayGenericCouroutine(nomeTraccia, durataFadeIn);
+		isAzioneInCorso = false;
+		callbackCompletata?.Invoke();
 	}
 
 	/// <summary>
@@ -258,23 +339,37 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Address(RVA = "0x41CA44", Offset = "0x41CA44", VA = "0x41CA44")]
 	public void ImpostaVolumeMassimo(float volume, float durataTransizione = 0f, Action callbackCompletata = null)
 	{
+		if (coroutineVolume != null) base.StopCoroutine(coroutineVolume);
+		coroutineVolume = StartCoroutine(ImpostaVolumeMassimoCoroutine(volume, durataTransizione, callbackCompletata));
 	}
 
 	[Address(RVA = "0x41D218", Offset = "0x41D218", VA = "0x41D218")]
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x281690", Offset = "0x281690")]
 	private IEnumerator ImpostaVolumeMassimoCoroutine(float volume, float durataTransizione = 0f, Action callbackCompletata = null)
 	{
-		return null;
+		float volumeIniziale = volumeMassimo;
+		for (float t = 0f; t < durataTransizione; t += Time.unscaledDeltaTime)
+		{
+			volumeMassimo = Mathf.Lerp(volumeIniziale, volume, t / durataTransizione);
+			if (isPlaying && !isPaused && !isAzioneInCorso) audioSource.volume = volumeMassimo;
+			yield return null;
+		}
+		volumeMassimo = volume;
+		if (isPlaying && !isPaused && !isAzioneInCorso) audioSource.volume = volumeMassimo;
+		coroutineVolume = null;
+		callbackCompletata?.Invoke();
 	}
 
 	[Address(RVA = "0x41D308", Offset = "0x41D308", VA = "0x41D308")]
 	private void SetIsPaused(bool valore)
 	{
+		isPaused = valore;
 	}
 
 	[Address(RVA = "0x41D318", Offset = "0x41D318", VA = "0x41D318")]
 	private void SetIsPlaying(bool valore)
 	{
+		isPlaying = valore;
 	}
 
 	/// <summary>
@@ -284,6 +379,10 @@ public partial class MusicManager : SingletonIstanziabile<MusicManager>
 	[Address(RVA = "0x41D328", Offset = "0x41D328", VA = "0x41D328")]
 	private void Reset()
 	{
+		audioSource = GetComponent<AudioSource>();
+		audioSource.playOnAwake = false;
+		audioSource.loop = true;
+		volumeMassimo = 1f;
 	}
 
 	/// <summary>

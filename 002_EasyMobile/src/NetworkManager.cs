@@ -6,9 +6,8 @@ using UnityEngine.Events;
 using UnityEngine.Networking;
 
 /// <summary>
-/// Coroutines start only through scriptPadre, so while it is null every ScaricaValore/CaricaValore
-/// call does nothing and CheckConnection only logs. The is* flags are plain bools shared by all
-/// calls of the same kind.
+/// Coroutines start only through scriptPadre, given to the constructor by the script that owns the
+/// manager. The is* flags are plain bools shared by all calls of the same kind.
 /// </summary>
 public class NetworkManager
 {
@@ -36,6 +35,10 @@ public class NetworkManager
     /// True mentre sta caricando un valore, la coroutine CaricaValoreCoroutine è ancora in esecuzione
     /// </summary>
     public bool isCaricandoValore = false;
+
+    public NetworkManager(MonoBehaviour scriptPadre) {
+        this.scriptPadre = scriptPadre;
+    }
 
     /// <summary>
     /// Controlla la connessione ad internet
@@ -79,9 +82,8 @@ public class NetworkManager
 
             connesso = false;
             if(debug) {
-                // The report is sent before callbackFallimento, only when debug is true.
-                ErroreClient erroreClient = new ErroreClient();
-                erroreClient.ChiamaServerError(LogMaker.LIVELLO_ERRORE.ALTO, 47, "Connessione assente");
+                // The report is logged before callbackFallimento, only when debug is true.
+                Debug.LogWarning("Errore 47: Connessione assente");
             }
 
             if (callbackFallimento != null) {

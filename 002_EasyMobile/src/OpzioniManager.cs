@@ -62,11 +62,13 @@ public class OpzioniManager : Singleton<OpzioniManager>
         opzioniGrafiche.renderScale = renderScale;
         // Writes to the shared pipeline asset; in the editor this changes the asset on disk.
         impostazioniRenderPipeline.renderScale = opzioniGrafiche.renderScale;
+        SalvaImpostazioni();
     }
 
     public void SetFpsMassimi(int fpsMassimi) {
         opzioniGrafiche.fpsMassimi = fpsMassimi;
         Application.targetFrameRate = opzioniGrafiche.fpsMassimi;
+        SalvaImpostazioni();
     }
     /// <summary>
     /// Float overload for UI sliders; the fraction is truncated, so 59.9 gives 59.
@@ -75,21 +77,25 @@ public class OpzioniManager : Singleton<OpzioniManager>
 
     public void SetVolumeGlobale(float volume) {
         opzioniAudio.volume = volume;
-        AudioManager.instance.SetVolumeMasterGruppo(opzioniAudio.volume);
+        AudioManager.Instance.SetVolumeMasterGruppo(opzioniAudio.volume);
+        SalvaImpostazioni();
     }
     public void SetVolumeMusica(float volume) {
         opzioniAudio.volumeMusica = volume;
-        AudioManager.instance.SetVolumeMusica(opzioniAudio.volumeMusica);
+        AudioManager.Instance.SetVolumeMusica(opzioniAudio.volumeMusica);
+        SalvaImpostazioni();
     }
     public void SetVolumeSFX(float volume) {
         opzioniAudio.volumeSFX = volume;
-        AudioManager.instance.SetVolumeSFX(opzioniAudio.volumeSFX);
+        AudioManager.Instance.SetVolumeSFX(opzioniAudio.volumeSFX);
+        SalvaImpostazioni();
     }
 
-    /// <summary>
-    /// Only stored; vibration has no system value to push.
-    /// </summary>
-    public void SetVibrazione(bool vibrazione) { opzioniVarie.vibrazione = vibrazione; }
+    public void SetVibrazione(bool vibrazione) {
+        opzioniVarie.vibrazione = vibrazione;
+        VibrationManager.Instance.SetVibrazioneAttiva(opzioniVarie.vibrazione);
+        SalvaImpostazioni();
+    }
 
     public void ApplicaImpostazioni()
     {
@@ -99,9 +105,12 @@ public class OpzioniManager : Singleton<OpzioniManager>
 		impostazioniRenderPipeline.msaaQuality = opzioniGrafiche.antialias;
 
 		// Audio
-        AudioManager.instance.SetVolumeMasterGruppo(opzioniAudio.volume);
-        AudioManager.instance.SetVolumeMusica(opzioniAudio.volumeMusica);
-        AudioManager.instance.SetVolumeSFX(opzioniAudio.volumeSFX);
+        AudioManager.Instance.SetVolumeMasterGruppo(opzioniAudio.volume);
+        AudioManager.Instance.SetVolumeMusica(opzioniAudio.volumeMusica);
+        AudioManager.Instance.SetVolumeSFX(opzioniAudio.volumeSFX);
+
+        // Varie
+        VibrationManager.Instance.SetVibrazioneAttiva(opzioniVarie.vibrazione);
 
 		// Raised after every apply so listeners can read the new values.
 		if(eventoApplicaImpostazioni != null) eventoApplicaImpostazioni.Invoke();

@@ -1,3 +1,4 @@
+using System.Collections;
 using TMPro;
 using UnityEngine;
 
@@ -7,6 +8,18 @@ using UnityEngine;
 /// </summary>
 public class OrologioDaPolso : MonoBehaviour
 {
+	/// <summary>
+	/// Impostazioni del conto alla rovescia dell'orologio.
+	/// </summary>
+	public class Impostazioni
+	{
+		//Secondi del conto alla rovescia
+		public int secondi = 3;
+
+		//Secondi tra un ticchettio e l'altro
+		public float durataTicchettio = 1f;
+	}
+
 	// Fields
 	public GameObject orologio; // 0xC
 	public AudioSource miccia; // 0x10
@@ -16,4 +29,47 @@ public class OrologioDaPolso : MonoBehaviour
 	public SquashStretch dinamiteSinistra; // 0x20
 	public TMP_Text scrittaSecondi; // 0x24
 	private int ticchettiEffettuati; // 0x28
+
+	/// <summary>
+	/// Accende l'orologio del tipo dato e fa partire il conto alla rovescia, solo se l'orologio non è già in uso.
+	/// </summary>
+	public void AttivaOrologioSeNonInUso(TipoMano tipoMano, TipoOrologio tipoOrologio, Impostazioni impostazioni, string scrittaIniziale = null)
+	{
+		//Se l'orologio è già in uso non faccio niente
+		if (orologio.activeSelf)
+			return;
+
+		orologio.SetActive(true);
+		ticchettiEffettuati = 0;
+
+		//Gli esplosivi si vedono solo per l'orologio esplosivo, la dinamite sul lato della mano
+		esplosiviOrologio.SetActive(tipoOrologio == TipoOrologio.Esplosivo);
+		if (tipoOrologio == TipoOrologio.Esplosivo)
+		{
+			miccia.Play();
+			(tipoMano == TipoMano.Destra ? dinamiteDestra : dinamiteSinistra).PlayOneShot();
+		}
+
+		//Il lanciarazzi si vede solo per il suo orologio
+		lanciaRazzi.gameObject.SetActive(tipoOrologio == TipoOrologio.Lanciarazzi);
+
+		scrittaSecondi.text = scrittaIniziale ?? impostazioni.secondi.ToString();
+
+		StartCoroutine(ContoAllaRovesciaCoroutine(impostazioni));
+	}
+
+	private IEnumerator ContoAllaRovesciaCoroutine(Impostazioni impostazioni)
+	{
+		while (ticchettiEffettuati < impostazioni.secondi)
+		{
+			yield return new WaitForSeconds(impostazioni.durataTicchettio);
+
+			ticchettiEffettuati++;
+			scrittaSecondi.text = (impostazioni.secondi - ticchettiEffettuati).ToString();
+		}
+
+		//Finito il conto, spengo la miccia e l'orologio
+		miccia.Stop();
+		orologio.SetActive(false);
+	}
 }

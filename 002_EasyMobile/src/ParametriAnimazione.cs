@@ -4,6 +4,10 @@ using UnityEngine;
 [Serializable]
 public class ParametriAnimazione
 {
+    /// <summary>
+    /// The track runs only when enabled.
+    /// </summary>
+    public bool abilita = true;
     public float delay, durata;
     public AnimationCurve curva;
 

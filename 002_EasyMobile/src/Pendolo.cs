@@ -63,7 +63,6 @@ public class Pendolo : MonoBehaviour
 
 		Array.Resize(ref eventiAnimazione, eventiAnimazione.Length+1);
 		eventiAnimazione[eventiAnimazione.Length-1] = new EventoAnimazione();
-		EditorFunction.SetDirty(gameObject, transform);
 	}
 
 	// Start is called before the first frame update
@@ -91,38 +90,15 @@ public class Pendolo : MonoBehaviour
 			// 0.75.
 			percentualeProgresso = Mathf.Min(tempo, tempo - 1) * Mathf.Sign(Mathf.Min(tempo, tempo - 1));
 
-			Keyframe[] keyframes = curva.keys;
-			float progresso = percentualeProgresso;
-			int keyframeAttuale = -1;
-
-			// Trova il keyframe attuale in base al progresso
-			for (int i = 0; i < keyframes.Length - 1; i++)
+			// The cycle ends at 1 + offsetAnimazione and restarts at offset minus pause, as in Muovi.
+			if (tempo >= 1 + offsetAnimazione && velocita != 0)
 			{
-				if (progresso >= keyframes[i].time && progresso <= keyframes[i + 1].time)
-				{
-					keyframeAttuale = i;
-					break;
-				}
-			}
-
-			// Aggancia il keyframe attuale e blocca il progresso all'interno di quel keyframe
-			if (keyframeAttuale != currentKeyframe)
-			{
-				currentKeyframe = keyframeAttuale;
-				Debug.Log("Keyframe attuale: " + currentKeyframe);
-
 				tempo = 0 - pausaTraAnimazioni + offsetAnimazione;
 				timerPausaTraAnimazioni = 0;
 				
 				//Quando il ciclo viene completato resetta gli eventi di animazione
 				for(int i=0;i<eventiAnimazione.Length;i++) if (eventiAnimazione[i].attivarePeriodicamente) eventiAnimazione[i].stato = EventoAnimazione.Stato.DORMIENTE;
-
-				Debug.Log("Inizia il keyframe " + keyframeAttuale);
 			}
-
-			// Blocca il progresso all'interno del keyframe attuale
-			float timeInCurrentKeyframe = Mathf.InverseLerp(keyframes[keyframeAttuale].time, keyframes[keyframeAttuale + 1].time, progresso);
-			tempo = timeInCurrentKeyframe;
 
 			percentualeProgresso = Mathf.Min(tempo, tempo - 1) * Mathf.Sign(Mathf.Min(tempo, tempo - 1));
 
@@ -162,40 +138,13 @@ public class Pendolo : MonoBehaviour
 		else if(!animazioneOneShotConclusa) {
 			if (timerPausaTraAnimazioni >= pausaTraAnimazioni)
             {
-				// Uses tempo + 1 here, unlike the playing branch.
-				percentualeProgresso = Mathf.Min(tempo, tempo + 1) * Mathf.Sign(Mathf.Min(tempo, tempo + 1));
-
-				Keyframe[] keyframes = curva.keys;
-				float progresso = percentualeProgresso;
-				int keyframeAttuale = -1;
-
-				// Trova il keyframe attuale in base al progresso
-				for (int i = 0; i < keyframes.Length - 1; i++)
+				// One swing, as in Muovi: it ends clamped at 1 so the pose and the events see the end.
+				if (tempo >= 1)
 				{
-					if (progresso >= keyframes[i].time && progresso <= keyframes[i + 1].time)
-					{
-						keyframeAttuale = i;
-						break;
-					}
-				}
-
-				// Aggancia il keyframe attuale e blocca il progresso all'interno di quel keyframe
-				if (keyframeAttuale != currentKeyframe)
-				{
-					currentKeyframe = keyframeAttuale;
-					Debug.Log("Keyframe attuale: " + currentKeyframe);
-
-					tempo = 0 - pausaTraAnimazioni + offsetAnimazione;
+					tempo = 1;
 					timerPausaTraAnimazioni = 0;
-					
-					//Quando il ciclo viene completato resetta gli eventi di animazione
-					for(int i=0;i<eventiAnimazione.Length;i++) if (eventiAnimazione[i].attivarePeriodicamente) eventiAnimazione[i].stato = EventoAnimazione.Stato.DORMIENTE;
-
+					animazioneOneShotConclusa = true;
 				}
-
-				// Blocca il progresso all'interno del keyframe attuale
-				float timeInCurrentKeyframe = Mathf.InverseLerp(keyframes[keyframeAttuale].time, keyframes[keyframeAttuale + 1].time, progresso);
-				tempo = timeInCurrentKeyframe;
 
 				percentualeProgresso = Mathf.Min(tempo, tempo - 1) * Mathf.Sign(Mathf.Min(tempo, tempo - 1));
 
@@ -239,13 +188,14 @@ public class Pendolo : MonoBehaviour
 
 	public void SetIsPlaying(bool val) { isPlaying = val; }
 
+	public void ToggleOnOff() { isPlaying = !isPlaying; }
+
 	void BottonePlayOneShot() {
 		inspector_bottone_PlayOneShot = true;
 		if(!Application.isPlaying) {
 			isPlaying = false;
 			animazioneOneShotConclusa = false;
 		}
-		EditorFunction.SetDirty(gameObject, transform);
 	}
 
 	public void PlayOneShot()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using MoreMountains.NiceVibrations;
 using UnityEngine;
 
 using TMPro;
@@ -20,6 +21,13 @@ public class Piolo : MonoBehaviour {
     // FINE CODICE BOTTONE SERIALIZZATORE JSON
 
     public DatiPiolo  dati;
+
+    [Header("Grafica dietro al piolo")]
+    public SpriteRenderer imgDietro;     // Immagine dietro all'ultimo piolo preso dalla mano
+    public Sprite spriteRosa;
+
+    [Header("Teletrasporto")]
+    public TipoPunti tipoPunti;          // Di quanti pioli sposta le mani il piolo teletrasporto
 
     #region MODULI
     [Space][Colorato(FontStyle.Bold, Colori.Giallo)] [EnableIf("piolo.IsMezzo")]
@@ -68,28 +76,28 @@ public class Piolo : MonoBehaviour {
     // FINE CAMPI CASUALI
 
     // INIZIO FUNZIONI TIPO PIOLO
-    public bool IsNormale(){         return dati.tipoPiolo == TipoPiolo.Normale;}
+    public bool IsNormale(){         return dati.tipo == TipoPiolo.Normale;}
 
-    public bool IsMezzo() {          return dati.tipoPiolo == TipoPiolo.Mezzo;}
-    public bool IsElettrico() {      return dati.tipoPiolo == TipoPiolo.Elettrico;}
-    public bool IsSpezzato(){        return dati.tipoPiolo == TipoPiolo.Spezzato;}
-    public bool IsIncandescente() {  return dati.tipoPiolo == TipoPiolo.Incandescente;}
-    public bool IsMobile(){          return dati.tipoPiolo == TipoPiolo.Mobile;}
-    public bool IsGhiacciato() {     return dati.tipoPiolo == TipoPiolo.Ghiacciato;}
-    public bool IsSalterino() {      return dati.tipoPiolo == TipoPiolo.Salterino;}
-    public bool IsRazzo() {          return dati.tipoPiolo == TipoPiolo.Razzo;}
-    public bool IsGhost() {          return dati.tipoPiolo == TipoPiolo.Ghost;}
-    public bool IsMagnetico() {      return dati.tipoPiolo == TipoPiolo.Magnetico;}
-    public bool IsTeletrasporto() {  return dati.tipoPiolo == TipoPiolo.Teletrasporto;}
-    public bool IsInvertito() {      return dati.tipoPiolo == TipoPiolo.Invertito;}
-    public bool IsSpinato() {        return dati.tipoPiolo == TipoPiolo.Spinato;}
+    public bool IsMezzo() {          return dati.tipo == TipoPiolo.Mezzo;}
+    public bool IsElettrico() {      return dati.tipo == TipoPiolo.Elettrico;}
+    public bool IsSpezzato(){        return dati.tipo == TipoPiolo.Spezzato;}
+    public bool IsIncandescente() {  return dati.tipo == TipoPiolo.Incandescente;}
+    public bool IsMobile(){          return dati.tipo == TipoPiolo.Mobile;}
+    public bool IsGhiacciato() {     return dati.tipo == TipoPiolo.Ghiacciato;}
+    public bool IsSalterino() {      return dati.tipo == TipoPiolo.Salterino;}
+    public bool IsRazzo() {          return dati.tipo == TipoPiolo.Razzo;}
+    public bool IsGhost() {          return dati.tipo == TipoPiolo.Ghost;}
+    public bool IsMagnetico() {      return dati.tipo == TipoPiolo.Magnetico;}
+    public bool IsTeletrasporto() {  return dati.tipo == TipoPiolo.Teletrasporto;}
+    public bool IsInvertito() {      return dati.tipo == TipoPiolo.Invertito;}
+    public bool IsSpinato() {        return dati.tipo == TipoPiolo.Spinato;}
     // FINE FUNZIONI TIPO PIOLO
 
 
     // INIZIO INIZIALIZZAZIONE SPECIFICA
     public void Inizializza(ControllerLivello controller, DatiPiolo dati = null) {   // Chiamata da ControllerLivello all'avvio del gioco.
         this.controller = controller;
-        this.dati = dati;
+        if (dati != null) this.dati = dati;
         InizializzaModuli();
     }
 
@@ -151,7 +159,7 @@ public class Piolo : MonoBehaviour {
             moduloElettrico.bloom                          .SetActive(true);
             moduloElettrico.particelle                     .Play();
             moduloElettrico.audioSource?                   .Play();
-            Vibrazione.Attiva(100, Vibrazione.intensitaForte);
+            MMVibrationManager.Haptic(HapticTypes.HeavyImpact);
         }
         else {
             moduloElettrico.moduloParticelle.rateOverTime   = moduloElettrico.emissioneParticelleIniziale;
@@ -171,7 +179,7 @@ public class Piolo : MonoBehaviour {
     private IEnumerator PartenzaRazzoCoroutine(Mano mano, Tween tweenCompressioneRazzo) {
         YieldInstruction waitTempoAttesa = new WaitForSeconds(moduloRazzo.delay);
         yield return      waitTempoAttesa;
-        tweenCompressioneRazzo.Stop();
+        tweenCompressioneRazzo.Cancella();
     }
 
     /// <summary>
@@ -181,20 +189,20 @@ public class Piolo : MonoBehaviour {
         if (!moduloRazzo.esploso) {
             moduloRazzo.esploso = true;
 
-            moduloRazzo.scalaTachimetro.SetDaEsterno(0);
+            moduloRazzo.scalaTachimetro.SetIsPlaying(false);
             moduloRazzo.audioSourceSibilo                .Stop();
-            moduloRazzo.oscillazioneRazzo                .end.Play();
-            moduloRazzo.GetTweenMovimento()              .Stop();
+            moduloRazzo.oscillazioneRazzo                .enabled = false;
+            moduloRazzo.GetTweenMovimento()              ?.Pausa();
             // Undoes any squash left by the compression tween in PartenzaRazzo.
             moduloRazzo.containerRazzo.transform.localScale = new Vector3(1, 1, 1);
-            AudioManager.instance.Play(moduloRazzo.suonoEsplosione);
+            AudioManager.Instance.Play(moduloRazzo.suonoEsplosione);
 
             moduloRazzo.particelleFumo.Stop();
             moduloRazzo.particelleEsplosione.Play();
 
             // Two pulses in a row, one at maximum strength and one strong.
-            Vibrazione.Attiva(100, Vibrazione.intensitaMax);
-            Vibrazione.Attiva(100, Vibrazione.intensitaForte);
+            MMVibrationManager.Haptic(HapticTypes.Failure);
+            MMVibrationManager.Haptic(HapticTypes.HeavyImpact);
         }
     }
     
@@ -203,7 +211,7 @@ public class Piolo : MonoBehaviour {
     /// stops the tween after moduloRazzo.delay seconds.
     /// </summary>
     public void PartenzaRazzo(Mano mano) {
-        Tween tweenCompressioneRazzo = new Tween(Func, false);
+        Tween tweenCompressioneRazzo = LorrariaTween.Valore(moduloRazzo.containerRazzo, 0f, 1f, moduloRazzo.delay).SetOnUpdate((float valore) => Func(valore));
         StartCoroutine(PartenzaRazzoCoroutine(mano, tweenCompressioneRazzo));
         return;
 
@@ -229,7 +237,7 @@ public class Piolo : MonoBehaviour {
             // come in pairs for the count to reach zero in Lasciato.
             maniSulPiolo.Add(mano);
 
-            if (IsMezzo() && !controller.modalitaBarra) {
+            if (IsMezzo()) {
                 moduloMezzo.MettiLatoGiusto();
                 moduloMezzo.Inizializza(this);
             }
@@ -245,14 +253,10 @@ public class Piolo : MonoBehaviour {
             }
 
             if (IsElettrico()) {
-                // This reads index 0, so the hand must have at least one active power. An empty
-                // list throws, and the catch below then skips the rest of this method.
-                if (mano.potereMano.poteriAttivi[0] == TipoPoteriMano.Elettrizza) {
-                    // With canElettrizzare false the grab switches the effect off instead of on.
-                    // The tooltip ties that setting to a rung that electrifies itself now and
-                    // then.
-                    SetElettrizzato(moduloElettrico.canElettrizzare);
-                }
+                // With canElettrizzare false the grab switches the effect off instead of on.
+                // The tooltip ties that setting to a rung that electrifies itself now and
+                // then.
+                SetElettrizzato(moduloElettrico.canElettrizzare);
             }
 
             if (IsMobile()) {
@@ -272,24 +276,12 @@ public class Piolo : MonoBehaviour {
 
             if (IsMagnetico()) {
                 moduloMagnetico.Inizializza(this);
-                moduloMagnetico.scriptBillboardBloom.amplitudeScale = 0.6f;
             }
 
-            // This impact runs only outside bar mode and only for a hand that IsColpevole reports
-            // as at fault.
-            if (!controller.modalitaBarra && mano.IsColpevole()) {
-                controller.SetImpatto(new Impatto(color: Colore.ColoriOscuri.Grigio, linePosizione: transform));
-            }
-
-            // Grabbing a glowing rung is what starts the match summary.
-            if (IsIncandescente()) {
-                controller.riepilogoPartita.InizioPartita();
-            }
-            
-            GestoreAchievements.OnEvento(this, EventoAchievement.TocchiPiolo);
+            Controller.Instance?.achievementManager.ControllaAchievement(EventoAchievement.PioloScalato, 1);
         }
         catch (Exception e) {
-            Console.Scrivi($"{e.Message}\n{e.StackTrace}");
+            Debug.LogError($"{e.Message}\n{e.StackTrace}");
         }
     }
 
@@ -318,7 +310,7 @@ public class Piolo : MonoBehaviour {
                 // Running tweens on the pivot are cancelled first. Otherwise they would keep
                 // writing to the pivot on later frames and overwrite the snap back to (0, 0, z)
                 // below.
-                LeanTween.cancel(pivot.gameObject);
+                LorrariaTween.Cancella(pivot.gameObject);
 
                 pivot.localPosition = new Vector3(0, 0, moduloMobile.stantuffoDX.transform.parent.localPosition.z);
                 pivot.localRotation = Quaternion.identity;
@@ -326,7 +318,7 @@ public class Piolo : MonoBehaviour {
 
             if (IsRazzo()) {
                 // Releasing a rocket resumes its movement tween, which RazzoEsplodi stops.
-                moduloRazzo.GetTweenMovimento().Play();
+                moduloRazzo.GetTweenMovimento()?.PlayTween();
                 moduloRazzo.Inizializza(this);
             }
 
@@ -334,17 +326,10 @@ public class Piolo : MonoBehaviour {
                 moduloMagnetico.Inizializza(this);
             }
             
-            if (!controller.modalitaBarra && mano.IsColpevole()) {
-                controller.SetImpatto(new Impatto(
-                    Colore.ChiaroscuroColore.Puro,
-                    linePosizione: transform));
-                Vibrazione.Attiva(100, Vibrazione.intensitaMedia);
-            }
-
-            GestoreAchievements.OnEvento(this, EventoAchievement.LasciPiolo);
+            MMVibrationManager.Haptic(HapticTypes.MediumImpact);
         }
         catch (Exception e) {
-            Console.Scrivi($"{e.Message}\n{e.StackTrace}");
+            Debug.LogError($"{e.Message}\n{e.StackTrace}");
         }
     }
 
@@ -376,10 +361,10 @@ public class Piolo : MonoBehaviour {
             Inspector.Attivo(documento.tipi!= null, () => {
                 // The entry at documento.indice in documento.tipi is used as an index into the
                 // enum's declared values, not as the enum value itself.
-                dati.tipoPiolo = (TipoPiolo)values.GetValue(documento.tipi[documento.indice]);
+                dati.tipo = (TipoPiolo)values.GetValue(documento.tipi[documento.indice]);
             });
 
-            Inspector.Attivo(dati.tipoPiolo == TipoPiolo.JselfFlessibile, () => {
+            Inspector.Attivo(dati.tipo == TipoPiolo.JselfFlessibile, () => {
                 dati.frequenzaSelf  = documento.dati.frequenzaSelf;
                 dati.ampiezzaSelf   = documento.dati.ampiezzaSelf;
                 dati.dampingSelf    = documento.dati.dampingSelf;
@@ -392,15 +377,15 @@ public class Piolo : MonoBehaviour {
                 dati.impatto        = documento.dati.impatto;
             });
             
-            Inspector.Attivo(dati.tipoPiolo == TipoPiolo.Magnetico, () => {
+            Inspector.Attivo(dati.tipo == TipoPiolo.Magnetico, () => {
                 dati.distanzaMagnete = documento.dati.distanzaMagnete;
             });
             
-            Inspector.Attivo(dati.tipoPiolo == TipoPiolo.Teletrasporto, () => {
+            Inspector.Attivo(dati.tipo == TipoPiolo.Teletrasporto, () => {
                 dati.distanzaTeletrasporto = documento.dati.distanzaTeletrasporto;
             });
             
-            Inspector.Attivo(dati.tipoPiolo == TipoPiolo.Invertito, () => {
+            Inspector.Attivo(dati.tipo == TipoPiolo.Invertito, () => {
                 dati.distanzaInvertito = documento.dati.distanzaInvertito;
             });
         }
@@ -408,7 +393,7 @@ public class Piolo : MonoBehaviour {
             var documentoCrea = GetComponentInParent<DocumentoCrea>();
             Inspector.Attivo(documentoCrea.dati != null, () => {
                 dati.longevitaAnimazione                      = documentoCrea.dati.longevitaAnimazione;
-                dati.tipoPiolo                                = documentoCrea.dati.tipoPiolo;
+                dati.tipo                                = documentoCrea.dati.tipo;
 
                 dati.prezzo                                   = documentoCrea.dati.prezzo;
                 dati.posizioneOrigineDelPiolo                 = documentoCrea.dati.posizioneOrigineDelPiolo;
@@ -419,7 +404,7 @@ public class Piolo : MonoBehaviour {
                 dati.velocitaDaTastoAMano                     = documentoCrea.dati.velocitaDaTastoAMano;
                 dati.velocitaTornaPosizioneOriginaria         = documentoCrea.dati.velocitaTornaPosizioneOriginaria;
             });
-            Inspector.Attivo(dati.tipoPiolo == TipoPiolo.JselfFlessibile, () => {
+            Inspector.Attivo(dati.tipo == TipoPiolo.JselfFlessibile, () => {
                 dati.frequenzaSelf  = documentoCrea.dati.frequenzaSelf;
                 dati.ampiezzaSelf   = documentoCrea.dati.ampiezzaSelf;
                 dati.dampingSelf    = documentoCrea.dati.dampingSelf;
@@ -432,15 +417,15 @@ public class Piolo : MonoBehaviour {
                 dati.impatto        = documentoCrea.dati.impatto;
             });
             
-            Inspector.Attivo(dati.tipoPiolo == TipoPiolo.Magnetico, () => {
+            Inspector.Attivo(dati.tipo == TipoPiolo.Magnetico, () => {
                 dati.distanzaMagnete = documentoCrea.dati.distanzaMagnete;
             });
             
-            Inspector.Attivo(dati.tipoPiolo == TipoPiolo.Teletrasporto, () => {
+            Inspector.Attivo(dati.tipo == TipoPiolo.Teletrasporto, () => {
                 dati.distanzaTeletrasporto = documentoCrea.dati.distanzaTeletrasporto;
             });
             
-            Inspector.Attivo(dati.tipoPiolo == TipoPiolo.Invertito, () => {
+            Inspector.Attivo(dati.tipo == TipoPiolo.Invertito, () => {
                 dati.distanzaInvertito = documentoCrea.dati.distanzaInvertito;
             });
         }
@@ -475,11 +460,11 @@ public class Piolo : MonoBehaviour {
         }
         
         public bool IsDestra() {
-            return pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.Destra;
+            return pioloDiAppartenenza.dati.lato == DatiPiolo.Lato.Destra;
         }
         
         public bool IsSinistra() {
-            return pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.Sinistra;
+            return pioloDiAppartenenza.dati.lato == DatiPiolo.Lato.Sinistra;
         }
 
         public void MettiLatoGiusto() {
@@ -523,11 +508,11 @@ public class Piolo : MonoBehaviour {
         [SerializeField] private bool inspector_bottone_198;
         
         public bool IsDestra() {
-            return pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.Destra;
+            return pioloDiAppartenenza.dati.lato == DatiPiolo.Lato.Destra;
         }
         
         public bool IsSinistra() {
-            return pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.Sinistra;
+            return pioloDiAppartenenza.dati.lato == DatiPiolo.Lato.Sinistra;
         }
         
         public void MettiPezzoAlLatoGiusto() {
@@ -546,21 +531,21 @@ public class Piolo : MonoBehaviour {
         public void Spezza(TipoMano mano) {
             if (!spezzato) {
                 spezzato = true;
-                piolo.ShakePosition(0.7f, 0.2f);
+                LorrariaTween.Shake(piolo.gameObject, 0.7f, 0.2f);
                 // Unparenting keeps the piece moving on its own instead of following the rung as
                 // it shakes.
                 pezzoDaRompere.transform.parent = null;
                 Transform pezzo = pezzoDaRompere.transform;
-                pezzo.ShakePosition(0.7f, 0.2f);
-                LeanTween.delayedCall(0.7f, () => {
-                    LeanTween.moveLocalZ(pezzo.gameObject, -Globale.oltreBordo, 2).setOnComplete(() => {
+                LorrariaTween.Shake(pezzo.gameObject, 0.7f, 0.2f);
+                LorrariaTween.DelayedCall(pezzo.gameObject, () => {
+                    LorrariaTween.MuoviZ(pezzo.gameObject, pezzo.position.z - Costanti.distanzaPioliX, 2).SetOnComplete(() => {
                         Destroy(pezzo.gameObject);
                     });
                     if (suonoSpezzato)
-                        AudioManager.instance.Play(this.suonoSpezzato, particelle.transform.position);
-                });
+                        AudioManager.Instance.Play(this.suonoSpezzato, particelle.transform.position);
+                }, 0.7f);
                 particelle.Play();
-                LeanTween.delayedCall(2, () => Destroy(pioloDiAppartenenza.gameObject));
+                Destroy(pioloDiAppartenenza.gameObject, 2);
             }
         }
     }
@@ -580,7 +565,7 @@ public class Piolo : MonoBehaviour {
         public bool bloccato;
         
         public bool IsCentraleSimmetrico() {
-            return pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.CentraleSimmetrico;
+            return pioloDiAppartenenza.dati.movimento == DatiPiolo.MovimentoMobile.CentraleSimmetrico;
         }
 
 
@@ -595,7 +580,7 @@ public class Piolo : MonoBehaviour {
         /// block the other way and zeroes the left one.
         /// </summary>
         public void MettiLatoGiusto() {
-            if (pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.Destra) {
+            if (pioloDiAppartenenza.dati.lato == DatiPiolo.Lato.Destra) {
                 stantuffoSX.blocco.transform.localPosition = new Vector3(+0.002f, 0, 0);
                 stantuffoSX.blocco.transform.localRotation = Quaternion.identity;
                 stantuffoDX.blocco.transform.localPosition = Vector3.zero;
@@ -609,8 +594,8 @@ public class Piolo : MonoBehaviour {
         }
         
         public void SetMovimento(bool valore) {
-            stantuffoDX.soloPioloMobile    = valore;
-            stantuffoSX.soloPioloMobile    = valore;
+            stantuffoDX.SetMovimento(valore);
+            stantuffoSX.SetMovimento(valore);
         }
         /// <summary>
         /// Rotations are zeroed before MettiLatoGiusto, so every init starts both blocks from
@@ -645,16 +630,16 @@ public class Piolo : MonoBehaviour {
         }
         
         public void Suona() {
-            AudioManager.instance.Play(suonoSoffio, pioloDiAppartenenza.transform);
-            AudioManager.instance.Play(suonoScivolone, pioloDiAppartenenza.transform);
+            AudioManager.Instance.Play(suonoSoffio, pioloDiAppartenenza.transform);
+            AudioManager.Instance.Play(suonoScivolone, pioloDiAppartenenza.transform);
         }
         
         public bool IsDestra() {
-            return pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.Destra;
+            return pioloDiAppartenenza.dati.lato == DatiPiolo.Lato.Destra;
         }
         
         public bool IsSinistra() {
-            return pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.Sinistra;
+            return pioloDiAppartenenza.dati.lato == DatiPiolo.Lato.Sinistra;
         }
         
         public void MettiGhiaccioAlLatoGiusto() {
@@ -670,7 +655,7 @@ public class Piolo : MonoBehaviour {
 	public class ModuloSalterino : Modulo {
         public AudioClip suonoSalto;
         public void Suona() {
-            AudioManager.instance.Play(suonoSalto, pioloDiAppartenenza.transform);
+            AudioManager.Instance.Play(suonoSalto, pioloDiAppartenenza.transform);
         }
     }
 
@@ -720,7 +705,7 @@ public class Piolo : MonoBehaviour {
         [ReadOnly] public bool      apparso;
         
         public bool IsCentrale() {
-            return pioloDiAppartenenza.dati.latoBlocco == LatoBersaglio.Centrale;
+            return pioloDiAppartenenza.dati.latoCentrale == DatiPiolo.LatoCentrale.Centro;
         }
         
         /// <summary>
@@ -749,7 +734,7 @@ public class Piolo : MonoBehaviour {
         
         public void Appari() {
             apparso = true;
-            AudioManager.instance.Play(suono, pioloDiAppartenenza.transform);
+            AudioManager.Instance.Play(suono, pioloDiAppartenenza.transform);
             particella.Play();
         }
     }
@@ -771,7 +756,7 @@ public class Piolo : MonoBehaviour {
         /// </summary>
         public void Blocca() {
             bloccato = true;
-            LeanTween.cancel(scriptMuovi.gameObject);
+            LorrariaTween.Cancella(scriptMuovi.gameObject);
         }
         
         public void SetMovimento(bool valore) {
@@ -783,7 +768,7 @@ public class Piolo : MonoBehaviour {
 	public class ModuloTeletrasporto : Modulo {
         public AudioClip suonoTeletrasporto;
         public void Suona() {
-            AudioManager.instance.Play(suonoTeletrasporto, pioloDiAppartenenza.transform);
+            AudioManager.Instance.Play(suonoTeletrasporto, pioloDiAppartenenza.transform);
         }
     }
 
@@ -859,11 +844,11 @@ public class Piolo : MonoBehaviour {
                         // the remaining time.
                         float timerOffset = 0.0f + i * 0.1f;
                         spina.transform.localScale = new Vector3(1, 0, 1);
-                        LeanTween.scale(spina, new Vector3(1, 1, 1), timer - timerOffset).setEase(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneEntrata);
+                        LorrariaTween.Scala(spina, new Vector3(1, 1, 1), timer - timerOffset).SetCurvaAnimazione(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneEntrata);
                         i++;
                     }
 		            foreach(GameObject spina in pioloDiAppartenenza.moduloSpinato.spineDestra) {
-			            LeanTween.scale(spina, new Vector3(1, 0, 1), timer).setEase(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneEntrata).setOnComplete(() => {
+			            LorrariaTween.Scala(spina, new Vector3(1, 0, 1), timer).SetCurvaAnimazione(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneEntrata).SetOnComplete(() => {
 				            spina.transform.localScale = new Vector3(1, 0, 1);
 			            });
 		            }
@@ -875,11 +860,11 @@ public class Piolo : MonoBehaviour {
 		            foreach(GameObject spina in pioloDiAppartenenza.moduloSpinato.spineDestra) {
 			            float timerOffset = 0.0f + i * 0.1f;
 			            spina.transform.localScale = new Vector3(1, 0, 1);
-			            LeanTween.scale(spina, new Vector3(1, 1, 1), timer - timerOffset).setEase(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneEntrata);
+			            LorrariaTween.Scala(spina, new Vector3(1, 1, 1), timer - timerOffset).SetCurvaAnimazione(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneEntrata);
 				        i++;
 		            }
                     foreach(GameObject spina in pioloDiAppartenenza.moduloSpinato.spineSinistra) {
-			            LeanTween.scale(spina, new Vector3(1, 0, 1), timer).setEase(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneEntrata).setOnComplete(() => {
+			            LorrariaTween.Scala(spina, new Vector3(1, 0, 1), timer).SetCurvaAnimazione(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneEntrata).SetOnComplete(() => {
 				            spina.transform.localScale = new Vector3(1, 0, 1);
 			            });
 		            }
@@ -900,7 +885,7 @@ public class Piolo : MonoBehaviour {
                     foreach (GameObject spina in pioloDiAppartenenza.moduloSpinato.spineSinistra) {
                         float timerOffset = 0.0f + i * 0.1f;
                         spina.transform.localScale = new Vector3(1, 1, 1);
-                        LeanTween.scale(spina, new Vector3(1, 0, 1), timer - timerOffset).setEase(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneUscita);
+                        LorrariaTween.Scala(spina, new Vector3(1, 0, 1), timer - timerOffset).SetCurvaAnimazione(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneUscita);
                         i++;
                     }
                     break;
@@ -910,11 +895,11 @@ public class Piolo : MonoBehaviour {
                     foreach (GameObject spina in pioloDiAppartenenza.moduloSpinato.spineDestra) {
                         float timerOffset = 0.0f + i * 0.1f;
                         spina.transform.localScale = new Vector3(1, 1, 1);
-                        LeanTween.scale(spina, new Vector3(1, 0, 1), timer - timerOffset).setEase(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneUscita);
+                        LorrariaTween.Scala(spina, new Vector3(1, 0, 1), timer - timerOffset).SetCurvaAnimazione(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneUscita);
                         i++;
                     }
 		            foreach(GameObject spina in pioloDiAppartenenza.moduloSpinato.spineSinistra) {
-			            LeanTween.scale(spina, new Vector3(1, 1, 1), timer).setEase(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneUscita).setOnComplete(() => {
+			            LorrariaTween.Scala(spina, new Vector3(1, 1, 1), timer).SetCurvaAnimazione(pioloDiAppartenenza.moduloSpinato.curvaAnimazioneUscita).SetOnComplete(() => {
 				            spina.transform.localScale = new Vector3(1, 0, 1);
 			            });
 		            }

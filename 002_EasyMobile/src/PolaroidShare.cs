@@ -20,18 +20,64 @@ public class PolaroidShare : MonoBehaviour
     [Header("Variabili")]
     [ReadOnly]
     public bool isPronto;
+    [ReadOnly]
+    public actionPolaroid mostraShare = actionPolaroid.chiusa;
 
     private AnimatedClip clip;
+    private TipoMano tipoMano;
+    private Skin skin;
 
     /// <summary>
-    /// Keeps the clip so a later Condividi exports the same clip that the player is showing.
+    /// Opens the polaroid on the clip of the match just played.
     /// </summary>
-    public void Play(AnimatedClip clip) { this.clip = clip; clipPlayer.Play(clip); }
+    public void Apri()
+    {
+        mostraShare = actionPolaroid.aperta;
+        gameObject.SetActive(true);
+        Play(ShareManager.Instance.FineRegistrazionePartita());
+    }
+
+    public void Chiudi()
+    {
+        mostraShare = actionPolaroid.chiusa;
+        Resetta();
+        gameObject.SetActive(false);
+    }
+
+    public void Inizializza(TipoMano tipo, Skin skin)
+    {
+        this.tipoMano = tipo;
+        this.skin = skin;
+    }
+
+    /// <summary>
+    /// Opens the polaroid while ShareManager records the new hand; the clip comes back through Play.
+    /// </summary>
+    public void RenderizzaPolaroid()
+    {
+        mostraShare = actionPolaroid.aperta;
+        gameObject.SetActive(true);
+        ShareManager.Instance.RegistraClipMano(skin, tipoMano, this);
+    }
+
+    /// <summary>
+    /// Keeps the clip so a later Condividi exports the same clip that the player is showing, and
+    /// gives the polaroid its ready look.
+    /// </summary>
+    public void Play(AnimatedClip clip)
+    {
+        this.clip = clip;
+        clipPlayer.Play(clip);
+        spinnerLoading.SetActive(false);
+        isPronto = true;
+        bottone.GetComponent<Image>().color = Color.white;
+        scrittaShare.color = coloreScrittaShareAttiva;
+    }
 
     public void Condividi()
     {
         // Export starts before Resetta clears the clip, so this order must stay.
-        ShareManager.instance.EsportaGif(this.clip);
+        ShareManager.Instance.EsportaGif(this.clip);
         Resetta();
     }
 

@@ -53,10 +53,10 @@ public class PoolSystem : MonoBehaviour
         // does not stall a single frame.
         if(delay > 0) yield return new WaitForSeconds(delay);
 
-        // Each run replaces the array with a fresh one; objects from an earlier run stay in the
-        // scene but are no longer tracked.
-        oggettiPool = new GameObject[numeroOggetti];
-        for (int i = 0; i < numeroOggetti; i++)
+        // Each run keeps the objects already made (those in use too) and adds up to numeroOggetti.
+        int oggettiGiaCreati = oggettiPool != null ? oggettiPool.Length : 0;
+        System.Array.Resize(ref oggettiPool, numeroOggetti);
+        for (int i = oggettiGiaCreati; i < numeroOggetti; i++)
         {
             GameObject obj = Instantiate(prefab, transform.position, transform.rotation);
             // worldPositionStays keeps the spawn pose, and the scale is then forced to 1 under the
@@ -96,11 +96,10 @@ public class PoolSystem : MonoBehaviour
         // Utilizzo DRY+KISS
         if (canExpand == true)
         {
-            // Expansion is asynchronous: this call still returns null, and the rerun builds
-            // numeroOggetti + 10 objects once it runs.
-            StartCoroutine(InizializzaCoroutine());
-
+            // This call still returns null; the rerun adds 10 objects to the ones already made.
             numeroOggetti += 10;
+
+            StartCoroutine(InizializzaCoroutine());
         }
         return null;
     }

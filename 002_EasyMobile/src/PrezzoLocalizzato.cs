@@ -50,22 +50,22 @@ public class PrezzoLocalizzato : MonoBehaviour
 		if (!inizializzato)
 			PrendiReferences();
 
-		if (scritta)
-			scritta.testoDaMostrare = controllerIAP.PrendiPrezzoLocalizzato(idProdotto);
+		if (scritta != null)
+			scritta.text = controllerIAP.GetPrice(idProdotto);
 		// The callback fires even when no Scritta is found, so listeners get the price without a
 		// text component.
-		callbackSuccesso?.Invoke(controllerIAP.PrendiPrezzoLocalizzato(idProdotto));
+		callbackSuccesso?.Invoke(controllerIAP.GetPrice(idProdotto));
 	}
 
 	private void PrendiReferences()
 	{
-		if (!scritta)
+		if (scritta == null)
 		{
 			// Only looks on this object when nothing was assigned in the inspector.
 			TryGetComponent(out scritta);
 		}
 
-		controllerIAP = IAPManager.instance;
+		controllerIAP = IAPManager.Instance;
 		inizializzato = true;
 	}
 

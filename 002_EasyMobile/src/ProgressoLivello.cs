@@ -13,5 +13,7 @@ public class ProgressoLivello
     /// </summary>
     [Range(0, 3)] public int stelline = 0;
     public int numeroMorti = 0;
+    public bool isDone;
+    public bool tolteTutteLeStelle;
 
 }

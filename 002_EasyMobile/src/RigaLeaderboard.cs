@@ -12,23 +12,28 @@ public class RigaLeaderboard : MonoBehaviour
     private DatiLeaderboard datiLeaderboard;
 
     /// <summary>
-    /// Each translated template has its "%s" placeholders replaced with the raw title or
-    /// description; a template without "%s" is shown unchanged.
+    /// Shows the translated name, and the translated description with its "%s" placeholders
+    /// replaced by the player's score on this leaderboard once the game service answers; a
+    /// template without "%s" is shown unchanged.
     /// </summary>
     public void Inizializza(DatiLeaderboard dati)
     {
         this.datiLeaderboard = dati;
 
-        string titoloTradotto = SceneController.PrendiStringaTradotta(datiLeaderboard.titoloStringaTradotta);
-        this.scrittaTitolo.text = titoloTradotto.Replace("%s", datiLeaderboard.titolo);
+        this.scrittaTitolo.text = datiLeaderboard.nome.GetStringaTradotta();
 
-        string descrizioneTradotta = SceneController.PrendiStringaTradotta(datiLeaderboard.descrizioneStringaTradotta);
-        this.scrittaDescrizione.text = descrizioneTradotta.Replace("%s", datiLeaderboard.descrizione);
+        string descrizioneTradotta = datiLeaderboard.descrizione.GetStringaTradotta();
+        this.scrittaDescrizione.text = descrizioneTradotta.Replace("%s", "-");
+        EasyMobileProManager.Instance.CaricaPunteggioLocale(datiLeaderboard.idLeaderboard, (idLeaderboard, punteggio) =>
+        {
+            if (punteggio != null && this.scrittaDescrizione != null)
+                this.scrittaDescrizione.text = descrizioneTradotta.Replace("%s", punteggio.value.ToString());
+        });
     }
 
 
     public void Premi()
     {
-
+        EasyMobileProManager.Instance.MostraLeaderboard(datiLeaderboard.idLeaderboard);
     }
 }

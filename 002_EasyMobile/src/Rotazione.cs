@@ -77,7 +77,7 @@ public class Rotazione : MonoBehaviour
 
 	private bool IsRotazioneCurva() { return tipoRotazione == TipoRotazione.Curva; }
 
-	private void AggiungiEvento() { Utility.ReorderableUtility.AggiungiElementoAlArray(ref eventiAnimazione); }
+	private void AggiungiEvento() { LorrariaFramework.AggiungiAllArray(ref eventiAnimazione, new EventoAnimazione()); }
 
 	private void Start()
 	{

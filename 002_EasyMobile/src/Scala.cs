@@ -90,7 +90,7 @@ public class Scala : MonoBehaviour
 		}
 	}
 
-	private void AggiungiEvento() { Utility.ReorderableUtility.AggiungiElementoAlArray(ref eventiAnimazione); }
+	private void AggiungiEvento() { LorrariaFramework.AggiungiAllArray(ref eventiAnimazione, new EventoAnimazione()); }
 
 	private float timerAggiornamento = 0.0f;
 

@@ -27,58 +27,31 @@ public class SchedaCaroselloMain : ElementoCarosello
     public void Inizializza(MenuMain menu, DatiSchedaCaroselloMain dati, bool notifica = false)
     {
         this.menu = menu;
-        ManagerMenu managerMenu = ManagerMenu.PrendiIstanza();
+        ControllerMenu managerMenu = ControllerMenu.Instance;
         // Without a menu manager the card is left unconfigured.
         if (managerMenu == null) return;
         this.dati = dati;
         this.sfondo.sprite = dati.sfondo;
         this.icona.sprite = dati.icona;
+        this.scritta.text = dati.scritta.GetStringaTradotta();
         this.destinazione = dati.destinazione;
         this.gruppoBloccato.SetActive(false);
-        if (dati.haStelleNecessarie)
+        if (dati.stelleNecessarie > 0)
         {
             this.gruppoBloccato.SetActive(true);
             this.AggiornaStelleNecessarie();
         }
 
-        if (this.destinazione == TipoMenu.gara)
+        if (this.destinazione == TipoMenu.Race)
         {
             this.SetNotifica(notifica);
-            // Each call adds a new listener; initialising the same card twice opens the
-            // destination twice per press.
-            this.bottone.onPremuto.AddListener(delegate
-            {
-                this.gameObject.scene.GetRootGameObjects()[0].GetComponent<ManagerMenu>().AttivaManuale(TipoMenu.gara);
-            });
         }
-        else if (this.destinazione == TipoMenu.classifica)
+        // Each call adds a new listener; initialising the same card twice opens the destination
+        // twice per tap.
+        this.bottone.callback.onTap.AddRuntimeListener(delegate
         {
-            this.bottone.onPremuto.AddListener(delegate
-            {
-                this.gameObject.scene.GetRootGameObjects()[0].GetComponent<ManagerMenu>().AttivaManuale(TipoMenu.classifica);
-            });
-        }
-        else if (this.destinazione == TipoMenu.bonus)
-        {
-            this.bottone.onPremuto.AddListener(delegate
-            {
-                this.gameObject.scene.GetRootGameObjects()[0].GetComponent<ManagerMenu>().AttivaManuale(TipoMenu.bonus);
-            });
-        }
-        else if (this.destinazione == TipoMenu.collections)
-        {
-            this.bottone.onPremuto.AddListener(delegate
-            {
-                this.gameObject.scene.GetRootGameObjects()[0].GetComponent<ManagerMenu>().AttivaManuale(TipoMenu.collections);
-            });
-        }
-        else if (this.destinazione == TipoMenu.negozio)
-        {
-            this.bottone.onPremuto.AddListener(delegate
-            {
-                this.gameObject.scene.GetRootGameObjects()[0].GetComponent<ManagerMenu>().AttivaManuale(TipoMenu.negozio);
-            });
-        }
+            this.menu.SchedaCaroselloPremuta(this.destinazione, this.dati.aspettaCheSiaUscito);
+        });
     }
 
     public void SetNotifica(bool valore)
@@ -93,14 +66,15 @@ public class SchedaCaroselloMain : ElementoCarosello
             return;
         }
 
-        Controller controller = this.gameObject.scene.GetRootGameObjects()[0].GetComponent<Controller>();
+        Controller controller = Controller.Instance;
         int stelleNecessarie = this.dati.stelleNecessarie;
+        int stelle = controller.salvataggio.ContaStelle();
         // Shows how many stars are still missing, e.g. 12 needed with 7 owned displays 5; the
         // badge appears only once the card is unlocked.
-        if (controller.salvataggioGiocatore.stelle < this.dati.stelleNecessarie)
+        if (stelle < this.dati.stelleNecessarie)
         {
             this.badge.SetActive(false);
-            this.scrittaStelleNecessarie.text = (stelleNecessarie - controller.salvataggioGiocatore.stelle).ToString();
+            this.scrittaStelleNecessarie.text = (stelleNecessarie - stelle).ToString();
             this.Blocca();
         }
         else
@@ -113,31 +87,15 @@ public class SchedaCaroselloMain : ElementoCarosello
 
     public void Blocca()
     {
-        var colors = this.bottone.bottone.colors;
-        // StopCoroutine with a new enumerator instance does not stop the running fade, so a fade
-        // may overwrite these colours.
-        StopCoroutine(this.bottone.IFadeInColore());
-        colors.normalColor = this.coloreBloccato;
-        colors.highlightedColor = this.coloreBloccato;
-        colors.selectedColor = this.coloreBloccato;
-        colors.pressedColor = this.coloreBloccato;
-        colors.disabledColor = this.coloreBloccato;
-        this.bottone.bottone.colors = colors;
+        this.sfondo.color = this.coloreBloccato;
     }
 
     /// <summary>
-    /// Unlocking restores the button's inactive colour for every state.
+    /// Unlocking gives the background back its own colours.
     /// </summary>
     public void Sblocca()
     {
-        var colors = this.bottone.bottone.colors;
-        StopCoroutine(this.bottone.IFadeInColore());
-        colors.normalColor = this.bottone.coloreInattivo;
-        colors.highlightedColor = this.bottone.coloreInattivo;
-        colors.selectedColor = this.bottone.coloreInattivo;
-        colors.pressedColor = this.bottone.coloreInattivo;
-        colors.disabledColor = this.bottone.coloreInattivo;
-        this.bottone.bottone.colors = colors;
+        this.sfondo.color = Color.white;
     }
 
     public override void FocusElemento(bool parametroUno = true)
@@ -149,28 +107,28 @@ public class SchedaCaroselloMain : ElementoCarosello
 
         if (this.suonoCambiaElemento != null)
         {
-            ManagerAudio.PrendiIstanza()?.EseguiSoundEffect(new AudioRequestData(this.suonoCambiaElemento));
+            if (AudioManager.Instance != null) AudioManager.Instance.Play(this.suonoCambiaElemento);
         }
 
         // Focusing the race card clears its notification badge.
-        if (this.destinazione == TipoMenu.gara)
+        if (this.destinazione == TipoMenu.Race)
         {
             this.SetNotifica(false);
         }
 
         // The pendulum restarts only when the button was inactive before focus.
-        if (this.bottone.attivo)
+        if (this.bottone.IsAttivo())
         {
             return;
         }
         this.bottone.Attiva();
         if (this.scriptPendolo == null) return;
-        this.scriptPendolo.Inizializza();
+        this.scriptPendolo.PlayOneShot();
     }
 
     public override void UnfocusElemento(bool parametroUno = true)
     {
-        if (this.bottone.attivo == false)
+        if (this.bottone.IsAttivo() == false)
         {
             return;
         }

@@ -25,17 +25,31 @@ public class SchedaMoreGames : MonoBehaviour
 
 	public void Inizializza(GiocoMoreGames gioco)
 	{
+		scrittaTitolo.text = gioco.titoloGioco;
+		videoStreaming.onStart = false;
+		videoStreaming.thumbnail = gioco.thumbnail;
+		videoStreaming.ApplicaThumbnail();
+		videoPlayer.clip = gioco.videoClip;
+		scriptLinkUrl.url = gioco.linkAndroid;
+		scriptLinkUrl.diversificaUrl = true;
+		scriptLinkUrl.urlAndroid = gioco.linkAndroid;
+		scriptLinkUrl.urlIOS = gioco.linkIOS;
 	}
 
 	public void InizializzaVideo()
 	{
+		videoStreaming.Play(() => isPlaying = true);
 	}
 
 	public void Riprendi()
 	{
+		videoPlayer.Play();
+		isPlaying = true;
 	}
 
 	public void Pausa()
 	{
+		videoPlayer.Pause();
+		isPlaying = false;
 	}
 }

@@ -7,7 +7,7 @@ using TMPro;
 /// One text API over whichever of TextMesh, TMP_Text or Text the object carries.
 /// </summary>
 [Serializable]
-public class Scritta
+public class Scritta : MonoBehaviour
 {
     [Serializable]
     public class Componenti
@@ -18,19 +18,35 @@ public class Scritta
 
         public bool AlmenoUnComponenteOttenuto()
         {
-            // XOR is true when one or three components are set, and false when exactly two are, so
-            // in that case reads return null and writes do nothing.
-            return (this.textMesh != null) ^ (this.TMP != null) ^ (this.text != null);
+            return (this.textMesh != null) || (this.TMP != null) || (this.text != null);
         }
     }
 
-    public GameObject gameObject;
     [ButtonInspector, SerializeField] private bool inspector_bottone;
-    public Componenti componenti;
+    public Componenti componenti = new Componenti();
+    /// <summary>
+    /// Writing speed of the text; -1 writes it at once (the only speed the callers ask for).
+    /// </summary>
+    public float speed = -1;
+    private int dimensione;
+    /// <summary>
+    /// Font size for the current translation; zero keeps the component's own size.
+    /// </summary>
+    public int resize
+    {
+        get { return this.dimensione; }
+        set { this.dimensione = value; if (value > 0) this.SetSize(value); }
+    }
 
     private bool HasGameObject() { return this.gameObject != null; }
 
     public String text
+    {
+        get { return this.GetText(); }
+        set { this.SetText(value); }
+    }
+
+    public string testoDaMostrare
     {
         get { return this.GetText(); }
         set { this.SetText(value); }
@@ -77,6 +93,11 @@ public class Scritta
             else if (this.componenti.textMesh != null)
                 this.componenti.textMesh.fontSize = fontSize;
         }
+    }
+
+    private void Awake()
+    {
+        this.AggiornaComponenti();
     }
 
     /// <summary>

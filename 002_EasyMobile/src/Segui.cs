@@ -68,8 +68,8 @@ public class Segui : MonoBehaviour
 
 			if (bloccaAssi.IsSomethingBlocked())
 			{
-				// Used when all three axes are locked, since no branch below matches that case.
-				pos = offset + target.position;
+				// With all three axes locked the object stays where it is.
+				pos = myTrans.position;
 
 				if (bloccaAssi.x && !bloccaAssi.y && !bloccaAssi.z)
 				{

@@ -27,6 +27,10 @@ public class SettingMenu : MonoBehaviour
 	[Address(RVA = "0x49C808", Offset = "0x49C808", VA = "0x49C808")]
 	public void Imposta()
 	{
+		// Takes the object's own transition and every other one below it.
+		if (this.transizionePersonale == null) this.transizionePersonale = this.GetComponent<Transizione>();
+		this.transizioni = new List<Transizione>(this.GetComponentsInChildren<Transizione>(true));
+		this.transizioni.Remove(this.transizionePersonale);
 	}
 
 	/// <summary>
@@ -35,10 +39,14 @@ public class SettingMenu : MonoBehaviour
 	[Address(RVA = "0x49CDD4", Offset = "0x49CDD4", VA = "0x49CDD4")]
 	public void AppariCallback()
 	{
+		if (this.transizionePersonale != null) this.transizionePersonale.Appari();
+		foreach (Transizione transizione in this.transizioni) transizione.Appari();
 	}
 
 	[Address(RVA = "0x49CE90", Offset = "0x49CE90", VA = "0x49CE90")]
 	public void ScompariCallback()
 	{
+		foreach (Transizione transizione in this.transizioni) transizione.Scompari();
+		if (this.transizionePersonale != null) this.transizionePersonale.Scompari();
 	}
 }

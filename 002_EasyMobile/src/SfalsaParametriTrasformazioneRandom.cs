@@ -43,6 +43,11 @@ public class SfalsaParametriTrasformazioneRandom : MonoBehaviour
             if (rot != null) rot.offsetAnimazione = Random.Range(0.0f, 1.0f);
         }
 
+        foreach (Muovi muo in muovi)
+        {
+            if (muo != null) muo.offsetAnimazione = Random.Range(0.0f, 1.0f);
+        }
+
         foreach (SquashStretch sqs in squashStretches)
         {
             if (sqs != null) sqs.ToggleOnOff();

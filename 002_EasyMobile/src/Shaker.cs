@@ -21,7 +21,7 @@ public class OneShotShake
 
     public void Update()
     {
-        timerLifeTime += MyTime.deltaTime;
+        timerLifeTime += Time.deltaTime;
         // Set before the intensity is computed, so the frame that crosses tempo still yields a
         // value.
         terminato = timerLifeTime >= tempo;
@@ -116,7 +116,7 @@ public class Shaker : MonoBehaviour
     [SerializeField]
     public OneShotShake oneShotTest;
 
-    public List<OneShotShake> listaOneShot;
+    public List<OneShotShake> listaOneShot = new List<OneShotShake>();
 
     //Volumes
     private float timerAggiornamentoRicercaVolumi;
@@ -125,6 +125,7 @@ public class Shaker : MonoBehaviour
     private Vector3 posizioneRandom;
     private float timer;
     private float parametro;
+    private float intensitaOneShot;
     private bool wasAttivo;
     private Vector3 posizioneLocalIniziale;
     private bool isUI;
@@ -173,15 +174,25 @@ public class Shaker : MonoBehaviour
 
     private void LateUpdate()
     {
-        // parametro is only set in GeneraPosizioneRandom and starts at zero, so nothing is ever
-        // generated unless it is nonzero already; while it is zero the object is pinned to its
-        // rest position every frame.
-        if (parametro != 0)
+        // One-shot bursts add their current strength while they last, then are dropped.
+        intensitaOneShot = 0;
+        for (int i = listaOneShot.Count - 1; i >= 0; i--)
+        {
+            OneShotShake oneShot = listaOneShot[i];
+            oneShot.Update();
+            intensitaOneShot += oneShot.GetIntensitaCorrente();
+            if (oneShot.IsTerminato())
+                RimuoviOneShot(oneShot);
+        }
+
+        // While active, bursting or still easing back from the last target the shake moves;
+        // otherwise the object is pinned to its rest position every frame.
+        if (attivo || intensitaOneShot > 0 || parametro != 0)
         {
             if (timer < tempoMovimento)
             {
                 // Unscaled time, so the shake keeps moving while the game is paused or slowed.
-                timer += MyTime.unscaledDeltaTime;
+                timer += Time.unscaledDeltaTime;
                 if (isUI)
                     rectTransform.localPosition = posizioneLocalIniziale + Vector3.Lerp(posizioneRandomPrecedente, posizioneRandom, curvaMovimento.Evaluate(timer / tempoMovimento));
                 else
@@ -208,7 +219,7 @@ public class Shaker : MonoBehaviour
             //Se il metodo di ricerca e quello continuo cerchiamo i volumi ogni tot secondi
             if (IsRicercaContinua())
             {
-                timerAggiornamentoRicercaVolumi += MyTime.unscaledDeltaTime;
+                timerAggiornamentoRicercaVolumi += Time.unscaledDeltaTime;
 
                 // With a frequency of zero or less the volumes are searched again every frame.
                 if (timerAggiornamentoRicercaVolumi >= frequenzaAggiornamentoRicercaVolumi)
@@ -274,6 +285,7 @@ public class Shaker : MonoBehaviour
         {
             probabilita = intensita;
         }
+        probabilita += intensitaOneShot;
 
         #region Somma valori shake singoli
         // Siccome mettiamo un modificatore aumenta moltiplicando la componente per il suo valore
@@ -282,16 +294,16 @@ public class Shaker : MonoBehaviour
                                                             (float)(intensitaCostante * (10.0f + modificatoreIntensita.z) / 10.0f));
         //Moltiplichiamo in decimal per problemi di calcolo con i floating point e si evita cosi la notazione scientifica
         //Dato che posso' essere due numeri floating vanno convertiti in decimali
-        Vector3 intensitaGlobale = new Vector3((float)((decimal)intensita * (decimal)intensitaCostanteModificata.x),
-                                                (float)((decimal)intensita * (decimal)intensitaCostanteModificata.y),
-                                                (float)((decimal)intensita * (decimal)intensitaCostanteModificata.z));
+        Vector3 intensitaGlobale = new Vector3((float)((decimal)probabilita * (decimal)intensitaCostanteModificata.x),
+                                                (float)((decimal)probabilita * (decimal)intensitaCostanteModificata.y),
+                                                (float)((decimal)probabilita * (decimal)intensitaCostanteModificata.z));
 
 
         #endregion
 
-        // Random.Next(0, n) returns 0 when n is 0 and throws when n is negative, so intensita must
-        // not be below zero; intensita 0.5 gives a value in 0 to 0.499 in steps of 0.001.
-        parametro = MyTime.rand.Next(0, (int)(probabilita * 1000)) / 1000.0f;
+        // Random.Range(0, n) returns 0 when n is 0; intensita 0.5 gives a value in 0 to 0.499 in
+        // steps of 0.001.
+        parametro = UnityEngine.Random.Range(0, (int)(probabilita * 1000)) / 1000.0f;
 
         posizioneRandom = parametro * intensitaGlobale;
     }
@@ -362,9 +374,8 @@ public class Shaker : MonoBehaviour
         else if (!cercaVolumiOnEnable)
             for (int i = 0; i < listaVolumi.Count; i++)
             {
-                // Append adds this shaker even if it is already there, so repeated searches can
-                // list it more than once.
-                listaVolumi[i].shakers = listaVolumi[i].shakers.Append(this).ToArray();
+                if (Array.IndexOf(listaVolumi[i].shakers, this) == -1)
+                    listaVolumi[i].shakers = listaVolumi[i].shakers.Append(this).ToArray();
             }
     }
 
@@ -380,7 +391,8 @@ public class Shaker : MonoBehaviour
             listaVolumi.Add(volume);
         }
 
-        volume.shakers = volume.shakers.Append(this).ToArray();
+        if (Array.IndexOf(volume.shakers, this) == -1)
+            volume.shakers = volume.shakers.Append(this).ToArray();
     }
 
     /// <summary>
@@ -433,6 +445,7 @@ public class Shaker : MonoBehaviour
 
     private void AggiungiOneShot(OneShotShake oneShot)
     {
+        if (this.listaOneShot == null) this.listaOneShot = new List<OneShotShake>();
         this.listaOneShot.Add(oneShot);
     }
 

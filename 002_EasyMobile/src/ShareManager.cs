@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using EasyMobile;
@@ -89,6 +90,31 @@ public partial class ShareManager : SingletonIstanziabile<ShareManager>
     public void RegistraClipMano(Skin skin, TipoMano tipo, PolaroidShare polaroid)
     {
         StartCoroutine(RegistraClipManoCoroutine(skin, tipo, polaroid));
+    }
+
+    /// <summary>
+    /// Shows the new hand in its set with name and date badge, records it for a few seconds and
+    /// hands the clip to the polaroid.
+    /// </summary>
+    private IEnumerator RegistraClipManoCoroutine(Skin skin, TipoMano tipo, PolaroidShare polaroid)
+    {
+        setNewHand.SetActive(true);
+        ManoGrafica mano = Instantiate(manoPrefab, setNewHand.transform);
+        manoSpawnata = mano.gameObject;
+        mano.tipo = tipo;
+        mano.Inizializza(skin);
+        scrittaNomeMano.text = skin.ToString();
+        bollinoDataNewHand.Imposta();
+
+        Gif.StartRecording(recorderMano);
+        isRecordingMano = true;
+        yield return new WaitForSecondsRealtime(3f);
+        clipMano = Gif.StopRecording(recorderMano);
+        isRecordingMano = false;
+
+        Destroy(manoSpawnata);
+        setNewHand.SetActive(false);
+        polaroid.Play(clipMano);
     }
 
     /// <summary>

@@ -14,6 +14,21 @@ public class SkinMano : MonoBehaviour
 
     public SkinnedMeshRenderer meshRenderer;
 
+    public Animator animatorMano;
+
+    //Materiali della mano (slot 0 texture, slot 1 texture retro)
+    public Material[] materialiMano;
+    public Material manoBruciataMaterial;
+    public Material manoElettrizzataMaterial;
+
+    //Orologio che compare durante il flash del danno
+    public GameObject orologioDanni;
+
+    //Texture della skin
+    public bool attivaTextureBascoSpark;
+    public Texture texture;
+    public Texture textureRetro;
+
     //-------------------------------------------------------------------------------
     //-------------------------------------------------------------------------------
 

@@ -81,10 +81,10 @@ public partial class SquashStretch : MonoBehaviour
         trans = transform;
         scalaIniziale = trans.localScale;
         posizioneLocaleIniziale = trans.localPosition;
-        // With a starting scale of 1 and stretch 0.2 the maximum is 0.2 and the minimum (2 - 0.2)
-        // * 1 - 1 = 0.8, so the curve goes between these two values.
-        scalaMassima = Mathf.Min(scalaIniziale.x, scalaIniziale.y) * stretch;
-        scalaMinima = (2 - scalaMassima) * Mathf.Max(scalaIniziale.x, scalaIniziale.y) - Mathf.Max(scalaIniziale.x, scalaIniziale.y);
+        // With a starting scale of 1 and stretch 0.2 the maximum is 1.2 and the minimum 0.8, so
+        // the curve goes between + and - stretch.
+        scalaMassima = Mathf.Min(scalaIniziale.x, scalaIniziale.y) * (1 + stretch);
+        scalaMinima = Mathf.Max(scalaIniziale.x, scalaIniziale.y) * (1 - stretch);
         volume = scalaIniziale.x * scalaIniziale.y;
     }
 
@@ -104,7 +104,7 @@ public partial class SquashStretch : MonoBehaviour
     void Update()
     {
         if (isPlaying)
-            deltaTime = MyTime.deltaTime;
+            deltaTime = Time.deltaTime;
         else
             deltaTime = 0;
 
@@ -171,7 +171,7 @@ public partial class SquashStretch : MonoBehaviour
                 if (deltaTime != 0)
                 {
                     //Quindi pian piano arriviamo a deltatime / deltatime
-                    velocitaFrameAttuale = (trans.position - posizioneOldFrame) / MyTime.deltaTime;
+                    velocitaFrameAttuale = (trans.position - posizioneOldFrame) / Time.deltaTime;
                 }
 
                 if (curva.Evaluate((percentualeProgresso + offsetAnimazione) % 1) != 0)
@@ -191,7 +191,8 @@ public partial class SquashStretch : MonoBehaviour
             { grezzo = 1; }
             #endregion
 
-            if (percentualeProgresso > 0.98f || percentualeProgresso < 0.03f)
+            // The cycle ends when the progress wraps round.
+            if (Mathf.Abs(percentualeProgresso - oldPercentualeProgresso) > 0.5f)
             {
                 EseguiEventi(0);
                 animazioneOneShotConclusa = true;
@@ -259,7 +260,8 @@ public partial class SquashStretch : MonoBehaviour
     /// </summary>
     private IEnumerator PlayOneShotCoroutine()
     {
-        AggiungiEvento();
+        if (eventiAnimazione == null || eventiAnimazione.Length == 0)
+            AggiungiEvento();
 
         percentualeProgresso = 0;
         oldPercentualeProgresso = 0;
@@ -270,8 +272,6 @@ public partial class SquashStretch : MonoBehaviour
         Start();
         isPlaying = true;
 
-        // The very first frame starts at progress 0, which is under the end threshold, so the
-        // one-shot can finish almost immediately.
         while (animazioneOneShotConclusa == false)
             yield return new WaitForEndOfFrame();
 
@@ -302,5 +302,45 @@ public partial class SquashStretch : MonoBehaviour
 
     private void OnValidate()
     {
+    }
+
+    public void ToggleOnOff()
+    {
+        isPlaying = !isPlaying;
+    }
+
+    /// <summary>
+    /// Moves the scale a step (velocita, 0 to 1) towards scala times the starting scale.
+    /// </summary>
+    public void GoTowards(float scala, float velocita)
+    {
+        if (trans == null) Start();
+        trans.localScale = Vector3.Lerp(trans.localScale, scalaIniziale * scala, velocita);
+    }
+
+    /// <summary>
+    /// At the ends of the cycle every event may fire again.
+    /// </summary>
+    private void EseguiEventi(float progresso)
+    {
+        if (eventiAnimazione == null) return;
+        foreach (EventoAnimazione evento in eventiAnimazione)
+            evento.haGiaEseguito = false;
+    }
+
+    /// <summary>
+    /// Fires the events whose point (tempoRitardo, a fraction of the cycle) the progress has passed
+    /// in its direction, grezzo +1 forwards and -1 backwards.
+    /// </summary>
+    private void EseguiEventi(float progresso, float grezzo)
+    {
+        if (eventiAnimazione == null) return;
+        foreach (EventoAnimazione evento in eventiAnimazione)
+        {
+            if (evento.haGiaEseguito || (grezzo > 0 ? progresso < evento.tempoRitardo : progresso > evento.tempoRitardo))
+                continue;
+            evento.haGiaEseguito = true;
+            evento.evento?.Invoke();
+        }
     }
 }

@@ -6,5 +6,5 @@ public enum StatoGiocatore
     /// <summary>
     /// Idle is 0, so it is the default for any unset field of this type.
     /// </summary>
-    Idle, Salendo, Saltando, Scendendo, Shimmy, Cadendo, Morendo, Appenditi, VolandoRazzo, Teletrasportando
+    Idle, Salendo, Saltando, Scendendo, Shimmy, Cadendo, Morendo, Appenditi, VolandoRazzo, Teletrasportando, Elettrizzato
 }

@@ -12,12 +12,14 @@ public class StringaTradotta : ScriptableObject
     [Header("Traduzione"), Reordable]
     public Traduzione[] listaTraduzioni;
     /// <summary>
-    /// Returns the phrase for the chosen language, else Italian, else English, else an empty
+    /// Returns the phrase for the device language (the debug language when debug is on, else the
+    /// SimulaLinguaggio override when one exists), else Italian, else English, else an empty
     /// string; when several entries share a language the first one wins.
     /// </summary>
     public string GetStringaTradotta()
     {
         string s = "";
+        SystemLanguage lingua = LinguaScelta();
 
         if (listaTraduzioni == null)
         {
@@ -29,7 +31,7 @@ public class StringaTradotta : ScriptableObject
         {
             if (traduzione.lingua == lingua)
             {
-                s = traduzione.frase;
+                s = traduzione.testo;
                 return s;
             }
         }
@@ -52,7 +54,7 @@ public class StringaTradotta : ScriptableObject
             {
                 if (traduzione.lingua == tmpLingua)
                 {
-                    s = traduzione.frase;
+                    s = traduzione.testo;
                     return s;
                 }
             }
@@ -60,21 +62,24 @@ public class StringaTradotta : ScriptableObject
         return s;
     }
     /// <summary>
-    /// Counts the characters of every phrase but always returns zero; it throws if the list is null
-    /// or a phrase is null.
+    /// Returns the resize of the phrase for the chosen language, zero when none matches; it throws
+    /// if the list is null.
     /// </summary>
     public int GetResize()
     {
+        SystemLanguage lingua = LinguaScelta();
         foreach (var tds in listaTraduzioni)
         {
-            int count = 0;
-            foreach (var item in tds.frase)
-            {
-                count++;
-
-            }
+            if (tds.lingua == lingua)
+                return tds.resize;
         }
         return 0;
+    }
+
+    private SystemLanguage LinguaScelta()
+    {
+        if (debug) return this.lingua;
+        return SimulaLinguaggio.IsCreato ? SimulaLinguaggio.Instance.lingua : Application.systemLanguage;
     }
 
 

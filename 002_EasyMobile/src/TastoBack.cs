@@ -20,5 +20,9 @@ public class TastoBack : MonoBehaviour
 	[Address(RVA = "0x4A158C", Offset = "0x4A158C", VA = "0x4A158C")]
 	private void Update()
 	{
+		if (!Input.GetKeyDown(KeyCode.Escape)) return;
+		if (this.suono && Controller.Instance != null && AudioManager.Instance != null)
+			AudioManager.Instance.Play(Controller.Instance.suonoIndietro);
+		this.callback.Invoke();
 	}
 }

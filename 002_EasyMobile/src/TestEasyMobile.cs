@@ -19,6 +19,7 @@ public class TestEasyMobile : MonoBehaviour
     // Salvataggi cloud input field
     [Header("Cloud save")]
     public InputField inputFieldCloud;
+    private SavedGame salvataggioCorrente;
 
     public void Start()
     {
@@ -56,7 +57,7 @@ public class TestEasyMobile : MonoBehaviour
     {
         if (esito)
         {
-            Loc.Log("Successfully submitted new high score!");
+            Debug.Log("Successfully submitted new high score!");
 
             // Builds the score from the input fields again instead of the server, so rank is not
             // known from this object.
@@ -64,7 +65,7 @@ public class TestEasyMobile : MonoBehaviour
         }
         else
         {
-            Loc.LogWarning("Submitting high score failed.");
+            Debug.LogWarning("Submitting high score failed.");
         }
     }
 
@@ -137,10 +138,11 @@ public class TestEasyMobile : MonoBehaviour
         Debug.Log($"Opening Saved Game with name '{nomeSalvataggio}' ...");
 
         // An empty name is still sent to the service.
-        Cloud.OpenSavedGame(nomeSalvataggio, (savedGame, error) =>
+        GameServices.SavedGames.OpenWithAutomaticConflictResolution(nomeSalvataggio, (savedGame, error) =>
         {
             if (error == null)
             {
+                salvataggioCorrente = savedGame;
                 if (savedGame.IsOpen)
                 {
                     Debug.Log("Open Saved Game success and is now open.");
@@ -155,7 +157,7 @@ public class TestEasyMobile : MonoBehaviour
             }
             else
             {
-                Loc.LogWarning("Open Saved Game failed with error: " + error);
+                Debug.LogWarning("Open Saved Game failed with error: " + error);
             }
         });
     }
@@ -172,35 +174,12 @@ public class TestEasyMobile : MonoBehaviour
         var sToSave = System.Text.Encoding.UTF8.GetBytes(sParam);
 
         // Get saved games info
-        var salvataggio = Cloud.GetCurrentSavedGame();
+        var salvataggio = salvataggioCorrente;
 
-        Loc.Log("Saved game info: " + salvataggio.ToString());
+        Debug.Log("Saved game info: " + salvataggio.ToString());
 
-        // UpdateSavedGame operation can sometimes block for a few seconds when
-        // called for the first time to resolve the latest saved game metadata
-        // and handle any race condition between saved game metadata sync and 
-        // user actions. Subsequent calls are much faster. 
-        Loc.Log("Chiedendo di aggiornare le info di salvataggio...");
-
-        // Adds a fixed 60 minutes of play time on every save, whatever the real time played.
-        Cloud.UpdateSavedGameMetadata(salvataggio, new SavedGameMetadataUpdate()
-        {
-            TotalTimePlayed = salvataggio.TotalTimePlayed.Add(TimeSpan.FromMinutes(60)),
-            UpdatedTime = DateTime.Now
-
-        }, (savedGame, error) =>
-        {
-            if (error == null)
-            {
-                // Mandiamo i bytes al
-                Cloud.SaveGameData(savedGame, sToSave, CallbackSalvato);
-            }
-            else
-            {
-                Loc.LogWarning("Update saved info failed with error: " + error);
-            }
-
-        });
+        // Mandiamo i bytes al salvataggio aperto
+        GameServices.SavedGames.WriteSavedGameData(salvataggio, sToSave, CallbackSalvato);
     }
 
     // Callback quando salviamo sul cloud
@@ -212,7 +191,7 @@ public class TestEasyMobile : MonoBehaviour
         }
         else
         {
-            Loc.LogWarning("Salvataggio cloud fallito" + errore);
+            Debug.LogWarning("Salvataggio cloud fallito" + errore);
         }
     }
 
@@ -222,9 +201,9 @@ public class TestEasyMobile : MonoBehaviour
         Debug.Log("Loading saved value from cloud...");
         // Reads the saved game currently open; ApriSalvataggioCloud calls this after a successful
         // open.
-        var salvataggio = Cloud.GetCurrentSavedGame();
+        var salvataggio = salvataggioCorrente;
 
-        Cloud.ReadSavedGameData(salvataggio, CallbackCaricato);
+        GameServices.SavedGames.ReadSavedGameData(salvataggio, CallbackCaricato);
     }
 
     // Callback per caricare il salvataggio
@@ -240,12 +219,12 @@ public class TestEasyMobile : MonoBehaviour
             }
             else
             {
-                Loc.LogWarning("Read Saved Game Data operation has empty data.");
+                Debug.LogWarning("Read Saved Game Data operation has empty data.");
             }
         }
         else
         {
-            Loc.LogWarning("Read Saved Game Data operation failed with error: " + errore);
+            Debug.LogWarning("Read Saved Game Data operation failed with error: " + errore);
         }
     }
 }

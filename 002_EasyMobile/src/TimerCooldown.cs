@@ -44,12 +44,30 @@ public partial class TimerCooldown : MonoBehaviour
 	[Address(RVA = "0x4A2334", Offset = "0x4A2334", VA = "0x4A2334")]
 	public void IniziaCooldown()
 	{
+		StartCoroutine(CoroutineCooldown());
 	}
 
 	[Address(RVA = "0x4A2384", Offset = "0x4A2384", VA = "0x4A2384")]
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x281700", Offset = "0x281700")]
 	private IEnumerator CoroutineCooldown()
 	{
-		return null;
+		overlay.Appari();
+
+		// Tre, due, uno: ogni scritta resta tempoTraSecondi con il suo suono.
+		foreach (Transizione scritta in new[] { scrittaTre, scrittaDue, scrittaUno })
+		{
+			scritta.Appari();
+			AudioManager.Instance.Play(suonoContoRovescia);
+
+			yield return new WaitForSeconds(tempoTraSecondi);
+
+			scritta.Scompari();
+		}
+
+		AudioManager.Instance.Play(suonoStart);
+
+		overlay.Scompari();
+
+		controllerLivello.IniziaPartita();
 	}
 }

@@ -8,5 +8,5 @@ public enum TipoMano
     /// <summary>
     /// Sinistra is 0 and Destra is 1, so either value can index a two-slot array.
     /// </summary>
-    Sinistra, Destra
+    Sinistra, Destra, NoType
 }

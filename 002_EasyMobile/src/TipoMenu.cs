@@ -10,5 +10,13 @@ public enum TipoMenu
     /// deliberately.
     /// </summary>
     Credits, Options, BlackMarket, Shop, Collection, Story, Arcade, Race, Leaderboard, Achievement,
-    PostStory, PostArcade, PostRace, Main
+    PostStory, PostArcade, PostRace, Main,
+    /// <summary>
+    /// A menu that stops game time while open, and the loading screen, which takes no transition.
+    /// </summary>
+    Pausa, Loader,
+    /// <summary>
+    /// The story selection scene that the start loads.
+    /// </summary>
+    StorySelection
 }

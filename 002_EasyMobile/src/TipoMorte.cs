@@ -6,5 +6,5 @@ public enum TipoMorte
     /// <summary>
     /// Caduta is 0, so it is the default death type for unset fields.
     /// </summary>
-    Caduta, Esploso
+    Caduta, Esploso, Buca, BruciaNormale, BruciaIncandescente
 }

@@ -9,5 +9,5 @@ public enum TipoPiolo
     Nessuno, Normale, Mezzo, Elettrico, Spezzato, Incandescente, Mobile, Ghiacciato,
     Salterino, Razzo, Ghost, Magnetico, Teletrasporto, Invertito, Spinato,
     ScaleNormali, MobileAlternato, RitardiNormali, LentoNormali, AccelerazioneNormali, DecelerazioneNormali,
-    DistanzeNormali, CentraloTriangolo, MobileCentrale, MobileCentraleAlternato
+    DistanzeNormali, CentraloTriangolo, MobileCentrale, MobileCentraleAlternato, JselfFlessibile
 }

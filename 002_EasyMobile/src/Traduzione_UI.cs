@@ -60,7 +60,7 @@ public class Traduzione_UI : MonoBehaviour
         debug = false;
         if (this.usaStringaGlobale == true)
         {
-            SetScritta(this.assetTraduzione.stringa, this.assetTraduzione.resize);
+            SetScritta(this.assetTraduzione.GetStringaTradotta(), this.assetTraduzione.GetResize());
             return;
         }
 
@@ -72,14 +72,9 @@ public class Traduzione_UI : MonoBehaviour
         {
             if (this.listaTraduzioni.listaElementi[i] == null) continue;
             if (this.listaTraduzioni.listaElementi[i].lingua != this.lingua) continue;
-            SetScritta(this.listaTraduzioni.listaElementi[i].assetTraduzione.stringa,
-                       this.listaTraduzioni.listaElementi[i].assetTraduzione.resize);
+            SetScritta(this.listaTraduzioni.listaElementi[i].testo,
+                       this.listaTraduzioni.listaElementi[i].resize);
         }
-    }
-
-    void CaricalistaTraduzioniDaAsset()
-    {
-        this.listaTraduzioni.listaElementi = Resources.LoadAll<Traduzione>("Traduzioni/");
     }
 
     void Reset()

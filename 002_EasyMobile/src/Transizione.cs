@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -344,11 +345,11 @@ public partial class Transizione : MonoBehaviour {
     }
 
     /// <summary>
-    /// onStart and onEnable both need ENTRATA to be on. When both are set, the first activation
-    /// plays the entrance twice: once in OnEnable and once in Start.
+    /// onStart and onEnable both need ENTRATA to be on. When both are set, the entrance of the
+    /// first activation is the one OnEnable plays.
     /// </summary>
     void Start () {
-        if (onStart && ENTRATA) {
+        if (onStart && ENTRATA && !onEnable) {
             Appari ();
         }
     }
@@ -554,9 +555,14 @@ public partial class Transizione : MonoBehaviour {
         isApplicationQuitting = true;
     }
 
+    /// <summary>
+    /// Deactivation stops the coroutines, so an animation cut short is no longer in progress.
+    /// </summary>
     void OnDisable () {
         if (isApplicationQuitting)
             return;
+        isAppearing = false;
+        isDisappearing = false;
     }
 
     /// <summary>
@@ -568,6 +574,98 @@ public partial class Transizione : MonoBehaviour {
     }
 
 
+
+    #region Lancia
+    /// <summary>
+    /// Entrance: the object is put back to its starting values, then each enabled track runs from its
+    /// hidden state (scale, offset, rotation, opacity) back to them.
+    /// </summary>
+    IEnumerator Lancia (Action callbackAppariRuntime) {
+        isAppearing = true;
+        isDisappearing = false;
+        RipristinaValoriIniziali ();
+        if (ENTRATA)
+            yield return Anima (animazioneEntrata, true);
+        isAppearing = false;
+        CallbackApparsa (callbackAppariRuntime);
+    }
+
+    /// <summary>
+    /// Exit: each enabled track runs from the starting values to its hidden state, then the object is
+    /// switched off as asked.
+    /// </summary>
+    IEnumerator Lancia (bool disattiva, Action callbackScompariRuntime) {
+        isDisappearing = true;
+        isAppearing = false;
+        if (USCITA)
+            yield return Anima (animazioneUscita, false);
+        isDisappearing = false;
+        ScomparsaFinita (disattiva, callbackScompariRuntime);
+    }
+
+    IEnumerator Anima (AnimazioneCompleta animazione, bool entrata) {
+        animazione.eventoAnimazioneIniziata?.Invoke ();
+        if (animazione.SUONO && animazione.suono != null && animazione.suono.suono != null && animazione.suono.suono.Length > 0 && AudioManager.IsCreato)
+            AudioManager.Instance.Play (animazione.suono.suono, animazione.suono.pitch, animazione.suono.randomPitch, animazione.suono.volume / 100f);
+
+        float durataTotale = animazione.TempoAnimazioneTotale ();
+        float tempo = 0f;
+        while (true) {
+            ApplicaAnimazione (animazione, entrata, tempo);
+            if (tempo >= durataTotale)
+                break;
+            yield return null;
+            tempo += timeIndipendent ? Time.unscaledDeltaTime : Time.deltaTime;
+        }
+        animazione.eventoAnimazioneFinita?.Invoke ();
+    }
+
+    /// <summary>
+    /// Progress of one track at the given time: 0 before its delay, 1 after delay + durata, through
+    /// its curve in between.
+    /// </summary>
+    static float Progresso (ParametriAnimazione parametri, float tempo) {
+        float progresso = parametri.durata > 0f ? Mathf.Clamp01 ((tempo - parametri.delay) / parametri.durata) : (tempo >= parametri.delay ? 1f : 0f);
+        return parametri.curva != null && parametri.curva.length > 0 ? parametri.curva.Evaluate (progresso) : progresso;
+    }
+
+    void ApplicaAnimazione (AnimazioneCompleta animazione, bool entrata, float tempo) {
+        if (animazione.SCALA && animazione.scala.parametri.abilita) {
+            float k = Progresso (animazione.scala.parametri, tempo);
+            myTransform.localScale = entrata ? Vector3.LerpUnclamped (animazione.scala.scala, scalaIniziale, k) : Vector3.LerpUnclamped (scalaIniziale, animazione.scala.scala, k);
+        }
+        if (animazione.MOVIMENTO && animazione.movimento.parametri.abilita) {
+            float k = Progresso (animazione.movimento.parametri, tempo);
+            AnimazioneMovimento movimento = animazione.movimento;
+            if (movimento.tipoMovimento == AnimazioneMovimento.TipoMovimento.Posizione && movimento.posizioneMovimento != null) {
+                myTransform.position = entrata ? Vector3.LerpUnclamped (movimento.posizioneMovimento.position, posizioneIniziale, k) : Vector3.LerpUnclamped (posizioneIniziale, movimento.posizioneMovimento.position, k);
+            } else if (movimento.coordinateLocali) {
+                myTransform.localPosition = posizioneLocaleIniziale + movimento.vettoreMovimento * (entrata ? 1f - k : k);
+            } else {
+                myTransform.position = posizioneIniziale + movimento.vettoreMovimento * (entrata ? 1f - k : k);
+            }
+        }
+        if (animazione.ROTAZIONE && animazione.rotazione.parametri.abilita) {
+            float k = Progresso (animazione.rotazione.parametri, tempo);
+            myTransform.eulerAngles = rotazioneIniziale + animazione.rotazione.rotazione * (entrata ? 1f - k : k);
+        }
+        if (animazione.OPACITA && animazione.opacita.parametri.abilita && isUI) {
+            float k = Progresso (animazione.opacita.parametri, tempo);
+            SetOpacity (entrata ? Mathf.LerpUnclamped (animazione.opacita.opacita, opacitaIniziale, k) : Mathf.LerpUnclamped (opacitaIniziale, animazione.opacita.opacita, k), animazione.opacita);
+        }
+    }
+
+    /// <summary>
+    /// Puts back the values captured at initialisation, undoing what an earlier exit left.
+    /// </summary>
+    void RipristinaValoriIniziali () {
+        myTransform.localScale = scalaIniziale;
+        myTransform.localPosition = posizioneLocaleIniziale;
+        myTransform.eulerAngles = rotazioneIniziale;
+        if (isUI)
+            SetOpacity (opacitaIniziale, new AnimazioneOpacita () { nomeProprietaColore = "_Color" });
+    }
+    #endregion
 
     #region Animazione Animazione
 

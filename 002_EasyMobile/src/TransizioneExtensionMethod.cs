@@ -7,10 +7,19 @@ using UnityEngine;
 /// </summary>
 public static class TransizioneExtensionMethod
 {
+    /// <summary>
+    /// Gets the component of the object, adding it when missing (or always, with
+    /// aggiungiAncheSePresente).
+    /// </summary>
+    public static T AggiungiComponente<T>(this GameObject proprietario, bool aggiungiAncheSePresente) where T : Component
+    {
+        T componente = aggiungiAncheSePresente ? null : proprietario.GetComponent<T>();
+        return componente != null ? componente : proprietario.AddComponent<T>();
+    }
+
     public static void Appari(this GameObject proprietario, Action callbackAppari = null)
     {
-        // AggiungiComponente is given false; what that flag controls is not shown here, only that
-        // every overload passes the same value.
+        // false: the object's own Transizione is used when it has one.
         Transizione transizione = proprietario.AggiungiComponente<Transizione>(false);
         transizione.Appari(callbackAppari);
     }
@@ -37,7 +46,7 @@ public static class TransizioneExtensionMethod
     {
         proprietario.gameObject.AggiungiComponente<Transizione>(false).Scompari(disattiva, callbackScompari);
     }
-    public static void Scompari(this Transform proprietario, Action callbackScompari = null)
+    public static void Scompari(this Transform proprietario, Action callbackScompari)
     {
         proprietario.Scompari(true, callbackScompari);
     }

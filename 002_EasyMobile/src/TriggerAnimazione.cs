@@ -8,5 +8,5 @@ public enum TriggerAnimazione
     /// <summary>
     /// Triggers are used by number, so Salta must stay 0; only append new triggers.
     /// </summary>
-    Salta, Idle, IdleNegozio, Share, Boss_Idle, Boss_Snap, Boss_Spara, Boss_Entra, Boss_Muori
+    Salta, Idle, IdleNegozio, Share, Boss_Idle, Boss_Snap, Boss_Spara, Boss_Entra, Boss_Muori, Reset
 }

@@ -38,13 +38,35 @@ public partial class Tutorial : MonoBehaviour
 	[Address(RVA = "0x4A8F68", Offset = "0x4A8F68", VA = "0x4A8F68")]
 	public void Appari(DatiTutorial dati)
 	{
+		StartCoroutine(CoroutineAppari(dati));
 	}
 
 	[Address(RVA = "0x4A8FB4", Offset = "0x4A8FB4", VA = "0x4A8FB4")]
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x281780", Offset = "0x281780")]
 	private IEnumerator CoroutineAppari(DatiTutorial dati)
 	{
-		return null;
+		scritta.text = dati.scritta.GetStringaTradotta();
+		animazione.SetTrigger(dati.animazioneDito.ToString());
+
+		canvasGroup.alpha = 1f;
+		canvasGroup.blocksRaycasts = true;
+		transizione.Appari();
+
+		Giocatore giocatore = controllerLivello.giocatore;
+		giocatore.mosseConsentite = dati.mosseConsentite;
+
+		// In attesa il giocatore è fermo: il comando arriva in coda e fa proseguire solo se è tra quelli richiesti.
+		if (dati.modalitaAttesa)
+		{
+			giocatore.SetCanTap(false);
+
+			yield return new WaitUntil(() => System.Array.IndexOf(dati.comandoPerProseguire, giocatore.comandoInCoda) >= 0);
+
+			giocatore.SetCanTap(true);
+			giocatore.ControllaComandoInCoda();
+
+			Scompari();
+		}
 	}
 
 	/// <summary>
@@ -54,10 +76,16 @@ public partial class Tutorial : MonoBehaviour
 	[Address(RVA = "0x4A906C", Offset = "0x4A906C", VA = "0x4A906C")]
 	public void BottoneSkipPremuto()
 	{
+		StopAllCoroutines();
+		controllerLivello.giocatore.SetCanTap(true);
+		Scompari();
 	}
 
 	[Address(RVA = "0x4A9098", Offset = "0x4A9098", VA = "0x4A9098")]
 	public void Scompari()
 	{
+		canvasGroup.alpha = 0f;
+		canvasGroup.blocksRaycasts = false;
+		transizione.Scompari();
 	}
 }

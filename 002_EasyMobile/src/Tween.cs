@@ -85,9 +85,8 @@ public class Tween
 
     /// <summary>
     /// Restores defaults before the instance is reused. eliminaOnComplete goes back to true, so a
-    /// reused tween is removed on completion unless told otherwise again. The arrays, colour
-    /// fields, runOnFixedUpdate and cancellaTweenDelloStessoTipo are not cleared here and carry
-    /// over.
+    /// reused tween is removed on completion unless told otherwise again. The arrays and colour
+    /// fields are not cleared here and carry over.
     /// </summary>
     public void Reset()
     {
@@ -120,6 +119,12 @@ public class Tween
         eventoOnComplete = null;
         eventoOnUpdate = null;
         eventoOnCancel = null;
+        eventoOnUpdateFloat = null;
+        eventoOnUpdateVector2 = null;
+        eventoOnUpdateVector3 = null;
+        eventoOnUpdateColor = null;
+        runOnFixedUpdate = false;
+        cancellaTweenDelloStessoTipo = false;
 
         localCoordinate = false;
         ignoraSeIsTweening = false;
@@ -154,7 +159,7 @@ public class Tween
 
     public Tween SetCurvaAnimazione(TipoCurvaAnimazione tipoCurvaAnimazione)
     {
-        this.curvaAnimazione = Lorraria.getInstance().GetCurvaAnimazione(tipoCurvaAnimazione);
+        this.curvaAnimazione = LorrariaTween.Instance.GetCurvaAnimazione(tipoCurvaAnimazione);
 
         return this;
     }
@@ -417,8 +422,9 @@ public class Tween
 
     /// <summary>
     /// Advances one frame. Nothing is applied until the accumulated time reaches delay; after that,
-    /// onStart fires once and the branch for tipoTween samples the curve. percentualeProgresso is
-    /// not advanced here and must be set elsewhere.
+    /// onStart fires once, percentualeProgresso follows the time past the delay over tempo (through
+    /// curvaAnimazione when set) and the branch for tipoTween samples the curve; at the end the tween
+    /// completes.
     /// </summary>
     public void Update()
     {
@@ -427,10 +433,7 @@ public class Tween
             return;
         }
 
-        // On the fixed path this reads the running total in fixedDeltaTime, not one step. That
-        // total grows by Time.fixedDeltaTime after every applied frame, so with 0.02 s steps the
-        // delay advances by 0.02, 0.04, 0.06 and so on.
-        deltaTime = runOnFixedUpdate ? fixedDeltaTime : (usaUnscaledTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
+        deltaTime = GetDeltaTime();
 
         delayTrascorso += deltaTime;
 
@@ -444,6 +447,9 @@ public class Tween
 
                 eventoOnStart?.Invoke();
             }
+
+            float progressoTempo = tempo > 0 ? Mathf.Clamp01((delayTrascorso - delay) / tempo) : 1f;
+            percentualeProgresso = curvaAnimazione != null ? curvaAnimazione.Evaluate(progressoTempo) : progressoTempo;
 
             switch (tipoTween)
             {
@@ -463,7 +469,7 @@ public class Tween
 
                         if (curvaBezierMovimento != null)
                         {
-                            valoreVector3Tweening = curvaBezierMovimento.DammiPuntoAPercentuale(percentualeProgresso);
+                            valoreVector3Tweening = curvaBezierMovimento.GetPosizione(percentualeProgresso);
 
                             if (localCoordinate)
                             {
@@ -487,7 +493,7 @@ public class Tween
 
                         if (curvaBezierMovimento != null)
                         {
-                            valoreVector3Tweening = curvaBezierMovimento.DammiPuntoAPercentuale(percentualeProgresso);
+                            valoreVector3Tweening = curvaBezierMovimento.GetPosizione(percentualeProgresso);
 
                             if (isAdditivo)
                             {
@@ -514,7 +520,7 @@ public class Tween
 
                         if (curvaBezierMovimento != null)
                         {
-                            valoreVector3Tweening = curvaBezierMovimento.DammiPuntoAPercentuale(percentualeProgresso);
+                            valoreVector3Tweening = curvaBezierMovimento.GetPosizione(percentualeProgresso);
 
                             if (isAdditivo)
                             {
@@ -549,7 +555,7 @@ public class Tween
                     {
                         if (curvaBezierMovimento != null)
                         {
-                            float valoreFloatAttuale = curvaBezierMovimento.DammiValorePuntoAPercentuale(percentualeProgresso);
+                            float valoreFloatAttuale = curvaBezierMovimento.GetPosizione(percentualeProgresso).x;
 
                             if (isAdditivo)
                             {
@@ -581,7 +587,7 @@ public class Tween
 
                         if (curvaBezierMovimento != null)
                         {
-                            valoreFloatTweening = curvaBezierMovimento.DammiValorePuntoAPercentuale(percentualeProgresso);
+                            valoreFloatTweening = curvaBezierMovimento.GetPosizione(percentualeProgresso).x;
 
                             // The start colour keeps its RGB and takes only the alpha sampled from
                             // the curve.
@@ -591,7 +597,7 @@ public class Tween
 
                             if (usaSharedMaterial)
                             {
-                                elementoGrafico.ExtImpostaAlfa(valoreFloatTweening);
+                                elementoGrafico.SetAlpha(valoreFloatTweening);
                             }
                             else
                             {
@@ -606,7 +612,7 @@ public class Tween
                                 {
                                     for (int i = 0; i < numeroMaterialiPresentiSulRenderer; i++)
                                     {
-                                        listaMaterialiSulRenderer[i].ExtImpostaAlfa(valoreFloatTweening);
+                                        listaMaterialiSulRenderer[i].SetAlpha(valoreFloatTweening);
                                     }
                                 }
                             }
@@ -614,24 +620,17 @@ public class Tween
 
                         break;
                     }
-                // Hands the callback to the DelayedCall system, with tempoCreazione as the wait.
-                // The field is then cleared and this tween cancelled, so the call is handed off
-                // once and this tween never runs it itself.
+                // The wait is this tween's own delay: the call runs once, the field is cleared and
+                // the tween completes.
                 case TipoTween.DelayedCall:
                     {
                         if (delayTrascorso >= delay)
                         {
-                            CCDelayedCall delayedCall = DelayedCall.getInstance().creaDelayedCall();
-
-                            delayedCall.delay = tempoCreazione;
-                            delayedCall.usaUnscaledTimeScale = usaUnscaledTimeScale;
-                            delayedCall.rimuoviEventoAlTermine(true);
-                            delayedCall.nonCancellabile = nonCancellabile;
-                            delayedCall.eventoAlTermine(this.delayedCall);
+                            Action chiamata = this.delayedCall;
 
                             this.delayedCall = null;
 
-                            Cancella();
+                            chiamata?.Invoke();
                         }
 
                         break;
@@ -646,23 +645,22 @@ public class Tween
 
                         if (delayTrascorso >= delay)
                         {
-                            float valorePunch = curvaBezierMovimento.DammiValorePuntoAPercentuale(percentualeProgresso);
+                            float valorePunch = curvaBezierMovimento.GetPosizione(percentualeProgresso).x;
 
                             if (muoviX)
                             {
-                                // The punch sets the whole local position, so the other two axes
-                                // are reset to 0. Only the first enabled axis is used, in the
-                                // order X, Y, Z.
-                                transform.localPosition = new Vector3(valoreFloatIniziale + valorePunch, 0, 0);
+                                // Only the first enabled axis is used, in the order X, Y, Z; the
+                                // other two keep their coordinates.
+                                transform.localPosition = transform.localPosition.ModificaX(valoreFloatIniziale + valorePunch);
 
                             }
                             else if (muoviY)
                             {
-                                transform.localPosition = new Vector3(0, valoreFloatIniziale + valorePunch, 0);
+                                transform.localPosition = transform.localPosition.ModificaY(valoreFloatIniziale + valorePunch);
                             }
                             else if (muoviZ)
                             {
-                                transform.localPosition = new Vector3(0, 0, valoreFloatIniziale + valorePunch);
+                                transform.localPosition = transform.localPosition.ModificaZ(valoreFloatIniziale + valorePunch);
                             }
 
                         }
@@ -701,7 +699,7 @@ public class Tween
 
                                     for (int i = 0; i < listaElementiGraficiChildren.Length; i++)
                                     {
-                                        listaValoriColoriIniziali[i] = listaElementiGraficiChildren[i].color;
+                                        listaValoriColoriIniziali[i] = listaElementiGraficiChildren[i].colore;
                                     }
 
                                     // Assumes at least one ElementoGrafico in the hierarchy; an
@@ -727,7 +725,7 @@ public class Tween
                                         }
                                         else
                                         {
-                                            listaValoriColoriInizialiChildren[transform.GetSiblingIndex()][i] = listaMaterialiSulRenderer[i].ExtLeggiColorePresenteSulMateriale();
+                                            listaValoriColoriInizialiChildren[transform.GetSiblingIndex()][i] = listaMaterialiSulRenderer[i].GetColore();
                                         }
                                     }
 
@@ -751,7 +749,7 @@ public class Tween
                                             }
                                             else
                                             {
-                                                listaValoriColoriInizialiChildren[i][j] = listaMaterialiSulRendererChildren[i][j].ExtLeggiColorePresenteSulMateriale();
+                                                listaValoriColoriInizialiChildren[i][j] = listaMaterialiSulRendererChildren[i][j].GetColore();
                                             }
                                         }
                                     }
@@ -759,10 +757,9 @@ public class Tween
                                     valoreColoreIniziale = listaValoriColoriInizialiChildren[0][0];
                                 }
 
-                                // The sibling index is used to pick from a list built from
-                                // GetComponentsInChildren, which also includes the root. The two
-                                // orders match only for some hierarchies.
-                                listaMaterialiSulRenderer = listaMaterialiSulRendererChildren[transform.GetSiblingIndex()];
+                                // A child picks its own slot; the object itself is the first renderer
+                                // GetComponentsInChildren finds.
+                                listaMaterialiSulRenderer = listaMaterialiSulRendererChildren[isChildren ? transform.GetSiblingIndex() : 0];
                             }
                         }
 
@@ -774,13 +771,13 @@ public class Tween
 
                                 // Every child fades from its own captured start colour to the same
                                 // target colour, at the shared progress.
-                                elementoGrafico.color = Sfuma.DaUnColoreAUnAltroAlPercentuale(listaValoriColoriIniziali[transform.GetSiblingIndex()], valoreColoreDaRaggiungere, percentualeProgresso);
+                                elementoGrafico.colore = Color.Lerp(listaValoriColoriIniziali[transform.GetSiblingIndex()], valoreColoreDaRaggiungere, percentualeProgresso);
                             }
                             else
                             {
                                 for(int i = 0; i < listaElementiGraficiChildren.Length; i++)
                                 {
-                                    listaElementiGraficiChildren[i].color = Sfuma.DaUnColoreAUnAltroAlPercentuale(listaValoriColoriIniziali[i], valoreColoreDaRaggiungere, percentualeProgresso);
+                                    listaElementiGraficiChildren[i].colore = Color.Lerp(listaValoriColoriIniziali[i], valoreColoreDaRaggiungere, percentualeProgresso);
                                 }
                             }
                         }
@@ -788,11 +785,11 @@ public class Tween
                         {
                             if (isChildren)
                             {
-                                valoreColoreTweening = Sfuma.DaUnColoreAUnAltroAlPercentuale(listaValoriColoriInizialiChildren[transform.GetSiblingIndex()][0], valoreColoreDaRaggiungere, percentualeProgresso);
+                                valoreColoreTweening = Color.Lerp(listaValoriColoriInizialiChildren[transform.GetSiblingIndex()][0], valoreColoreDaRaggiungere, percentualeProgresso);
                             }
                             else
                             {
-                                valoreColoreTweening = Sfuma.DaUnColoreAUnAltroAlPercentuale(listaValoriColoriInizialiChildren[0][0], valoreColoreDaRaggiungere, percentualeProgresso);
+                                valoreColoreTweening = Color.Lerp(listaValoriColoriInizialiChildren[0][0], valoreColoreDaRaggiungere, percentualeProgresso);
                             }
 
                             if (nomeProprietaColore != null)
@@ -809,7 +806,7 @@ public class Tween
                                 // isChildren is set.
                                 for (int i = 0; i < numeroMaterialiPresentiSulRenderer; i++)
                                 {
-                                    listaMaterialiSulRenderer[i].ExtImpostaAlfa(valoreFloatTweening);
+                                    listaMaterialiSulRenderer[i].SetAlpha(valoreFloatTweening);
                                 }
                             }
 
@@ -822,7 +819,7 @@ public class Tween
                     {
                         if (curvaBezierMovimento != null)
                         {
-                            valoreVector3Tweening = curvaBezierMovimento.DammiPuntoAPercentuale(percentualeProgresso);
+                            valoreVector3Tweening = curvaBezierMovimento.GetPosizione(percentualeProgresso);
                         }
 
                         eventoOnUpdateVector3?.Invoke(valoreVector3Tweening);
@@ -833,7 +830,7 @@ public class Tween
                     {
                         if (curvaBezierMovimento != null)
                         {
-                            valoreVector2Tweening = curvaBezierMovimento.DammiPuntoAPercentuale(percentualeProgresso);
+                            valoreVector2Tweening = curvaBezierMovimento.GetPosizione(percentualeProgresso);
                         }
 
                         eventoOnUpdateVector2?.Invoke(valoreVector2Tweening);
@@ -846,7 +843,7 @@ public class Tween
                         {
                             if (curvaBezierMovimento != null)
                             {
-                                valoreVector3Tweening = curvaBezierMovimento.DammiPuntoAPercentuale(percentualeProgresso);
+                                valoreVector3Tweening = curvaBezierMovimento.GetPosizione(percentualeProgresso);
 
                                 if (localCoordinate)
                                 {
@@ -863,6 +860,19 @@ public class Tween
                     }
                 case TipoTween.Audio:
                     {
+                        if (audioSource == null)
+                        {
+                            Cancella();
+                            return;
+                        }
+
+                        if (curvaBezierMovimento != null)
+                        {
+                            valoreFloatTweening = curvaBezierMovimento.GetPosizione(percentualeProgresso).x;
+
+                            audioSource.volume = valoreFloatTweening;
+                        }
+
                         break;
                     }
             }
@@ -870,6 +880,13 @@ public class Tween
             eventoOnUpdate?.Invoke();
 
             fixedDeltaTime += Time.fixedDeltaTime;
+
+            if (progressoTempo >= 1f && !prontoPerEssereEliminato)
+            {
+                Completato();
+
+                prontoPerEssereEliminato = eliminaOnComplete;
+            }
         }
     }
 
@@ -877,21 +894,23 @@ public class Tween
     /// Initialises the tween, then registers it unless both duplicate checks on the list report a
     /// match; in that case the existing one stays and this one is returned unregistered.
     /// </summary>
-    Tween Play()
+    public Tween Play()
     {
-        DOTween dOTween = Lorraria.getInstance().getDOTween();
+        LorrariaTween dOTween = LorrariaTween.Instance;
 
         Inizializza();
 
-        bool giaCiSonoTweenSimiliAQuestoInPlay = dOTween.tweeningList.VerificaSeCeGiaUnTweenUguale(this);
-        bool giaCiSonoUnoStessoTipoDiTween = dOTween.tweeningList.VerificaSeCeGiaUnTweenGiaUguale(this);
+        bool giaCiSonoTweenSimiliAQuestoInPlay = LorrariaTween.IsTweening(gameObject, tipoTween, this);
+        bool giaCiSonoUnoStessoTipoDiTween = dOTween.listaTween.Contains(this);
 
         if (giaCiSonoTweenSimiliAQuestoInPlay && giaCiSonoUnoStessoTipoDiTween)
         {
             return this;
         }
 
-        return dOTween.addTween(this);
+        dOTween.AggiungiTween(this);
+
+        return this;
     }
 
     public void Pausa()
@@ -914,7 +933,9 @@ public class Tween
     /// </summary>
     public void PlayTween()
     {
-        DOTween dOTween = Lorraria.getInstance().getDOTween();
+        LorrariaTween dOTween = LorrariaTween.Instance;
+
+        Inizializza();
 
         RimuoviTweenUguali();
 
@@ -922,11 +943,11 @@ public class Tween
         {
             if (tipoTweenDaControllare == TipoTween.Default)
             {
-                dOTween.CancellaTweenDelloStessoObbligatoTipo(tipoTween);
+                LorrariaTween.CancellaTutti(tipoTween);
             }
             else
             {
-                dOTween.CancellaTweenDelloStessoObbligatoTipo(tipoTweenDaControllare);
+                LorrariaTween.CancellaTutti(tipoTweenDaControllare);
             }
         }
         else if (ignoraSeIsTweening)
@@ -935,7 +956,7 @@ public class Tween
             {
                 // Skip mode: an active tween of the checked type makes this new one cancel itself,
                 // firing its onCancel, and never join the list.
-                if (dOTween.CiSonoTweenAttiviConIdDelloStessoTipo(tipoTween))
+                if (LorrariaTween.IsTweening(gameObject, tipoTween, this))
                 {
                     Cancella();
 
@@ -944,7 +965,7 @@ public class Tween
             }
             else
             {
-                if (dOTween.CiSonoTweenAttiviConIdDelloStessoTipo(tipoTweenDaControllare))
+                if (LorrariaTween.IsTweening(gameObject, tipoTweenDaControllare, this))
                 {
                     Cancella();
 
@@ -954,7 +975,7 @@ public class Tween
 
         }
 
-        dOTween.tweeningList.Add(this);
+        dOTween.AggiungiTween(this);
 
         if (agisceSuiChildren)
         {
@@ -997,7 +1018,7 @@ public class Tween
     /// </summary>
     void RimuoviTweenUguali()
     {
-        ListaRunOnFixedUpdate tweeningList = Lorraria.getInstance().getDOTween().tweeningList;
+        System.Collections.Generic.List<Tween> tweeningList = LorrariaTween.Instance.listaTween;
 
         if (transform != null)
         {

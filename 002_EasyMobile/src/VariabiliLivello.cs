@@ -61,4 +61,8 @@ public class VariabiliLivello
     public int timerBomba = 15; //Timer bomba per rendere innattivo il record della bomba
     //--------------------------------------------------
 
+    [Header("Punteggio e tempo:")]
+    public int punteggioMassimo; //Punteggio massimo del livello
+    public float tempoLivello; //Tempo del livello
+
 }

@@ -52,7 +52,7 @@ public class VibrationManager : SingletonIstanziabile<VibrationManager>
         else
         {
             if (!isVibrating)
-                StartCoroutine(CoroutineVibrazioneInCorso(280 + millisecondiDiPausa));
+                StartCoroutine(CoroutineVibrazioneInCorso(280 + millisecondiDiPausa, HapticTypes.LightImpact));
         }
 #endif
     }
@@ -69,7 +69,7 @@ public class VibrationManager : SingletonIstanziabile<VibrationManager>
         else
         {
             if (!isVibrating)
-                StartCoroutine(CoroutineVibrazioneInCorso(420 + millisecondiDiPausa));
+                StartCoroutine(CoroutineVibrazioneInCorso(420 + millisecondiDiPausa, HapticTypes.MediumImpact));
         }
 #endif
     }
@@ -86,7 +86,7 @@ public class VibrationManager : SingletonIstanziabile<VibrationManager>
         else
         {
             if (!isVibrating)
-                StartCoroutine(CoroutineVibrazioneInCorso(200 + millisecondiDiPausa));
+                StartCoroutine(CoroutineVibrazioneInCorso(200 + millisecondiDiPausa, HapticTypes.HeavyImpact));
         }
 #endif
     }
@@ -96,10 +96,23 @@ public class VibrationManager : SingletonIstanziabile<VibrationManager>
         vibrazioneAttiva = valore;
     }
 
-    IEnumerator CoroutineVibrazioneInCorso(long millisecondi)
+    /// <summary>
+    /// The short vibration of the player's moves: 0 light, 1 medium, any other value heavy.
+    /// </summary>
+    public void VibrazioneBreve(int intensita)
+    {
+        switch (intensita)
+        {
+            case 0: VibraLight(false); break;
+            case 1: VibraMedium(false); break;
+            default: VibraHeavy(false); break;
+        }
+    }
+
+    IEnumerator CoroutineVibrazioneInCorso(long millisecondi, HapticTypes tipo = HapticTypes.Selection)
     {
         isVibrating = true;
-        MMVibrationManager.Haptic(HapticTypes.Selection);
+        MMVibrationManager.Haptic(tipo);
         yield return new WaitForSeconds(((float)millisecondi) / 1000.0f);
         isVibrating = false;
     }

@@ -109,7 +109,7 @@ public class VideoStreaming : MonoBehaviour
             // the first frames could flash.
             yield return new WaitForSeconds(0.9f);//aspetto fin ce il video ce partito e censore il cambio
             if (rawImage != null)
-                rawImage.ToFade(0f, 0.35f, () => rawImage.gameObject.SetActive(false));
+                LorrariaTween.Alpha(rawImage, 0f, 0.35f).SetOnComplete(() => rawImage.gameObject.SetActive(false));
             if (callback != null)
                 callback();
         }

@@ -45,6 +45,20 @@ public partial class VolumeShaker : MonoBehaviour
     [ButtonInspector("UnregistraVolume", "Unregister Volume")]
     [SerializeField] bool inspector_bottone_61;
 
+    [Header("STATO")]
+    [Tooltip("Se falso gli shake ricevuti non contano")]
+    public bool contribusce = true;
+    [ReadOnly] public bool shakeAttivo = true;
+    [ReadOnly] public bool isReadyToShake;
+    [ReadOnly] public float shake;
+    [ReadOnly] public float nuovoShake;
+    /// <summary>
+    /// Camera shake that the volume gives now: the contributed shake times intensitaAlCentro, falling
+    /// off along curvaFalloff with the main camera's distance from the centre over raggio.
+    /// </summary>
+    [ReadOnly] public float intensitaCorrente;
+    [HideInInspector] public Shaker[] shakers = new Shaker[0];
+
     #region Proprietà
     /// <summary>
     /// Exactly one register moment and one unregister moment apply, chosen by the two enums below;
@@ -156,6 +170,41 @@ public partial class VolumeShaker : MonoBehaviour
                 return;
             UnregistraVolume();
         }
+    }
+    #endregion
+
+    #region Register
+    /// <summary>
+    /// Registers the volume with every Shaker that works on volumes, so their shakes reach it.
+    /// </summary>
+    public void RegistraVolume()
+    {
+        foreach (Shaker shaker in FindObjectsOfType<Shaker>(true))
+        {
+            if (!shaker.usaVolumi)
+                continue;
+            if (shaker.listaVolumi == null)
+                shaker.listaVolumi = new System.Collections.Generic.List<VolumeShaker>();
+            shaker.RegistraVolume(this);
+        }
+        isReadyToShake = true;
+    }
+
+    public void UnregistraVolume()
+    {
+        foreach (Shaker shaker in shakers)
+            if (shaker != null && shaker.listaVolumi != null)
+                shaker.UnregistraVolume(this);
+        shakers = new Shaker[0];
+        isReadyToShake = false;
+        intensitaCorrente = 0;
+    }
+
+    public void CompleteShaking()
+    {
+        Camera telecamera = Camera.main;
+        float distanza = telecamera != null ? Vector3.Distance(telecamera.transform.position, transform.position) : 0f;
+        intensitaCorrente = raggio > 0 && distanza <= raggio ? nuovoShake * intensitaAlCentro * curvaFalloff.Evaluate(distanza / raggio) : 0f;
     }
     #endregion
 

@@ -14,6 +14,10 @@ namespace UnityEngine
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
+    public enum FindObjectsInactive { Exclude, Include }
+
+    public enum FindObjectsSortMode { None, InstanceID }
+
     public class Object
     {
         static int ultimoId;
@@ -76,6 +80,11 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object { return Motore.Trova(typeof(T), false).Cast<T>().ToArray(); }
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object { return Motore.Trova(typeof(T), includeInactive).Cast<T>().ToArray(); }
         public static Object[] FindObjectsOfType(Type type) { return Motore.Trova(type, false).ToArray(); }
+        public static T[] FindObjectsByType<T>(FindObjectsInactive findObjectsInactive, FindObjectsSortMode sortMode) where T : Object
+        {
+            var trovati = Motore.Trova(typeof(T), findObjectsInactive == FindObjectsInactive.Include).Cast<T>();
+            return (sortMode == FindObjectsSortMode.InstanceID ? trovati.OrderBy(o => o.GetInstanceID()) : trovati).ToArray();
+        }
     }
 
     public sealed class GameObject : Object

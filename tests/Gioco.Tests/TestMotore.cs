@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +16,14 @@ namespace Gioco.Tests
     {
         protected readonly string cartellaDati;
 
+        static string CartellaRisorse([CallerFilePath] string questoFile = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(questoFile), "..", "..", "002_EasyMobile", "Resources"));
+        }
+
         protected TestMotore()
         {
+            Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", CartellaRisorse());
             cartellaDati = Path.Combine(Path.GetTempPath(), "gioco-test-" + Guid.NewGuid().ToString("N"), "dati");
             Directory.CreateDirectory(cartellaDati);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", cartellaDati);

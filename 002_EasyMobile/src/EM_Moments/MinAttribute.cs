@@ -9,6 +9,11 @@ namespace EM_Moments
     public sealed class MinAttribute : PropertyAttribute
     {
         public readonly float min;
+
+        public MinAttribute(float min)
+        {
+            this.min = min;
+        }
     }
 
 }

@@ -10,14 +10,19 @@ namespace EasyMobile
     [Serializable]
     public class AdId : CrossPlatformId
     {
+        [SerializeField]
+        private string mIosId;
+        [SerializeField]
+        private string mAndroidId;
+
         public override string IosId
         {
-            get { return ""; }
+            get { return mIosId; }
         }
 
         public override string AndroidId
         {
-            get { return ""; }
+            get { return mAndroidId; }
         }
     }
 }

@@ -16,6 +16,16 @@ namespace EasyMobile.Internal
             return File.ReadAllBytes(path);
         }
 
+        /// <summary>
+        /// Creates the folder that will hold the file at path, if it doesn't exist yet.
+        /// </summary>
+        public static void CheckAndCreateDirectory(string path)
+        {
+            var directory = Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
+                Directory.CreateDirectory(directory);
+        }
+
         public static void WriteAllBytes(string path, byte[] bytes)
         {
             #if UNITY_EDITOR
