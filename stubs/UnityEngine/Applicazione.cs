@@ -24,6 +24,8 @@ namespace UnityEngine
     {
         static string percorsoDati;
 
+        static Application() { Motore.RegistraAzzeramento(() => platform = RuntimePlatform.LinuxEditor); }
+
         public static string persistentDataPath
         {
             get
@@ -37,7 +39,8 @@ namespace UnityEngine
         }
 
         public static string dataPath { get { return Resources.Cartella == null ? Directory.GetCurrentDirectory() : Path.GetDirectoryName(Resources.Cartella); } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxEditor; } }
+        /// <summary>LinuxEditor; a test may set another platform to reach a platform's branch (reset between tests).</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxEditor;
         public static bool isEditor { get { return true; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return false; } }
@@ -93,6 +96,12 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+    }
+
+    public static class SystemInfo
+    {
+        public static int systemMemorySize { get; set; } = 4096;
+        public static UnityEngine.Rendering.GraphicsDeviceType graphicsDeviceType { get; set; } = UnityEngine.Rendering.GraphicsDeviceType.Vulkan;
     }
 
     public static class Screen

@@ -6,6 +6,8 @@ using System;
 
 namespace UnityEngine.Video
 {
+    public enum VideoSource { VideoClip = 0, Url = 1 }
+
     public enum VideoAudioOutputMode { None = 0, AudioSource = 1, Direct = 2, APIOnly = 3 }
 
     /// <summary>A video asset; a placeholder from Resources lasts ten seconds.</summary>
@@ -23,6 +25,9 @@ namespace UnityEngine.Video
         public delegate void EventHandler(VideoPlayer source);
 
         public VideoClip clip { get; set; }
+        public VideoSource source { get; set; }
+        /// <summary>A video by address: nothing is fetched; it plays for ten seconds, like a placeholder clip.</summary>
+        public string url { get; set; }
         public RenderTexture targetTexture { get; set; }
         public VideoAudioOutputMode audioOutputMode { get; set; } = VideoAudioOutputMode.Direct;
         public bool playOnAwake { get; set; } = true;
@@ -41,7 +46,7 @@ namespace UnityEngine.Video
 
         public bool isPrepared { get { Aggiorna(); return preparato; } }
         public bool isPlaying { get { Aggiorna(); return suona; } }
-        public double length { get { return clip != null ? clip.length : 0.0; } }
+        public double length { get { return source == VideoSource.Url ? (string.IsNullOrEmpty(url) ? 0.0 : 10.0) : clip != null ? clip.length : 0.0; } }
         public double time { get { Aggiorna(); return tempo; } set { Aggiorna(); tempo = Math.Clamp(value, 0.0, length); } }
 
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source)
@@ -53,7 +58,7 @@ namespace UnityEngine.Video
         public void Prepare()
         {
             if (preparato || framePreparazione >= 0) return;
-            if (clip == null) { Debug.LogWarning("VideoPlayer cannot prepare: no clip is set"); return; }
+            if (length <= 0.0) { Debug.LogWarning("VideoPlayer cannot prepare: no clip or address is set"); return; }
             framePreparazione = Time.frameCount;
         }
 

@@ -1,0 +1,147 @@
+using System.Reflection;
+using MoreMountains.NiceVibrations;
+using UnityEngine;
+using UnityEngine.Rendering.Universal;
+using Xunit;
+
+namespace Gioco.Tests
+{
+    /// <summary>Options: the setters apply the value and keep it in Settings.json, and a second start finds it.</summary>
+    public class OpzioniTest : TestMotore
+    {
+        static OpzioniManager CostruisciOpzioni(UniversalRenderPipelineAsset pipeline)
+        {
+            var go = new GameObject("Controller");
+            go.AddComponent<AudioManager>();
+            go.AddComponent<VibrationManager>();
+            var opzioni = go.AddComponent<OpzioniManager>();
+            typeof(OpzioniManager).GetField("impostazioniRenderPipeline", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(opzioni, pipeline);
+            opzioni.opzioniGrafiche = new OpzioniGrafiche();
+            opzioni.opzioniAudio = new OpzioniAudio { volume = 1, volumeMusica = 1, volumeSFX = 1 };
+            opzioni.opzioniVarie = new OpzioniVarie { vibrazione = true };
+            Motore.Esegui(0.1f);
+            return opzioni;
+        }
+
+        [Fact]
+        public void LeOpzioniRestanoAllaSecondaAccensione()
+        {
+            var pipeline = ScriptableObject.CreateInstance<UniversalRenderPipelineAsset>();
+            OpzioniManager opzioni = CostruisciOpzioni(pipeline);
+            opzioni.SetVolumeGlobale(0.5f);
+            opzioni.SetVolumeSFX(0.5f);
+            opzioni.SetRenderScale(0.75f);
+            opzioni.SetFpsMassimi(30);
+            opzioni.SetVibrazione(false);
+
+            Motore.Azzera();
+            Application.targetFrameRate = 60;
+            pipeline = ScriptableObject.CreateInstance<UniversalRenderPipelineAsset>();
+            opzioni = CostruisciOpzioni(pipeline);
+
+            Assert.Equal(0.5f, opzioni.opzioniAudio.volume);
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.Equal(0.75f, pipeline.renderScale);
+            Assert.False(VibrationManager.Instance.vibrazioneAttiva);
+            AudioManager.Instance.Play(AudioClip.Create("suono", 44100, 1, 44100, false));
+            Assert.Equal(0.25f, AudioManager.Instance.GetComponents<AudioSource>()[0].volume, 3);
+        }
+    }
+
+    /// <summary>Music: a track loads and fades in, pauses, and changes with a crossfade.</summary>
+    public class MusicaTest : TestMotore
+    {
+        [Fact]
+        public void SuonaConFadeInPausaECambiaTraccia()
+        {
+            var musica = new GameObject("Musica").AddComponent<MusicManager>();
+            AudioSource sorgente = musica.GetComponent<AudioSource>();
+            Motore.Passo();
+
+            musica.Play("Musiche/Menu", 1f);
+            Motore.Esegui(0.5f);
+            Assert.True(sorgente.isPlaying);
+            Assert.InRange(sorgente.volume, 0.1f, 0.9f);
+            Motore.Esegui(1f);
+            Assert.Equal(1f, sorgente.volume);
+            Assert.False(musica.isAzioneInCorso);
+
+            musica.Pausa(0.2f);
+            Motore.Esegui(0.5f);
+            Assert.False(sorgente.isPlaying);
+
+            bool cambiata = false;
+            musica.CambiaTraccia("Musiche/Livello", 0.3f, 0.3f, false, () => cambiata = true);
+            Assert.True(Motore.EseguiFinche(() => cambiata, 3f));
+            Assert.Equal("Livello", sorgente.clip.name);
+            Assert.True(sorgente.isPlaying);
+        }
+    }
+
+    /// <summary>Sound effects and haptics: a busy channel hands the clip on; light, medium and heavy differ.</summary>
+    public class SuoniTest : TestMotore
+    {
+        [Fact]
+        public void CanaleOccupatoPassaAlLiberoEVibrazioniDistinte()
+        {
+            var go = new GameObject("Controller");
+            var audio = go.AddComponent<AudioManager>();
+            var vibrazione = go.AddComponent<VibrationManager>();
+            vibrazione.vibrazioneAttiva = true;
+            Motore.Passo();
+
+            AudioClip clip = AudioClip.Create("salto", 44100, 1, 44100, false);
+            clip.Play();
+            audio.Play(clip, go.transform);
+            Assert.True(audio.IsChannelPlaying(0));
+            Assert.True(audio.IsChannelPlaying(1));
+            Assert.False(audio.IsChannelPlaying(2));
+
+            vibrazione.VibraLight();
+            Motore.Esegui(0.5f);
+            vibrazione.VibraMedium();
+            Motore.Esegui(0.5f);
+            vibrazione.VibraHeavy();
+            vibrazione.VibrazioneBreve(0);
+            Assert.Equal(new[] { HapticTypes.LightImpact, HapticTypes.MediumImpact, HapticTypes.HeavyImpact, HapticTypes.LightImpact }, MMVibrationManager.Registro);
+        }
+    }
+}
+
+namespace Gioco.Tests
+{
+    /// <summary>Leaderboards: a row shows the player's score from the game service and its button shows the board.</summary>
+    public class LeaderboardTest : TestMotore
+    {
+        [Fact]
+        public void RigaMostraIlPunteggioEApreLaClassifica()
+        {
+            var servizi = new UnityEngine.GameObject("EasyMobile").AddComponent<EasyMobileProManager>();
+            bool entrato = false;
+            UnityEngine.MonoBehaviour avvio = servizi;
+            avvio.StartCoroutine(servizi.LogIn(esito => entrato = esito));
+            Assert.True(Motore.EseguiFinche(() => entrato, 2f));
+            servizi.SubmitScore(120, "arcade");
+
+            var dati = UnityEngine.ScriptableObject.CreateInstance<DatiLeaderboard>();
+            dati.idLeaderboard = "arcade";
+            dati.nome = UnityEngine.ScriptableObject.CreateInstance<StringaTradotta>();
+            dati.descrizione = UnityEngine.ScriptableObject.CreateInstance<StringaTradotta>();
+            dati.nome.listaTraduzioni = new[] { new Traduzione { lingua = UnityEngine.SystemLanguage.Italian, testo = "Arcade" } };
+            dati.descrizione.listaTraduzioni = new[] { new Traduzione { lingua = UnityEngine.SystemLanguage.Italian, testo = "Record: %s" } };
+            var rigaGo = new UnityEngine.GameObject("Riga");
+            var riga = rigaGo.AddComponent<RigaLeaderboard>();
+            riga.scrittaTitolo = new UnityEngine.GameObject("Titolo").AddComponent<TMPro.TextMeshProUGUI>();
+            riga.scrittaDescrizione = new UnityEngine.GameObject("Descrizione").AddComponent<TMPro.TextMeshProUGUI>();
+            Motore.Esegui(0.1f);
+
+            riga.Inizializza(dati);
+            Motore.Esegui(0.1f);
+            Assert.Equal("Arcade", riga.scrittaTitolo.text);
+            Assert.Equal("Record: 120", riga.scrittaDescrizione.text);
+
+            riga.Premi();
+            Assert.Contains("Leaderboard:arcade", EasyMobile.GameServices.SchermateMostrate);
+        }
+    }
+}
