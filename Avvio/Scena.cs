@@ -1,5 +1,11 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace Avvio
 {
@@ -12,17 +18,216 @@ namespace Avvio
         /// <summary>The first scene of the build settings.</summary>
         public const string Iniziale = "Iniziale";
 
+        /// <summary>The story selection menu scene that the start changes to.</summary>
+        public static readonly string SelezioneStoria = TipoMenu.StorySelection.ToString();
+
         /// <summary>Registers the scenes of the build settings and makes the first one active.</summary>
         public static void Prepara()
         {
-            SceneManager.RegistraScena(Iniziale, CostruisciPrimaScena);
+            SceneManager.RegistraScena(Iniziale, () => CostruisciPrimaScena());
+            SceneManager.RegistraScena(SelezioneStoria, CostruisciSelezioneStoria);
+            foreach (Livello livello in Risorse.PrendiTuttiLivelli()) SceneManager.RegistraScena(livello.name, CostruisciScenaLivello);
             SceneManager.ImpostaScenaIniziale(Iniziale);
         }
 
-        /// <summary>Builds the objects of the first scene.</summary>
-        public static void CostruisciPrimaScena()
+        /// <summary>
+        /// Builds the objects of the first scene: the camera, the canvas with the start menu, loader, spinner,
+        /// toast pool and rating modal, and the Controller with the managers and menus its fields reference.
+        /// Every object is built inactive and wired before it wakes, as a scene file is loaded.
+        /// </summary>
+        public static Controller CostruisciPrimaScena()
         {
             new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+
+            GameObject canvas = Nuovo("Canvas", null, typeof(RectTransform), typeof(Canvas));
+            GameObject menuIniziale = Nuovo("MenuIniziale", canvas.transform, typeof(RectTransform));
+
+            Loader loader = Nuovo("Loader", canvas.transform, typeof(RectTransform), typeof(Loader), typeof(Transizione)).GetComponent<Loader>();
+            loader.transizione = loader.GetComponent<Transizione>();
+            loader.scrittaFraseLoader = Testo("FraseLoader", loader.transform);
+            loader.frasiLoader = new[] { Resources.Load<StringaTradotta>("Traduzioni/Loader_1"), Resources.Load<StringaTradotta>("Traduzioni/Loader_2"), Resources.Load<StringaTradotta>("Traduzioni/Loader_3") };
+
+            Transizione spinner = Nuovo("Spinner", canvas.transform, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
+
+            PoolSystem poolToast = Nuovo("PoolToast", canvas.transform, typeof(RectTransform), typeof(PoolSystem)).GetComponent<PoolSystem>();
+            poolToast.prefab = PrefabToast();
+            poolToast.numeroOggetti = 3;
+            poolToast.disattivaOggettiPool = true;
+            poolToast.container = poolToast.transform;
+            poolToast.onStart = true;
+
+            Modale modaleValutazione = Nuovo("ModaleValutazione", canvas.transform, typeof(RectTransform), typeof(Modale)).GetComponent<Modale>();
+            modaleValutazione.scrittaTitolo = Testo("Titolo", modaleValutazione.transform);
+            modaleValutazione.scrittaSottotitolo = Testo("Sottotitolo", modaleValutazione.transform);
+            modaleValutazione.scrittaBottoneSi = Testo("Si", modaleValutazione.transform);
+            modaleValutazione.scrittaBottoneNo = Testo("No", modaleValutazione.transform);
+
+            GameObject oggettoController = Nuovo("Controller", null, typeof(Controller), typeof(ControllerMenu));
+            Controller controller = oggettoController.GetComponent<Controller>();
+            controller.controllerMenu = oggettoController.GetComponent<ControllerMenu>();
+            controller.intercettatore = Manager<IntercettatoreWorld>(oggettoController);
+            controller.adManager = Manager<AdManager>(oggettoController);
+            controller.iAPManager = Manager<IAPManager>(oggettoController);
+            controller.easyMobile = Manager<EasyMobileProManager>(oggettoController);
+            controller.achievementManager = Manager<AchievementManager>(oggettoController);
+            controller.dailyRewardManager = Manager<DailyRewardManager>(oggettoController);
+            controller.crossPromotion = Manager<CrossPromotion>(oggettoController);
+            controller.gestoreMateriali = Manager<GestoreMateriali>(oggettoController);
+            controller.achievementManager.controller = controller;
+            controller.crossPromotion.accensioniNecessarie = 5;
+            controller.crossPromotion.interfaccia = Nuovo("CrossPromotionUI", canvas.transform, typeof(RectTransform));
+            controller.crossPromotion.video = Nuovo("VideoCrossPromotion", controller.crossPromotion.interfaccia.transform, typeof(VideoStreaming), typeof(UnityEngine.Video.VideoPlayer)).GetComponent<VideoStreaming>();
+            controller.crossPromotion.video.videoPlayer = controller.crossPromotion.video.GetComponent<UnityEngine.Video.VideoPlayer>();
+            controller.crossPromotion.scrittaNomeGioco = Nuovo("NomeGioco", controller.crossPromotion.interfaccia.transform, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Scritta)).GetComponent<Scritta>();
+            GiocoMoreGames altroGioco = ScriptableObject.CreateInstance<GiocoMoreGames>();
+            altroGioco.titoloGioco = "Altro gioco";
+            controller.crossPromotion.listaGiochi = new[] { altroGioco };
+            controller.dailyRewardManager.controller = controller;
+
+            controller.impostazioniDebug = new ImpostazioniDebug
+            {
+                idPunteggioStory = "leaderboard_story",
+                idPunteggioArcade = "leaderboard_arcade",
+                idPunteggioManoMigliore = "leaderboard_mano_migliore",
+                idPunteggioManoPeggiore = "leaderboard_mano_peggiore",
+                idPunteggioCorsaGiorno1 = "leaderboard_corsa_1",
+                idPunteggioCorsaGiorno2 = "leaderboard_corsa_2",
+                idPunteggioCorsaGiorno3 = "leaderboard_corsa_3",
+                idPunteggioCorsaGiorno4 = "leaderboard_corsa_4",
+                idPunteggioCorsaGiorno5 = "leaderboard_corsa_5",
+                idPunteggioCorsaGiorno6 = "leaderboard_corsa_6",
+                idPunteggioCorsaGiorno7 = "leaderboard_corsa_7",
+                mostraAdAlloStartUpAltrimentiVaiSubito = true,
+                testBus = "Musiche"
+            };
+            controller.quantitaDiamondPacks = new[]
+            {
+                new QuantitaDiamondPack { tipo = TipoDiamondPack.Tiny, quantita = 100 },
+                new QuantitaDiamondPack { tipo = TipoDiamondPack.Medium, quantita = 550 },
+                new QuantitaDiamondPack { tipo = TipoDiamondPack.Large, quantita = 1200 },
+                new QuantitaDiamondPack { tipo = TipoDiamondPack.Huge, quantita = 2500 }
+            };
+            controller.accensioniMinimePerValutazione = 5;
+            controller.livelloStoriaMinimoPerValutazione = 3;
+            controller.modaleValutazione = modaleValutazione;
+            controller.sogliaInterstitialAd = 120;
+            controller.nomeSalvataggio = "SalvataggioClimbTheLadder";
+            controller.nomeSalvataggioCloud = "SalvataggioClimbTheLadderCloud";
+            controller.salvataggio = SalvataggioIniziale();
+            controller.menuIniziale = menuIniziale;
+            controller.poolToast = poolToast;
+            controller.opzioniToast = new Controller.OpzioniToast
+            {
+                posizioneAltoNascosto = Nuovo("PosizioneAltoNascosto", canvas.transform, typeof(RectTransform)).GetComponent<RectTransform>(),
+                posizioneBassoNascosto = Nuovo("PosizioneBassoNascosto", canvas.transform, typeof(RectTransform)).GetComponent<RectTransform>(),
+                posizioneAlto = Nuovo("PosizioneAlto", canvas.transform, typeof(RectTransform)).GetComponent<RectTransform>(),
+                posizioneBasso = Nuovo("PosizioneBasso", canvas.transform, typeof(RectTransform)).GetComponent<RectTransform>()
+            };
+            controller.toastDiProva = Resources.Load<DatiToast>("Toast/ToastEsci");
+            controller.loader = loader;
+            controller.spinner = spinner;
+
+            Sveglia(canvas);
+            modaleValutazione.gameObject.SetActive(false);
+            Sveglia(oggettoController);
+            return controller;
+        }
+
+        /// <summary>The story selection menu scene, loaded over the first one.</summary>
+        public static void CostruisciSelezioneStoria()
+        {
+            Sveglia(Nuovo("MenuStorySelection", null, typeof(RectTransform), typeof(Canvas)));
+        }
+
+        /// <summary>The scene of a story level, named after the level it plays.</summary>
+        public static void CostruisciScenaLivello()
+        {
+            Sveglia(Nuovo("ControllerLivello", null));
+        }
+
+        /// <summary>
+        /// The save the Controller holds in the scene before any is loaded: one entry per hand and skin,
+        /// the Normale hands owned, seven race days.
+        /// </summary>
+        static Controller.SalvataggioClimbTheLadder SalvataggioIniziale()
+        {
+            var salvataggio = new Controller.SalvataggioClimbTheLadder();
+            Serializza(salvataggio);
+            Skin[] skin = (Skin[])Enum.GetValues(typeof(Skin));
+            salvataggio.listaManiSbloccate = new ManoSbloccata[skin.Length * 2];
+            for (int i = 0; i < skin.Length; i++)
+                for (int j = 0; j < 2; j++)
+                    salvataggio.listaManiSbloccate[i * 2 + j] = new ManoSbloccata { skin = skin[i], tipo = (TipoMano)j, sbloccata = skin[i] == Skin.Normale };
+            salvataggio.recordRace = new int[7];
+            return salvataggio;
+        }
+
+        /// <summary>The toast prefab of the pool: text, icon text and icon.</summary>
+        static GameObject PrefabToast()
+        {
+            GameObject prefab = Motore.NuovoPrefab("Toast");
+            prefab.AddComponent<RectTransform>();
+            Toast toast = prefab.AddComponent<Toast>();
+            toast.myRectTransform = prefab.GetComponent<RectTransform>();
+            toast.scritta = Testo("Scritta", prefab.transform);
+            toast.scrittaIcona = Testo("ScrittaIcona", prefab.transform);
+            toast.icona = Nuovo("Icona", prefab.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+            foreach (Component c in prefab.GetComponentsInChildren<Component>(true)) Serializza(c);
+            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
+            return prefab;
+        }
+
+        static T Manager<T>(GameObject padre) where T : Component
+        {
+            return Nuovo(typeof(T).Name, padre.transform, typeof(T)).GetComponent<T>();
+        }
+
+        static TMP_Text Testo(string nome, Transform padre)
+        {
+            return Nuovo(nome, padre, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
+        }
+
+        /// <summary>A new object under padre, inactive until its scene is woken.</summary>
+        static GameObject Nuovo(string nome, Transform padre, params Type[] componenti)
+        {
+            var oggetto = new GameObject(nome);
+            oggetto.SetActive(false);
+            if (padre != null) oggetto.transform.SetParent(padre, false);
+            foreach (Type tipo in componenti) oggetto.AddComponent(tipo);
+            return oggetto;
+        }
+
+        /// <summary>
+        /// Wakes a built hierarchy as a loaded scene does: first the serialized values a scene file always
+        /// holds (no null [Serializable] class, array, list, string or UnityEvent), then every object active.
+        /// </summary>
+        static void Sveglia(GameObject radice)
+        {
+            foreach (Component c in radice.GetComponentsInChildren<Component>(true)) Serializza(c);
+            foreach (Transform t in radice.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
+        }
+
+        static void Serializza(object oggetto, int profondita = 0)
+        {
+            if (oggetto == null || profondita > 6) return;
+            for (Type tipo = oggetto.GetType(); tipo != null && tipo != typeof(MonoBehaviour) && tipo != typeof(object); tipo = tipo.BaseType)
+                foreach (FieldInfo campo in tipo.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (campo.IsNotSerialized || campo.IsInitOnly || !(campo.IsPublic || campo.IsDefined(typeof(SerializeField), true))) continue;
+                    Type t = campo.FieldType;
+                    object valore = campo.GetValue(oggetto);
+                    if (valore == null)
+                    {
+                        if (t == typeof(string)) valore = "";
+                        else if (t.IsArray) valore = Array.CreateInstance(t.GetElementType(), 0);
+                        else if (typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface) continue;
+                        else if ((t.IsSerializable || typeof(UnityEventBase).IsAssignableFrom(t) || typeof(IList).IsAssignableFrom(t)) && t.GetConstructor(Type.EmptyTypes) != null) valore = Activator.CreateInstance(t);
+                        else continue;
+                        campo.SetValue(oggetto, valore);
+                    }
+                    if (!t.IsValueType && !t.IsArray && t != typeof(string) && t.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(t) && !typeof(IList).IsAssignableFrom(t))
+                        Serializza(valore, profondita + 1);
+                }
         }
     }
 }

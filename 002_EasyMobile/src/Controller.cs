@@ -111,6 +111,7 @@ public class Controller : SingletonIstanziabile<Controller>
         // services are applied to it.
         this.listaLivelli = Risorse.PrendiTuttiLivelli();
         this.CaricaSalvataggioLocale();
+        this.salvataggio.accensioniTotaliUtente++;
         this.ApplicaImpostazioni();
 
         //Povero ma potente
@@ -144,6 +145,8 @@ public class Controller : SingletonIstanziabile<Controller>
         EsciLoader();
 
         this.impostazioniDebug.PrendiComponenti();
+
+        ChiediValutazione();
 
         //Resetto timer AD appena parte il gioco
         this.timerInterstitialAd = 0;
@@ -243,7 +246,7 @@ public class Controller : SingletonIstanziabile<Controller>
     }
 
     /// <summary>
-    /// Does not remove toasts directly. It asks every active one to leave, so each toast runs its
+    /// Does not remove toasts directly. It flags every active one to expire, so each toast runs its
     /// own exit.
     /// </summary>
     public void TogliToastAttivi()
@@ -254,7 +257,7 @@ public class Controller : SingletonIstanziabile<Controller>
         {
             Toast toastDaTogliere = this.poolToast.oggettiPool[i].GetComponent<Toast>();
 
-            if (toastDaTogliere.isAttivo) toastDaTogliere.Scompari();
+            if (toastDaTogliere.isAttivo) toastDaTogliere.faiScadereIlToast = true;
         }
     }
 

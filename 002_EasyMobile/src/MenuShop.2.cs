@@ -9,6 +9,13 @@ using UnityEngine.SceneManagement;
 
 public partial class MenuShop : MenuInterfaccia
 {
+    public Clessidra clessidra;
+
+    /// <summary>
+    /// True while at least one species is still to buy (its flag in LiMieLeggi is off).
+    /// </summary>
+    private bool almenoUnoSpento { get { return System.Array.IndexOf(GestioneSoldi.INSTANCE.LiMieLeggi, false) >= 0; } }
+
     /// <summary>
     /// Each species gets a fresh instance seeded with Random.Range(1, 100); the int overload
     /// excludes the upper bound, so the seed is 1 to 99.

@@ -47,13 +47,13 @@ public partial class Missile : MonoBehaviour
 
 		coroutineAccendiFumo = StartCoroutine(AccendiFumoCoroutine());
 
-		transform.position = traiettoria.partenzaCurva.position;
+		transform.position = traiettoria.puntoInizialeTransform.position;
 		
 		this.traiettoria = traiettoria;
 
 		Transform mio = transform;
 
-		durataMassimaViaggio = traiettoria.durataViaggio;
+		durataMassimaViaggio = durataViaggio;
 
 		// The value 9999 means that no detonation radius has been recorded yet.
 		distanzaMassimaBersaglio = 9999f; //raggio minimo prima della detonazione
@@ -65,13 +65,13 @@ public partial class Missile : MonoBehaviour
 		float velocitaGlobale = velocitaBase;
 
 		{
-			float deltaX = bersaglio.PrendiTransform.position.x - traiettoria.uscitaCurva.position.x;
-			float deltaY = bersaglio.PrendiTransform.position.y - traiettoria.uscitaCurva.position.y;
+			float deltaX = bersaglio.PrendiTransform.position.x - traiettoria.manigliaInizialeTransform.position.x;
+			float deltaY = bersaglio.PrendiTransform.position.y - traiettoria.manigliaInizialeTransform.position.y;
 
 			// Atan of deltaY/deltaX gives only -90 to 90 degrees, so targets on opposite sides
 			// give the same angle.
 			float angoloSeghetto = Mathf.Atan(deltaY/deltaX) * Mathf.Rad2Deg;
-			float angoloDifferenza = angoloSeghetto - traiettoria.uscitaCurva.rotation.eulerAngles.z;
+			float angoloDifferenza = angoloSeghetto - traiettoria.manigliaInizialeTransform.rotation.eulerAngles.z;
 
 			differenzialeDirezione = angoloDifferenza;
 		}
@@ -79,23 +79,24 @@ public partial class Missile : MonoBehaviour
 		RaycastHit raggio;
 		
 		// The raycast result is not checked; with no hit, raggio.point stays at its default value.
-		Physics.Raycast(traiettoria.uscitaCurva.position, traiettoria.uscitaCurva.up, out raggio, Mathf.Infinity);
+		Physics.Raycast(traiettoria.manigliaInizialeTransform.position, traiettoria.manigliaInizialeTransform.up, out raggio, Mathf.Infinity);
 
-		Vector3 direzioneOriginale = Vector3.Normalize(raggio.point - traiettoria.partenzaCurva.position);
+		Vector3 direzioneOriginale = Vector3.Normalize(raggio.point - traiettoria.puntoInizialeTransform.position);
 
-		Vector3 direzioneFinaleOriginale = Vector3.Normalize(traiettoria.arrivoCurva.position - traiettoria.uscitaCurva.position);
+		Vector3 direzioneFinaleOriginale = Vector3.Normalize(traiettoria.manigliaFinaleTransform.position - traiettoria.manigliaInizialeTransform.position);
 
 
 		// t advances by velocita times the frame time and is divided by durataViaggio when the
 		// speed curve is evaluated.
-		for(float t = traiettoria.tempoMinimo; t <= traiettoria.tempoMassimo; t += traiettoria.velocita * Time.deltaTime) {
-			velocitaGlobale = velocitaBase * curvaAnimazioneTraiettoria.Evaluate(t / traiettoria.durataViaggio);
+		for(float t = tempoMinimo; t <= tempoMassimo; t += velocita * Time.deltaTime) {
+			velocitaGlobale = velocitaBase * curvaAnimazioneTraiettoria.Evaluate(t / durataMassimaViaggio);
+			overShootato = t >= durataMassimaViaggio;
 
 			if(!overShootato) {
 				//se non ho overshootato non devo cercare un nuovo bersaglio
 
-				Vector3 posizioneTraiettoriaRispettoAPunto = mio.position - direzioneOriginale * Vector3.Distance(traiettoria.partenzaCurva.position, traiettoria.uscitaCurva.position);
-				Vector3 posizioneTraiettoriaCorretta = posizioneTraiettoriaRispettoAPunto + direzioneFinaleOriginale * Vector3.Distance(traiettoria.partenzaCurva.position, traiettoria.uscitaCurva.position);
+				Vector3 posizioneTraiettoriaRispettoAPunto = mio.position - direzioneOriginale * Vector3.Distance(traiettoria.puntoInizialeTransform.position, traiettoria.manigliaInizialeTransform.position);
+				Vector3 posizioneTraiettoriaCorretta = posizioneTraiettoriaRispettoAPunto + direzioneFinaleOriginale * Vector3.Distance(traiettoria.puntoInizialeTransform.position, traiettoria.manigliaInizialeTransform.position);
 				Vector3 posizioneTraiettoriaCorrettaNormalizzata = Vector3.Normalize(posizioneTraiettoriaCorretta - mio.position); //posizone dove io devo stare
 
 				Vector3 posizioneTraiettoriaCorrettaCorpoDestinazione = (bersaglio.PrendiTransform.position - posizioneTraiettoriaCorretta);
@@ -129,22 +130,22 @@ public partial class Missile : MonoBehaviour
 
 
 				
-				mio.position = Vector3.Lerp(mio.position, mio.position + (direzioneIstantanea2 * velocitaGlobale), traiettoria.velocita * Time.deltaTime);
+				mio.position = Vector3.Lerp(mio.position, mio.position + (direzioneIstantanea2 * velocitaGlobale), velocita * Time.deltaTime);
 				
 			} else {
 				
-				mio.position = mio.position + (mio.right * velocitaGlobale) * 1 * traiettoria.velocita * Time.deltaTime;
+				mio.position = mio.position + (mio.right * velocitaGlobale) * 1 * velocita * Time.deltaTime;
 
 			}
 			
 
-			Debug.DrawLine(mio.position, traiettoria.partenza.position, Color.blue, 1);
+			Debug.DrawLine(mio.position, traiettoria.puntoInizialeTransform.position, Color.blue, 1);
 			Debug.DrawLine(mio.position, bersaglio.PrendiTransform.position, Color.green, 1);
 
 
 			// Detonation checks run only once the missile is farther from the curve exit than the
 			// start-to-exit distance.
-			if(Vector3.Distance(traiettoria.uscitaCurva.position, mio.position) >= Vector3.Distance(traiettoria.partenzaCurva.position, traiettoria.uscitaCurva.position)) {
+			if(Vector3.Distance(traiettoria.manigliaInizialeTransform.position, mio.position) >= Vector3.Distance(traiettoria.puntoInizialeTransform.position, traiettoria.manigliaInizialeTransform.position)) {
 				if(overShootato) {
 					// The first distance within 1 unit of the target becomes the radius; when the
 					// missile moves back out to it, it explodes.
@@ -153,6 +154,8 @@ public partial class Missile : MonoBehaviour
 					}
 
 					if(Vector3.Distance(mio.position, bersaglio.PrendiTransform.position) >= distanzaMassimaBersaglio && distanzaMassimaBersaglio != 9999f) {
+						colpoEffettuato = true;
+						bersaglio.ColpitoDalMissile(this);
 						StartCoroutine(Esplodi());
 						yield break;
 					}

@@ -95,6 +95,32 @@ namespace UnityEngine
             return f.IsPublic || f.GetCustomAttributes(true).Any(a => a.GetType().Name == "SerializeField" || a.GetType().Name == "SerializeReference");
         }
 
+        /// <summary>
+        /// As Unity's serializer does for a new component or asset: a serialized field left null gets an empty
+        /// string, array or list, or a new instance of its [Serializable] class (nested up to Unity's depth).
+        /// </summary>
+        internal static void RiempiSerializzati(object o, int profondita = 0)
+        {
+            if (profondita > 7) return;
+            foreach (FieldInfo f in Campi(o.GetType()))
+            {
+                if (f.DeclaringType.Assembly.Equals(typeof(Object).Assembly) || f.GetValue(o) != null) continue;
+                object nuovo = Vuoto(f.FieldType);
+                if (nuovo == null) continue;
+                if (!(nuovo is string) && !(nuovo is Array) && !(nuovo is IList)) RiempiSerializzati(nuovo, profondita + 1);
+                f.SetValue(o, nuovo);
+            }
+        }
+
+        static object Vuoto(Type t)
+        {
+            if (t == typeof(string)) return "";
+            if (t.IsArray) return t.GetArrayRank() == 1 ? Array.CreateInstance(t.GetElementType(), 0) : null;
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
+            if (typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface || t.IsValueType || !t.IsSerializable || typeof(Delegate).IsAssignableFrom(t)) return null;
+            return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null ? null : Activator.CreateInstance(t, true);
+        }
+
         internal static void CopiaCampi(object da, object a, Dictionary<Object, Object> mappa)
         {
             foreach (FieldInfo f in Campi(da.GetType())) f.SetValue(a, Valore(f.GetValue(da), mappa, 0));

@@ -140,6 +140,7 @@ namespace UnityEngine
                 return nuova;
             }
             Component c = (Component)Activator.CreateInstance(tipo, true);
+            Copia.RiempiSerializzati(c);
             c.Collega(this);
             componenti.Add(c);
             if (activeInHierarchy) Motore.Sveglia(c);
@@ -193,6 +194,18 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
+            if (!Invia(methodName, value) && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool ricevuto = false;
+            for (Transform t = trasformazione; t != null; t = t.genitore) ricevuto |= t.gameObject.Invia(methodName, value);
+            if (!ricevuto && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        bool Invia(string methodName, object value)
+        {
             bool ricevuto = false;
             foreach (Component c in componenti.ToList())
             {
@@ -201,7 +214,7 @@ namespace UnityEngine
                 ricevuto = true;
                 Motore.Chiama(c, m, m.GetParameters().Length == 1 ? new[] { value } : null);
             }
-            if (!ricevuto && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            return ricevuto;
         }
 
         public static GameObject Find(string name)
@@ -247,6 +260,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>(bool includeInactive) { return gameObject.GetComponentInParent<T>(includeInactive); }
         public T[] GetComponentsInParent<T>(bool includeInactive = false) { return gameObject.GetComponentsInParent<T>(includeInactive); }
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -307,6 +321,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Copia.RiempiSerializzati(so);
             so.name = "";
             Motore.asset.Add(so);
             Motore.ChiamaMessaggio(so, "Awake");
