@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -113,7 +110,7 @@ namespace Avvio
             controller.sogliaInterstitialAd = 120;
             controller.nomeSalvataggio = "SalvataggioClimbTheLadder";
             controller.nomeSalvataggioCloud = "SalvataggioClimbTheLadderCloud";
-            controller.salvataggio = SalvataggioIniziale();
+            SalvataggioIniziale(controller.salvataggio);
             controller.menuIniziale = menuIniziale;
             controller.poolToast = poolToast;
             controller.opzioniToast = new Controller.OpzioniToast
@@ -149,17 +146,14 @@ namespace Avvio
         /// The save the Controller holds in the scene before any is loaded: one entry per hand and skin,
         /// the Normale hands owned, seven race days.
         /// </summary>
-        static Controller.SalvataggioClimbTheLadder SalvataggioIniziale()
+        static void SalvataggioIniziale(Controller.SalvataggioClimbTheLadder salvataggio)
         {
-            var salvataggio = new Controller.SalvataggioClimbTheLadder();
-            Serializza(salvataggio);
             Skin[] skin = (Skin[])Enum.GetValues(typeof(Skin));
             salvataggio.listaManiSbloccate = new ManoSbloccata[skin.Length * 2];
             for (int i = 0; i < skin.Length; i++)
                 for (int j = 0; j < 2; j++)
                     salvataggio.listaManiSbloccate[i * 2 + j] = new ManoSbloccata { skin = skin[i], tipo = (TipoMano)j, sbloccata = skin[i] == Skin.Normale };
             salvataggio.recordRace = new int[7];
-            return salvataggio;
         }
 
         /// <summary>The toast prefab of the pool: text, icon text and icon.</summary>
@@ -172,7 +166,6 @@ namespace Avvio
             toast.scritta = Testo("Scritta", prefab.transform);
             toast.scrittaIcona = Testo("ScrittaIcona", prefab.transform);
             toast.icona = Nuovo("Icona", prefab.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-            foreach (Component c in prefab.GetComponentsInChildren<Component>(true)) Serializza(c);
             foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
             return prefab;
         }
@@ -197,37 +190,10 @@ namespace Avvio
             return oggetto;
         }
 
-        /// <summary>
-        /// Wakes a built hierarchy as a loaded scene does: first the serialized values a scene file always
-        /// holds (no null [Serializable] class, array, list, string or UnityEvent), then every object active.
-        /// </summary>
+        /// <summary>Wakes a built hierarchy as a loaded scene does: every object active once it is wired.</summary>
         static void Sveglia(GameObject radice)
         {
-            foreach (Component c in radice.GetComponentsInChildren<Component>(true)) Serializza(c);
             foreach (Transform t in radice.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
-        }
-
-        static void Serializza(object oggetto, int profondita = 0)
-        {
-            if (oggetto == null || profondita > 6) return;
-            for (Type tipo = oggetto.GetType(); tipo != null && tipo != typeof(MonoBehaviour) && tipo != typeof(object); tipo = tipo.BaseType)
-                foreach (FieldInfo campo in tipo.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (campo.IsNotSerialized || campo.IsInitOnly || !(campo.IsPublic || campo.IsDefined(typeof(SerializeField), true))) continue;
-                    Type t = campo.FieldType;
-                    object valore = campo.GetValue(oggetto);
-                    if (valore == null)
-                    {
-                        if (t == typeof(string)) valore = "";
-                        else if (t.IsArray) valore = Array.CreateInstance(t.GetElementType(), 0);
-                        else if (typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface) continue;
-                        else if ((t.IsSerializable || typeof(UnityEventBase).IsAssignableFrom(t) || typeof(IList).IsAssignableFrom(t)) && t.GetConstructor(Type.EmptyTypes) != null) valore = Activator.CreateInstance(t);
-                        else continue;
-                        campo.SetValue(oggetto, valore);
-                    }
-                    if (!t.IsValueType && !t.IsArray && t != typeof(string) && t.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(t) && !typeof(IList).IsAssignableFrom(t))
-                        Serializza(valore, profondita + 1);
-                }
         }
     }
 }

@@ -20,39 +20,38 @@ public class BloccoDescrizioneMano : MonoBehaviour
     private Controller controller;
 
 
-    void PrendiDatiSkin()
+    void PrendiDatiSkin(Skin skin)
     {
-        this.listaDatiSkin=this.gameObject.scene.GetRootGameObjects()[0].GetComponent<Controller>().datiGioco.prendiDatiSkin();
+        this.listaDatiSkin=new DatiSkin[] { Risorse.PrendiDatiSkin(skin) };
     }
 
 
     /// <summary>
-    /// Re-reads the skin table and controller from the first root object of the scene on every
-    /// call.
+    /// Re-reads the skin's data and the controller's rarity colours and names on every call.
     /// </summary>
     public void Imposta(Skin skin, TipoMano tipoMano)
     {
-        this.PrendiDatiSkin();
+        this.PrendiDatiSkin(skin);
 
-        controller = this.gameObject.scene.GetRootGameObjects()[0].GetComponent<Controller>();
-        DatiSkin datiSkin = new DatiSkin();
-        // Matches by GameObject name; if no entry matches, a fresh DatiSkin is used, and if
-        // several match, the last one wins.
+        controller = Controller.Instance;
+        DatiSkin datiSkin = ScriptableObject.CreateInstance<DatiSkin>();
+        // Matches by skin; if no entry matches, a fresh DatiSkin is used, and if several match,
+        // the last one wins.
         for (int i = 0; i < this.listaDatiSkin.Length; i++)
         {
             DatiSkin daConfront = this.listaDatiSkin[i];
-            if (daConfront.nomeSkinInterno==skin.gameObject.name)
+            if (daConfront != null && daConfront.skin==skin)
             {
                 datiSkin = daConfront;
             }
         }
-        this.scrittaRarita.text = datiSkin.nomeVisibile.ToUpper();
-        this.scrittaRarita.color = datiSkin.coloreRarita;
-        this.fasciaColorata.color = datiSkin.coloreRarita;
-        this.scrittaNomeMano.text = skin.nomeVero.ToUpper();
-        this.scrittaDirezione.text = (tipoMano==TipoMano.left)? stringaLeft.ottieniStringaTradottaFormattata() : stringaRight.ottieniStringaTradottaFormattata() ;
+        this.scrittaRarita.text = controller.traduzioniRarita[(int)datiSkin.rarita].GetStringaTradotta().ToUpper();
+        this.scrittaRarita.color = controller.coloriRarita[(int)datiSkin.rarita];
+        this.fasciaColorata.color = controller.coloriRarita[(int)datiSkin.rarita];
+        this.scrittaNomeMano.text = datiSkin.nomeSkin.GetStringaTradotta().ToUpper();
+        this.scrittaDirezione.text = (tipoMano==TipoMano.Sinistra)? stringaLeft.GetStringaTradotta() : stringaRight.GetStringaTradotta() ;
         
-        int stelleDaAccendere = datiSkin.rarita;
+        int stelleDaAccendere = (int)datiSkin.rarita;
 
         // Every star is first switched off and its "lista" flag cleared, so stars lit by an
         // earlier skin never stay on; a rarity above the array length just lights them all.

@@ -123,14 +123,42 @@ public class Boss : MonoBehaviour
     [ReadOnly]
     public ControllerLivello controllerLivello;
 
+    public Transform spawnDestra;
+    public Transform spawnSinistra;
+    public Skin skin;
+
+    [Header("Tutorial")]
+    public Tutorial tutorial;
+    public DatiTutorial tutorialBreakEnergySphere;
+    public DatiTutorial tutorialDontTap;
+
+    [ReadOnly]
+    public bool isFermo;
+    [ReadOnly]
+    public bool tempoScadutoManoDestra;
+    [ReadOnly]
+    public bool tempoScadutoManoSinistra;
+
     private bool isAzioneInCorso = false;
+
+    /// <summary>
+    /// The boss enters when the level's match starts.
+    /// </summary>
+    private IEnumerator Start()
+    {
+        ControllerLivello controllerLivello = FindObjectOfType<ControllerLivello>();
+        yield return new WaitUntil(() => controllerLivello.partitaIniziata);
+        Inizializza(controllerLivello);
+        Entra();
+    }
 
     public void Inizializza(ControllerLivello controllerLivello)
     {
         this.controllerLivello = controllerLivello;
+        ImpostaDifficolta(difficolta);
 
-        manoDestra.Inizializza(this, Mano.Destra, controllerLivello.editorLivelli.assetLivello.sprites.spriteManoDestra);
-        manoSinistra.Inizializza(this, Mano.Sinistra, controllerLivello.editorLivelli.assetLivello.sprites.spriteManoSinistra);
+        manoDestra.Inizializza(this, controllerLivello.giocatore.manoDestra, Direzione.Right);
+        manoSinistra.Inizializza(this, controllerLivello.giocatore.manoSinistra, Direzione.Left);
     }
 
     /// <summary>
@@ -148,11 +176,17 @@ public class Boss : MonoBehaviour
         yield return new WaitForSeconds(delay);
         manoDestra.Entra();
         manoSinistra.Entra();
+        // Driven by the game, each hand starts choosing its actions.
+        if (CPU)
+        {
+            manoDestra.IniziaCPU();
+            manoSinistra.IniziaCPU();
+        }
     }
 
     public void ColpisciGiocatoreConProiettile(Direzione direzione)
     {
-        controllerLivello.ColpisciGiocatoreConProiettile(direzione);
+        controllerLivello.giocatore.Muori(TipoMorte.Esploso);
     }
     
     public void AggiornaDifficolta()
@@ -165,20 +199,23 @@ public class Boss : MonoBehaviour
         parametriDifficolta.CalcolaLimiti(difficolta);
     }
 
+    /// <summary>
+    /// The boss stands still while the tutorial shows, until the player closes it.
+    /// </summary>
     private IEnumerator TutorialBreakEnergySphere()
     {
-        controllerLivello.pausaBossDaTutorial = true;
-        Tutorial.Instance.ShowTutorial(TutorialType.BreakEnergySphere);
-        yield return new WaitUntil(() => !controllerLivello.pausaBossDaTutorial);
-        Tutorial.Instance.CloseTutorial(TutorialType.BreakEnergySphere);
+        isFermo = true;
+        tutorial.Appari(tutorialBreakEnergySphere);
+        yield return new WaitUntil(() => tutorial.canvasGroup.alpha == 0f);
+        isFermo = false;
     }
 
     private IEnumerator TutorialDontTap()
     {
-        controllerLivello.pausaBossDaTutorial = true;
-        Tutorial.Instance.ShowTutorial(TutorialType.DontTap);
-        yield return new WaitUntil(() => !controllerLivello.pausaBossDaTutorial);
-        Tutorial.Instance.CloseTutorial(TutorialType.DontTap);
+        isFermo = true;
+        tutorial.Appari(tutorialDontTap);
+        yield return new WaitUntil(() => tutorial.canvasGroup.alpha == 0f);
+        isFermo = false;
     }
 
     public void ManoColpita(ManoBoss mano)
@@ -187,17 +224,12 @@ public class Boss : MonoBehaviour
         if (isTutorial)
         {
             // In the tutorial a hit always makes a hand explode. The one chosen is the one whose
-            // dominant side differs from the hit hand, and the hit hand's side sets the explosion
+            // side differs from the hit hand, and the hit hand's side sets the explosion
             // direction.
-            if(mano.manoDominante != manoDestra.manoDominante)
-                manoDestra.Esplodi(mano.manoDominante == Mano.Destra ? Direzione.Destra : Direzione.Sinistra);
+            if(mano.direzione != manoDestra.direzione)
+                manoDestra.Esplodi(mano.direzione);
             else
-                manoSinistra.Esplodi(mano.manoDominante == Mano.Destra ? Direzione.Destra : Direzione.Sinistra);
-
-            // Once enough hits have been taken the shot is powered up. The count keeps rising, so
-            // this repeats on every later hit.
-            if (colpiRicevuti >= TutorialLivelloArcade.colpiPerCompletarlo)
-                controllerLivello.PotenziaColpo(3, -1f);
+                manoSinistra.Esplodi(mano.direzione);
             return;
         }
 
@@ -206,10 +238,15 @@ public class Boss : MonoBehaviour
         StartCoroutine(TutorialBreakEnergySphere());
     }
 
+    /// <summary>
+    /// With both hands dead the player wins; otherwise the don't-tap tutorial shows.
+    /// </summary>
     public void ManoMorta()
     {
-        controllerLivello.ColpisciGiocatoreConProiettile();
-        StartCoroutine(TutorialDontTap());
+        if (manoDestra.isMorto && manoSinistra.isMorto)
+            controllerLivello.Vittoria();
+        else
+            StartCoroutine(TutorialDontTap());
         // Resets the hit count so the tutorial threshold is counted again from zero.
         colpiRicevuti = 0;
     }

@@ -89,6 +89,10 @@ public class Controller : SingletonIstanziabile<Controller>
     public AchievementManager achievementManager;
     public DailyRewardManager dailyRewardManager;
     public CrossPromotion crossPromotion;
+    /// <summary>
+    /// Particles played on the story card that takes focus.
+    /// </summary>
+    public ParticleSystem particleGridCarosello;
 
     [VELTEREL.ReadOnly] public Livello[] listaLivelli;
     public byte[] salvataggioInBytes;
@@ -119,6 +123,8 @@ public class Controller : SingletonIstanziabile<Controller>
 
         CambiaModalita(Modalita.Intro);
 
+        Debug.Log("Avvio: intro, " + this.salvataggio.accensioniTotaliUtente + " accensioni");
+
         // Lets the intro sound and start menu stay visible for a second before the loader covers
         // them.
         yield return new WaitForSeconds(1);
@@ -127,6 +133,8 @@ public class Controller : SingletonIstanziabile<Controller>
         if (this.IsPlayMode()) this.menuIniziale.SetActive(false);
 
         EntraLoader();
+
+        Debug.Log("Avvio: menu iniziale tolto, entra il loader");
 
         // Gives the loader 1.5 s to finish entering before the scene swap starts behind it.
         yield return new WaitForSeconds(1.5f);
@@ -143,6 +151,8 @@ public class Controller : SingletonIstanziabile<Controller>
         }
 
         EsciLoader();
+
+        Debug.Log("Avvio: esce il loader");
 
         this.impostazioniDebug.PrendiComponenti();
 
@@ -387,6 +397,34 @@ public class Controller : SingletonIstanziabile<Controller>
         this.SubmitRecordArcadeOnline();
 
         return risultatoArcade;
+    }
+
+    /// <summary>
+    /// Race of the day giorno (1 = Monday): a time below the day's record, or a first time, becomes the new
+    /// record. recordAttuale is the record the save holds afterwards; the day's board is always reported.
+    /// </summary>
+    public RisultatiRace NuovoTempoRace(int tempo, int giorno)
+    {
+        SalvataggioClimbTheLadder salvataggio = this.salvataggio;
+
+        if (salvataggio.recordRace == null || salvataggio.recordRace.Length < 7) Array.Resize(ref salvataggio.recordRace, 7);
+
+        RisultatiRace risultatiRace = new RisultatiRace();
+        risultatiRace.tempoOttenuto = tempo;
+        risultatiRace.giorno = giorno;
+        risultatiRace.isRecord = salvataggio.recordRace[giorno - 1] <= 0 || tempo < salvataggio.recordRace[giorno - 1];
+
+        if (risultatiRace.isRecord)
+        {
+            salvataggio.recordRace[giorno - 1] = tempo;
+            this.Salva();
+        }
+
+        risultatiRace.recordAttuale = salvataggio.recordRace[giorno - 1];
+
+        this.SubmitRecordRaceOnline(giorno);
+
+        return risultatiRace;
     }
 
     /// <summary>

@@ -29,33 +29,21 @@ public class ControllerLanciaRazzi : MonoBehaviour
 
 	private IEnumerator InizializzaCoroutine(Giocatore giocatore)
 	{
-		// Only the LanciaRazziPrincipale hand on each side assigns a launcher; if several match,
-		// the last one wins, and if none does the launcher stays null and Spara fails.
+		// Each hand's launcher is the one on its wrist watch.
+		isInizializzando = true;
 		this.giocatore = giocatore;
 
 		// Crea pool
-		listaMissiliDestra = poolMissiliDestra.CreaPool<Missile>();
-		listaMissiliSinistra = poolMissiliSinistra.CreaPool<Missile>();
+		poolMissiliDestra.Inizializza();
+		poolMissiliSinistra.Inizializza();
+		listaMissiliDestra = System.Array.ConvertAll(poolMissiliDestra.oggettiPool, oggetto => GetMissileComponent(oggetto, Direzione.Right));
+		listaMissiliSinistra = System.Array.ConvertAll(poolMissiliSinistra.oggettiPool, oggetto => GetMissileComponent(oggetto, Direzione.Left));
 
 		// Assegna lanciarazzi
-		foreach (ManoDestra manoDestra in giocatore.manoDestra._mano)
-		{
-			switch (manoDestra.nomeMano)
-			{
-				case NomeLanceRazzi.LanciaRazziPrincipale:
-					lanciaRazziDestra = manoDestra.canna.GetComponent<LanciaRazzi>();
-					break;
-			}
-		}
-		foreach (ManoSinistra manoSinistra in giocatore.manoSinistra._mano)
-		{
-			switch (manoSinistra.nomeMano)
-			{
-				case NomeLanceRazzi.LanciaRazziPrincipale:
-					lanciaRazziSinistra = manoSinistra.canna.GetComponent<LanciaRazzi>();
-					break;
-			}
-		}
+		lanciaRazziDestra = giocatore.manoDestra.manoGrafica.orologio.lanciaRazzi;
+		lanciaRazziSinistra = giocatore.manoSinistra.manoGrafica.orologio.lanciaRazzi;
+		lanciaRazziDestra.Inizializza(poolMissiliDestra, giocatore.controllerLivello.ambientazioneDaUsare, listaMissiliDestra);
+		lanciaRazziSinistra.Inizializza(poolMissiliSinistra, giocatore.controllerLivello.ambientazioneDaUsare, listaMissiliSinistra);
 
 		// Attendi 1 frame
 		yield return null;
@@ -71,10 +59,10 @@ public class ControllerLanciaRazzi : MonoBehaviour
 
 		switch (direzione)
 		{
-			case Direzione.Destra:
+			case Direzione.Right:
 				missile = oggetto.GetComponent<Missile>();
 				break;
-			case Direzione.Sinistra:
+			case Direzione.Left:
 				missile = oggetto.GetComponent<Missile>();
 				break;
 			default:
@@ -92,36 +80,39 @@ public class ControllerLanciaRazzi : MonoBehaviour
 		// Effettua raycast per puntare il missile nella posizione colpita, altrimenti lo miri su un attorno al giocatore
 		RaycastHit hit; Vector3 direzione;
 
-		Ray ray = giocatore.cameraTracker.telecamera.ViewportPointToRay(Vector3.one * 0.5f);
+		Ray ray = giocatore.controllerCamera.telecamera.ViewportPointToRay(Vector3.one * 0.5f);
 		// Aims at whatever the screen centre ray hits; on a miss it aims from the player toward
-		// the camera.
-		direzione = (Physics.Raycast(ray, out hit)) ? (hit.point - giocatore.transform.position).normalized : (giocatore.cameraTracker.telecamera.transform.position - giocatore.transform.position).normalized;
+		// the camera and there is no target to launch at.
+		bool colpito = Physics.Raycast(ray, out hit);
+		direzione = colpito ? (hit.point - giocatore.transform.position).normalized : (giocatore.controllerCamera.telecamera.transform.position - giocatore.transform.position).normalized;
+		IBersaglioPerMissile bersaglio = colpito ? hit.collider.GetComponentInParent<IBersaglioPerMissile>() : null;
 
 		// Spara
 		switch (lato)
 		{
-			case Direzione.Sinistra:
+			case Direzione.Left:
 
 				// Assumes the pooled object carries a Missile; a missing component makes the next
 				// lines throw.
-				Missile missileSinistra = GetMissileComponent(poolMissiliSinistra.ReferenziaOggettoPool(), Direzione.Sinistra);
+				Missile missileSinistra = GetMissileComponent(poolMissiliSinistra.GetItemDisponibile(), Direzione.Left);
 
 				missileSinistra.colpoEffettuato = false;
-				missileSinistra.transform.position = lanciaRazziSinistra.boccaCanna.transform.position;
+				missileSinistra.transform.position = lanciaRazziSinistra.cannone.transform.position;
 				missileSinistra.transform.forward = direzione;
-				// Always false here, since it was cleared just above and nothing in this method
-				// sets it.
-				colpitoBersaglio = missileSinistra.colpoEffettuato;
+				missileSinistra.gameObject.SetActive(true);
+				// True when the launcher took the shot; the missile flies to the target by itself.
+				colpitoBersaglio = bersaglio != null && lanciaRazziSinistra.Lancia(bersaglio);
 
 				break;
-			case Direzione.Destra:
+			case Direzione.Right:
 
-				Missile missileDestra = GetMissileComponent(poolMissiliDestra.ReferenziaOggettoPool(), Direzione.Destra);
+				Missile missileDestra = GetMissileComponent(poolMissiliDestra.GetItemDisponibile(), Direzione.Right);
 
 				missileDestra.colpoEffettuato = false;
-				missileDestra.transform.position = lanciaRazziDestra.boccaCanna.transform.position;
+				missileDestra.transform.position = lanciaRazziDestra.cannone.transform.position;
 				missileDestra.transform.forward = direzione;
-				colpitoBersaglio = missileDestra.colpoEffettuato;
+				missileDestra.gameObject.SetActive(true);
+				colpitoBersaglio = bersaglio != null && lanciaRazziDestra.Lancia(bersaglio);
 
 				break;
 		}

@@ -23,6 +23,8 @@ public class ControllerLivello : MonoBehaviour
     public TimerCooldown timerCooldown;
     public Interfaccia interfaccia;
     public MenuPostStory menuPostStory;
+    public MenuPostArcade menuPostArcade;
+    public MenuPostRace menuPostRace;
     public OrologioDaPolso orologio;
 
     [Header("Batteria")]
@@ -47,6 +49,55 @@ public class ControllerLivello : MonoBehaviour
     [ReadOnly] public int idLivello;
     [ReadOnly] public int morti;
     [ReadOnly] public float tempoPartita;
+
+    [Header("Arcade e Race")]
+    [Tooltip("Nuovo record arcade: la schermata finale apre la polaroid")]
+    [ReadOnly] public bool punteggioArcade;
+    [ReadOnly] public bool arcadeRinasci;
+    [ReadOnly] public RisultatiArcade risultatiArcade;
+    [ReadOnly] public RisultatiRace risultatiRace;
+
+    /// <summary>
+    /// Fine di una partita arcade: i pioli saliti sono il punteggio, che il Controller confronta col record e
+    /// salva; poi si apre la schermata finale.
+    /// </summary>
+    public void FineArcade()
+    {
+        partitaIniziata = false;
+
+        int metriPercorsi = Mathf.Max(0, Mathf.RoundToInt((checkpointAttuale.transform.position.y - spawnPiolo.transform.position.y) / Costanti.distanzaPioliY));
+        risultatiArcade = Controller.Instance.NuovoPunteggioArcade(metriPercorsi);
+        punteggioArcade = risultatiArcade.risultato == RisultatoArcade.NewRecord;
+        Controller.Instance.AggiungiTempoDiGioco(tempoPartita, Modalita.Arcade);
+
+        interfaccia.bloccoGioco.SetActive(false);
+        interfaccia.bloccoPostGioco.SetActive(true);
+        menuPostArcade.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Fine della race del giorno: il tempo, in sessantesimi di secondo, va al Controller che tiene il record
+    /// del giorno; poi si apre la schermata finale.
+    /// </summary>
+    public void FineRace()
+    {
+        partitaIniziata = false;
+
+        risultatiRace = Controller.Instance.NuovoTempoRace(Mathf.RoundToInt(tempoPartita * 60), (int)System.DateTime.Now.DayOfWeek.ConvertiGiornoSettimana() + 1);
+        Controller.Instance.AggiungiTempoDiGioco(tempoPartita, Modalita.Race);
+
+        interfaccia.bloccoGioco.SetActive(false);
+        interfaccia.bloccoPostGioco.SetActive(true);
+        menuPostRace.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// True when the race just finished set the record of its day.
+    /// </summary>
+    public bool TempoFinitaRace()
+    {
+        return risultatiRace.isRecord;
+    }
 
     /// <summary>
     /// Posizione del piolo di indice dato: i pioli salgono di Costanti.distanzaPioliY a partire dall'altezza base.

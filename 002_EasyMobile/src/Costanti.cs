@@ -31,6 +31,13 @@ public static class Costanti
 	public const float volumeMassimoMusica = 0.3f;
 
 	/// <summary>
+	/// Characters the story cards append to their label for each star and for a perfect level.
+	/// </summary>
+	public const int simboloStellaChar = 0x2605;
+
+	public const int simboloDiamanteChar = 0x25C6;
+
+	/// <summary>
 	/// Tags and child name GestoreMateriali looks up to give each setting's materials to the scene objects.
 	/// </summary>
 	public const string TAG_PROTAGONISTA = "Protagonista";

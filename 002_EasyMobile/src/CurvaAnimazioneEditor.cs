@@ -40,17 +40,7 @@ public class CurvaAnimazioneEditor : MonoBehaviour
 
         Debug.Log("Valore a 0.5: " + curva.Evaluate(0.5f));
 
-        for (int i = 0; i < curva.keys.Length; i++)
-        {
-            Keyframe keyframe = curva.keys[i];
-            keyframesCurva[i].time = keyframe.time;
-            keyframesCurva[i].value = keyframe.value;
-            keyframesCurva[i].inTangent = keyframe.inTangent;
-            keyframesCurva[i].outTangent = keyframe.outTangent;
-            keyframesCurva[i].inWeight = keyframe.inWeight;
-            keyframesCurva[i].outWeight = keyframe.outWeight;
-            keyframesCurva[i].weightedMode = keyframe.weightedMode;
-        }
+        AggiornaListaKeyframe();
     }
 
     private void AggiornaListaKeyframe()
@@ -90,13 +80,14 @@ public class CurvaAnimazioneEditor : MonoBehaviour
         Keyframe[] keyframe;
         
         AnimationCurve nuovaCurva;
+        AnimationCurve curvaPreimpostata = CurvaAnimazione.TipoCurva(curvaAnimazione);
 
-        keyframe = curvaAnimazione.listaKeyframe;
+        keyframe = curvaPreimpostata.keys;
 
         nuovaCurva = new AnimationCurve(keyframe);
 
-        nuovaCurva.preWrapMode = (WrapMode)curvaAnimazione.tipoCurva;
-        nuovaCurva.postWrapMode = (WrapMode)curvaAnimazione.tipoCurva;
+        nuovaCurva.preWrapMode = curvaPreimpostata.preWrapMode;
+        nuovaCurva.postWrapMode = curvaPreimpostata.postWrapMode;
 
         curva = nuovaCurva;
     }

@@ -33,7 +33,7 @@ public class EditorLivelli : MonoBehaviour {
     public Transform containerOggettiPermanenti;
     public Transform[] containerOggettiTunnel;
     OggettoVolante[] oggettiVolanti;
-    [ButtonInspector]
+    [ButtonInspector(nameof(CaricaTuttiAssetAmbientazione))]
     [SerializeField]
     private bool inspector_bottone_24;
     [LineHorizontalStackable]
@@ -45,6 +45,8 @@ public class EditorLivelli : MonoBehaviour {
     private bool inspector_header44;
 
     public DatiMosseConsentite mosseConsentite;
+    [Tooltip("Quanto la telecamera può allontanarsi dai bordi del livello")]
+    public Vector2 dimensioneMinimaCamera, dimensioneMassimaCamera;
 
     [OnValueChanged("SetNumeroPioli")]
     [RangeStackable(0, 500)]
@@ -57,13 +59,13 @@ public class EditorLivelli : MonoBehaviour {
     [RangeStackable(10f, 50f)]
     public float zoomCursore;
     [Space(10)]
-    [ButtonInspector]
+    [ButtonInspector(nameof(Indietreggia))]
     [SerializeField]
     private bool inspector_bottone_10;
-    [ButtonInspector]
+    [ButtonInspector(nameof(Avanza))]
     [SerializeField]
     private bool inspector_bottone_14;
-    [ButtonInspector]
+    [ButtonInspector(nameof(CentraVisualeSulCursore))]
     [SerializeField]
     private bool inspector_bottone_16;
     [Space(10)]
@@ -72,14 +74,14 @@ public class EditorLivelli : MonoBehaviour {
     private bool inspector_header_13;
     [SerializeField]
     public DatiPiolo datiPioloDaCreare;
-    [ButtonInspector]
+    [ButtonInspector(nameof(CreaPioloManualmente))]
     [SerializeField]
     private bool inspector_bottone_15;
     [Space(10)]
-    [ButtonInspector]
+    [ButtonInspector(nameof(SelezionaPiolo))]
     [SerializeField]
     private bool inspector_bottone_11;
-    [ButtonInspector]
+    [ButtonInspector(nameof(CancellaPrecedente))]
     [SerializeField]
     private bool inspector_bottone_12;
     [Space(10)]
@@ -88,15 +90,15 @@ public class EditorLivelli : MonoBehaviour {
     [SerializeReference]
     Piolo pioloSelezionato;
     [EnableIf("IsPioloSelezionato", false)]
-    [ButtonInspector]
+    [ButtonInspector(nameof(CancellaPioloSelezionato))]
     [SerializeField]
     private bool inspector_bottone_123;
     [Space(10)]
-    [ButtonInspector]
+    [ButtonInspector(nameof(CalcolaPunteggioMassimo))]
     [SerializeField]
     private bool inspector_bottone_22;
     [Space(10)]
-    [ButtonInspector]
+    [ButtonInspector(nameof(BottoneCancellaLivello))]
     [SerializeField]
     private bool inspector_bottone_215;
     [LineHorizontalStackable]
@@ -107,14 +109,14 @@ public class EditorLivelli : MonoBehaviour {
     [SerializeField]
     private bool inspector_header43e4;
     public DescrizioneBlocco bloccoDaGenerare;
-    [ButtonInspector]
+    [ButtonInspector(nameof(ResettaNumeroPioliDaGenerare))]
     [SerializeField]
     private bool inspector_bottone_155;
-    [ButtonInspector]
+    [ButtonInspector(nameof(BottoneGeneraLivelloCasuale))]
     [SerializeField]
     private bool inspector_bottone_1215;
     [Space(10)]
-    [ButtonInspector]
+    [ButtonInspector(nameof(CreaLivello))]
     [SerializeField]
     private bool inspector_bottone_2125;
     [LineHorizontalStackable]
@@ -126,7 +128,7 @@ public class EditorLivelli : MonoBehaviour {
     private bool inspector_header432e4;
     [Header("Livello")]
     public string nomeLivello;
-    [ButtonInspector]
+    [ButtonInspector(nameof(BottoneSalvaLivello))]
     [SerializeField]
     private bool inspector_bottone_17;
     [LineHorizontalStackable]
@@ -136,7 +138,7 @@ public class EditorLivelli : MonoBehaviour {
     [Header("Nomi")]
     public Livello livelloDaCaricare;
 
-    [ButtonInspector]
+    [ButtonInspector(nameof(BottoneCaricaLivello))]
     [SerializeField]
     private bool inspector_bottone_111;
     [Space(10)]
@@ -187,15 +189,26 @@ public class EditorLivelli : MonoBehaviour {
     }
     private void AggiornaNumeroPioli() {
         cursore = 0;
-        mosseConsentite.AdattaNumeroPioli(numeroPioli + 1);
         ImpostaAsteLaterali();
         ImpostaTraguardo();
     }
 
+    /// <summary>
+    /// Le due aste ai lati della scala, dal primo piolo fino al traguardo.
+    /// </summary>
     private void ImpostaAsteLaterali() {
+        asteLaterali.DestroyChildren();
+        Vector3 basso = ControllerLivello.GetPosizionePiolo(0, controllerLivello.altezzaVeraBase);
+        Vector3 alto = ControllerLivello.GetPosizionePiolo(numeroPioli, controllerLivello.altezzaVeraBase);
+        for(int i = -1; i <= 1; i += 2) {
+            Transform asta = new GameObject(i < 0 ? "AstaSinistra" : "AstaDestra").transform;
+            asta.SetParent(asteLaterali);
+            asta.position = (basso + alto) / 2f + (Vector3.right * i * Costanti.distanzaPioliX / 2f);
+            asta.localScale = new Vector3(1f, alto.y - basso.y, 1f);
+        }
     }
     private void ImpostaTraguardo() {
-        traguardo.transform.position = Vector3.zero + (Vector3.left * numeroPioli);
+        traguardo.transform.position = ControllerLivello.GetPosizionePiolo(numeroPioli, controllerLivello.altezzaVeraBase);
     }
 
     public void ImpostaAmbientazione(float durataTransizione = 0f) {
@@ -215,100 +228,81 @@ public class EditorLivelli : MonoBehaviour {
     public void ImpostaOggettiVolanti() {
         containerOggettiVolanti.DestroyChildren();
         oggettiVolanti = new OggettoVolante[0];
-        if(ambientazione.prefabOggettiVolanti.Length <= 0)
+        if(ambientazione.oggettiVolanti == null || ambientazione.oggettiVolanti.Length <= 0)
             return;
-        oggettiVolanti = new OggettoVolante[ambientazione.numeroOggettiVolanti];
+        oggettiVolanti = new OggettoVolante[ambientazione.oggettiVolanti.Length];
         for(int i = 0; i < oggettiVolanti.Length; i++) {
-            oggettiVolanti[i] = ambientazione.PrendiOggettoVolante(containerOggettiVolanti, cursore);
+            oggettiVolanti[i] = Instantiate(ambientazione.oggettiVolanti[i], containerOggettiVolanti).GetComponent<OggettoVolante>();
         }
     }
     public void ImpostaOggettiTunnel() {
         for(int i = 0; i < containerOggettiTunnel.Length; i++) {
             containerOggettiTunnel[i].transform.DestroyChildren();
         }
-        if(ambientazione.prefabOggettiTunnel.Length <= 0)
+        if(ambientazione.oggettiTunnel == null)
             return;
         for(int i = 0; i < containerOggettiTunnel.Length; i++) {
-            for(int j = 0; j < ambientazione.numeroOggettiTunnel; j++) {
-                int indice = UnityEngine.Random.Range(0, ambientazione.prefabOggettiTunnel.Length);
-                Transform trasformata = Instantiate(ambientazione.prefabOggettiTunnel[indice]).transform;
-                trasformata.SetParent(containerOggettiTunnel[i]);
-                trasformata.localPosition = new Vector3(UnityEngine.Random.Range(-ambientazione.intervalloOggettiTunnel.x, +ambientazione.intervalloOggettiTunnel.x), +distanzaOggettiTunnel, i % 2 == 0 ? UnityEngine.Random.Range(5, 15) : UnityEngine.Random.Range(-15, -5));
-            }
+            Transform trasformata = Instantiate(ambientazione.oggettiTunnel).transform;
+            trasformata.SetParent(containerOggettiTunnel[i]);
+            trasformata.localPosition = new Vector3(0, +distanzaOggettiTunnel, i % 2 == 0 ? UnityEngine.Random.Range(5, 15) : UnityEngine.Random.Range(-15, -5));
         }
     }
     public void ImpostaOggettiBase() {
         containerOggettiAllaBase.DestroyChildren();
-        if(ambientazione.prefabOggettiAllaBase.Length <= 0)
+        if(ambientazione.oggettiAllaBase == null)
             return;
-        int indice = UnityEngine.Random.Range(0, ambientazione.prefabOggettiAllaBase.Length);
-        Transform trasformata = Instantiate(ambientazione.prefabOggettiAllaBase[indice]).transform;
+        Transform trasformata = Instantiate(ambientazione.oggettiAllaBase).transform;
         trasformata.SetParent(containerOggettiAllaBase);
         trasformata.localPosition = new Vector3(0, 0, containerOggettiAllaBase.position.z);
     }
     public void ImpostaOggettiAncoratiAlGiocatore() {
         containerOggettiAncoratiAlGiocatore.DestroyChildren();
-        if(ambientazione.prefabOggettiAncoratiAlGiocatore.Length <= 0)
+        if(ambientazione.oggettiAncoratiAlGiocatore == null)
             return;
-        for(int i = 0; i < ambientazione.prefabOggettiAncoratiAlGiocatore.Length; i++) {
-            Transform trasformata = Instantiate(ambientazione.prefabOggettiAncoratiAlGiocatore[i]).transform;
-            trasformata.SetParent(containerOggettiAncoratiAlGiocatore);
-            trasformata.localPosition = Vector3.zero;
-            trasformata.GetComponent<EditorOggettoAncoratoAlGiocatore>().ribassoCreato = -i;
-        }
+        Transform trasformata = Instantiate(ambientazione.oggettiAncoratiAlGiocatore).transform;
+        trasformata.SetParent(containerOggettiAncoratiAlGiocatore);
+        trasformata.localPosition = Vector3.zero;
     }
     public void ImpostaOggettiPermanenti() {
         containerOggettiPermanenti.DestroyChildren();
-        if(ambientazione.prefabOggettiPermanenti.Length <= 0)
+        if(ambientazione.oggettiPermanenti == null)
             return;
-        for(int i = 0; i < ambientazione.prefabOggettiPermanenti.Length; i++) {
-            Transform trasformata = Instantiate(ambientazione.prefabOggettiPermanenti[i]).transform;
-            trasformata.SetParent(containerOggettiPermanenti);
-            trasformata.localPosition = Vector3.zero;
-            trasformata.GetComponent<EditorOggettoAncoratoAlGiocatore>().ribassoCreato = -i;
-        }
+        Transform trasformata = Instantiate(ambientazione.oggettiPermanenti).transform;
+        trasformata.SetParent(containerOggettiPermanenti);
+        trasformata.localPosition = Vector3.zero;
     }
     public void ImpostaTintaUber(float durataTransizione = 0f) {
-        bool combaciaInizio = ambientazione.ContrstoUber == materialeUber.GetFloat("_TintContrast");
-        bool combaciaFine = ambientazione.contrastoUberFine == materialeUber.GetFloat("_TintContrastEnd");
-        if(combaciaInizio && combaciaFine)
+        bool combaciaInizio = ambientazione.tintaUberMaterial == materialeUber.GetColor("_Tint");
+        if(combaciaInizio)
             return;
         float durataCambio = durataTransizione;
         int MAX_CICLI = 10;
         float durataCiclo = durataCambio / MAX_CICLI;
-        float inizio = materialeUber.GetFloat("_TintContrast");
-        float fine = ambientazione.ContrstoUber;
-        float inizio2 = materialeUber.GetFloat("_TintContrastEnd");
-        float fine2 = ambientazione.contrastoUberFine;
+        Color inizio = materialeUber.GetColor("_Tint");
+        Color fine = ambientazione.tintaUberMaterial;
         for(int i = 0; i <= MAX_CICLI; i++) {
-            TaskManager.Wait(durataCiclo * i, () => {
-                if(!combaciaInizio) {
-                    materialeUber.SetFloat("_TintContrast", inizio);
+            LorrariaTween.DelayedCall(gameObject, () => {
+                    materialeUber.SetColor("_Tint", inizio);
                     inizio += (fine - inizio) / MAX_CICLI;
-                }
-                if(!combaciaFine) {
-                    materialeUber.SetFloat("_TintContrastEnd", inizio2);
-                    inizio2 += (fine2 - inizio2) / MAX_CICLI;
-                }
-            }
+            }, durataCiclo * i
             );
         }
-        TaskManager.Wait(durataCiclo * MAX_CICLI, () => { materialeUber.SetFloat("_TintContrast", fine); materialeUber.SetFloat("_TintContrastEnd", fine2); });
+        LorrariaTween.DelayedCall(gameObject, () => { materialeUber.SetColor("_Tint", fine); }, durataCiclo * MAX_CICLI);
     }
     public void ImpostaColoriCielo(float durataTransizione = 0f) {
-        bool combaciaInizio = materialeCielo.GetColor("_ColoreEstremita") == ambientazione.coloreEstremitaCielo;
-        bool combaciaFine = materialeCielo.GetColor("_ColoreCentro") == ambientazione.coloreCentroCielo;
+        bool combaciaInizio = materialeCielo.GetColor("_ColoreEstremita") == ambientazione.coloreCielo.coloreInAlto;
+        bool combaciaFine = materialeCielo.GetColor("_ColoreCentro") == ambientazione.coloreCielo.coloreInBasso;
         if(combaciaInizio && combaciaFine)
             return;
         float durataCambio = durataTransizione;
         int MAX_CICLI = 10;
         float durataCiclo = durataCambio / MAX_CICLI;
         Color coloreEstremitaInizio = materialeCielo.GetColor("_ColoreEstremita");
-        Color coloreEstremitaFine = ambientazione.coloreEstremitaCielo;
+        Color coloreEstremitaFine = ambientazione.coloreCielo.coloreInAlto;
         Color coloreCentroInizio = materialeCielo.GetColor("_ColoreCentro");
-        Color coloreCentroFine = ambientazione.coloreCentroCielo;
+        Color coloreCentroFine = ambientazione.coloreCielo.coloreInBasso;
         for(int i = 0; i <= MAX_CICLI; i++) {
-            TaskManager.Wait(durataCiclo * i, () => {
+            LorrariaTween.DelayedCall(gameObject, () => {
                 if(!combaciaInizio) {
                     materialeCielo.SetColor("_ColoreEstremita", coloreEstremitaInizio);
                     coloreEstremitaInizio += (coloreEstremitaFine - coloreEstremitaInizio) / MAX_CICLI;
@@ -317,10 +311,10 @@ public class EditorLivelli : MonoBehaviour {
                     materialeCielo.SetColor("_ColoreCentro", coloreCentroInizio);
                     coloreCentroInizio += (coloreCentroFine - coloreCentroInizio) / MAX_CICLI;
                 }
-            }
+            }, durataCiclo * i
             );
         }
-        TaskManager.Wait(durataCiclo * MAX_CICLI, () => { materialeCielo.SetColor("_ColoreEstremita", coloreEstremitaFine); materialeCielo.SetColor("_ColoreCentro", coloreCentroFine); });
+        LorrariaTween.DelayedCall(gameObject, () => { materialeCielo.SetColor("_ColoreEstremita", coloreEstremitaFine); materialeCielo.SetColor("_ColoreCentro", coloreCentroFine); }, durataCiclo * MAX_CICLI);
     }
     #endregion
     #region Piolo
@@ -363,13 +357,13 @@ public class EditorLivelli : MonoBehaviour {
             return;
         }
         Transform trasformata = pioloSelezionato.transform;
-        MuoviCursoreCancellandoTuttoSulCammino(trasformata.GetSiblingIndex() + 1);
+        MuoviCursoreCancellandoTuttoSulCammino(IndicePiolo(pioloSelezionato) + 1);
         if(trasformata != null)
             DestroyImmediate(trasformata.transform.gameObject);
         ContaPioli();
     }
     public void SelezionaPiolo() {
-        Piolo pioloDellaPosizione = PrendiPiolo(GetPosizioneCursore().x);
+        Piolo pioloDellaPosizione = PrendiPiolo(cursore);
         if(pioloDellaPosizione == null) {
             pioloSelezionato = null;
             return;
@@ -386,19 +380,17 @@ public class EditorLivelli : MonoBehaviour {
             ControllaPiolo();
             return;
         }
-        DatiPiolo datiSelezionato = new DatiPiolo(pioloSelezionato);
-        if(datiPioloDaCreare != null && datiSelezionato.tipoPiolo != datiPioloDaCreare.tipoPiolo) {
+        DatiPiolo datiSelezionato = pioloSelezionato.dati;
+        if(datiPioloDaCreare != null && datiSelezionato.tipo != datiPioloDaCreare.tipo) {
             EditorLivelliGenerazione.Piattaforme.CreaPiolo(this, cursore, datiPioloDaCreare);
             ContaPioli();
             ControllaPiolo();
             return;
         }
         DatiPiolo nuoviDatiPiolo = datiPioloDaCreare;
-        int posizione = pioloSelezionato.pioloVisivo.index + 1;
-        DescrizioneBlocco descrizione = pioloSelezionato.pioloVisivo.blocchiAssegnati[pioloSelezionato.pioloVisivo.index];
+        int posizione = IndicePiolo(pioloSelezionato) + 1;
         Transform trasformata = pioloSelezionato.transform;
         DestroyImmediate(trasformata.transform.gameObject);
-        nuoviDatiPiolo.bloccoLivello = new BloccoLivello(descrizione);
         EditorLivelliGenerazione.Piattaforme.CreaPiolo(this, cursore, nuoviDatiPiolo);
         PosizionaCursore(posizione);
 
@@ -406,18 +398,18 @@ public class EditorLivelli : MonoBehaviour {
         ControllaPiolo();
     }
     private void MuoviCursoreCancellandoTuttoSulCammino(int coordinataDaRaggiungere) {
-        int da = coordinataDaRaggiungere;
+        int da = coordinataDaRaggiungere - 1;
         int a = coordinataDaRaggiungere - 1;
         for(int i = da; i >= a; i--) {
             if(i < 0 || i >= containerPioli.childCount)
                 continue;
-            Transform piolo = containerPioli.GetChild(i);
+            Piolo piolo = PrendiPiolo(i);
             if(piolo != null)
                 DestroyImmediate(piolo.gameObject);
         }
         cursore = a;
     }
-    public void CancellaPrecedente() { MuoviCursoreCancellandoTuttoSulCammino(cursore + 1); }
+    public void CancellaPrecedente() { MuoviCursoreCancellandoTuttoSulCammino(cursore); }
 
     public Piolo PrendiPiolo(float coordinata) {
         for(int i = 0; i < numeroPioli; i++) {
@@ -429,27 +421,30 @@ public class EditorLivelli : MonoBehaviour {
                 continue;
             }
             Piolo p = t.GetComponent<Piolo>();
-            if(p.pioloVisivo == null) {
-                Debug.LogError("pioloScript null " + p.transform.GetSiblingIndex(), p.gameObject);
+            if(p.dati == null) {
+                Debug.LogError("dati null " + p.transform.GetSiblingIndex(), p.gameObject);
             }
-            if(p.pioloVisivo.blocchiAssegnati == null) {
-                Debug.LogError("blocchiAssegnati null " + p.transform.GetSiblingIndex(), p.gameObject);
-            }
-            if(p.pioloVisivo.blocchiAssegnati[p.pioloVisivo.index].posizioneBlocco.x == coordinata) {
+            if(IndicePiolo(p) == coordinata) {
                 return p;
             }
         }
         return null;
     }
+    /// <summary>
+    /// La posizione del piolo nella mappa del livello, dalla sua altezza sulla scala.
+    /// </summary>
+    public int IndicePiolo(Piolo piolo) {
+        return Mathf.RoundToInt((piolo.transform.position.y - controllerLivello.altezzaVeraBase) / Costanti.distanzaPioliY);
+    }
     #endregion
     #region Blocco
     public void CancellaBloccoLivello(BloccoLivello blocco) {
-        int da = blocco.posizioneFinale;
-        int fino = blocco.posizioneFinale - blocco.pioli + 1;
+        int da = blocco.indiceFinale;
+        int fino = blocco.indiceIniziale;
         int daPosizionare = fino - da;
         daPosizionare = Mathf.Abs(daPosizionare);
         for(int i = daPosizionare; i >= 0; i--) {
-            int posizione = blocco.posizioneFinale - i;
+            int posizione = blocco.indiceFinale - i;
             GameObject go = PrendiPiolo(posizione)?.gameObject;
             if(go != null)
                 DestroyImmediate(go);
@@ -458,7 +453,12 @@ public class EditorLivelli : MonoBehaviour {
     public BloccoLivello GeneraBloccoLivello(int posizioneIniziale) {
         return GeneraLivelloCasuale(posizioneIniziale);
     }
+    /// <summary>
+    /// Ricalcola i pioli del blocco da generare e li mette tra quelli da creare.
+    /// </summary>
     private void ResettaNumeroPioliDaGenerare() {
+        bloccoDaGenerare.CalcolaNumeroPioli();
+        EditorLivelliGenerazione.Piattaforme.pioliDaCreare = EditorLivelliGenerazione.Piattaforme.PrendiPioliDaCreare(bloccoDaGenerare);
     }
     #endregion
     #region Livello
@@ -468,7 +468,7 @@ public class EditorLivelli : MonoBehaviour {
             Debug.LogError("Nessun piolo da creare.");
             return null;
         }
-        DatiPiolo[] mappa = new DatiPiolo[500];
+        DatiPiolo[] mappa = new DatiPiolo[numeroPioli - posizioneIniziale];
         List<PosizioneMappa> listaMappaRimanente = new List<PosizioneMappa>();
         int pioliDaCreare = EditorLivelliGenerazione.Piattaforme.pioliDaCreare.Length;
         for(int i = 0; i < pioliDaCreare; i++) {
@@ -480,9 +480,9 @@ public class EditorLivelli : MonoBehaviour {
             listaMappaRimanente.Add(new PosizioneMappa() { datiPiolo = mappa[posizioneCasuale], posizione = posizioneCasuale });
         }
         // Svuota la vecchia mappa.
-        Evbemex.DestroyChildren(containerPioli);
-        Evbemex.DestroyChildren(asteLaterali);
-        Evbemex.DestroyChildren(traguardo);
+        containerPioli.DestroyChildren();
+        asteLaterali.DestroyChildren();
+        traguardo.DestroyChildren();
         // Crea i pioli nell'ordine della mappa.
         listaMappaRimanente.Sort((x, y) => x.posizione.CompareTo(y.posizione));
         foreach(PosizioneMappa posizioneMappa in listaMappaRimanente) {
@@ -490,27 +490,30 @@ public class EditorLivelli : MonoBehaviour {
         }
         ContaPioli();
         ControllaPiolo();
-        return null;
+        return new BloccoLivello() { indiceIniziale = posizioneIniziale, indiceFinale = posizioneIniziale + mappa.Length - 1 };
     }
     public void BottoneSalvaLivello() { SalvaLivello(); }
     public void SalvaLivello() {
 #if UNITY_EDITOR
         Livello nuovoLivello = SerializzaLivello();
-        EditorLivelliPercorsi.GetPercorsi();
-        nuovoLivello.SalvaLivello(percorsoSalvataggio + nuovoLivello.nomeLivello + ".json");
+        nuovoLivello.SalvaLivello(percorsoSalvataggio + nuovoLivello.name + ".json");
         AssetDatabase.Refresh();
 #endif
     }
     public void BottoneCaricaLivello() { CaricaLivello(); }
     public void CaricaLivello() {
-        ElementoLivelliScriptable nuovoLivello = livelloDaCaricare.CaricaLivello(percorsoSalvataggio + livelloDaCaricare.nomeLivello + ".json");
-        nuovoLivello.AzioneDopoCaricamento();
+        Livello nuovoLivello = livelloDaCaricare.CaricaLivello(percorsoSalvataggio + livelloDaCaricare.name + ".json");
+        EditorLivelliGenerazione.Piattaforme.CreaMappa(this, nuovoLivello);
 #if UNITY_EDITOR
         AssetDatabase.Refresh();
 #endif
     }
     public Livello SerializzaLivello() {
-        Livello nuovoLivello = new Livello(this);
+        Livello nuovoLivello = ScriptableObject.CreateInstance<Livello>();
+        nuovoLivello.name = nomeLivello;
+        nuovoLivello.ambientazione = ambientazione.ambientazione;
+        nuovoLivello.mosseConsentite = mosseConsentite;
+        nuovoLivello.mappa = EditorLivelliGenerazione.Piattaforme.PrendiMappa(this);
         return nuovoLivello;
     }
     private void CambiaAmbientazioneEditor() { CambiaAmbientazione(); }
@@ -519,26 +522,20 @@ public class EditorLivelli : MonoBehaviour {
             Debug.Log("Non hai impostato nessuna ambientazione");
             return;
         }
-        Ambientazione ambientazioneEnum = EditorLivelliPercorsi.GetAmbientazione(ambientazione.name);
-        if(ambientazioneEnum == Ambientazione.Nessuna) {
-            Debug.LogError("Non esiste l'ambientazione " + ambientazione.name);
-        }
+        Ambientazione ambientazioneEnum = ambientazione.ambientazione;
         CambiaAmbientazione(ambientazioneEnum, durataTransizione);
-        ImpostaAmbientazione(durataTransizione);
     }
     public void CambiaAmbientazione(Ambientazione ambientazione, float durataTransizione = 0f) {
         this.ambientazione = PrendiAssetAmbientazione(ambientazione);
         ImpostaAmbientazione(durataTransizione);
     }
     public void CambiaDescrizioneBloccoDaGenerare(DescrizioneBlocco descrizioneBlocco) {
-        Debug.Log("Cambiata ambientazione: " + descrizioneBlocco.ambientazione);
         bloccoDaGenerare = descrizioneBlocco;
-        ambientazione = PrendiAssetAmbientazione(descrizioneBlocco.ambientazione);
-        ImpostaAmbientazione();
+        ResettaNumeroPioliDaGenerare();
     }
     public AssetAmbientazione PrendiAssetAmbientazione(Ambientazione ambientazione) {
         for(int i = 0; i < listaAssetAmbientazioni.Length; i++) {
-            if(listaAssetAmbientazioni[i].nome == ambientazione)
+            if(listaAssetAmbientazioni[i].ambientazione == ambientazione)
                 return listaAssetAmbientazioni[i];
         }
         return default;
@@ -546,9 +543,8 @@ public class EditorLivelli : MonoBehaviour {
 
     public void BottoneCancellaLivello() { CancellaLivello(); }
     public void CancellaLivello() {
-        Livello vecchioLivello = new Livello();
-        EditorLivelliPercorsi.GetPercorsi();
-        vecchioLivello.CancellaLivello(percorsoSalvataggio + livelloDaCaricare.nomeLivello + ".json");
+        Livello vecchioLivello = ScriptableObject.CreateInstance<Livello>();
+        vecchioLivello.CancellaLivello(percorsoSalvataggio + livelloDaCaricare.name + ".json");
 #if UNITY_EDITOR
         AssetDatabase.Refresh();
 #endif
@@ -557,8 +553,7 @@ public class EditorLivelli : MonoBehaviour {
         bool modalitaRaceStretta = false;
         float totalePunteggio = EditorLivelliGenerazione.Piattaforme.GetPunteggioMassimoPioli(controllerLivello, this, 0);
         Livello vecchioLivello = SerializzaLivello();
-        EditorLivelliPercorsi.GetPercorsi();
-        vecchioLivello.CambiaPunteggioMassimo(percorsoSalvataggio + livelloDaCaricare.nomeLivello + ".json", modalitaRaceStretta, totalePunteggio);
+        vecchioLivello.CambiaPunteggioMassimo(percorsoSalvataggio + livelloDaCaricare.name + ".json", modalitaRaceStretta, totalePunteggio);
 #if UNITY_EDITOR
         AssetDatabase.Refresh();
 #endif
@@ -571,10 +566,10 @@ public class EditorLivelli : MonoBehaviour {
 
     public void ContaPioli() {
         Piolo[] pioliLivello = FindObjectsByType<Piolo>(FindObjectsInactive.Exclude, FindObjectsSortMode.None);
-        int pioliTeletrasporto = FindObjectsByType<PioloTeletrasporto>(FindObjectsInactive.Exclude, FindObjectsSortMode.None).Length;
-        int pioliSalterino = FindObjectsByType<PioloSalterino>(FindObjectsInactive.Exclude, FindObjectsSortMode.None).Length;
-        int pioliPropulsore = FindObjectsByType<PioloPropulsore>(FindObjectsInactive.Exclude, FindObjectsSortMode.None).Length;
-        int pioliGravita = FindObjectsByType<PioloMollaGravita>(FindObjectsInactive.Exclude, FindObjectsSortMode.None).Length;
+        int pioliTeletrasporto = System.Array.FindAll(pioliLivello, p => p.IsTeletrasporto()).Length;
+        int pioliSalterino = System.Array.FindAll(pioliLivello, p => p.IsSalterino()).Length;
+        int pioliPropulsore = System.Array.FindAll(pioliLivello, p => p.IsRazzo()).Length;
+        int pioliGravita = System.Array.FindAll(pioliLivello, p => p.dati.tipo == TipoPiolo.JselfFlessibile).Length;
         int pioliTrastullo = pioliLivello.Length - pioliTeletrasporto - pioliSalterino - pioliPropulsore - pioliGravita;
         Debug.Log("[" + pioliTrastullo + "] Piolo Trastullo\n"
             + "[" + pioliTeletrasporto + "] Piolo Teletrasporto\n"
@@ -585,19 +580,11 @@ public class EditorLivelli : MonoBehaviour {
     public void ControllaPiolo() {
         bool controllato = true;
         Piolo[] pioli = FindObjectsByType<Piolo>(FindObjectsInactive.Exclude, FindObjectsSortMode.None);
-        foreach(var piolo in pioli) {
-            if(piolo.pioloVisivo.blocchiAssegnati == null || piolo.pioloVisivo.blocchiAssegnati.Length <= 0 || piolo.pioloVisivo.blocchiAssegnati[piolo.pioloVisivo.index] == null) {
-                continue;
-            }
-            if(piolo.prossimoPiolo != null) {
-                controllato &= piolo.pioloVisivo.blocchiAssegnati[piolo.pioloVisivo.index].posizioneBlocco.x <= piolo.prossimoPiolo.pioloVisivo.blocchiAssegnati[piolo.prossimoPiolo.pioloVisivo.index].posizioneBlocco.x;
-            }
-        }
         if(pioli.Length > 0) {
-            float altezzaBase = controllerLivello.altezzaBase;
+            float altezzaBase = controllerLivello.altezzaVeraBase;
             foreach(var piolo in pioli) {
-                float altezzaPiano = ControllerLivello.GetAltezzaPiano(piolo.transform.position.x);
-                bool apposto = Evbemex.Compare(altezzaBase, piolo.transform.position.y - altezzaPiano, 0.01f);
+                float altezzaPiano = ControllerLivello.GetAltezzaPiano(piolo.transform.position.x) + IndicePiolo(piolo) * Costanti.distanzaPioliY;
+                bool apposto = altezzaBase.IsUgualeApprossivamente(piolo.transform.position.y - altezzaPiano, 0.01f);
                 if(!apposto) {
                     Debug.LogError(piolo.name + " non al posto giusto " + altezzaBase + " != " + (piolo.transform.position.y - altezzaPiano), piolo.gameObject);
                 }
@@ -632,23 +619,23 @@ public class EditorLivelli : MonoBehaviour {
         if(cameraDaSpostare == null) {
             cameraDaSpostare = Camera.main;
         }
-        float dimensioneAlt = cameraDaSpostare.orthographicSize - mosseConsentite.dimensioneMinimaCamera.y;
+        float dimensioneAlt = cameraDaSpostare.orthographicSize - dimensioneMinimaCamera.y;
         if(cameraDaSpostare.transform.position.y >= (0 - dimensioneAlt)) {
             Vector3 newPos = new Vector3(cameraDaSpostare.transform.position.x, (0 - dimensioneAlt), cameraDaSpostare.transform.position.z);
             cameraDaSpostare.transform.position = newPos;
         }
-        if(cameraDaSpostare.transform.position.y <= (0 - (cameraDaSpostare.orthographicSize - mosseConsentite.dimensioneMassimaCamera.y))) {
-            Vector3 newPos = new Vector3(cameraDaSpostare.transform.position.x, (0 - (cameraDaSpostare.orthographicSize - mosseConsentite.dimensioneMassimaCamera.y)), cameraDaSpostare.transform.position.z);
+        if(cameraDaSpostare.transform.position.y <= (0 - (cameraDaSpostare.orthographicSize - dimensioneMassimaCamera.y))) {
+            Vector3 newPos = new Vector3(cameraDaSpostare.transform.position.x, (0 - (cameraDaSpostare.orthographicSize - dimensioneMassimaCamera.y)), cameraDaSpostare.transform.position.z);
             cameraDaSpostare.transform.position = newPos;
         }
         float dimensioneAsse = (cameraDaSpostare.orthographicSize * 2f) * cameraDaSpostare.aspect;
-        float dimensioneAx = dimensioneAsse - mosseConsentite.dimensioneMinimaCamera.x;
+        float dimensioneAx = dimensioneAsse - dimensioneMinimaCamera.x;
         if(cameraDaSpostare.transform.position.x <= -dimensioneAx) {
             Vector3 newPos = new Vector3(-dimensioneAx, cameraDaSpostare.transform.position.y, cameraDaSpostare.transform.position.z);
             cameraDaSpostare.transform.position = newPos;
         }
-        if(cameraDaSpostare.transform.position.x >= (dimensioneAsse * 3) + (cameraDaSpostare.orthographicSize - mosseConsentite.dimensioneMassimaCamera.x)) {
-            Vector3 newPos = new Vector3((dimensioneAsse * 3) + (cameraDaSpostare.orthographicSize - mosseConsentite.dimensioneMassimaCamera.x), cameraDaSpostare.transform.position.y, cameraDaSpostare.transform.position.z);
+        if(cameraDaSpostare.transform.position.x >= (dimensioneAsse * 3) + (cameraDaSpostare.orthographicSize - dimensioneMassimaCamera.x)) {
+            Vector3 newPos = new Vector3((dimensioneAsse * 3) + (cameraDaSpostare.orthographicSize - dimensioneMassimaCamera.x), cameraDaSpostare.transform.position.y, cameraDaSpostare.transform.position.z);
             cameraDaSpostare.transform.position = newPos;
         }
     }

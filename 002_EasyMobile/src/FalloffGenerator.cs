@@ -34,7 +34,7 @@ public class FalloffGenerator : MonoBehaviour
     public Texture2D texture;
 
     [Space]
-    [ButtonInspector(nameof(Salva), "Salva")]
+    [ButtonInspector(nameof(Genera), "Genera")]
     [SerializeField]
     private bool inspector_bottone_11;
     [Space]

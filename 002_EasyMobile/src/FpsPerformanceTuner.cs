@@ -112,20 +112,28 @@ public partial class FpsPerformanceTuner : MonoBehaviour
         {
             int fps = (int)(1 / Time.deltaTime);
 
+            // La fascia è la soglia più alta raggiunta; gli eventi partono solo per le soglie attraversate dall'ultimo controllo.
+            fasciaAttuale = 0;
             foreach (EventoFPS evento in listaEventi)
             {
-                if (fps < evento.sogliaFPS && !evento.erroreDuplicato)
-                {
+                if (fps >= evento.sogliaFPS && !evento.erroreDuplicato)
                     fasciaAttuale = evento.sogliaFPS;
-                    evento.ChiamaEventoSotto();
-                    break;
-                }
-                else if (fps >= evento.sogliaFPS && !evento.erroreDuplicato)
+            }
+
+            if (fasciaAttuale != fasciaPrecedente)
+            {
+                foreach (EventoFPS evento in listaEventi)
                 {
-                    fasciaAttuale = evento.sogliaFPS;
-                    evento.ChiamaEventoSopra();
-                    break;
+                    if (fps < evento.sogliaFPS && !evento.erroreDuplicato && (fasciaPrecedente < 0 || evento.sogliaFPS <= fasciaPrecedente))
+                    {
+                        evento.ChiamaEventoSotto();
+                    }
+                    else if (fps >= evento.sogliaFPS && !evento.erroreDuplicato && evento.sogliaFPS > fasciaPrecedente)
+                    {
+                        evento.ChiamaEventoSopra();
+                    }
                 }
+                fasciaPrecedente = fasciaAttuale;
             }
 
             yield return new WaitForSecondsRealtime(frequenzaInvocazioneEventi);
@@ -187,6 +195,7 @@ public partial class FpsPerformanceTuner : MonoBehaviour
 
         Disattiva();
         isAttivo = true;
+        fasciaPrecedente = -1;
         coroutineControllo = StartCoroutine(Controllo());
     }
 

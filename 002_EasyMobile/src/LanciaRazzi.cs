@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using DG.Tweening;
 
 public class LanciaRazzi : MonoBehaviour
 {
@@ -78,14 +79,24 @@ public class LanciaRazzi : MonoBehaviour
         poolRazzi = pool;
         // The underwater setting swaps only the final handle; start point and first handle are
         // shared by both settings.
-        curvaTraiettoria = new CurvaBezier(puntoInizialeTraiettoria, manigliaInizialeTraiettoria, ambientazione == Ambientazione.Sottacqua ? manigliaFinaleTraiettoriaSottacqua : manigliaFinaleTraiettoria);
+        puntoFinaleTraiettoria = ambientazione == Ambientazione.Sottacqua ? manigliaFinaleTraiettoriaSottacqua : manigliaFinaleTraiettoria;
+        curvaTraiettoria = new CurvaBezier();
+        curvaTraiettoria.AssegnaTransform(puntoInizialeTraiettoria, manigliaInizialeTraiettoria, puntoFinaleTraiettoria, puntoFinaleTraiettoria);
         this.listaMissili = listaMissili;
     }
 
     void Update()
     {
         // Recomputed every frame because the curve is built from transforms that may move.
-        curvaTraiettoria.CalcolaPuntoMedioFinale();
+        curvaTraiettoria?.Aggiorna();
+
+        // Raffreddamento: più veloce da surriscaldato; tornato a zero il cannone riprende il colore normale.
+        riscaldamento = Mathf.Max(0f, riscaldamento - (isSurriscaldato ? velocitaRaffreddamentoSurriscaldato : velocitaRaffreddamento) * Time.deltaTime);
+        if (isSurriscaldato && riscaldamento <= 0f)
+        {
+            isSurriscaldato = false;
+            materialeCannone.color = coloreNormale;
+        }
 
         squashStretchCannone.GoTowards(isSurriscaldato ? 1.1f : 1f, 0.1f);
     }
@@ -102,9 +113,10 @@ public class LanciaRazzi : MonoBehaviour
         // missile flies next.
         for (int i = 0; i < listaMissili.Length; i++)
         {
-            if (!listaMissili[i].isLanciato)
+            if (!listaMissili[i].attivo)
             {
-                listaMissili[i].ImpostaBersaglio(bersaglio);
+                StartCoroutine(LanciaCoroutine(bersaglio));
+                listaMissili[i].Lancia(curvaTraiettoria, bersaglio);
                 return true;
             }
         }
@@ -125,11 +137,23 @@ public class LanciaRazzi : MonoBehaviour
             ahi(1f);
 
         yield return new WaitForSeconds(tempoCaricamento);
+
+        isLanciando = false;
+    }
+
+    /// <summary>
+    /// Surriscaldamento: il calore è portato a intensita volte la soglia e il cannone si fa rosso; Update lo raffredda.
+    /// </summary>
+    void ahi(float intensita)
+    {
+        isSurriscaldato = true;
+        riscaldamento = sogliaRiscaldamento * intensita;
+        materialeCannone.color = coloreSurriscaldato;
     }
 
     public Missile PrendiRazzoDaPool(GameObject oggetto)
     {
-        return null;
+        return oggetto.GetComponent<Missile>();
     }
     #endregion
 
@@ -152,11 +176,13 @@ public class LanciaRazzi : MonoBehaviour
 
         // The cap particles and sound run for the whole transition, then switch to the vanish
         // effect.
-        yield return StartCoroutine(tappo.Transizione1Coroutine());
+        bool transizioneFinita = false;
+        tappo.Appari(() => transizioneFinita = true);
+        yield return new WaitUntil(() => transizioneFinita);
 
         particelleTappo.Stop();
         particelleTappoScomparso.Play();
-        AudioSystem.PlaySfx(suonoStappo);
+        AudioManager.Instance.Play(suonoStappo);
 
         yield return new WaitForSeconds(0.3f);
 
@@ -179,7 +205,9 @@ public class LanciaRazzi : MonoBehaviour
             yield return null;
 
         tappo.gameObject.SetActive(true);
-        yield return tappo.StartCoroutine(tappo.Transizione3Coroutine());
+        bool transizioneFinita = false;
+        tappo.Scompari(() => transizioneFinita = true);
+        yield return new WaitUntil(() => transizioneFinita);
         // Firing is allowed again only after the uncap transition has finished.
         isTappato = false;
         isTappando = false;
@@ -205,7 +233,7 @@ public class LanciaRazzi : MonoBehaviour
         // Heat resets after the short red flash, not at the start.
         riscaldamento = 0;
 
-        AudioSystem.PlaySfx(suonoScarico);
+        AudioManager.Instance.Play(suonoScarico);
         particelleFumoRicarica.Play();
         // The rest position is saved so the cannon returns there after the recoil move of 10 units
         // up.
@@ -246,15 +274,15 @@ public class LanciaRazzi : MonoBehaviour
         }
 
         // The preview is rebuilt on every draw so handle edits show at once.
-        curvaTraiettoria = new CurvaBezier(puntoInizialeTraiettoria, manigliaInizialeTraiettoria, manigliaFinaleTraiettoria);
-        curvaTraiettoria.CalcolaPuntoMedioFinale();
+        curvaTraiettoria = new CurvaBezier();
+        curvaTraiettoria.AssegnaTransform(puntoInizialeTraiettoria, manigliaInizialeTraiettoria, manigliaFinaleTraiettoria, manigliaFinaleTraiettoria);
+        curvaTraiettoria.Aggiorna();
 
-        Gizmos.color = Color.yellow;
-        curvaTraiettoria.DisegnaCurvaInEditor();
+        curvaTraiettoria.Disegna(30, Color.yellow);
         Gizmos.color = Color.blue;
-        curvaTraiettoria.DisegnaAncoreInEditor();
+        Gizmos.DrawWireSphere(manigliaInizialeTraiettoria.position, 0.1f);
         Gizmos.color = new Color(1f, 0.5f, 0.1f, 1f);
-        curvaTraiettoria.DisegnaPuntoFinaleInEditor();
+        Gizmos.DrawWireSphere(manigliaFinaleTraiettoria.position, 0.1f);
     }
     #endregion
 }

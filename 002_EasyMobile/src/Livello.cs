@@ -44,4 +44,38 @@ public class Livello : ScriptableObject
     {
         return variabili.tempoLivello;
     }
+
+    /// <summary>
+    /// Writes the level as the JSON of its fields, the form Resources loads it from.
+    /// </summary>
+    public void SalvaLivello(string percorso)
+    {
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(percorso)));
+        System.IO.File.WriteAllText(percorso, JsonUtility.ToJson(this, true));
+    }
+
+    /// <summary>
+    /// Reads the level file into this level and returns it.
+    /// </summary>
+    public Livello CaricaLivello(string percorso)
+    {
+        JsonUtility.FromJsonOverwrite(System.IO.File.ReadAllText(percorso), this);
+        return this;
+    }
+
+    public void CancellaLivello(string percorso)
+    {
+        System.IO.File.Delete(percorso);
+    }
+
+    /// <summary>
+    /// Writes the new maximum score into the level file, leaving the rest of the file as it is. The editor
+    /// passes modalitaRaceStretta false, and nothing here reads it.
+    /// </summary>
+    public void CambiaPunteggioMassimo(string percorso, bool modalitaRaceStretta, float punteggioMassimo)
+    {
+        CaricaLivello(percorso);
+        variabili.punteggioMassimo = Mathf.RoundToInt(punteggioMassimo);
+        SalvaLivello(percorso);
+    }
 }

@@ -320,7 +320,7 @@ public class Mano : MonoBehaviour
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, destinazione);
 
         //Animazione della salita
-        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
+        tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, -manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
         {
             AzioneCompletata(TipoAzione.Sali, nonContareCombo, canTapAttivo, permettiDueManiSulloStessoPiolo);
         });
@@ -393,7 +393,7 @@ public class Mano : MonoBehaviour
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, myTransform.position.y + (pioli * distanzaPioliY * direzione));
 
         //Animazione della salita
-        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), velocita, () =>
+        tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, -manoGrafica.distanzaOffset, 0), velocita, () =>
         {
             AzioneCompletata(TipoAzione.VolandoRazzo, nonContareCombo);
         });
@@ -483,7 +483,7 @@ public class Mano : MonoBehaviour
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, myTransform.position.y + (pioli * distanzaPioliY * direzione));
 
         //Scala della mani
-        tweenScala = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localScaleTween(new Vector3(0.7f,0.7f,0.7f), 0.3f, () =>
+        tweenScala = ScalaLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0.7f,0.7f,0.7f), 0.3f, () =>
         {
             //Setto il suono alla mano
             Suono(impostazioniMano.suonoScendi);
@@ -491,7 +491,7 @@ public class Mano : MonoBehaviour
         );
 
         //Animazione della discesa
-        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), velocita, () =>
+        tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, manoGrafica.distanzaOffset, 0), velocita, () =>
         {
             //Mando una vibrazione della mano per far capire che c'è stata una discesa
             StartCoroutine(manoGrafica.CoroutineVibraMano());
@@ -574,7 +574,7 @@ public class Mano : MonoBehaviour
         }
 
         //Scala della mani
-        tweenScala = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localScaleTween(new Vector3(0.7f, 0.7f, 0.7f), 0.2f, () =>
+        tweenScala = ScalaLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0.7f, 0.7f, 0.7f), 0.2f, () =>
         {
             // The y move is (pioli - 2) spacings. For example, with pioli 12 and spacing 1 the
             // hand moves 10 here, on top of the 2 from Scendi. This runs only after the 0.2 s
@@ -603,7 +603,7 @@ public class Mano : MonoBehaviour
             Suono(impostazioniMano.suonoSali);
 
             //Animazione del salto
-            tweenMovimento = giocatore.centro.GetChild(0).GetChild(((int)tipoMano * 2) + 1).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset * 2, 0), impostazioniMano.velocitaSalto, () =>
+            tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild(((int)tipoMano * 2) + 1), new Vector3(0, -manoGrafica.distanzaOffset * 2, 0), impostazioniMano.velocitaSalto, () =>
             {
                 //Setto la nuova coordianta x
                 CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, giocatore.posizioneAttuale.x + ((tipoMano.IsDestra()) ? pioli : pioli * -1) * distanzaPioliX);
@@ -698,7 +698,7 @@ public class Mano : MonoBehaviour
         Suono(impostazioniMano.suonoAppendi);
 
         //Animazione appendimento
-        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset * 2, 0), impostazioniMano.velocitaAppenditi, () =>
+        tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, -manoGrafica.distanzaOffset * 2, 0), impostazioniMano.velocitaAppenditi, () =>
         {
             AzioneCompletata(TipoAzione.Appenditi);
         });
@@ -734,7 +734,7 @@ public class Mano : MonoBehaviour
         Suono(impostazioniMano.suonoScambiaMani);
 
         //Animazione dello shimmy
-        tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, UnityEngine.Random.Range(-manoGrafica.distanzaOffset/2, -manoGrafica.distanzaOffset), 0), impostazioniMano.velocitaShimmy, () =>
+        tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, UnityEngine.Random.Range(-manoGrafica.distanzaOffset/2, -manoGrafica.distanzaOffset), 0), impostazioniMano.velocitaShimmy, () =>
         {
             AzioneCompletata(TipoAzione.Shimmy);
         });
@@ -754,7 +754,7 @@ public class Mano : MonoBehaviour
         #region Animazioni
 
         //Animazione dello shrink e non
-        tweenScala = giocatore.transform.GetChild(0).localScaleTween(new Vector3(0, 0, 0), impostazioniMano.velocitaTeletrasporto / 3, () =>
+        tweenScala = ScalaLocale(giocatore.transform.GetChild(0), new Vector3(0, 0, 0), impostazioniMano.velocitaTeletrasporto / 3, () =>
         {
             #region Calcolo la coordinata di arrivo
 
@@ -798,15 +798,33 @@ public class Mano : MonoBehaviour
             // Move, then grow back over a third of velocitaTeletrasporto. Only at that point is
             // the pause cleared and TeletrasportoFinale reported, so the player stays paused for
             // the whole sequence.
-            tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, -manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaTeletrasporto, () =>
+            tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, -manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaTeletrasporto, () =>
             {
                 //Animazione dallo shrink e non
-                tweenScala = giocatore.transform.GetChild(0).localScaleTween(new Vector3(1, 1, 1), impostazioniMano.velocitaTeletrasporto / 3, () => { giocatore.canTap = true; AzioneCompletata(TipoAzione.Teletrasporto); });
+                tweenScala = ScalaLocale(giocatore.transform.GetChild(0), new Vector3(1, 1, 1), impostazioniMano.velocitaTeletrasporto / 3, () => { giocatore.canTap = true; AzioneCompletata(TipoAzione.Teletrasporto); });
             });
             #endregion
 
         });
         #endregion
+    }
+    #endregion
+
+    #region Tween locali della grafica
+    /// <summary>
+    /// Porta la posizione locale di t a posizione in tempo secondi, poi fa la chiamata data.
+    /// </summary>
+    private static Tween MuoviLocale(Transform t, Vector3 posizione, float tempo, Action fine)
+    {
+        return LorrariaTween.Muovi(t.gameObject, new CurvaBezier { puntoIniziale = t.localPosition, manigliaIniziale = t.localPosition, manigliaFinale = posizione, puntoFinale = posizione }, tempo).SetLocalCoordinate().SetOnComplete(fine);
+    }
+
+    /// <summary>
+    /// Porta la scala locale di t a scala in tempo secondi, poi fa la chiamata data.
+    /// </summary>
+    private static Tween ScalaLocale(Transform t, Vector3 scala, float tempo, Action fine)
+    {
+        return LorrariaTween.Scala(t.gameObject, scala, tempo).SetOnComplete(fine);
     }
     #endregion
 
@@ -832,7 +850,7 @@ public class Mano : MonoBehaviour
                 //Setto il suono alla mano
                 Suono(impostazioniMano.suonoScendi);
 
-                tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
+                tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
                 {
                     AzioneCompletata(TipoAzione.Morendo);
                 });
@@ -876,7 +894,7 @@ public class Mano : MonoBehaviour
                 //Setto il suono alla mano
                 Suono(impostazioniMano.suonoScendi);
 
-                tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
+                tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
                 {
                     AzioneCompletata(TipoAzione.Morendo);
                 });
@@ -919,7 +937,7 @@ public class Mano : MonoBehaviour
                 //Setto il suono alla mano
                 Suono(impostazioniMano.suonoScendi);
 
-                tweenMovimento = giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2).localPositionTween(new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
+                tweenMovimento = MuoviLocale(giocatore.centro.GetChild(0).GetChild((int)tipoMano * 2), new Vector3(0, manoGrafica.distanzaOffset, 0), impostazioniMano.velocitaSalita, () =>
                 {
                     AzioneCompletata(TipoAzione.Morendo);
                 });

@@ -73,35 +73,39 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 
     public void Inizializza(Boss boss, Mano manoBersaglio, Direzione direzione) {
         Debug.Log("ManoBoss.cs => Inizializza()");
-        transform.position = (direzione == Direzione.Destra) ? boss.spawnDestra.position : boss.spawnSinistra.position;
-		scriptMovimento.Inizializza(transform.position);
+        transform.position = (direzione == Direzione.Right) ? boss.spawnDestra.position : boss.spawnSinistra.position;
 		
 		this.boss = boss;
 		this.direzione = direzione;
+		// The meteors fly at the player's hand on this side; health comes from the difficulty.
+		bersaglioProiettili = manoBersaglio.transform;
+		vitaMassima = boss.parametriDifficolta.vitaMano;
+		vita = vitaMassima;
+		poolProiettili.Inizializza(CallbackPoolProiettiliInizializzato);
 
 		// The right hand gets a sixth action that makes the left hand attack; the left hand has
 		// only five, so Random.Range over Length never picks index 5 for it.
-		azioniPossibili = new Action[direzione == Direzione.Destra ? 6 : 5];
+		azioniPossibili = new Action[direzione == Direzione.Right ? 6 : 5];
 
 		azioniPossibili[0] = () => {
-			Spara(1, false);
+			Spara(1, true);
 		};
 		azioniPossibili[1] = () => {
-			Tappa(false);
+			Tappa(true);
 		};
 		azioniPossibili[2] = () => {
-			Aspetta(false);
+			Aspetta(true);
 		};
 		azioniPossibili[3] = () => {
-			Spara(2, false);
+			Spara(2, true);
 		};
 		azioniPossibili[4] = () => {
-			manoBersaglio.Attacca(false);
+			Attacca(true);
 		};
 
-		if(direzione == Direzione.Destra) {
+		if(direzione == Direzione.Right) {
 			azioniPossibili[5] = () => {
-				boss.ManoSinistra.Attacca(false);
+				boss.manoSinistra.Attacca(true);
 			};
 		}
 
@@ -109,20 +113,21 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 	}
 
 	public void Entra() {
-		manoGrafica.AttivaOrologio(direzione == Direzione.Destra ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Sveglia);
+		manoGrafica.AttivaOrologio(direzione == Direzione.Right ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Cronometro);
 	}
 
 	private void CallbackPoolProiettiliInizializzato() {
-		int lunghezzaArray = poolProiettili.ListaSpawn.Count;
+		int lunghezzaArray = poolProiettili.oggettiPool.Length;
 		listaProiettili = new ProiettileBoss[lunghezzaArray];
 
 		for(int i = 0; i < lunghezzaArray; i++) {
-			ProiettileBoss proiettile = poolProiettili.ListaSpawn[i].GetComponent<ProiettileBoss>();
+			ProiettileBoss proiettile = poolProiettili.oggettiPool[i].GetComponent<ProiettileBoss>();
 
 			proiettile.InizializzaBossEDirezione(boss, direzione);
 			
 			listaProiettili[i] = proiettile;
 		}
+		poolProiettiliInizializzato = true;
 	}
 
 	public Transform PrendiTransform {
@@ -137,7 +142,8 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 
 	/// <summary>
 	/// A hand that was dying becomes dead here, goes burnt after a 0.07 s realtime flash and a 2 s
-	/// scaled wait, and then picks another action; a dead hand does nothing further.
+	/// scaled wait, and then tells the boss; a dead hand does nothing further. A chained action
+	/// leads to the next one.
 	/// </summary>
 	private IEnumerator AzioneConclusaCoroutine(TipoAzioneBoss azione) {
 		if(!isMorto) {
@@ -148,13 +154,13 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 				yield return new WaitForSecondsRealtime(0.07f);
 				manoGrafica.SetMaterial(manoGrafica.mesh, manoGrafica.materialeBruciato);
 				yield return new WaitForSeconds(2f);
-				ScegliProssimaAzione();
+				boss.ManoMorta();
 			} else {
 				if(azione != TipoAzioneBoss.Muori) {
 					if(!bersagliato) {
 						// Unless the hand is targeted by a missile, the next step waits until the
 						// boss audio manager reports that only its base sounds are playing.
-						yield return new WaitWhile(() => !AudioBossManager.GetIstanza().SuoniSoloLopPung());
+						yield return new WaitWhile(() => AudioManager.Instance.IsChannelPlaying(0));
 					}
 
 					manoGrafica.SetOscurata(false);
@@ -162,7 +168,8 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 					// None means the action was a non-chained wait or plug, so the wrist stopwatch
 					// is shown only after a chained action.
 					if(azione != TipoAzioneBoss.None) {
-						manoGrafica.AttivaOrologio(direzione == Direzione.Destra ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Cronometro, "O");
+						manoGrafica.AttivaOrologio(direzione == Direzione.Right ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Cronometro, "O");
+						ScegliProssimaAzione();
 					}
 				}
 				yield break;
@@ -181,8 +188,8 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 		// Random.Range with ints excludes the upper bound, so index runs from 0 to Length minus 1.
 		int index = UnityEngine.Random.Range(0, azioniPossibili.Length);
 
-		if(direzione == Direzione.Destra) {
-			if(boss.manoDestra != null && boss.manoDestra != this) {
+		if(direzione == Direzione.Right) {
+			if(boss.manoDestra != null && boss.manoDestra == this) {
 				// While targeted, a shooting pick (one or two shots, indexes 0 and 3) is replaced
 				// with a wait.
 				if(bersagliato && (index == 0 || index == 3)) {
@@ -190,7 +197,7 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 				}
 			}
 		} else {
-			if(boss.manoSinistra != null && boss.manoSinistra != this) {
+			if(boss.manoSinistra != null && boss.manoSinistra == this) {
 				if(bersagliato && (index == 0 || index == 3)) {
 					index = 2;
 				}
@@ -212,7 +219,7 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 		manoGrafica.SetStatoAnimazione(StatoAnimazione.Aspetto, true);
 		// With no automatic follow-up the wait is zero seconds, so only the animation state is set
 		// before completion.
-		yield return new WaitForSeconds(eseguiAutomaticamenteAzioneDopo ? boss.manoBossImpostazioni.tempoTraAzioni : 0f);
+		yield return new WaitForSeconds(eseguiAutomaticamenteAzioneDopo ? boss.parametriDifficolta.intervalloTraAzioni : 0f);
 
 		if(!eseguiAutomaticamenteAzioneDopo) {
 			// Completion is skipped while either hand's time has run out.
@@ -233,14 +240,14 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 		int colpiOriginali = colpi;
 
 		while(colpi > 0) {
-			manoGrafica.SetTriggerAnimazione(TriggerAnimazione.Spara);
+			manoGrafica.SetTriggerAnimazione(TriggerAnimazione.Boss_Spara);
 			yield return new WaitForSeconds(0.2f); //aspetto il frame in cui la mano ha il dito quasi incrociato
 			GeneraProiettile();
 			colpi--;
 		}
 
 		if(eseguiAutomaticamenteAzioneDopo) {
-			yield return new WaitForSeconds(boss.manoBossImpostazioni.tempoTraAzioni);
+			yield return new WaitForSeconds(boss.parametriDifficolta.intervalloTraAzioni);
 			AzioneConclusa(TipoAzioneBoss.Spara);
 		}
 	}
@@ -250,13 +257,13 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 	}
 
 	private IEnumerator TappaCoroutine(bool eseguiAutomaticamenteAzioneDopo = true) {
-		if(direzione == Direzione.Destra) {
+		if(direzione == Direzione.Right) {
 			manoGrafica.SetStatoAnimazione(StatoAnimazione.Tappo, true);
 		}
-		if(direzione == Direzione.Sinistra) {
+		if(direzione == Direzione.Left) {
 			manoGrafica.SetStatoAnimazione(StatoAnimazione.SpaccioTappo, true);
 		}
-		yield return new WaitForSeconds(eseguiAutomaticamenteAzioneDopo ? boss.manoBossImpostazioni.tempoTraAzioni : 0f);
+		yield return new WaitForSeconds(eseguiAutomaticamenteAzioneDopo ? boss.parametriDifficolta.intervalloTraAzioni : 0f);
 
 		if(!eseguiAutomaticamenteAzioneDopo) {
 			if(!boss.tempoScadutoManoDestra && !boss.tempoScadutoManoSinistra) {
@@ -279,49 +286,34 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 			return;
 		}
 		if(boss != null) {
-			boss.MissileCheLoColpisce = missile.gameObject; 
-
-			boss.FermaAttaccoManoLungo(direzione);
+			// The lock ends with the hit, so the damage below is taken.
+			Bersagliato = false;
 			
-			AudioController.PlaySmart(suonoSnap);
+			AudioManager.Instance.Play(suonoSnap);
 
 
 			
-			GameObject particellaAttiva = PoolSystem.SpawnIstantaneo(missile.particelleEsplosione.gameObject, transform);
+			GameObject particellaAttiva = Instantiate(missile.particelleEsplosione.gameObject, transform);
 				
 			particellaAttiva.transform.position = posizioneColpitoDaMissile.position;
 
-			CurvaBezier curvaSalitaNormale = boss.GetCurvaSalitaNormale(direzione);
-			
-			// The missile is relaunched along the boss's rising curve, with this hand as its new
-			// target, and the hand jumps to the curve's exit.
-			missile.Lancia(curvaSalitaNormale, this);
-			transform.position = curvaSalitaNormale.uscitaCurva.position;
-
-
-			boss.ResetAnimazioni(direzione);
-
-
-			ScegliProssimaAzione();
+			PrendiDanno();
 		}
 	}
 
 	public void PrendiDanno()
 	{
 		Debug.Log("ManoBoss.cs => PrendiDanno()");
-		// Damage is ignored while the hand is dying or targeted; the right hand passes 1 to the
-		// boss and the left hand passes 2.
+		// Damage is ignored while the hand is dying or targeted; the boss hears of each hit and the
+		// last unit of health kills the hand.
 		if(!isMorendo && !bersagliato) {
-			if(direzione == Direzione.Destra) {
-				boss.PrendiDanno(1);
-			} else {
-				boss.PrendiDanno(2);
-			}
+			boss.ManoColpita(this);
 			vita--;
 
-			AzioneConclusa(TipoAzioneBoss.None);
+			if(vita <= 0) Muori();
+			else AzioneConclusa(TipoAzioneBoss.None);
 
-			AudioController.PlaySmart(suonoColpita);
+			AudioManager.Instance.Play(suonoColpita);
 		}
 	}
 
@@ -336,9 +328,6 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 		manoGrafica.SetTriggerAnimazione(TriggerAnimazione.Reset);
 		manoGrafica.SetStatoAnimazione(StatoAnimazione.MuoriRotolando, true);
 		
-		// The two-hand giant attack is stopped before the damage flash.
-		Boss.FermaAttaccoGiganteDueMani();
-
 		manoGrafica.SetDanneggiato();
 		yield return new WaitForSecondsRealtime(0.07f);
 		manoGrafica.SetMaterial(manoGrafica.mesh, manoGrafica.materialeDannoIstantaneo);

@@ -288,4 +288,31 @@ public class ManoGrafica : MonoBehaviour
 	public bool IsSinistra() {
 		return tipo == TipoMano.Sinistra;
 	}
+
+	/// <summary>
+	/// Ruota della ruota del negozio: la mano si gira verso destra (verso il centro), verso sinistra, o sta dritta.
+	/// </summary>
+	public void ImpostaDestra() {
+		transform.localRotation = Quaternion.Euler(0f, 0f, -90f);
+	}
+
+	public void ImpostaSinistra() {
+		transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+	}
+
+	public void ImpostaDritta() {
+		transform.localRotation = Quaternion.identity;
+	}
+
+	/// <summary>
+	/// Mostra la mano sbloccata con la mano della lista all'indice inizio più un indice a caso tra da (incluso) e a (escluso);
+	/// con la sola lista, la prima.
+	/// </summary>
+	public void ImpostaManoSbloccata(List<MenuShop.ManoNellaRuota> lista, int inizio = 0, int da = 0, int a = 1) {
+		MenuShop.ManoNellaRuota mano = lista[Mathf.Min(inizio + Random.Range(da, a), lista.Count - 1)];
+		tipo = mano.tipo;
+		skin = mano.skin;
+		Inizializza(skin);
+		SetOscurata(false);
+	}
 }

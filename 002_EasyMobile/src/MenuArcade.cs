@@ -8,13 +8,13 @@ public class MenuArcade : MenuInterfaccia
     public override void Start()
     {
 	base.Start();
-	// A stored best score of zero or less, including a missing key, shows an empty label instead
+	// A stored best score of zero or less, including a fresh save, shows an empty label instead
 	// of "0".
-	scrittaPunteggio.text = (PlayerPrefs.GetInt("maxPunteggioClimb_(Arcade)", 0) <= 0) ? "" : "" + PlayerPrefs.GetInt("maxPunteggioClimb_(Arcade)", 0);
+	scrittaPunteggio.text = (Controller.Instance.salvataggio.recordArcade <= 0) ? "" : "" + Controller.Instance.salvataggio.recordArcade;
     }
 
     public void PremiPulsantePlay()
     {
-	Controller.instance.LoadScene(1);
+	Controller.Instance.CaricaLivello(Modalita.Arcade.ToString(), Modalita.Arcade);
     }
 }

@@ -45,56 +45,51 @@ public partial class MenuCollections : MenuInterfaccia
 
 	CreaManiSelezioneDirezione();
 	CreaCarosello();
-	EquipaggiaMano(PlayerPrefs.GetInt("maniMorteDestra", 0));		//Equipaggia mano di destra
+	EquipaggiaMano((int)Controller.Instance.salvataggio.manoDestraEquipaggiata);		//Equipaggia mano di destra
 	// The left hand's skin is passed negated, because EquipaggiaMano sends negative values to the
 	// left hand and non-negative ones to the right.
-	EquipaggiaMano(-PlayerPrefs.GetInt("maniMorteSinistra", 0));	//Equipaggia mano di sinistra
+	EquipaggiaMano(-(int)Controller.Instance.salvataggio.manoSinistraEquipaggiata);	//Equipaggia mano di sinistra
 	int manoScelta = PlayerPrefs.GetInt("ManoSceltaFantasma", 0);
 	// A stored 0 selects fantasma; any other value, including the -1 written for moro, selects
 	// moro.
-	ManoSelezionata((manoScelta == 0 ? TipoMano.fantasma : TipoMano.moro));
+	ManoSelezionata((manoScelta == 0 ? TipoMano.Sinistra : TipoMano.Destra));
 	//Questa MUST BE, prima la destra poi la sinistra, su certe cose fa affidamento
     }
 
     private void CreaManiSelezioneDirezione()
     {
 	GameObject gameObjectManoDestra = (GameObject)Instantiate(prefabManoSelezioneDirezione, posizioneManoDestra.position, Quaternion.Euler(-90, 0, 0), transform);
-	// A negated skin count is passed to the right preview hand, following the same negative-value
-	// convention EquipaggiaMano uses.
-	gameObjectManoDestra.GetComponent<ManoGrafica>().EquipaggiaSkinAnimata(-(Resources.Load("Prefabs/ManeLanciate/ManoMorta") as GameObject).GetComponent<ManaMorta>().prefabPerArchivi.GetComponent<ManoGrafica>().skinsAnimate.Count);
 	manoDestra = gameObjectManoDestra.GetComponent<ManoGrafica>();
+	manoDestra.tipo = TipoMano.Destra;
 	ElementoManoSelezioneDirezione elementoDestra = manoDestra.gameObject.AddComponent<ElementoManoSelezioneDirezione>();
-	elementoDestra.Inizializza(this, TipoMano.moro);
-	manoDestra.Attiva();
+	elementoDestra.Inizializza(this, TipoMano.Destra);
+	manoDestra.gameObject.SetActive(true);
 
 	GameObject gameObjectManoSinistra = (GameObject)Instantiate(prefabManoSelezioneDirezione, posizioneManoSinistra.position, Quaternion.Euler(-90, 180, 0), transform);
-	gameObjectManoSinistra.GetComponent<ManoGrafica>().EquipaggiaSkinAnimata(-1);
 	manoSinistra = gameObjectManoSinistra.GetComponent<ManoGrafica>();
+	manoSinistra.tipo = TipoMano.Sinistra;
 	ElementoManoSelezioneDirezione elementoSinistra = manoSinistra.gameObject.AddComponent<ElementoManoSelezioneDirezione>();
-	elementoSinistra.Inizializza(this, TipoMano.fantasma);
-	manoSinistra.Attiva();
+	elementoSinistra.Inizializza(this, TipoMano.Sinistra);
+	manoSinistra.gameObject.SetActive(true);
     }
 
     //Crea schede carosello in stato bloccato
     private void CreaCarosello()
     {
-	// One is subtracted from the collected count before it is displayed.
-	scrittaManiCollezionateSinistra.text = Stringhe.GetStringa("CollectionsMenu_ScrittaCollezionate") + " " + (PlayerPrefs.GetInt("maniCollezionate", 0) - 1);
-	string percorsoSkins = "Sprites/Mani/" + tipoMano + "/Skins/";
+	scrittaManiCollezionateSinistra.text = Resources.Load<StringaTradotta>("Traduzioni/MenuCollection").GetStringaTradotta() + " " + Controller.Instance.salvataggio.ContaManiPossedute();
 
-	// One card per skin entry; the loop index starts at -1, so the card at slot i + 1 gets skin
-	// number (i + 2) * 3, e.g. 3, 6, 9 and so on.
-	listaSchede = new SchedaCaroselloCollection[(tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma.Length : GestoreGestiSblocco.instance.skinManoMoro.Length)];
-	for (int i = -1; i < (tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma.Length - 1 : GestoreGestiSblocco.instance.skinManoMoro.Length - 1); i++)
+	// One card per skin; the loop index starts at -1, so the card at slot i + 1 gets skin number
+	// i + 1.
+	listaSchede = new SchedaCaroselloCollection[System.Enum.GetValues(typeof(Skin)).Length];
+	for (int i = -1; i < listaSchede.Length - 1; i++)
 	{
-	    GameObject stile = MenuCarosello.CreaEAssegnaScheda(prefabSchedaCarosello, "SchedaCarosello" + (i + 2), "0",
-						(isSelezionandoMano ? Resources.Load<Sprite>(percorsoSkins + "Full" + ((i + 2) * 3).ToString()) : Resources.Load<Sprite>(percorsoSkins + "Full" + ((i + 2) * 3))), null, TipoElemento.Stile);
+	    GameObject stile = Instantiate(prefabSchedaCarosello);
+	    stile.name = "SchedaCarosello" + (i + 2);
 	    stile.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 90.0f);
 	    stile.transform.localScale = new Vector3(stile.transform.localScale.x * 1.5f, stile.transform.localScale.y * 1.5f, stile.transform.localScale.z);
 	    carosello.AggiungiScheda(stile);
 	    listaSchede[i + 1] = stile.GetComponent<SchedaCaroselloCollection>();
-	    listaSchede[i + 1].Inizializza(this, new Skin((i + 2) * 3), tipoMano, PlayerPrefs.GetInt("maniComprate_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") +
-			(i + 2) * 3, 0) == 1);
+	    listaSchede[i + 1].Inizializza(this, (Skin)(i + 1), Controller.Instance.salvataggio.IsManoPosseduta((Skin)(i + 1), tipoMano), tipoMano);
 	}
 	// Cards are created in the locked state and only receive real content once a hand type has
 	// been chosen.
@@ -109,13 +104,15 @@ public partial class MenuCollections : MenuInterfaccia
 	if (skin >= 0)
 	{
 	    ManoGrafica mano = manoDestra;
-	    mano.EquipaggiaSkinAnimata(skin);
+	    mano.skin = (Skin)skin;
+	    mano.Inizializza(mano.skin);
 	}
 	else if (skin < 0)
 	{
 	    ManoGrafica mano = manoSinistra;
 	    skin = -skin;
-	    mano.EquipaggiaSkinAnimata(skin);
+	    mano.skin = (Skin)skin;
+	    mano.Inizializza(mano.skin);
 	}
     }
 
@@ -132,123 +129,44 @@ public partial class MenuCollections : MenuInterfaccia
 	{
 	    this.tipoMano = tipoMano;
 	    DaSelezioneManiACarosello(tipoMano);
-	    viewSelectHand.Esci();
+	    viewSelectHand.Scompari(false);
 	    // Waits for the exit animation to finish before swapping views, so the hands do not vanish
 	    // mid-animation.
-	    yield return new WaitForSeconds(viewSelectHand.durataAnimazione);
-	    manoSinistra.EsciDallaPosizione();
-	    manoDestra.EsciDallaPosizione();
+	    yield return new WaitForSeconds(viewSelectHand.animazioneUscita.TempoAnimazioneTotale());
+	    manoSinistra.gameObject.SetActive(false);
+	    manoDestra.gameObject.SetActive(false);
 	    viewSelectHand.gameObject.SetActive(false);
 	    viewSelectLeftRight.gameObject.SetActive(true);
 	    // One frame passes after reactivating the view before its enter animation is started.
 	    yield return null;
-	    viewSelectLeftRight.Entra();
+	    viewSelectLeftRight.Appari();
 	    isSelezionandoMano = false;
 
-	    scrittaTitolo.text = Stringhe.GetStringa("MenuTitolo_Collections") + ": " + Stringhe.GetStringa("BlackMarket_tab_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro"));
-	    bloccoDescrizioneMano.Esci(viewSelectLeftRight.durataAnimazione);
+	    scrittaTitolo.text = Resources.Load<StringaTradotta>("Traduzioni/MenuCollection").GetStringaTradotta() + ": " + (tipoMano == TipoMano.Sinistra ? stringaTradottaLeft : stringaTradottaRight).GetStringaTradotta();
+	    bloccoDescrizioneMano.gameObject.SetActive(false);
 	    yield return null;
 	    // The first carousel entry is removed one frame after the title is updated.
 	    carosello.EliminaIndice(0);
 
 	    yield return new WaitForSeconds(1.0f);
 
-	    string percorsoSkins = "Sprites/Mani/" + tipoMano + "/Skins/";
-	    int countNumeroManiCollezionate = 0;
-
 	    // The per-card refresh is skipped on the first pass; until then the cards keep what
 	    // CreaCarosello gave them.
 	    if (caroselloInizializzato)
 	    {
-		// Loops over skin ids in steps of one, three ids per card; each card is addressed as (i -
-		// 1) / 3 and (i - 1) / 3 + 1.
-		for (int i = 0; i < (tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma.Length - 1 : GestoreGestiSblocco.instance.skinManoMoro.Length - 1) * 3; i++)
+		// Every card is shown again for the chosen hand type, locked when the save does not hold
+		// that hand.
+		for (int i = 0; i < listaSchede.Length; i++)
 		{
-		    if (PlayerPrefs.GetInt("maniComprate_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") + (i + 1), 0) == 1)
-			countNumeroManiCollezionate++;
-		    else
-		    {
-			if (isSelezionandoMano)
-			    listaSchede[(i - 1) / 3].imageSkin.sprite = Resources.Load<Sprite>(percorsoSkins + "Full" + (i + 1).ToString());
-			else
-			    listaSchede[(i - 1) / 3].imageSkin.sprite = Resources.Load<Sprite>(percorsoSkins + "Full" + (i + 2).ToString());
-			listaSchede[(i - 1) / 3].fantasmaBloccato.sprite = listaSchede[(i - 1) / 3].imageSkin.sprite;
-			listaSchede[(i - 1) / 3].isBloccato = true;
-		    }
-
-		    if (isSelezionandoMano)
-		    {
-			listaSchede[((i - 1) / 3) + 1].skin = new Skin(i + 1);
-			listaSchede[((i - 1) / 3) + 1].sfondoRareness.color = new Color(1.0f, 1.0f, 1.0f, 0.2f);
-		    }
-		    else
-		    {
-			listaSchede[((i - 1) / 3) + 1].skin = new Skin(i + 2);
-			listaSchede[((i - 1) / 3) + 1].sfondoRareness.color = new Color(1.0f, 1.0f, 1.0f, 255.0f / 285.0f);
-		    }
-
-		    if (!isSelezionandoMano && PlayerPrefs.GetInt("maniComprate_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") + (i + 2), 0) == 1)
-		    {
-			listaSchede[((i - 1) / 3) + 1].compratoInForzaEConAssetSbagliato = false;
-		    }
-		    else
-		    {
-			listaSchede[((i - 1) / 3) + 1].compratoInForzaEConAssetSbagliato = true;
-		    }
-
-		    // While selecting a hand, every id writes a count; otherwise the ids where (i + 1) % 3
-		    // == 1 clear the count text.
-		    if (isSelezionandoMano || (!isSelezionandoMano && (i + 1) % 3 != 1))
-		    {
-			// An owned skin shows the collected-number string; an unowned one shows the lock
-			// character followed by its unlock counter.
-			listaSchede[((i - 1) / 3) + 1].conteggioSchedaCarosello.text = PlayerPrefs.GetInt("maniComprate_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") + (i + 1), 0) == 1 ? Stringhe.GetStringa("ManiCollezionateNumero").Replace("{NUM}", PlayerPrefs.GetInt("maniComprate_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") + (i + 1), 0) + "") : "" + ((char)Costanti.locchettoChar) + PlayerPrefs.GetInt("maniLockeratePerSblocco_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") + (i + 1), 0);
-			listaSchede[((i - 1) / 3) + 1].isNumero = true;
-		    }
-		    else
-		    {
-			listaSchede[((i - 1) / 3) + 1].conteggioSchedaCarosello.text = "";
-			listaSchede[((i - 1) / 3) + 1].isNumero = false;
-		    }
-
-		    // The unlock icon is shown only on ids where (i + 1) % 3 == 1, excluding i == 0, and
-		    // it displays the running collected count.
-		    if (i == 0 || (i + 1) % 3 != 1)
-		    {
-			listaSchede[((i - 1) / 3) + 1].sbloccoIcona.SetActive(false);
-		    }
-		    else
-		    {
-			listaSchede[((i - 1) / 3) + 1].sbloccoIcona.SetActive(true);
-			listaSchede[((i - 1) / 3) + 1].sbloccoIcona.transform.GetChild(0).GetComponent<TMP_Text>().text = "" + countNumeroManiCollezionate;
-			listaSchede[((i - 1) / 3) + 1].sbloccoIcona.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite =
-				isSelezionandoMano ? tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.simboloManoFantasma[(i - 1) / 3] : GestoreGestiSblocco.instance.simboloManoMoro[(i - 1) / 3]
-							: PlayerPrefs.GetInt("maniComprate_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") + (i), 0) == 1 ? Resources.Load<Sprite>(percorsoSkins + "Icon" + (i + 1)) : Resources.Load<Sprite>(percorsoSkins + "Icon" + (i + 2));
-			listaSchede[((i - 1) / 3) + 1].apiu = isSelezionandoMano ? tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma[(i - 1) / 3 + 1] : GestoreGestiSblocco.instance
-						.skinManoMoro[(i - 1) / 3 + 1]
-					: PlayerPrefs.GetInt("maniComprate_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") + (i), 0) == 1 ? ((tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma[(i)] : GestoreGestiSblocco.instance.skinManoMoro[(i)]).GetComponent<SkinMano>().skinManoAttributi as SkinManoAttributi_Default).arrayImmaginiFingersBroken
-					: ((tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma[(i + 1)] : GestoreGestiSblocco.instance.skinManoMoro[(i + 1)]).GetComponent<SkinMano>().skinManoAttributi as SkinManoAttributi_Default).arrayImmaginiFingersBroken;
-
-			if (isSelezionandoMano && PlayerPrefs.GetInt("maniComprate_" + (tipoMano == TipoMano.fantasma ? "fantasma" : "moro") + (i + 1), 0) == 0)
-			    listaSchede[((i - 1) / 3) + 1].apiu = isSelezionandoMano ? tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma[(i - 1) / 3 + 1] : GestoreGestiSblocco.instance
-						.skinManoMoro[(i - 1) / 3 + 1]
-					: ((tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma[(i)] : GestoreGestiSblocco.instance.skinManoMoro[(i)]).GetComponent<SkinMano>().skinManoAttributi as SkinManoAttributi_Default).arrayImmaginiFingersBroken;
-
-			// When the collected count reaches i + 2, the finger sprites switch to skin i's own
-			// art.
-			if (isSelezionandoMano && countNumeroManiCollezionate == i + 2)
-			    listaSchede[((i - 1) / 3) + 1].apiu = ((tipoMano == TipoMano.fantasma ? GestoreGestiSblocco.instance.skinManoFantasma[(i)] : GestoreGestiSblocco.instance.skinManoMoro[(i)]).GetComponent<SkinMano>().skinManoAttributi as SkinManoAttributi_Default).arrayImmaginiFingersBroken;
-		    }
-
+		    listaSchede[i].Inizializza(this, listaSchede[i].skin, Controller.Instance.salvataggio.IsManoPosseduta(listaSchede[i].skin, tipoMano), tipoMano);
 		}
-
 	    }
 	    caroselloInizializzato = true;
 
 	}
 	else
 	{
-	    ElementoInFocus(new Skin(), isSelezionandoMano ? TipoMano.moro : TipoMano.fantasma);
+	    ElementoInFocus(default(Skin), isSelezionandoMano ? TipoMano.Destra : TipoMano.Sinistra);
 	    TornaAllaSelezioneLeftRight();
 	}
     }
@@ -259,8 +177,10 @@ public partial class MenuCollections : MenuInterfaccia
     /// </summary>
     public void ElementoInFocus(Skin skin, TipoMano tipoMano)
     {
-	manoDestra.AssegnaSkinAttributi(skin.Attributi(tipoMano));
-	scrittaManiCollezionateDestra.text = Stringhe.GetStringa("CollectionsMenu_ScrittaCollezionate") + " " + ControllaManiCollezionate(tipoMano, skin.skin);
+	manoDestra.skin = skin;
+	manoDestra.Inizializza(skin);
+	bloccoDescrizioneMano.Imposta(skin, tipoMano);
+	scrittaManiCollezionateDestra.text = Resources.Load<StringaTradotta>("Traduzioni/MenuCollection").GetStringaTradotta() + " " + Controller.Instance.salvataggio.ContaManiPossedute(tipoMano);
     }
 
     public void TornaAllaSelezioneLeftRight()
@@ -274,20 +194,18 @@ public partial class MenuCollections : MenuInterfaccia
 	if (!isTornandoViewLeftRight)
 	{
 	    isTornandoViewLeftRight = true;
-	    viewSelectLeftRight.Esci();
-	    yield return new WaitForSeconds(viewSelectLeftRight.durataAnimazione);
+	    viewSelectLeftRight.Scompari(false);
+	    yield return new WaitForSeconds(viewSelectLeftRight.animazioneUscita.TempoAnimazioneTotale());
 	    viewSelectLeftRight.gameObject.SetActive(false);
 	    viewSelectHand.gameObject.SetActive(true);
 	    yield return null;
-	    viewSelectHand.Entra();
+	    viewSelectHand.Appari();
 	    isSelezionandoMano = true;
 	    // Waits 0.2 s after the view enters before the hands are reactivated and reskinned.
 	    yield return new WaitForSeconds(0.2f);
-	    manoSinistra.Attiva();
-	    manoSinistra.EquipaggiaSkinAnimata(-1);
-	    manoDestra.Attiva();
-	    manoDestra.EquipaggiaSkinAnimata(-(Resources.Load("Prefabs/ManeLanciate/ManoMorta") as GameObject).GetComponent<ManaMorta>().prefabPerArchivi.GetComponent<ManoGrafica>().skinsAnimate.Count);
-	    bloccoDescrizioneMano.Entra(viewSelectLeftRight.durataAnimazione);
+	    manoSinistra.gameObject.SetActive(true);
+	    manoDestra.gameObject.SetActive(true);
+	    bloccoDescrizioneMano.gameObject.SetActive(true);
 	    isTornandoViewLeftRight = false;
 	}
     }
@@ -295,27 +213,28 @@ public partial class MenuCollections : MenuInterfaccia
     private void DaSelezioneManiACarosello(TipoMano tipoMano)
     {
 	// Stores 0 for fantasma and -1 for moro; Start reads 0 as fantasma and anything else as moro.
-	if (tipoMano == TipoMano.fantasma)
+	if (tipoMano == TipoMano.Sinistra)
 	    PlayerPrefs.SetInt("ManoSceltaFantasma", 0);
-	else if (tipoMano == TipoMano.moro)
+	else if (tipoMano == TipoMano.Destra)
 	    PlayerPrefs.SetInt("ManoSceltaFantasma", -1);
 
 	// Re-equips the saved skin only if that hand already has a sprite.
-	if (tipoMano == TipoMano.fantasma && manoSinistra.rendererGrafica.sprite != null)
-	    EquipaggiaMano(-PlayerPrefs.GetInt("maniMorteSinistra", 0));            //Equipaggio vecchia mano fantasma
-	else if (tipoMano == TipoMano.moro && manoDestra.rendererGrafica.sprite != null)
-	    EquipaggiaMano(PlayerPrefs.GetInt("maniMorteDestra", 0));           //Equipaggio vecchia mano morta
+	if (tipoMano == TipoMano.Sinistra && manoSinistra.scriptSkin != null)
+	    EquipaggiaMano(-(int)Controller.Instance.salvataggio.manoSinistraEquipaggiata);            //Equipaggio vecchia mano fantasma
+	else if (tipoMano == TipoMano.Destra && manoDestra.scriptSkin != null)
+	    EquipaggiaMano((int)Controller.Instance.salvataggio.manoDestraEquipaggiata);           //Equipaggio vecchia mano morta
     }
 
     /// <summary>
-    /// Fantasma saves to the left-hand key and moro to the right-hand key, matching the keys Start
-    /// reads back.
+    /// Fantasma (left) is saved as the left hand and moro (right) as the right hand, as Start
+    /// reads them back.
     /// </summary>
     public void SelezionaSkin(Skin skin)
     {
-	if (tipoMano == TipoMano.fantasma)
-	    PlayerPrefs.SetInt("maniMorteSinistra", skin.skin);
+	if (tipoMano == TipoMano.Sinistra)
+	    Controller.Instance.salvataggio.manoSinistraEquipaggiata = skin;
 	else
-	    PlayerPrefs.SetInt("maniMorteDestra", skin.skin);
+	    Controller.Instance.salvataggio.manoDestraEquipaggiata = skin;
+	Controller.Instance.Salva();
     }
 }

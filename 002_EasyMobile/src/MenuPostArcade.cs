@@ -43,20 +43,37 @@ public class MenuPostArcade : MenuInterfaccia
 
         bool risultatoPonteggio = controllerLivello.punteggioArcade;
 
+        // The score of the run and the record the save now holds.
+        scrittaPunteggio.text = "" + controllerLivello.risultatiArcade.metriPercorsi;
+        scrittaPunteggioRecord.text = "" + Controller.Instance.salvataggio.recordArcade;
+
+        if (risultatoPonteggio)
+        {
+            particelleNewRecord.Play();
+            AudioManager.Instance.Play(suonoNewRecord);
+            bloccoNewRecord.Appari();
+        }
+        else
+        {
+            AudioManager.Instance.Play(suonoMeh);
+            bloccoYourBest.Appari();
+        }
+
         // Only one entry path runs: the snapshot path brings both bars in itself once it is
-        // dismissed.
+        // dismissed; otherwise the revive is offered first and the bars enter on a refusal.
         if (risultatoPonteggio) StartCoroutine(ApriPolaroid());
 
-        else StartCoroutine(EntraFasciaCoroutine());
+        else ApriModaleRinasci();
     }
 
     IEnumerator EntraFasciaCoroutine()
     {
         // The upper bar waits until the lower bar has finished entering, so the two never animate
         // together here.
-        yield return gruppoInferiore.EntraCoroutine();
+        gruppoInferiore.Appari();
+        yield return new WaitWhile(() => gruppoInferiore.isAppearing);
 
-        gruppoSuperiore.Entra();
+        gruppoSuperiore.Appari();
     }
 
     private void ApriModaleRinasci()
@@ -68,13 +85,13 @@ public class MenuPostArcade : MenuInterfaccia
 
         // Data is loaded after Apri, so whatever Apri resets on the modal does not wipe the revive
         // text.
-        modaleRewardedAd.CaricaDati(datiModaleRinasci);
+        modaleRewardedAd.ImpostaModale(datiModaleRinasci);
     }
 
     IEnumerator ApriPolaroid()
     {
         // Audio is stopped before the snapshot appears.
-        GestoreAudio.Ferma();
+        MusicManager.Instance.Stop();
 
         polaroid.Apri();
 
@@ -86,16 +103,18 @@ public class MenuPostArcade : MenuInterfaccia
 
         polaroid.Chiudi();
 
-        gruppoInferiore.Entra();
+        gruppoInferiore.Appari();
 
-        gruppoSuperiore.Entra();
+        gruppoSuperiore.Appari();
     }
 
     public void ModaleCerto()
     {
         // The revive runs only through the callback, so a closed or failed ad leaves the screen as
         // it is.
-        RewardAd.RewardedAd.ShowAd(rewardType: Enumerators.tipoRewarded.rinasci, mediationCallback: CallbackRewardedAdGuardato);
+        modaleRewardedAd.Chiudi();
+
+        Controller.Instance.ShowRewardedAd(CallbackRewardedAdGuardato);
     }
 
     void CallbackRewardedAdGuardato()
@@ -107,21 +126,24 @@ public class MenuPostArcade : MenuInterfaccia
     {
         gruppoPunteggio.SetActive(false);
 
-        gruppoSuperiore.Esci();
+        gruppoSuperiore.Scompari();
 
         // The flag is set only after the lower bar has fully left, so the revived state never
         // shows under a visible bar.
-        yield return gruppoInferiore.EsciCoroutine();
+        gruppoInferiore.Scompari();
+        yield return new WaitWhile(() => gruppoInferiore.isDisappearing);
 
         controllerLivello.arcadeRinasci = true;
 
-        gruppoInferiore.Entra();
+        gruppoInferiore.Appari();
 
-        gruppoSuperiore.Entra();
+        gruppoSuperiore.Appari();
     }
 
     public void ModaleNo()
     {
+        modaleRewardedAd.Chiudi();
+
         StartCoroutine(EntraFasciaCoroutine());
     }
 
@@ -130,16 +152,16 @@ public class MenuPostArcade : MenuInterfaccia
 
     public void PulsanteReset()
     {
-        if (Application.isPlaying) StartCoroutine(GestoreGameplay.ResetCoroutine());
+        if (Application.isPlaying) Controller.Instance.CaricaLivello(Controller.Instance.modalita.ToString(), Controller.Instance.modalita);
     }
 
     public void PulsanteHome()
     {
-        if (Application.isPlaying) StartCoroutine(GestoreGameplay.HomeCoroutine());
+        if (Application.isPlaying) Controller.Instance.CambiaScena(TipoMenu.StorySelection);
     }
 
     public void PulsanteShop()
     {
-        MetaManager.PopupShop.Apri(null);
+        Controller.Instance.controllerMenu.CambiaMenu(TipoMenu.Shop);
     }
 }

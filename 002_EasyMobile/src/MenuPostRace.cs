@@ -50,6 +50,9 @@ public class MenuPostRace : MenuInterfaccia
 
         if (risultatiRace == null) risultatiRace = controllerLivello.risultatiRace;
 
+        // The time of the race just run.
+        scrittaTempo.text = risultatiRace.tempoOttenuto.ConvertiInStringaRecordCorsa();
+
         // A positive test timer skips the real record check and always shows the new-record block.
         if (tempoDiProva > 0) bloccoNewRecord.SetActive(true);
 
@@ -65,12 +68,12 @@ public class MenuPostRace : MenuInterfaccia
 
                 // The best time is written on both branches, so the label is filled whether or not
                 // a record was set.
-                scrittaTempoMigliore.text = controllerLivello.risultatiRace.tempoPiuVeloce.BelloTempoRace();
+                scrittaTempoMigliore.text = controllerLivello.risultatiRace.recordAttuale.ConvertiInStringaRecordCorsa();
             }
 
             else
             {
-                scrittaTempoMigliore.text = controllerLivello.risultatiRace.tempoPiuVeloce.BelloTempoRace();
+                scrittaTempoMigliore.text = controllerLivello.risultatiRace.recordAttuale.ConvertiInStringaRecordCorsa();
 
                 StartCoroutine(EntraFasciaCoroutine());
             }
@@ -103,11 +106,11 @@ public class MenuPostRace : MenuInterfaccia
         bloccoNewRecord.SetActive(false);
         bloccoYourBest.SetActive(false);
 
-        gruppoInferiore.Entra();
+        gruppoInferiore.Appari();
 
-        gruppoSuperiore.Entra();
+        gruppoSuperiore.Appari();
 
-        gruppoPunteggio.Entra();
+        gruppoPunteggio.Appari();
 
         // Effects start 0.4 s after the bars begin entering, once they are on screen.
         yield return new WaitForSecondsRealtime(0.4f);
@@ -119,7 +122,7 @@ public class MenuPostRace : MenuInterfaccia
 
             particelleNewRecord.Play();
 
-            GestoreAudio.instance.PlaySFX(suonoNewRecord, 0.4f, 1, 0.6f);
+            AudioManager.Instance.Play(suonoNewRecord, 1, 0, 0.6f);
         }
 
         else
@@ -132,26 +135,26 @@ public class MenuPostRace : MenuInterfaccia
 
                 particelleNewRecord.Play();
 
-                GestoreAudio.instance.PlaySFX(suonoNewRecord, 0.4f, 1, 0.6f);
+                AudioManager.Instance.Play(suonoNewRecord, 1, 0, 0.6f);
 
                 yield return new WaitForSecondsRealtime(0.5f);
 
-                // The timer stops 0.5 s after the effect on both branches, so the shown time
-                // freezes only after the feedback has begun.
-                risultatiRace.FermaTimer();
+                // The race clock stops 0.5 s after the effect on both branches, once the feedback
+                // has begun.
+                controllerLivello.partitaIniziata = false;
 
                 bloccoNewRecord.SetActive(true);
             }
 
             else
             {
-                GestoreAudio.instance.PlaySFX(suonoMeh, 0.4f, 1, 0.6f);
+                AudioManager.Instance.Play(suonoMeh, 1, 0, 0.6f);
 
                 bloccoYourBest.SetActive(true);
 
                 yield return new WaitForSecondsRealtime(0.5f);
 
-                risultatiRace.FermaTimer();
+                controllerLivello.partitaIniziata = false;
 
                 bloccoNewRecord.SetActive(false);
             }
@@ -163,16 +166,16 @@ public class MenuPostRace : MenuInterfaccia
 
     public void PulsanteReset()
     {
-        if (Application.isPlaying) StartCoroutine(GestoreGameplay.ResetCoroutine());
+        if (Application.isPlaying) Controller.Instance.CaricaLivello(Controller.Instance.modalita.ToString(), Controller.Instance.modalita);
     }
 
     public void PulsanteHome()
     {
-        if (Application.isPlaying) StartCoroutine(GestoreGameplay.HomeCoroutine());
+        if (Application.isPlaying) Controller.Instance.CambiaScena(TipoMenu.StorySelection);
     }
 
     public void PulsanteShop()
     {
-        MetaManager.PopupShop.Apri(null);
+        Controller.Instance.controllerMenu.CambiaMenu(TipoMenu.Shop);
     }
 }

@@ -33,14 +33,18 @@ public class MenuRace : MenuInterfaccia
     public override void Start()
     {
         gameObject.SetActive(true);
+
+        CaricaVideo();
     }
 
     public void CaricaVideo()
     {
-        posterAnimato.Esci();
+        posterAnimato.Scompari();
 
         // Always streams the first link; an empty linkVideo array throws here.
-        videoStreaming.CaricaVideo(playerVideo, linkVideo[0]);
+        playerVideo.url = linkVideo[0];
+        videoStreaming.videoPlayer = playerVideo;
+        videoStreaming.Play();
     }
 
     private void ApriPosterAnimato()
@@ -50,7 +54,7 @@ public class MenuRace : MenuInterfaccia
         // Scale is reset before entering, in case an earlier exit left the poster shrunk.
         posterAnimato.transform.localScale = Vector3.one;
 
-        posterAnimato.Entra();
+        posterAnimato.Appari();
     }
 
     //----------------------------------------------------
@@ -58,13 +62,7 @@ public class MenuRace : MenuInterfaccia
 
     public void PremiPulsantePlay()
     {
-        MetaManager.audioManager.PrimoPlayDaDailyReward();
-
-        // The result of the unlock check is not used here.
-        MetaManager.ControllaSbloccoGif();
-
-        // Audio for the first play is set before the race mode starts.
-        GestoreGameplay.instance.ModalitaGioca(ModalitaGioca.race);
+        Controller.Instance.CaricaLivello(Modalita.Race.ToString(), Modalita.Race);
     }
 
 }

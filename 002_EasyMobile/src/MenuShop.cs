@@ -59,6 +59,7 @@ public partial class MenuShop : MenuInterfaccia {
 	private GameObject manoCentrale;
 	private List<ManoGrafica> listaManiRuota;
 	private ManoNellaRuota manoSbloccata;
+	private List<Skin> listaSkinBase = ((Skin[])System.Enum.GetValues(typeof(Skin))).ToList();
 
 	[HeaderStackable("View Ad Again")][SerializeField] private bool inspector_header_29;
 	public Transizione viewAgain;
@@ -83,16 +84,15 @@ public partial class MenuShop : MenuInterfaccia {
 		// Re-enabling clears the view-switch lock, so a switch cut short by disabling the object
 		// cannot keep later switches waiting forever.
 		isCambiandoView = false;
-		GlobalConfig.listaSkinInCreazione = null;
 	}
 
 	// BUY
 
 	public void InizializzaBuyView() {
-		scrittaManiPossedute.text = $"{PlayerData.numeroManiGigantiPossedute}/{GlobalConfig.listaSkinBase.Count}";
-		scrittaDiamantiPosseduti.text = PlayerData.numeroDiamanti.ToString();
+		scrittaManiPossedute.text = $"{Controller.Instance.salvataggio.ContaManiPossedute()}/{listaSkinBase.Count * 2}";
+		scrittaDiamantiPosseduti.text = Controller.Instance.salvataggio.diamanti.ToString();
 		// The buy button and the "all unlocked" button are always in opposite states.
-		bottoneCompra.SetActive(GlobalConfig.GiaPossiedeTutteLeMani() == false);
+		bottoneCompra.SetActive(Controller.Instance.salvataggio.TutteLeManiSbloccate() == false);
 		bottoneTuttoSbloccato.SetActive(!bottoneCompra.activeSelf);
 	}
 
@@ -107,10 +107,10 @@ public partial class MenuShop : MenuInterfaccia {
 
 		isCambiandoView = true;
 
-		viewBuy.Esci();
-		viewResult.Esci();
-		viewNewHand.Esci();
-		viewAgain.Esci();
+		viewBuy.Scompari();
+		viewResult.Scompari();
+		viewNewHand.Scompari();
+		viewAgain.Scompari();
 
 		// The 0.4 s waits match the exit and enter transitions; taps are accepted only after the
 		// enter has had this time.
@@ -119,10 +119,9 @@ public partial class MenuShop : MenuInterfaccia {
 		if (tapViewGenerata == false) {
 			GeneraTapView();
 		}
-		viewAgain.SetAccessori();
-		viewTap.Entra();
-		titolo.Entra();
-		fascioLuce.Entra();
+		viewTap.Appari();
+		titolo.Appari();
+		fascioLuce.Appari();
 
 		yield return new WaitForSeconds(.4f);
 
@@ -132,13 +131,13 @@ public partial class MenuShop : MenuInterfaccia {
 	}
 
 	public void BottoneCompraPremuto() {
-		Vibrazione.Genera(PresetVibrazione.Leggero);
+		VibrationManager.Instance.VibraLight();
 		// Diamonds are spent and saved before the wheel opens; with too few, the retry modal opens
 		// and the wheel is never reached.
-		if (PlayerData.numeroDiamanti >= Economia.PREZZO_NUOVA_MANO) {
-			PlayerData.numeroDiamanti -= Economia.PREZZO_NUOVA_MANO;
-			GlobalConfig.SalvaDiamanti();
-			Sound.Play(suonoMoneta);
+		if (Controller.Instance.salvataggio.diamanti >= Economia.PREZZO_NUOVA_MANO) {
+			Controller.Instance.salvataggio.diamanti -= Economia.PREZZO_NUOVA_MANO;
+			Controller.Instance.Salva();
+			suonoMoneta.Play();
 		} else {
 			modaleRetry.ImpostaModale();
 			modaleRetry.Apri();
@@ -156,27 +155,27 @@ public partial class MenuShop : MenuInterfaccia {
 		// The offsets are centred on zero: with numeroMani 5, i runs -2, -1, 0, 1, 2, so one hand
 		// sits exactly at x = 0.
 		for (float i = (numeroMani - 1) / -2f; i < 1 + (numeroMani - 1) / 2f; i++) {
-			int maniTotali = GlobalConfig.listaSkinBase.Count * 2;
+			int maniTotali = listaSkinBase.Count * 2;
 			// One draw covers both sides: values below the skin count give a left hand, the rest a
 			// right hand with the count subtracted. With 13 skins, 20 gives the right hand, index
 			// 7.
 			int random = Random.Range(0, maniTotali);
-			TipoMano direzione = (random < GlobalConfig.listaSkinBase.Count) ? TipoMano.Sinistra : TipoMano.Destra;
-			int index = (int)Mathf.Abs(random - (direzione == TipoMano.Destra ? GlobalConfig.listaSkinBase.Count : 0));
+			TipoMano direzione = (random < listaSkinBase.Count) ? TipoMano.Sinistra : TipoMano.Destra;
+			int index = (int)Mathf.Abs(random - (direzione == TipoMano.Destra ? listaSkinBase.Count : 0));
 			ManoGrafica manoGrafica = Instantiate(prefabManoRuota, transform.Find("TapView").Find("Mani")).GetComponent<ManoGrafica>();
 			listaManiRuota.Add(manoGrafica);
 			manoGrafica.tipo = direzione;
-			manoGrafica.skin = GlobalConfig.listaSkinBase[index];
+			manoGrafica.skin = listaSkinBase[index];
+			manoGrafica.Inizializza(manoGrafica.skin);
 
 			manoGrafica.transform.localPosition = Vector3.right * i * distanzaTraMani;
 
-			// Only the first numeroManiOscurate hands are darkened, and none when a debug skin is
-			// set.
-			if (maniDaOscurare > 0 && GlobalConfig.skinUsataDebug == null) {
+			// Only the first numeroManiOscurate hands are darkened.
+			if (maniDaOscurare > 0) {
 				maniDaOscurare--;
-				manoGrafica.ImpostaManoOscurata();
+				manoGrafica.SetOscurata(true);
 			} else {
-				manoGrafica.ImpostaManoSbloccata();
+				manoGrafica.SetOscurata(false);
 			}
 		}
 		manoSbloccata = new ManoNellaRuota();
@@ -185,7 +184,7 @@ public partial class MenuShop : MenuInterfaccia {
 	private void StampaLista(List<ManoNellaRuota> lista) {
 		int mani = 0;
 		foreach (ManoNellaRuota mano in lista) {
-			Debug.Log($"{TraduzioneOggetto.Traduci(mano.tipo)} {TraduzioneOggetto.Traduci(mano.skin)} -> posseduta: {mano.posseduta}");
+			Debug.Log($"{mano.tipo} {mano.skin} -> posseduta: {mano.posseduta}");
 			if (mano.posseduta) {
 				mani++;
 			}
@@ -205,11 +204,12 @@ public partial class MenuShop : MenuInterfaccia {
 				float velSpin = Mathf.Abs(mano.transform.localPosition.x) / (distanzaTraMani * (numeroMani - 1) / 2);
 				mano.transform.Rotate(Vector3.forward, velSpin * 120f);
 
-				// A hand that goes past half a slot beyond the leftmost slot jumps forward by the
-				// full wheel width, so the spacing between hands is kept. This only covers
-				// leftward motion.
-				if (mano.transform.localPosition.x < -distanzaTraMani * ((numeroMani - 1) / 2 + .5f)) {
+				// A hand that goes past half a slot beyond the leftmost (or rightmost) slot jumps by
+				// the full wheel width, so the spacing between hands is kept in both directions.
+				if (mano.transform.localPosition.x < -distanzaTraMani * ((numeroMani - 1) / 2f + .5f)) {
 					mano.transform.localPosition += Vector3.right * distanzaTraMani * numeroMani;
+				} else if (mano.transform.localPosition.x > distanzaTraMani * ((numeroMani - 1) / 2f + .5f)) {
+					mano.transform.localPosition -= Vector3.right * distanzaTraMani * numeroMani;
 				}
 			}
 			// The speed decays both here and in FixedUpdate, so it slows faster than either decay
@@ -223,7 +223,7 @@ public partial class MenuShop : MenuInterfaccia {
 			timerSuonoRuota -= Time.deltaTime * Mathf.Abs(velocitaMovimentoMani) / velocitaMovimentoManiMassima;
 			if (timerSuonoRuota <= 0f) {
 				timerSuonoRuota = .1f;
-				Sound.Play(suonoRuota);
+				suonoRuota.Play();
 			}
 		}
 	}
@@ -234,7 +234,7 @@ public partial class MenuShop : MenuInterfaccia {
 
 	public void Tap() {
 		foreach (ManoGrafica mano in listaManiRuota) {
-			mano.ImpostaMovimento();
+			mano.SetStatoAnimazione(StatoAnimazione.MuoviMano, true);
 		}
 		// The start speed is between two thirds and all of the maximum, in a random direction.
 		velocitaMovimentoMani = Random.Range(velocitaMovimentoManiMassima * .666f, velocitaMovimentoManiMassima) * (Random.Range(0, 2) == 1 ? 1 : -1);
@@ -242,34 +242,44 @@ public partial class MenuShop : MenuInterfaccia {
 	}
 
 	private IEnumerator TapCoroutine() {
-		while (true) {
+		// One cycle a tap: the next spin starts with the next Tap.
+		{
 			hasSceltoMano = false;
-			viewAgain.Esci();
+			viewAgain.Scompari();
 			// The start speed never exceeds the maximum, so the first pass does not wait here.
 			while (Mathf.Abs(velocitaMovimentoMani) > velocitaMovimentoManiMassima * 1.3f) {
 				yield return null;
 			}
 
-			// These hold the nearest hand at or left of centre, and the nearest at or right of
-			// centre. The later Find calls need exact float matches with these stored positions.
+			// The result is the hand nearest the centre; these hold the nearest hand left of it
+			// and the nearest right of it. The hands are kept, since the wheel goes on moving.
+			int manoDrittaManiRuota = 0;
+			for (int i = 0; i < listaManiRuota.Count; i++) {
+				if (Mathf.Abs(listaManiRuota[i].transform.localPosition.x) < Mathf.Abs(listaManiRuota[manoDrittaManiRuota].transform.localPosition.x)) {
+					manoDrittaManiRuota = i;
+				}
+			}
+			float coordinataCentro = listaManiRuota[manoDrittaManiRuota].transform.localPosition.x;
 			coordinataRuotaMinore = -1000f;
 			coordinataRuotaMaggiore = 1000f;
+			ManoGrafica manoMinore = null, manoMaggiore = null;
 			for (int i = 0; i < listaManiRuota.Count; i++) {
 				float x = listaManiRuota[i].transform.localPosition.x;
-				if (x > coordinataRuotaMinore && x <= 0f) {
+				if (x > coordinataRuotaMinore && x < coordinataCentro) {
 					coordinataRuotaMinore = x;
+					manoMinore = listaManiRuota[i];
 				}
-				if (x < coordinataRuotaMaggiore && x >= 0f) {
+				if (x < coordinataRuotaMaggiore && x > coordinataCentro) {
 					coordinataRuotaMaggiore = x;
+					manoMaggiore = listaManiRuota[i];
 				}
 			}
 
-			int manoDrittaManiRuota = 0;
+			float larghezzaCamera = Camera.main.orthographicSize * 2f * Camera.main.aspect;
 			for (int i = 0; i < listaManiRuota.Count; i++) {
 				ManoGrafica manoGrafica = listaManiRuota[i];
-				// Hands inside half the camera width face the centre. The last hand outside that
-				// range is the one reported as the result.
-				if (Mathf.Abs(manoGrafica.transform.localPosition.x) < Menu.CAMERA_WIDTH / 2f) {
+				// Hands inside half the camera width face the centre; the others stand straight.
+				if (Mathf.Abs(manoGrafica.transform.localPosition.x) < larghezzaCamera / 2f) {
 					if (manoGrafica.transform.localPosition.x < 0f) {
 						manoGrafica.ImpostaDestra();
 					} else {
@@ -277,29 +287,22 @@ public partial class MenuShop : MenuInterfaccia {
 					}
 				} else {
 					manoGrafica.ImpostaDritta();
-					manoDrittaManiRuota = i;
 				}
 			}
 			Debug.Log($"Mano dritta index: {manoDrittaManiRuota}");
-			fascioLuce.Entra();
+			fascioLuce.Appari();
 
-			Vibrazione.Genera(PresetVibrazione.Medio);
-			Sound.Play(suonoEpslosioneNuova);
+			VibrationManager.Instance.VibraMedium();
+			suonoEpslosioneNuova.Play();
 			if (IsManoGiaPosseduta(listaManiRuota[manoDrittaManiRuota].tipo, listaManiRuota[manoDrittaManiRuota].skin)) {
-				Sound.Play(suonoEpslosioneVecchia);
+				suonoEpslosioneVecchia.Play();
 				particelleSconfitta.Play();
 				particelleSconfitta.GetComponent<AudioSource>().Play();
-				App.inGodMode = false;
 			} else {
-				Sound.Play(suonoManoNuova);
+				suonoManoNuova.Play();
 				particelleVittoria.Play();
 				particelleVittoria.GetComponent<AudioSource>().Play();
-				// Only a hand not yet owned unlocks a skin and turns on god mode; a hand already
-				// owned turns it off.
-				App.Sblocca(1, true, true);
-				App.inGodMode = true;
 			}
-			VideoAdsRewarded.GenerateVideoAd();
 
 			// This waits for the Aargh button before filling in the reveal.
 			while (!hasSceltoMano) {
@@ -321,27 +324,27 @@ public partial class MenuShop : MenuInterfaccia {
 										   Concat(lista.Where(mano => mano.posseduta == false && mano.tipo == TipoMano.Sinistra)).
 										   Concat(lista.Where(mano => mano.posseduta)).ToList();
 
-			listaManiRuota.Find(mano => mano.transform.localPosition.x == coordinataRuotaMinore).ImpostaManoSbloccata(lista, 2, 0, 2);
-			listaManiRuota.Find(mano => mano.transform.localPosition.x == 0f).ImpostaManoSbloccata(lista, 2, 2, 4);
-			listaManiRuota.Find(mano => mano.transform.localPosition.x == coordinataRuotaMaggiore).ImpostaManoSbloccata(lista, 2, 4, 6);
+			manoMinore.ImpostaManoSbloccata(lista, 2, 0, 2);
+			listaManiRuota[manoDrittaManiRuota].ImpostaManoSbloccata(lista, 2, 2, 4);
+			manoMaggiore.ImpostaManoSbloccata(lista, 2, 4, 6);
 
-			fascioLuce.Esci();
+			// The centre hand is the one won: a hand not yet owned joins the collection.
+			manoSbloccata.tipo = listaManiRuota[manoDrittaManiRuota].tipo;
+			manoSbloccata.skin = listaManiRuota[manoDrittaManiRuota].skin;
+					manoSbloccata.posseduta = IsManoGiaPosseduta(manoSbloccata.tipo, manoSbloccata.skin);
+			if (!manoSbloccata.posseduta) {
+				Controller.Instance.salvataggio.AggiungiManoAllaCollezione(manoSbloccata.skin, manoSbloccata.tipo);
+				Controller.Instance.Salva();
+			}
+
+			fascioLuce.Scompari();
 			while (Mathf.Abs(velocitaMovimentoMani) > velocitaMovimentoManiMassima / 30f) {
 				yield return null;
 			}
-			viewAgain.Entra();
+			viewAgain.Appari();
 
-			// This waits until a skin has been assigned to manoSbloccata outside this coroutine.
-			while (manoSbloccata.skin == null) {
-				yield return null;
-			}
-
+			// Left hands are mirrored by their type: a skin is the same for both sides.
 			Skin skinPolaroid = manoSbloccata.skin;
-			// Left hands are drawn with the mirrored skin so the polaroid matches what appears on
-			// screen.
-			if (manoSbloccata.tipo == TipoMano.Sinistra) {
-				skinPolaroid = AltriMetodi.SkinRiflessa(manoSbloccata.skin);
-			}
 			
 			polaroidCondividiMano.Inizializza(manoSbloccata.tipo, skinPolaroid);
 
@@ -351,14 +354,13 @@ public partial class MenuShop : MenuInterfaccia {
 	}
 
 	private bool IsManoGiaPosseduta(TipoMano direzione, Skin skin) {
-		// Inventory slot 1 holds right hands and slot 0 holds left hands.
-		return App.InventarioGet()[direzione == TipoMano.Destra ? 1 : 0][skin];
+		return Controller.Instance.salvataggio.IsManoPosseduta(skin, direzione);
 	}
 
 	public void BottoneNicePremuto() {
-		if (manoSbloccata.skin != null) { // controllo superfluo
-			bloccoDescrizioneMano.Inizializza(manoSbloccata.tipo, manoSbloccata.skin);
-			viewNewHand.Entra();
+		if (manoSbloccata != null) { // controllo superfluo
+			bloccoDescrizioneMano.Imposta(manoSbloccata.skin, manoSbloccata.tipo);
+			viewNewHand.Appari();
 		}
 	}
 
@@ -369,13 +371,22 @@ public partial class MenuShop : MenuInterfaccia {
 	// result
 
 	public void BottoneEquipaggiaPremuto() {
-		viewResult.Esci();
-		modaleEquipaggia.datiModale.stringaBottoneSi.ImpostaIndipendente(this, true);
-		modaleEquipaggia.datiModale.stringaBottoneSi.stringhe = StringheBottone.Get(StringheBottone.equipaggiaAttuale);
-		modaleEquipaggia.datiModale.stringaBottoneNo.ImpostaIndipendente(this, true);
-		modaleEquipaggia.datiModale.stringaBottoneNo.stringhe = StringheBottone.Get(StringheBottone.equipaggiaPiuTardi);
+		viewResult.Scompari();
 		modaleEquipaggia.ImpostaModale();
 		modaleEquipaggia.Apri();
+	}
+
+	/// <summary>
+	/// The "equip now" button of the modal: the hand won is worn from now on, on its own side.
+	/// </summary>
+	public void BottoneEquipaggiaOraPremuto() {
+		if (manoSbloccata.tipo == TipoMano.Destra) {
+			Controller.Instance.salvataggio.manoDestraEquipaggiata = manoSbloccata.skin;
+		} else {
+			Controller.Instance.salvataggio.manoSinistraEquipaggiata = manoSbloccata.skin;
+		}
+		Controller.Instance.Salva();
+		BottoneNonEquipaggiarePremuto();
 	}
 
 	public void BottoneNonEquipaggiarePremuto() {
@@ -386,17 +397,17 @@ public partial class MenuShop : MenuInterfaccia {
 	private IEnumerator NonEquipaggiareCoroutine() {
 		// This lets the next TapCoroutine cycle wait again for a choice.
 		hasSceltoMano = false;
-		viewNewHand.Esci();
+		viewNewHand.Scompari();
 
 		yield return new WaitForSeconds(.4f);
 
-		viewAgain.Entra();
+		viewAgain.Appari();
 	}
 
 	public void BottoneRetryPremuto() {
 		// AD!!
 		//mostra l'ad
-		VideoAdsRewarded.videoAd.ShowAd();
+		Controller.Instance.ShowRewardedAd(AdSuccesso, AdFallimento);
 	}
 
 	private void AdSuccesso() {
@@ -425,7 +436,7 @@ public partial class MenuShop : MenuInterfaccia {
 		// This waits until the modal's impostaOnStart flag is true before the buy view comes back.
 		while (modaleRetry.impostaOnStart == false) { yield return null; }
 
-		viewBuy.Entra();
+		viewBuy.Appari();
 	}
 
 	public void RewardedAdCallback() {
@@ -433,59 +444,15 @@ public partial class MenuShop : MenuInterfaccia {
 	}
 
 	private IEnumerator RewardedAdCallbackCoroutine() {
-		// This waits for the app to pause, as it does while the ad is showing, before changing the
-		// inventory.
-		while (App.appInPausa == false) { yield return null; }
-
 		yield return new WaitForSeconds(.1f);
 
-		// viene aggiunta qui così quando l'app torna in run library non legge che è falsa la skin
-		// può dare problemi questo perchè è in una coroutine che non so quando riparte... IPOTIZZO
-		switch (App.skinNPCAtmosferaIlluminazione) {
-			case Skin.Classica:
-				App.InventarioGet()[0].classica = false;
-				break;
-			case Skin.Fine:
-				App.InventarioGet()[0].fine = false;
-				break;
-			case Skin.Grassa:
-				App.InventarioGet()[0].grassa = false;
-				break;
-			case Skin.Muscolosa:
-				App.InventarioGet()[0].muscolosa = false;
-				break;
-			case Skin.Raggrinzita:
-				App.InventarioGet()[0].raggrinzita = false;
-				break;
-			case Skin.Femminile:
-				App.InventarioGet()[0].femminile = false;
-				break;
-			case Skin.Hipster:
-				App.InventarioGet()[0].hipster = false;
-				break;
-			case Skin.MadeOfMoney:
-				App.InventarioGet()[0].madeOfMoney = false;
-				break;
-			case Skin.Pietrificata:
-				App.InventarioGet()[0].pietrificata = false;
-				break;
-			case Skin.Cartone:
-				App.InventarioGet()[0].cartone = false;
-				break;
-			case Skin.Taglia34:
-				App.InventarioGet()[0].taglia34 = false;
-				break;
-			case Skin.Cancro:
-				App.InventarioGet()[0].cancro = false;
-				break;
-			case Skin.DaScrivania:
-				App.InventarioGet()[0].daScrivania = false;
-				break;
-		}
+		// The hand shown is added to the collection once the ad has been watched.
+		Controller.Instance.salvataggio.AggiungiManoAllaCollezione(manoSbloccata.skin, manoSbloccata.tipo);
+		Controller.Instance.Salva();
 
 		manoSbloccata.posseduta = IsManoGiaPosseduta(manoSbloccata.tipo, manoSbloccata.skin);
-		listaManiRuota.Find(mano => mano.transform.localPosition.x == 0f).ImpostaManoSbloccata(new List<ManoNellaRuota>() { manoSbloccata });
-		Debug.Log("skin: " + App.skinNPCAtmosferaIlluminazione);
-		Sound.Play(suonoEpslosioneNuova);
+		listaManiRuota.Find(mano => mano.tipo == manoSbloccata.tipo && mano.skin == manoSbloccata.skin).ImpostaManoSbloccata(new List<ManoNellaRuota>() { manoSbloccata });
+		Debug.Log("skin: " + manoSbloccata.skin);
+		suonoEpslosioneNuova.Play();
 	}
 }

@@ -21,22 +21,28 @@ public partial class MenuStory : MenuInterfaccia {
 
 	public override void Start() {
 		base.Start();
-		StartCoroutine(InizializzaCaroselloCoroutine(PlayerData.livelloStoryAttuale));
+		materialeCieloMenu = Controller.Instance.gestoreMateriali.materialeCieloMenu;
+		StartCoroutine(InizializzaCaroselloCoroutine(Controller.Instance.salvataggio.PrendiLivelloDaGiocare()));
 	}
 
 	private IEnumerator InizializzaCaroselloCoroutine(int livelloDaGiocare) {
 		bool hoGiacutoIlMioLivelloAttuale = false;
 
-		foreach (StoryLevel level in GlobalConfig.storyLevels) {
-			SchedaCaroselloStory scheda = Instantiate(prefabScheda, carosello.transform).GetComponent<SchedaCaroselloStory>();
-			scheda.Inizializza(this, level, (byte)listaSchede.Count);
+		Controller.SalvataggioClimbTheLadder salvataggio = Controller.Instance.salvataggio;
+		// Levels that already have a card are skipped, so a later pass only adds the new ones.
+		for (int i = listaSchede.Count; i < Controller.Instance.listaLivelli.Length; i++) {
+			Livello level = Controller.Instance.listaLivelli[i];
+			GameObject oggettoScheda = Instantiate(prefabScheda);
+			SchedaCaroselloStory scheda = oggettoScheda.GetComponentInChildren<SchedaCaroselloStory>(true);
+			scheda.Inizializza(this, level, i < salvataggio.listaProgressoLivelli.Length ? salvataggio.listaProgressoLivelli[i] : null, i + 1 > salvataggio.PrendiLivelloDaGiocare(), listaSchede.Count);
+			carosello.AggiungiScheda(oggettoScheda);
 			listaSchede.Add(scheda);
 
 			if (hoGiacutoIlMioLivelloAttuale == false) {
 				// Only cards up to and including livelloDaGiocare are placed here; later cards
 				// keep their prefab position until carosello.Resetta.
-				scheda.transform.localPosition = Vector3.right * carosello.distanzaOggetti * (livelloDaGiocare - (PlayerData.livelloStoryAttuale - 1));
-				if (level.numeroLivello == livelloDaGiocare) {
+				oggettoScheda.transform.localPosition = Vector3.right * carosello.distanzaOggetti * (livelloDaGiocare - (salvataggio.PrendiLivelloDaGiocare() - 1));
+				if (i + 1 == livelloDaGiocare) {
 					hoGiacutoIlMioLivelloAttuale = true;
 				}
 			}
@@ -44,7 +50,15 @@ public partial class MenuStory : MenuInterfaccia {
 			// Cards are created one every 25 ms rather than all in a single frame.
 			yield return new WaitForSeconds(.025f);
 		}
+		carosello.numeroInFocus = livelloDaGiocare - 1;
 		carosello.Resetta();
+	}
+
+	/// <summary>
+	/// Number (one-based) of the card the carousel holds in focus.
+	/// </summary>
+	private int TrovaSchedaInFocus() {
+		return carosello.numeroInFocus + 1;
 	}
 		
 	public void SchedaCaroselloPremuta(int numeroLivello) {
@@ -59,28 +73,23 @@ public partial class MenuStory : MenuInterfaccia {
 				carosello.Back();
 			}
 		}
-		if (numeroLivello == listaSchede.Count) {
-			oggettiVolanti[0].ControllaFineLivelliStory();
-		}
 	}
 
 	public void SchedaCaroselloInFocus(int numeroScheda) {
 		foreach (SchedaCaroselloStory scheda in listaSchede) {
 			if (scheda.numeroScheda != numeroScheda) {
-				scheda.SchedaUscita();
+				scheda.bottone.Disattiva();
 			} else {
-				scheda.IniziaBrillio();
+				scheda.bottone.Attiva();
 			}
 		}
 
 		if (oldNumeroLivello != numeroScheda) { // per non ri-animare la scheda e per non chiamare il metodo continuamente
 			oldNumeroLivello = numeroScheda;
-			// When the last card gets focus, the next level is built if one exists, unless that
-			// last card is the player's max story level and the next level's llturLivello is not
-			// empty.
+			CambiaAmbientazione(listaSchede[numeroScheda - 1].datiLivello.ambientazione);
+			// When the last card gets focus, the next level is built if one exists.
 			if (oldNumeroLivello == listaSchede.Count) {
-				StoryLevel nextLevel = GlobalConfig.storyLevels[numeroScheda - 1].GetNextLevel();
-				if (nextLevel != null && (PlayerData.maxLivelloStory != oldNumeroLivello || nextLevel.llturLivello.Count == 0)) {
+				if (numeroScheda < Controller.Instance.listaLivelli.Length) {
 					StartCoroutine(InizializzaCaroselloCoroutine(numeroScheda + 1)); // + 1 perchè facendo numeroScheda nel for sopra, numeroScheda sarà sempre = listaSchede.Count e quindi non builderà il prossimo livello
 				}
 			}
@@ -96,86 +105,77 @@ public partial class MenuStory : MenuInterfaccia {
 			default:
 				coloreDaInserire = Color.white;
 				break;
-			case Ambientazione.DeserticoHamburger:
+			case Ambientazione.Cielo:
 				if (isTappewCambiatoColore)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x05 / 255f, 0x64 / 255f, 0x98 / 255f);
 				break;
-			case Ambientazione.Montaglogna:
+			case Ambientazione.Spooky:
 				if (isTappewCambiatoColore)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x29 / 255f, 0x21 / 255f, 0x13 / 255f);
 				break;
-			case Ambientazione.Montagnazzoa:
+			case Ambientazione.Pirati:
 				if (isTappewCambiatoColore)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x0D / 255f, 0x3A / 255f, 0x74 / 255f);
 				break;
-			case Ambientazione.DesertoVasoVetro:
+			case Ambientazione.Ghiaccio:
 				coloreDaInserire = new Color(0x9D / 255f, 0x32 / 255f, 0x00 / 255f);
 				break;
-			case Ambientazione.MontaglignaOdiNeve:
+			case Ambientazione.Sottacqua:
 				if (isTappewCambiatoColore)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x65 / 255f, 0x36 / 255f, 0x15 / 255f);
 				break;
-			case Ambientazione.MontaglignaOdiPirenne:
+			case Ambientazione.Matrix:
 				if (isTappewCambiatoColore)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x19 / 255f, 0x47 / 255f, 0x88 / 255f);
 				break;
-			case Ambientazione.PianetaNonso:
+			case Ambientazione.Fantasy:
 				if (isTappewCambiatoColore)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x3d / 255f, 0x00 / 255f, 0x26 / 255f);
 				break;
-			case Ambientazione.MarsA3:
+			case Ambientazione.Egitto:
 				if (isTappewCambiatoColore)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x8f / 255f, 0x2a / 255f, 0x00 / 255f);
 				break;
-			case Ambientazione.AlberoCasaMenuCheGuardoSotto:
+			case Ambientazione.Cina:
 				if (isTappewCambiatoColore)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x05 / 255f, 0x64 / 255f, 0x98 / 255f);
 				break;
-			case Ambientazione.PianetaSaturaGiu:
+			case Ambientazione.Spazio:
 				coloreDaInserire = new Color(0x0a / 255f, 0x72 / 255f, 0x3d / 255f);
-				break;
-			case Ambientazione.MontaglignaGreenElf:
-				coloreDaInserire = new Color(0x59 / 255f, 0x0b / 255f, 0x1f / 255f);
-				break;
-			case Ambientazione.FoodCastle:
-				if (isTappewCambiatoColore)
-					soloCielo = false;
-				coloreDaInserire = new Color(0x05 / 255f, 0x64 / 255f, 0x98 / 255f);
-				break;
-			case Ambientazione.PianetaSaturaSu:
-				if (isTappewCambiatoColore)
-					soloCielo = false;
-				coloreDaInserire = new Color(0x7f / 255f, 0x29 / 255f, 0x19 / 255f);
 				break;
 		}
 
-		// A running tween is killed and its end colour set at once, so the new tween starts from a
-		// settled colour.
+		// A running tween is killed where it stands, so the new tween starts from the colour shown.
 		if (tweenColoreCielo != null) {
-			tweenColoreCielo.Kill();
-			materialeCieloMenu.SetColor("_ColoreCielo", coloreDaInserire);
+			tweenColoreCielo.Cancella();
 		}
-		tweenColoreCielo = materialeCieloMenu.AnimaColoreCielo(materialeCieloMenu.GetColor("_ColoreCielo"), coloreDaInserire);
+		tweenColoreCielo = AnimaColore("_ColoreCielo", materialeCieloMenu.GetColor("_ColoreCielo"), coloreDaInserire);
 
 		if (soloCielo == false) {
 			if (tweenColoreCieloOrizzonte != null) {
-				tweenColoreCieloOrizzonte.Kill();
-				materialeCieloMenu.SetColor("_ColoreHorizon", coloreDaInserire);
+				tweenColoreCieloOrizzonte.Cancella();
 			}
-			tweenColoreCieloOrizzonte = materialeCieloMenu.AnimaColoreCieloOrizzonte(materialeCieloMenu.GetColor("_ColoreHorizon"), coloreDaInserire);
+			tweenColoreCieloOrizzonte = AnimaColore("_ColoreHorizon", materialeCieloMenu.GetColor("_ColoreHorizon"), coloreDaInserire);
 		}
+	}
+
+	/// <summary>
+	/// Runs a colour property of the menu sky material from one colour to the other in half a second;
+	/// the sky and horizon tweens run side by side, so neither replaces the other.
+	/// </summary>
+	private Tween AnimaColore(string proprieta, Color coloreIniziale, Color coloreFinale) {
+		return LorrariaTween.Valore(gameObject, 0f, 1f, .5f).SetNonCancellabile().SetOnUpdate((float t) => materialeCieloMenu.SetColor(proprieta, Color.Lerp(coloreIniziale, coloreFinale, t)));
 	}
 
 	public override void Esci(bool distruggiAllUscita = true) {
 		base.Esci(distruggiAllUscita);
-		App.SalvaUltimoMenu(App.UltimoMenu.Story);
 	}
 }

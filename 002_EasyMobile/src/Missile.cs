@@ -34,6 +34,7 @@ public partial class Missile : MonoBehaviour
 	public void Lancia(CurvaBezier traiettoria, IBersaglioPerMissile bersaglio)
 	{
 		bersaglio.MissileCheMiBersaglia = this;
+		bersaglio.Bersagliato = true;
 		StartCoroutine(LanciaCoroutine(traiettoria, bersaglio));
 	}
 

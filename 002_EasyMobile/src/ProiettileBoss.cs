@@ -28,6 +28,18 @@ public class ProiettileBoss : MonoBehaviour, IBersaglioPerMissile
     public Missile missileCheMiBersaglia;
     public Missile MissileCheMiBersaglia { get => missileCheMiBersaglia; set => missileCheMiBersaglia = value; }
 
+    private Boss boss;
+    private Direzione direzione;
+
+    /// <summary>
+    /// Il boss e il lato della mano che spara questo proiettile.
+    /// </summary>
+    public void InizializzaBossEDirezione(Boss boss, Direzione direzione)
+    {
+        this.boss = boss;
+        this.direzione = direzione;
+    }
+
 
     /// <summary>
     /// Resets state left over from a previous use, so one instance can be spawned again after
@@ -40,8 +52,8 @@ public class ProiettileBoss : MonoBehaviour, IBersaglioPerMissile
 
         bersagliato = false;
 
-        corpoMeteora.Reset();
-        this.transform.position = Posizioni.PosizioneRicciolaAttuale;
+        corpoMeteora.gameObject.SetActive(true);
+        this.transform.position = (direzione == Direzione.Right ? boss.manoDestra : boss.manoSinistra).posizioneSpawnProiettile.position;
         // Starts at zero scale so the OutBack tween below grows it in from nothing to three times
         // size.
         transform.localScale = Vector3.zero;
@@ -52,18 +64,16 @@ public class ProiettileBoss : MonoBehaviour, IBersaglioPerMissile
         particelleScia.Play(true);
         scia.gameObject.SetActive(true);
 
-        // The move is given as an offset from the current position, taken after the position is
-        // set to the spawn point.
-        Tween tweenMovimentoMissileAtomico = this.transform.DoMove(bersaglio.transform.position - this.transform.position, tempo).SetEase(Ease.InQuad).OnComplete(Distruggi);
-        Tween tweenMovimentoPolvereStellare = StarDust.instance.DoCenteredExponentialFollowMove(bersaglio, out tweenMovimento);
+        // The meteor flies from the spawn point to the target, speeding up on the way.
+        Tween tweenMovimentoMissileAtomico = LorrariaTween.Muovi(gameObject, bersaglio.transform.position, tempo).SetCurvaAnimazione(TipoCurvaAnimazione.Esponenziale);
+        tweenMovimento = tweenMovimentoMissileAtomico;
 
-        this.transform.DoScale(Vector3.one * 3f, 0.5f).SetEase(Ease.OutBack).Play();
+        LorrariaTween.Scala(gameObject, Vector3.one * 3f, 0.5f).SetCurvaAnimazione(TipoCurvaAnimazione.BackOut);
 
         if (tweenMovimentoMissileAtomico != null)
         {
-            // This OnComplete is set after the one passed above; the callback fires after
-            // Distruggi starts.
-            tweenMovimentoMissileAtomico.OnComplete(() =>
+            // On arrival the meteor explodes and the callback tells of the hit.
+            tweenMovimentoMissileAtomico.SetOnComplete(() =>
             {
                 Distruggi();
                 callbackColpito?.Invoke();
@@ -74,7 +84,7 @@ public class ProiettileBoss : MonoBehaviour, IBersaglioPerMissile
     }
 
     public Transform PrendiTransform => this.transform;
-    public void ColpitoDalMissile(Missile missile) { }
+    public void ColpitoDalMissile(Missile missile) { Distruggi(); }
 
     /// <summary>
     /// The isDistruggendo guard keeps a second hit or tween completion from starting the sequence
@@ -104,24 +114,24 @@ public class ProiettileBoss : MonoBehaviour, IBersaglioPerMissile
         suonoEsplosione.Play();
 
         // The body fades in 0.2 s and is hidden, while the explosion keeps playing.
-        Tween colpito = corpoMeteora.Transiziona(true, 0.2f).OnComplete(() => corpoMeteora.gameObject.SetActive(false));
+        corpoMeteora.Scompari(true);
 
-        // Waits for the explosion to show before the trail is turned off and the follow tween is
+        // Waits for the explosion to show before the trail is turned off and the move tween is
         // stopped.
         yield return new WaitForSeconds(0.5f);
 
         bersagliato = false;
 
-        tweenMovimento?.Kill();
+        tweenMovimento?.Cancella(false);
 
         scia.gameObject.SetActive(false);
 
-        // The instance is handed back to the Spawner only after the sound ends, so reusing it
+        // The instance is handed back to the pool only after the sound ends, so reusing it
         // cannot cut the sound off.
         yield return new WaitUntil(() => suonoEsplosione.isPlaying == false);
 
-        // Distruggi la meteora
-        Spawner.instance.DistruggiProiettileRicciolaMeteora(this);
+        // Distruggi la meteora: disattivata torna libera nel pool
+        gameObject.SetActive(false);
         yield break;
     }
 }

@@ -3,12 +3,12 @@ using UnityEngine;
 public class ProvaFade : MonoBehaviour
 {
     [SerializeField]
-    [ButtonInspector]
+    [ButtonInspector(nameof(Fade))]
     private bool inspector_bottone_8;
 
     public void Fade()
     {
         // Fades to fully transparent in 0.7 seconds.
-        this.transform.DoFade(0, 0.7f);
+        LorrariaTween.Alpha(this.gameObject, 0, 0.7f);
     }
 }

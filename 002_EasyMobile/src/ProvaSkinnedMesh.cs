@@ -7,11 +7,11 @@ public class ProvaSkinnedMesh : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Prints the first entry of both lists; either list being empty throws here.
-        DynamicReference dr = Curiosity.GetReferenceIfNull();
+        // Prints the first skinned mesh of the target and its first material; either list being empty throws here.
+        SkinnedMeshRenderer[] meshes = target.GetComponentsInChildren<SkinnedMeshRenderer>();
 
-        print(dr.serializzazionePrefabAttivabili.ReferencesScena.prefabDaAttivareSulTerrenoDinamico[0]);
+        print(meshes[0]);
 
-        print(dr.serializzazionePrefabAttivabili.PrefabDaSpawnare[0].DaAttivareSuTerreno);
+        print(meshes[0].sharedMaterials[0]);
     }
 }

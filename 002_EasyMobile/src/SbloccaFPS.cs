@@ -7,7 +7,7 @@ public class SbloccaFPS : MonoBehaviour
     [Range(-1, 250)]
     public int maxFPS;
 
-    [SerializeField, ButtonInspector]
+    [SerializeField, ButtonInspector(nameof(ApplicaFPS))]
     private bool inspector_bottone_15;
 
     IEnumerator Start()

@@ -11,12 +11,12 @@ public class SchedaCaroselloCollection : ElementoCarosello
     public AudioClip suonoCambiaElemento;
 
     private MenuCollections menuCollections;
-    private Skin skin;
+    public Skin skin;
     private TipoMano tipoMano;
 
     /// <summary>
-    /// Locked skins show immagineBloccato and the lock overlay; the button stays off until the card
-    /// gains focus.
+    /// Locked skins show the darkened hand and the lock overlay; the button stays off until the
+    /// card gains focus.
     /// </summary>
     public void Inizializza(MenuCollections menu, Skin skin, bool posseduta, TipoMano tipoMano)
     {
@@ -24,16 +24,10 @@ public class SchedaCaroselloCollection : ElementoCarosello
         this.skin=skin;
         this.tipoMano=tipoMano;
 
-        this.manoGrafica.ImpostaDataSkin(skin);
-        this.manoGrafica.ImpostaDirezione(tipoMano);
-        if (!posseduta)
-        {
-            this.manoGrafica.GetComponent<ManoGraficaIconador>().ImpostaGrafica(this.skin.immagineBloccato, this.tipoMano);
-        }
-        else
-        {
-            this.manoGrafica.GetComponent<ManoGraficaIconador>().ImpostaGrafica(this.skin.immagineDisponibile, this.tipoMano);
-        }
+        this.manoGrafica.skin = skin;
+        this.manoGrafica.Inizializza(skin);
+        this.ImpostaDirezione();
+        this.manoGrafica.SetOscurata(!posseduta);
         
         this.bloccoLock.SetActive(!posseduta);
         this.bottone.Disattiva();
@@ -41,17 +35,13 @@ public class SchedaCaroselloCollection : ElementoCarosello
 
     public void Equipaggia()
     {
-        this.manoGrafica.PulsaTitolo();
+        this.fascioLuce.Appari();
 
-        // Only left and right are forwarded; any other hand type does nothing but pulse and
+        // Only left and right are forwarded; any other hand type does nothing but light up and
         // disable.
-        if (tipoMano == TipoMano.left)
+        if (tipoMano == TipoMano.Sinistra || tipoMano == TipoMano.Destra)
         {
-            this.menuCollections.EsautoscatolaConSkin(this.skin, TipoMano.left);
-        }
-        else if (tipoMano == TipoMano.right)
-        {
-            this.menuCollections.EsautoscatolaConSkin(this.skin, TipoMano.right);
+            this.menuCollections.SelezionaSkin(this.skin);
         }
 
         this.bottone.Disattiva();
@@ -64,17 +54,17 @@ public class SchedaCaroselloCollection : ElementoCarosello
 
     private void ImpostaDirezione()
     {
-        if (tipoMano == TipoMano.left)
+        if (tipoMano == TipoMano.Sinistra)
         {
-            this.manoGrafica.ImpostaDirezione(TipoMano.left);
-            this.rotazione.rotazione = 40;
+            this.manoGrafica.tipo = TipoMano.Sinistra;
+            this.rotazione.rotazione = Vector3.forward * 40;
             // Keeps w and zeroes x, y and z, which is not a normalised rotation unless w is ±1.
             this.manoGrafica.transform.rotation = new Quaternion(0, 0, 0, this.manoGrafica.transform.rotation.w);
         }
-        else if (tipoMano == TipoMano.right)
+        else if (tipoMano == TipoMano.Destra)
         {
-            this.manoGrafica.ImpostaDirezione(TipoMano.right);
-            this.rotazione.rotazione = -40;
+            this.manoGrafica.tipo = TipoMano.Destra;
+            this.rotazione.rotazione = Vector3.forward * -40;
             this.manoGrafica.transform.rotation = new Quaternion(0, 0, 0, this.manoGrafica.transform.rotation.w);
         }
     }
@@ -83,7 +73,7 @@ public class SchedaCaroselloCollection : ElementoCarosello
     {
         // Skips while the scene is still loading, before the skin data exists.
         if (this.gameObject.scene.isLoaded == false) return;
-        this.manoGrafica.ImpostaDataSkin(this.manoGrafica.ottieniDatiSkin());
+        this.manoGrafica.Inizializza(this.manoGrafica.skin);
         this.ImpostaDirezione();
     }
 
@@ -95,12 +85,12 @@ public class SchedaCaroselloCollection : ElementoCarosello
             return;
         }
 
-        this.manoGrafica.isSvolazzante = true;
-        ManagerAudio manager = ManagerAudio.PrendiIstanza();
+        this.manoGrafica.SetStatoAnimazione(StatoAnimazione.Aspetto, true);
+        this.menuCollections.ElementoInFocus(this.skin, this.tipoMano);
 
         if(this.suonoCambiaElemento!=null)
         {
-            manager?.EseguiSoundEffect(new AudioRequestData(this.suonoCambiaElemento));
+            this.suonoCambiaElemento.Play();
         }
 
         // The button is only enabled for owned skins, those without the lock overlay.
@@ -116,7 +106,7 @@ public class SchedaCaroselloCollection : ElementoCarosello
 
     public override void UnfocusElemento(bool parametroUno = false)
     {
-        this.manoGrafica.isSvolazzante = false;
+        this.manoGrafica.SetStatoAnimazione(StatoAnimazione.Aspetto, false);
 
         this.bottone.Disattiva();
     }

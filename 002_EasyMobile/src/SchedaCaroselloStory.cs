@@ -22,16 +22,19 @@ public class SchedaCaroselloStory : ElementoCarosello
 
     private MenuStory menu;
     private int numeroLivello;
+    [HideInInspector] public int numeroScheda;
     public Livello datiLivello;
 
     /// <summary>
-    /// numeroLivello is zero-based; the label shows it plus one, so index 0 reads "1. ".
+    /// numeroLivello is zero-based; the label shows it plus one, so index 0 reads "1. ", and
+    /// numeroScheda is that same one-based number. A tap on the card in focus plays its level, on
+    /// another card brings it into focus.
     /// </summary>
     public void Inizializza(MenuStory menu, Livello livello, ProgressoLivello progressoLivello, bool bloccato, int numeroLivello, bool livelloDaGiocare = false)
     {
 	this.menu = menu;
 	this.numeroLivello = numeroLivello;
-	this.tipoElemento = TipoElemento.Livello;
+	this.numeroScheda = numeroLivello + 1;
 	this.datiLivello = livello;
 	//Setta testo
 	string testo = "" + (numeroLivello + 1) + ". ";
@@ -39,22 +42,22 @@ public class SchedaCaroselloStory : ElementoCarosello
 	// A null progress leaves the label as the bare number with no rating symbols.
 	if (progressoLivello != null)
 	{
-	    // Bronze, silver and gold append one, two and three star characters; diamond appends a
+	    // One, two and three stars append as many star characters; the perfect value 4 appends a
 	    // single diamond character instead of stars.
-	    switch (progressoLivello.valutazioneLivello)
+	    switch (progressoLivello.stelline)
 	    {
-		case ProgressoLivello.Valutazione.Neutrale:
+		case 0:
 		    break;
-		case ProgressoLivello.Valutazione.Bronzo:
+		case 1:
 		    testo += ((char)Costanti.simboloStellaChar).ToString();
 		    break;
-		case ProgressoLivello.Valutazione.Argento:
+		case 2:
 		    testo += ((char)Costanti.simboloStellaChar).ToString() + ((char)Costanti.simboloStellaChar).ToString();
 		    break;
-		case ProgressoLivello.Valutazione.Oro:
+		case 3:
 		    testo += ((char)Costanti.simboloStellaChar).ToString() + ((char)Costanti.simboloStellaChar).ToString() + ((char)Costanti.simboloStellaChar).ToString();
 		    break;
-		case ProgressoLivello.Valutazione.Diamante:
+		case 4:
 		    testo += ((char)Costanti.simboloDiamanteChar).ToString();
 		    break;
 	    }
@@ -68,7 +71,13 @@ public class SchedaCaroselloStory : ElementoCarosello
 
 	//diamante
 	if (diamante != null)
-	    diamante.SetActive((livello.nomeLivello == "Story Man 16"));
+	    diamante.SetActive((livello.name == "Story Man 16"));
+
+	bottone.callback.onTap.AddRuntimeListener(delegate
+	{
+	    if (isInFocus) Controller.Instance.CaricaLivelloInRam(datiLivello.name);
+	    else menu.SchedaCaroselloPremuta(numeroScheda);
+	});
     }
 
     /// <summary>
@@ -77,7 +86,7 @@ public class SchedaCaroselloStory : ElementoCarosello
     /// </summary>
     public void SetLocked(bool valore)
     {
-	bottone.Lock(valore);
+	if (valore) bottone.DisattivaInterazione(); else bottone.AttivaInterazione();
 	if (valore)
 	    sfondo.color = coloreBloccato;
     }
@@ -85,12 +94,13 @@ public class SchedaCaroselloStory : ElementoCarosello
     public override void FocusElemento(bool parametroUno = true)
     {
 	base.FocusElemento(parametroUno);
-	bottone.EntraInFocus();
+	bottone.Attiva();
+	menu.SchedaCaroselloInFocus(numeroScheda);
 	// The effect only plays while the game is in the menu state, so cards focused during other
 	// states stay silent.
-	if (suonoCambiaElemento != null && Controller.instance.gameState == Controller.GameState.Menu)
+	if (suonoCambiaElemento != null && ControllerMenu.Instance.tipoMenuAttivo == TipoMenu.Story)
 	{
-	    var p = Controller.instance.particleGridCarosello;
+	    var p = Controller.Instance.particleGridCarosello;
 	    p.gameObject.SetActive(true);
 	    // With parametroUno true, the particles and the sound both wait 0.3 s so they start
 	    // together; false starts them at once.
@@ -100,7 +110,7 @@ public class SchedaCaroselloStory : ElementoCarosello
 	    void Foo(AudioSource a) => a.PlayOneShot(suonoCambiaElemento);
 	    // The sound goes through the background music source as a one-shot, so it mixes over the
 	    // music instead of replacing it.
-	    StartCoroutine(Utility.DoAfter(parametroUno ? 0.3f : 0.0f, Foo, Controller.instance.backgroundMusic));
+	    LorrariaTween.DelayedCall(gameObject, () => Foo(MusicManager.Instance.audioSource), parametroUno ? 0.3f : 0.0f);
 	}
 
 	//Stelline
@@ -118,6 +128,6 @@ public class SchedaCaroselloStory : ElementoCarosello
     public override void UnfocusElemento(bool parametroUno = true)
     {
 	base.UnfocusElemento(parametroUno);
-	bottone.EsciDaFocus();
+	bottone.Disattiva();
     }
 }

@@ -7,7 +7,7 @@ public class TestCambioDiAmbientazione : MonoBehaviour
     public EditorLivelli editorLivelli;
     public ControllerLivello controllerLivello;
     [EnableInPlayMode]
-    [ButtonInspector]
+    [ButtonInspector(nameof(CambiaAmbientazione))]
     public bool bottone;
 
     public void CambiaAmbientazione()

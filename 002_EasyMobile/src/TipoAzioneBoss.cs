@@ -5,7 +5,7 @@
 public enum TipoAzioneBoss
 {
     /// <summary>
-    /// Values run 0 to 2, and a new member widens any pick over the whole range.
+    /// None is a hit or an action that is not chained; Muori is the hand's death.
     /// </summary>
-    Spara, Tappa, Aspetta
+    Spara, Tappa, Aspetta, None, Muori
 }
