@@ -23,7 +23,7 @@ namespace Avvio
         {
             SceneManager.RegistraScena(Iniziale, () => CostruisciPrimaScena());
             SceneManager.RegistraScena(SelezioneStoria, CostruisciSelezioneStoria);
-            foreach (Livello livello in Risorse.PrendiTuttiLivelli()) SceneManager.RegistraScena(livello.name, CostruisciScenaLivello);
+            foreach (Livello livello in Risorse.PrendiTuttiLivelli()) SceneManager.RegistraScena(livello.name, () => ScenaLivello.Costruisci(livello));
             SceneManager.ImpostaScenaIniziale(Iniziale);
         }
 

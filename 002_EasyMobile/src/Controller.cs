@@ -143,7 +143,7 @@ public class Controller : SingletonIstanziabile<Controller>
         // story selection menu.
         if (this.impostazioniDebug.saltaIntroAStoria)
         {
-            CaricaLivelloInRam("Livello_1_1");
+            CaricaLivelloInRam("Livello_1");
         }
         else
         {

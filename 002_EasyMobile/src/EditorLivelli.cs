@@ -281,13 +281,13 @@ public class EditorLivelli : MonoBehaviour {
         Color inizio = materialeUber.GetColor("_Tint");
         Color fine = ambientazione.tintaUberMaterial;
         for(int i = 0; i <= MAX_CICLI; i++) {
-            LorrariaTween.DelayedCall(gameObject, () => {
-                    materialeUber.SetColor("_Tint", inizio);
-                    inizio += (fine - inizio) / MAX_CICLI;
+            StartCoroutine(Aspetta(() => {
+                materialeUber.SetColor("_Tint", inizio);
+                inizio += (fine - inizio) / MAX_CICLI;
             }, durataCiclo * i
-            );
+            ));
         }
-        LorrariaTween.DelayedCall(gameObject, () => { materialeUber.SetColor("_Tint", fine); }, durataCiclo * MAX_CICLI);
+        StartCoroutine(Aspetta(() => { materialeUber.SetColor("_Tint", fine); }, durataCiclo * MAX_CICLI));
     }
     public void ImpostaColoriCielo(float durataTransizione = 0f) {
         bool combaciaInizio = materialeCielo.GetColor("_ColoreEstremita") == ambientazione.coloreCielo.coloreInAlto;
@@ -302,7 +302,7 @@ public class EditorLivelli : MonoBehaviour {
         Color coloreCentroInizio = materialeCielo.GetColor("_ColoreCentro");
         Color coloreCentroFine = ambientazione.coloreCielo.coloreInBasso;
         for(int i = 0; i <= MAX_CICLI; i++) {
-            LorrariaTween.DelayedCall(gameObject, () => {
+            StartCoroutine(Aspetta(() => {
                 if(!combaciaInizio) {
                     materialeCielo.SetColor("_ColoreEstremita", coloreEstremitaInizio);
                     coloreEstremitaInizio += (coloreEstremitaFine - coloreEstremitaInizio) / MAX_CICLI;
@@ -312,9 +312,16 @@ public class EditorLivelli : MonoBehaviour {
                     coloreCentroInizio += (coloreCentroFine - coloreCentroInizio) / MAX_CICLI;
                 }
             }, durataCiclo * i
-            );
+            ));
         }
-        LorrariaTween.DelayedCall(gameObject, () => { materialeCielo.SetColor("_ColoreEstremita", coloreEstremitaFine); materialeCielo.SetColor("_ColoreCentro", coloreCentroFine); }, durataCiclo * MAX_CICLI);
+        StartCoroutine(Aspetta(() => { materialeCielo.SetColor("_ColoreEstremita", coloreEstremitaFine); materialeCielo.SetColor("_ColoreCentro", coloreCentroFine); }, durataCiclo * MAX_CICLI));
+    }
+    /// <summary>
+    /// Esegue l'azione dopo i secondi dati, per i passi delle transizioni di colore.
+    /// </summary>
+    private System.Collections.IEnumerator Aspetta(System.Action azione, float secondi) {
+        yield return new WaitForSeconds(secondi);
+        azione();
     }
     #endregion
     #region Piolo
@@ -401,7 +408,7 @@ public class EditorLivelli : MonoBehaviour {
         int da = coordinataDaRaggiungere - 1;
         int a = coordinataDaRaggiungere - 1;
         for(int i = da; i >= a; i--) {
-            if(i < 0 || i >= containerPioli.childCount)
+            if(i < 0 || i >= numeroPioli)
                 continue;
             Piolo piolo = PrendiPiolo(i);
             if(piolo != null)
@@ -581,7 +588,7 @@ public class EditorLivelli : MonoBehaviour {
         bool controllato = true;
         Piolo[] pioli = FindObjectsByType<Piolo>(FindObjectsInactive.Exclude, FindObjectsSortMode.None);
         if(pioli.Length > 0) {
-            float altezzaBase = controllerLivello.altezzaVeraBase;
+            float altezzaBase = controllerLivello.altezzaBase;
             foreach(var piolo in pioli) {
                 float altezzaPiano = ControllerLivello.GetAltezzaPiano(piolo.transform.position.x) + IndicePiolo(piolo) * Costanti.distanzaPioliY;
                 bool apposto = altezzaBase.IsUgualeApprossivamente(piolo.transform.position.y - altezzaPiano, 0.01f);

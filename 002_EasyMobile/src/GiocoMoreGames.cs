@@ -58,6 +58,7 @@ public class GiocoMoreGames : ScriptableObject
 
 	public bool ControllaSeRequisitiOK()
 	{
-		return false;
+		if (ramMinima > 0 && SystemInfo.systemMemorySize < ramMinima) return false;
+		return System.Array.IndexOf(apiEscluse, SystemInfo.graphicsDeviceType) < 0;
 	}
 }

@@ -305,16 +305,8 @@ public class Mano : MonoBehaviour
 
         float destinazione;
 
-        if (tipoMano.IsDestra())
-        {
-            // The right hand moves up by pioli spacings and the left hand moves down by the same
-            // amount. With pioli 2 and spacing 1 that is +2 or -2.
-            destinazione = myTransform.position.y + (pioli * distanzaPioliY);
-        }
-        else
-        {
-            destinazione = myTransform.position.y - (pioli * distanzaPioliY);
-        }
+        // Either hand moves up by pioli spacings: with pioli 2 and spacing 10 that is +20.
+        destinazione = myTransform.position.y + (pioli * distanzaPioliY);
 
         //Setto la nuova coordianta
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, destinazione);
@@ -379,15 +371,8 @@ public class Mano : MonoBehaviour
 
         int direzione;
 
-        //Setto la variabile direzione a 1
+        //Setto la variabile direzione a 1: il volo porta in alto entrambe le mani
         direzione = 1;
-
-        //Se la mano non è destra
-        if (!IsDestra())
-        {
-            //Direzione è -1
-            direzione = -1;
-        }
 
         //Setto la nuova coordianta
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, myTransform.position.y + (pioli * distanzaPioliY * direzione));
@@ -467,18 +452,11 @@ public class Mano : MonoBehaviour
             }
         }
 
-        // The left hand moves down by pioli spacings and the right hand moves up.
+        // Either hand moves down by pioli spacings.
         int direzione;
 
         //Setto la variabile direzione a -1
         direzione = -1;
-
-        //Se la mano è destra
-        if (tipoMano.IsDestra())
-        {
-            //Direzione è 1
-            direzione = 1;
-        }
         //Setto la nuova coordianta
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.Y, myTransform, myTransform.position.y + (pioli * distanzaPioliY * direzione));
 
@@ -637,15 +615,8 @@ public class Mano : MonoBehaviour
         #region Animazioni
         int direzione;
 
-        //Setto la variabile direzione a 1
+        //Setto la variabile direzione a 1: la mano si appende al piolo sopra
         direzione = 1;
-
-        //Se la mano non è destra
-        if (!tipoMano.IsDestra())
-        {
-            //Direzione è -1
-            direzione = -1;
-        }
 
         //Setto l'index dell'animazione in base al centro delle mani
         int index = (int)((giocatore.posizioneAttuale.y / distanzaPioliY) + (distanzaPioliY));
@@ -1122,9 +1093,10 @@ public class Mano : MonoBehaviour
         // the same action.
         if (!permettiDueManiSulloStessoPiolo)
         {
-            //Faccio la chiamata al giocatore di azione completata: piolo preso, o mancato se non c'è
+            //Faccio la chiamata al giocatore di azione completata: piolo preso, o mancato se non c'è.
+            //La presa è già contata nella combo (AumentaCombo sopra), quindi non la chiude: la combo finisce col suo timer
             if (pioloCorrente != null)
-                giocatore.PioloPreso(this, nonContareCombo, canTapAttivo);
+                giocatore.PioloPreso(this, true, canTapAttivo);
             else
                 giocatore.PioloMancato();
         }

@@ -51,11 +51,13 @@ public class MenuPostArcade : MenuInterfaccia
         {
             particelleNewRecord.Play();
             AudioManager.Instance.Play(suonoNewRecord);
+            bloccoNewRecord.gameObject.SetActive(true);
             bloccoNewRecord.Appari();
         }
         else
         {
             AudioManager.Instance.Play(suonoMeh);
+            bloccoYourBest.gameObject.SetActive(true);
             bloccoYourBest.Appari();
         }
 

@@ -5,8 +5,8 @@ public partial class Missile : MonoBehaviour
 	[Header("Impostazioni Viaggio")]
 	public float durataViaggio = 1f;
 	public float tempoMinimo = 0f;
-	public float tempoMassimo = 3f;
-	public float velocita = 5f;
+	public float tempoMassimo = 10f;
+	public float velocita = 1f;
 
 	/// <summary>
 	/// True once the missile has exploded on its target.
