@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -70,16 +73,50 @@ namespace Avvio
             controller.dailyRewardManager = Manager<DailyRewardManager>(oggettoController);
             controller.crossPromotion = Manager<CrossPromotion>(oggettoController);
             controller.gestoreMateriali = Manager<GestoreMateriali>(oggettoController);
+            Manager<AudioManager>(oggettoController);
+            Manager<VibrationManager>(oggettoController).vibrazioneAttiva = true;
+            OpzioniManager opzioniManager = Manager<OpzioniManager>(oggettoController);
+            typeof(OpzioniManager).GetField("impostazioniRenderPipeline", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(opzioniManager, GraphicsSettings.defaultRenderPipeline);
+            opzioniManager.opzioniAudio = new OpzioniAudio { volume = 1, volumeMusica = 1, volumeSFX = 1 };
+            opzioniManager.opzioniVarie = new OpzioniVarie { vibrazione = true };
+            Nuovo("MusicManager", oggettoController.transform, typeof(AudioSource), typeof(MusicManager));
             controller.achievementManager.controller = controller;
+            controller.achievementManager.toastDiamante = DatiToast("ToastAchievement");
+            controller.achievementManager.listaAchievement = new[]
+            {
+                new Achievement { idAchievement = EM_GPGSIds.achievement_first_steps, evento = EventoAchievement.PioloScalato, valore = 1 },
+                new Achievement { idAchievement = EM_GPGSIds.achievement_story_rookie, evento = EventoAchievement.LivelloCompletato, valore = 5 },
+                new Achievement { idAchievement = EM_GPGSIds.achievement_100_meters, evento = EventoAchievement.ArcadeMorto, valore = 100 },
+                new Achievement { idAchievement = EM_GPGSIds.achievement_race_monday, evento = EventoAchievement.GaraCompletata, controllaUguaglianzaAlValore = true, valore = 1 }
+            };
             controller.crossPromotion.accensioniNecessarie = 5;
             controller.crossPromotion.interfaccia = Nuovo("CrossPromotionUI", canvas.transform, typeof(RectTransform));
             controller.crossPromotion.video = Nuovo("VideoCrossPromotion", controller.crossPromotion.interfaccia.transform, typeof(VideoStreaming), typeof(UnityEngine.Video.VideoPlayer)).GetComponent<VideoStreaming>();
             controller.crossPromotion.video.videoPlayer = controller.crossPromotion.video.GetComponent<UnityEngine.Video.VideoPlayer>();
+            controller.crossPromotion.video.rawImage = Nuovo("Anteprima", controller.crossPromotion.video.transform, typeof(RectTransform), typeof(RawImage)).GetComponent<RawImage>();
             controller.crossPromotion.scrittaNomeGioco = Nuovo("NomeGioco", controller.crossPromotion.interfaccia.transform, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Scritta)).GetComponent<Scritta>();
             GiocoMoreGames altroGioco = ScriptableObject.CreateInstance<GiocoMoreGames>();
             altroGioco.titoloGioco = "Altro gioco";
+            altroGioco.videoClip = Resources.Load<UnityEngine.Video.VideoClip>("MoreGames/AltroGioco");
+            altroGioco.linkAndroid = "market://details?id=com.example.altrogioco";
+            altroGioco.linkIOS = "itms-apps://itunes.apple.com/app/id284593857";
+            altroGioco.chiavePlayerPrefs = "AltroGiocoAperto";
             controller.crossPromotion.listaGiochi = new[] { altroGioco };
             controller.dailyRewardManager.controller = controller;
+            DailyRewardManager dailyRewardManager = controller.dailyRewardManager;
+            dailyRewardManager.obiettivoStoria = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.LivelloStoriaCompletato, valoreEventoUno = 1, giorniUnLocco = new List<int> { 1, 3 } };
+            dailyRewardManager.obiettivoArcade = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.PartitaArcadeCompletata, eventoDue = EventoDailyReward.OttieniStelle, giorniUnLocco = new List<int> { 2 } };
+            dailyRewardManager.obiettivoRace = new DailyReward { isAttivo = true, giorniUnLocco = new List<int> { 4 } };
+            dailyRewardManager.toastDailyReward = DatiToast("ToastDailyReward");
+            dailyRewardManager.modaleDailyReward = Modale("ModaleDailyReward", canvas.transform);
+            dailyRewardManager.stringaTitoloStoria = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardTitoloStoria");
+            dailyRewardManager.stringaSottotitoloStoriaParteUno = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardStoriaParteUno");
+            dailyRewardManager.stringaSottotitoloStoriaParteDue = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardStoriaParteDue");
+            dailyRewardManager.stringaTitoloArcade = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardTitoloArcade");
+            dailyRewardManager.stringaSottotitoloArcadeParteUno = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardArcadeParteUno");
+            dailyRewardManager.stringaSottotitoloArcadeParteDue = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardArcadeParteDue");
+            dailyRewardManager.stringaTitoloRace = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardTitoloRace");
+            dailyRewardManager.stringaSottotitoloRace = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardRace");
 
             controller.impostazioniDebug = new ImpostazioniDebug
             {
@@ -121,11 +158,13 @@ namespace Avvio
                 posizioneBasso = Nuovo("PosizioneBasso", canvas.transform, typeof(RectTransform)).GetComponent<RectTransform>()
             };
             controller.toastDiProva = Resources.Load<DatiToast>("Toast/ToastEsci");
+            controller.toastDiProva.scritta = Resources.Load<StringaTradotta>("Traduzioni/ToastEsci");
             controller.loader = loader;
             controller.spinner = spinner;
 
             Sveglia(canvas);
             modaleValutazione.gameObject.SetActive(false);
+            dailyRewardManager.modaleDailyReward.gameObject.SetActive(false);
             Sveglia(oggettoController);
             return controller;
         }
@@ -133,7 +172,7 @@ namespace Avvio
         /// <summary>The story selection menu scene, loaded over the first one.</summary>
         public static void CostruisciSelezioneStoria()
         {
-            Sveglia(Nuovo("MenuStorySelection", null, typeof(RectTransform), typeof(Canvas)));
+            ScenaMenu.Costruisci();
         }
 
         /// <summary>The scene of a story level, named after the level it plays.</summary>
@@ -168,6 +207,25 @@ namespace Avvio
             toast.icona = Nuovo("Icona", prefab.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
             foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
             return prefab;
+        }
+
+        /// <summary>A modal with its title, subtitle and yes/no texts.</summary>
+        static Modale Modale(string nome, Transform padre)
+        {
+            Modale modale = Nuovo(nome, padre, typeof(RectTransform), typeof(Modale)).GetComponent<Modale>();
+            modale.scrittaTitolo = Testo("Titolo", modale.transform);
+            modale.scrittaSottotitolo = Testo("Sottotitolo", modale.transform);
+            modale.scrittaBottoneSi = Testo("Si", modale.transform);
+            modale.scrittaBottoneNo = Testo("No", modale.transform);
+            return modale;
+        }
+
+        /// <summary>A toast asset whose text is the translation of that name.</summary>
+        static DatiToast DatiToast(string traduzione)
+        {
+            DatiToast datiToast = ScriptableObject.CreateInstance<DatiToast>();
+            datiToast.scritta = Resources.Load<StringaTradotta>("Traduzioni/" + traduzione);
+            return datiToast;
         }
 
         static T Manager<T>(GameObject padre) where T : Component

@@ -97,6 +97,7 @@ namespace Avvio
             Sveglia(oggettoControllore);
             Sveglia(canvas);
             controllerLivello.interfaccia.bloccoPostGioco.SetActive(false);
+            foreach (IncavoStella incavo in controllerLivello.menuPostStory.incaviStelle) incavo.particella.gameObject.SetActive(false);
             controllerLivello.menuPostStory.gameObject.SetActive(false);
             return controllerLivello;
         }
@@ -143,23 +144,23 @@ namespace Avvio
         }
 
         /// <summary>
-        /// The hand: Mano and ManoGrafica on the root (kept inactive, so each copy wakes once the player is set),
+        /// The hand: Mano on the root (kept inactive, so each copy wakes once the player is set), ManoGrafica on its child,
         /// a trigger box that meets the rungs, the skin hand to duplicate, audio, particles and the check point.
         /// </summary>
         static GameObject PrefabMano()
         {
             GameObject prefab = Motore.NuovoPrefab("Mano");
             Mano mano = prefab.AddComponent<Mano>();
-            ManoGrafica manoGrafica = prefab.AddComponent<ManoGrafica>();
+            ManoGrafica manoGrafica = Nuovo("Grafica", prefab.transform, typeof(ManoGrafica)).GetComponent<ManoGrafica>();
             BoxCollider presa = prefab.AddComponent<BoxCollider>();
             presa.isTrigger = true;
             mano.manoGrafica = manoGrafica;
 
             // The graphics the player animates before the skin is put on.
-            manoGrafica.animator = prefab.AddComponent<Animator>();
-            manoGrafica.mesh = prefab.AddComponent<SkinnedMeshRenderer>();
-            manoGrafica.particelleRage = Particelle("ParticelleRage", prefab.transform);
-            manoGrafica.particelleRageEsplosione = Particelle("ParticelleRageEsplosione", prefab.transform);
+            manoGrafica.animator = manoGrafica.gameObject.AddComponent<Animator>();
+            manoGrafica.mesh = manoGrafica.gameObject.AddComponent<SkinnedMeshRenderer>();
+            manoGrafica.particelleRage = Particelle("ParticelleRage", manoGrafica.transform);
+            manoGrafica.particelleRageEsplosione = Particelle("ParticelleRageEsplosione", manoGrafica.transform);
             manoGrafica.materialeBruciato = Resources.Load<Material>("ManoBruciata");
             manoGrafica.materialeOscurato = Resources.Load<Material>("ManoOscurata");
             manoGrafica.materialeDannoIstantaneo = Resources.Load<Material>("ManoDanno");
@@ -245,7 +246,7 @@ namespace Avvio
             piolo.moduloMagnetico = new Piolo.ModuloMagnetico();
             piolo.moduloTeletrasporto = new Piolo.ModuloTeletrasporto();
             piolo.moduloInvertito = new Piolo.ModuloInvertito();
-            piolo.moduloSpinato = new Piolo.ModuloSpinato();
+            piolo.moduloSpinato = new Piolo.ModuloSpinato { velocitaAnimazione = 1f, spineDestra = new GameObject[0], spineSinistra = new GameObject[0] };
 
             AttivaFigli(prefab);
             return piolo;

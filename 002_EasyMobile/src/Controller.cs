@@ -175,7 +175,7 @@ public class Controller : SingletonIstanziabile<Controller>
     /// <summary>
     /// Called with a frame delta. Time only accumulates below the threshold. Once it is reached,
     /// the interstitial is shown only if a level end has marked it ready, and only then does the
-    /// timer restart. With a threshold of 120 and 60 fps deltas, about 7200 calls pass before the
+    /// timer restart and the mark is used up. With a threshold of 120 and 60 fps deltas, about 7200 calls pass before the
     /// first check can show an ad.
     /// </summary>
     public void AumentaTimerAd(float deltaTime)
@@ -196,6 +196,7 @@ public class Controller : SingletonIstanziabile<Controller>
             {
                 this.adManager.ShowAd();
                 this.timerInterstitialAd = 0;
+                this.isInterstitialAdReady = false;
             }
         }
     }
@@ -395,6 +396,8 @@ public class Controller : SingletonIstanziabile<Controller>
         }
 
         this.SubmitRecordArcadeOnline();
+        this.achievementManager.ControllaAchievement(EventoAchievement.ArcadeMorto, metriPercorsi);
+        this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.PartitaArcadeCompletata, metriPercorsi);
 
         return risultatoArcade;
     }
@@ -423,6 +426,7 @@ public class Controller : SingletonIstanziabile<Controller>
         risultatiRace.recordAttuale = salvataggio.recordRace[giorno - 1];
 
         this.SubmitRecordRaceOnline(giorno);
+        this.achievementManager.ControllaAchievement(EventoAchievement.GaraCompletata, giorno);
 
         return risultatiRace;
     }
@@ -527,6 +531,9 @@ public class Controller : SingletonIstanziabile<Controller>
         {
             this.isInterstitialAdReady = true;
         }
+
+        this.achievementManager.ControllaAchievement(EventoAchievement.LivelloCompletato, GetNumeroLivello(livello, true));
+        this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.LivelloStoriaCompletato, stelle);
 
         this.Salva();
     }
@@ -932,11 +939,11 @@ public class Controller : SingletonIstanziabile<Controller>
 
     /// <summary>
     /// The prompt is shown only when both the launch count and the next story level reach their
-    /// minimums. valutazioneChiesta is set even when the prompt is not shown.
+    /// minimums, and only once: valutazioneChiesta is saved when it is shown.
     /// </summary>
     public void ChiediValutazione()
     {
-        if (this.impostazioniDebug.saltaChiediValutazione)
+        if (this.impostazioniDebug.saltaChiediValutazione || this.salvataggio.valutazioneChiesta)
         {
             return;
         }
@@ -953,9 +960,10 @@ public class Controller : SingletonIstanziabile<Controller>
             this.modaleValutazione.scrittaTitolo.text = "Atej uspela zbierať?";
             this.modaleValutazione.scrittaSottotitolo.text = "Ak sa vám táto hra páči, ohodnoťte ju.\n<b>Dosť to pomôže a je to rýchle.</b>";
             this.modaleValutazione.Apri();
-        }
 
-        salvataggio.valutazioneChiesta = true;
+            salvataggio.valutazioneChiesta = true;
+            this.Salva();
+        }
     }
 
     /// <summary>

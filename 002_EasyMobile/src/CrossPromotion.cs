@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Video;
 
 public class CrossPromotion : MonoBehaviour
 {
@@ -33,6 +34,8 @@ public class CrossPromotion : MonoBehaviour
             giocoDaPubblicizzare = listaGiochi[randomica];
 
             video.videoPlayer.clip = giocoDaPubblicizzare.videoClip;
+            video.videoPlayer.url = giocoDaPubblicizzare.urlVideoClip;
+            video.videoPlayer.source = giocoDaPubblicizzare.videoClip != null ? VideoSource.VideoClip : VideoSource.Url;
             video.Play();
             scrittaNomeGioco.SetText(giocoDaPubblicizzare.titoloGioco);
 

@@ -203,6 +203,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween> {
 	static Tween TweenColore( GameObject gameObject, ElementoGrafico elementoGrafico, Material material, Color coloreIniziale, Color coloreDaRaggiungere, float tempo ){
 		Tween tween = CreaTween( gameObject, Tween.TipoTween.Colore, Vector3.zero, Vector3.one, tempo );
 		tween.elementoGrafico = elementoGrafico;
+		tween.usaSharedMaterial = true;
 		tween.myMaterial = material;
 		tween.valoreColoreIniziale = coloreIniziale;
 		tween.valoreColoreDaRaggiungere = coloreDaRaggiungere;
@@ -253,6 +254,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween> {
 		ElementoGrafico elementoGrafico = PrendiElementoGrafico( gameObject );
 		Tween tween = CreaTween( gameObject, Tween.TipoTween.Alfa, new Vector3( elementoGrafico.alfa, 0, 0 ), new Vector3( valoreDaRaggiungere, 0, 0 ), tempo );
 		tween.elementoGrafico = elementoGrafico;
+		tween.usaSharedMaterial = true;
 		tween.valoreColoreIniziale = elementoGrafico.colore;
 		return tween;
 	}

@@ -954,6 +954,11 @@ public class Mano : MonoBehaviour
     private void AzioneCompletata(TipoAzione azione, bool nonContareCombo = false, bool canTapAttivo = true, bool permettiDueManiSulloStessoPiolo = false)
     {
         #region Caso di salto non completato
+        // A dead player's hands finish their moves without completing them: taps stay off until
+        // the respawn's countdown gives them back.
+        if (giocatore.isMorto)
+            return;
+
         // The pause is cleared before anything else. As a result, the isPaused checks below see
         // false unless a call made in between sets it again.
         giocatore.canTap = true;
@@ -1716,8 +1721,8 @@ public class Mano : MonoBehaviour
                 //Se questa mano è destra
                 case TipoMano.Destra:
 
-                    //Ha la priorità sulla mano a sinistra, e quindi ritorno vero
-                    return true;
+                    //Ha la priorità sulla mano a sinistra solo a coordinate uguali: se l'altra è più in alto, questa non lo è
+                    return Mathf.Approximately(manoInversa.myTransform.position.y, myTransform.position.y);
             }
         }
 
@@ -1752,8 +1757,8 @@ public class Mano : MonoBehaviour
                 //Se questa mano è sinistra
                 case TipoMano.Sinistra:
 
-                    //Ha la priorità sulla mano a destra, e quindi ritorno vero
-                    return true;
+                    //Ha la priorità sulla mano a destra solo a coordinate uguali: se l'altra è più in basso, questa non lo è
+                    return Mathf.Approximately(manoInversa.myTransform.position.y, myTransform.position.y);
             }
         }
 

@@ -40,7 +40,7 @@ public partial class MenuStory : MenuInterfaccia {
 
 			if (hoGiacutoIlMioLivelloAttuale == false) {
 				// Only cards up to and including livelloDaGiocare are placed here; later cards
-				// keep their prefab position until carosello.Resetta.
+				// keep the place AggiungiScheda gives them until carosello.Resetta.
 				oggettoScheda.transform.localPosition = Vector3.right * carosello.distanzaOggetti * (livelloDaGiocare - (salvataggio.PrendiLivelloDaGiocare() - 1));
 				if (i + 1 == livelloDaGiocare) {
 					hoGiacutoIlMioLivelloAttuale = true;

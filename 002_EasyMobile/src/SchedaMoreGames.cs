@@ -30,6 +30,8 @@ public class SchedaMoreGames : MonoBehaviour
 		videoStreaming.thumbnail = gioco.thumbnail;
 		videoStreaming.ApplicaThumbnail();
 		videoPlayer.clip = gioco.videoClip;
+		videoPlayer.url = gioco.urlVideoClip;
+		videoPlayer.source = gioco.videoClip != null ? VideoSource.VideoClip : VideoSource.Url;
 		scriptLinkUrl.url = gioco.linkAndroid;
 		scriptLinkUrl.diversificaUrl = true;
 		scriptLinkUrl.urlAndroid = gioco.linkAndroid;

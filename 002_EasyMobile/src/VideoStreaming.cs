@@ -105,6 +105,7 @@ public class VideoStreaming : MonoBehaviour
 
             videoPlayer.SetTargetAudioSource(0, audioSource);
             videoPlayer.enabled = true;
+            videoPlayer.Play();
             // The 0.9 second wait hides the switch from placeholder to video; with a shorter wait
             // the first frames could flash.
             yield return new WaitForSeconds(0.9f);//aspetto fin ce il video ce partito e censore il cambio

@@ -1,4 +1,3 @@
-// STAGED: needs Controller.cs (and its Salva) in the real build.
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;

@@ -16,6 +16,8 @@ namespace Gioco.Tests
             controller.enabled = false;
             controller.nomeSalvataggio = "salvataggio";
             controller.salvataggio = new Controller.SalvataggioClimbTheLadder();
+            controller.achievementManager = oggetto.AddComponent<AchievementManager>();
+            controller.dailyRewardManager = oggetto.AddComponent<DailyRewardManager>();
             controller.controllerMenu = oggetto.AddComponent<ControllerMenu>();
             controller.gestoreMateriali = oggetto.AddComponent<GestoreMateriali>();
             controller.gestoreMateriali.materialeCieloMenu = Resources.Load<Material>("CieloMenu");

@@ -5,8 +5,7 @@ using Xunit;
 namespace Gioco.Tests
 {
     /// <summary>
-    /// The arcade and race result screens: score or time, record or best as the save holds them, revive offer.
-    /// STAGED: MenuPostArcade and MenuPostRace enter the build with ControllerLivello (Giocatore, Mano chain).
+    /// The arcade and race ends and their result screens: score or time, record or best as the save holds them, revive offer.
     /// </summary>
     public class RisultatiModalitaTest : TestMotore
     {
@@ -17,6 +16,8 @@ namespace Gioco.Tests
             controller.enabled = false;
             controller.nomeSalvataggio = "salvataggio";
             controller.salvataggio = new Controller.SalvataggioClimbTheLadder();
+            controller.achievementManager = oggetto.AddComponent<AchievementManager>();
+            controller.dailyRewardManager = oggetto.AddComponent<DailyRewardManager>();
             controller.impostazioniDebug = new ImpostazioniDebug();
             controller.adManager = oggetto.AddComponent<AdManager>();
             new GameObject("AudioManager").AddComponent<AudioManager>();

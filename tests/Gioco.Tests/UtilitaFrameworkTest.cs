@@ -120,5 +120,21 @@ namespace Gioco.Tests
             Assert.True(piano.Collide(ref sopra, 0.1f));
             Assert.Equal(0.9f, sopra.y, 4);
         }
+
+        [Fact]
+        public void VisibileCallbackChiamaGliEventiQuandoIlRendererEntraEdEsceDallaVista()
+        {
+            var oggetto = new GameObject("Visibile", typeof(SpriteRenderer));
+            var callback = oggetto.AddComponent<VisibileCallback>();
+            int visibile = 0, invisibile = 0;
+            callback.eventoOnVisible.AddListener(() => visibile++);
+            callback.eventoOnInvisible.AddListener(() => invisibile++);
+
+            oggetto.GetComponent<SpriteRenderer>().ImpostaVisibile(true);
+            oggetto.GetComponent<SpriteRenderer>().ImpostaVisibile(false);
+
+            Assert.Equal(1, visibile);
+            Assert.Equal(1, invisibile);
+        }
     }
 }

@@ -1,0 +1,40 @@
+using UnityEngine;
+using Xunit;
+
+namespace Gioco.Tests
+{
+    /// <summary>
+    /// The FPS counter hands on the FPS and the milliseconds of the frame as one text.
+    /// STAGED (editor): FpsCounter needs UnityEngine.GUILayout.Label(string) in the engine stand-in.
+    /// </summary>
+    public class FpsCounterTest : TestMotore
+    {
+        readonly float durataFrame = Motore.DurataFrame;
+
+        public override void Dispose()
+        {
+            Motore.DurataFrame = durataFrame;
+            base.Dispose();
+        }
+
+        [Fact]
+        public void IlContatoreMostraFpsEMillisecondi()
+        {
+            GameObject go = new GameObject("Fps");
+            go.SetActive(false);
+            FpsCounter contatore = go.AddComponent<FpsCounter>();
+            contatore.sogliaTimer = 0.1f;
+            contatore.mostraFPS = true;
+            contatore.mostraMillisecondi = true;
+            contatore.eventoAggiornaScritta = new UnityEventStringa();
+            string testo = null;
+            contatore.eventoAggiornaScritta.AddListener(s => testo = s);
+            go.SetActive(true);
+
+            Motore.DurataFrame = 1f / 32f;
+            Motore.Esegui(0.5f);
+
+            Assert.Equal("32fps 31", testo);
+        }
+    }
+}

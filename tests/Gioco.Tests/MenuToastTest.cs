@@ -1,0 +1,104 @@
+using System.Linq;
+using Avvio;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Gioco.Tests
+{
+    /// <summary>
+    /// Navigation from the start: the menu scene the start loads opens on the main menu, a tap on its card in focus
+    /// opens that card's menu and the back key returns; the credits' photo turns; back on the main menu asks with a toast before quitting; a
+    /// toast slides in, expires and goes back to the pool.
+    /// </summary>
+    public class MenuToastTest : TestMotore
+    {
+        static MenuMain AvviaFinoAlMenu()
+        {
+            Scena.Prepara();
+            Scena.CostruisciPrimaScena();
+            Assert.True(Motore.EseguiFinche(() => SceneManager.GetSceneByName(Scena.SelezioneStoria).isLoaded, 5f));
+            Motore.Esegui(0.2f);
+            return Object.FindObjectOfType<MenuMain>();
+        }
+
+        static void Indietro()
+        {
+            Input.PremiTasto(KeyCode.Escape);
+            Motore.Passo();
+            Input.RilasciaTasto(KeyCode.Escape);
+            Motore.Esegui(0.2f);
+        }
+
+        [Fact]
+        public void IlTapSullaSchedaApreIlSuoMenuEIndietroTorna()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            Bottone schedaInFocus = main.carosello.listaSchede[main.carosello.numeroInFocus].GetComponentInChildren<Bottone>();
+            MenuInterfaccia arcade = ControllerMenu.Instance.PrendiMenu(TipoMenu.Arcade);
+
+            Assert.True(EventSystem.Clicca(schedaInFocus.gameObject, new Vector2(200, 300)));
+            Motore.Esegui(0.2f);
+            Assert.True(arcade.gameObject.activeSelf);
+            Assert.False(main.gameObject.activeSelf);
+            Assert.Equal(TipoMenu.Arcade, ControllerMenu.Instance.tipoMenuAttivo);
+
+            Indietro();
+            Assert.True(main.gameObject.activeSelf);
+            Assert.False(arcade.gameObject.activeSelf);
+            Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
+            Assert.DoesNotContain(Controller.Instance.poolToast.GetComponentsInChildren<Toast>(), t => t.isAttivo);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
+        public void IndietroSulMenuPrincipaleChiedeConUnToastPrimaDiUscire()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            Controller controller = Controller.Instance;
+
+            Indietro();
+            Toast toast = controller.poolToast.GetComponentsInChildren<Toast>().Single(t => t.isAttivo);
+            Assert.Equal(main.toastEsci.scritta.GetStringaTradotta(), toast.scritta.text);
+            Assert.False(Motore.Uscito);
+
+            Indietro();
+            Assert.True(Motore.Uscito);
+        }
+
+        [Fact]
+        public void NeiCreditiLaCorniceGiraECambiaFoto()
+        {
+            AvviaFinoAlMenu();
+            MenuCredits crediti = (MenuCredits)ControllerMenu.Instance.PrendiMenu(TipoMenu.Credits);
+            ControllerMenu.Instance.CambiaMenu(TipoMenu.Credits);
+
+            Motore.Esegui(crediti.tempoGirata + 0.3f);
+            Assert.True(crediti.fotoGarvedex.activeSelf);
+            Assert.InRange(crediti.cornice.transform.localEulerAngles.y, 30f, 80f);
+            Motore.Esegui(0.4f);
+            Assert.False(crediti.fotoGarvedex.activeSelf);
+            Assert.True(crediti.fotoObvalix.activeSelf);
+            Motore.Esegui(0.5f);
+            Assert.Equal(0f, Mathf.DeltaAngle(0f, crediti.cornice.transform.localEulerAngles.y), 1);
+        }
+
+        [Fact]
+        public void IlToastDalBassoEntraScadeETornaNelPool()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            Controller controller = Controller.Instance;
+
+            controller.Toast(main.toastEsci, 1f, TipoToast.Basso);
+            Toast toast = controller.poolToast.GetComponentsInChildren<Toast>().Single(t => t.isAttivo);
+            Assert.True(toast.myRectTransform.anchoredPosition.y < 0f);
+            Motore.Esegui(0.5f);
+            Assert.Equal(0f, toast.myRectTransform.anchoredPosition.y, 2);
+
+            Motore.Esegui(1f);
+            Assert.False(toast.gameObject.activeSelf);
+            Assert.Same(toast.gameObject, controller.poolToast.GetItemDisponibile());
+        }
+    }
+}

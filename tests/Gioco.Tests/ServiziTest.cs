@@ -1,0 +1,242 @@
+using System;
+using System.IO;
+using System.Linq;
+using Avvio;
+using EasyMobile;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+using Xunit;
+
+namespace Gioco.Tests
+{
+    /// <summary>The first scene as the program builds it, run until the services are up and the player signed in.</summary>
+    static class PrimaScena
+    {
+        public static Controller Avvia(Action<Controller> primaDelRisveglio = null)
+        {
+            Scena.Prepara();
+            Controller controller = Scena.CostruisciPrimaScena();
+            primaDelRisveglio?.Invoke(controller);
+            Assert.True(Motore.EseguiFinche(() => EasyMobileProManager.Instance.isLoggedIn, 2f));
+            return controller;
+        }
+
+        public static bool ToastAttivo(Controller controller)
+        {
+            return controller.poolToast.GetComponentsInChildren<Toast>(true).Any(t => t.isAttivo);
+        }
+
+        public static string Log(Action azione)
+        {
+            TextWriter prima = Console.Out;
+            var scritto = new StringWriter();
+            Console.SetOut(scritto);
+            try { azione(); } finally { Console.SetOut(prima); }
+            return scritto.ToString();
+        }
+    }
+
+    /// <summary>Achievements: a level end checks its event against the thresholds, reports progress, unlocks once with a toast.</summary>
+    public class AchievementTest : TestMotore
+    {
+        [Fact]
+        public void LaFineArcadeRiportaIlProgressoESbloccaUnaVolta()
+        {
+            Controller controller = PrimaScena.Avvia();
+            string profilo = Path.Combine(GameServices.Cartella, "Profilo.json");
+
+            controller.NuovoPunteggioArcade(50);
+            Motore.Esegui(0.1f);
+            Assert.Contains("\"ACHIEVEMENT_100_METERS_ID\": 50.0", File.ReadAllText(profilo));
+            Assert.False(PrimaScena.ToastAttivo(controller));
+
+            controller.NuovoPunteggioArcade(150);
+            Motore.Esegui(0.1f);
+            Assert.Contains("\"ACHIEVEMENT_100_METERS_ID\": 100.0", File.ReadAllText(profilo));
+            Assert.True(controller.salvataggio.listaProgressoAchievement[2].completato);
+            Assert.True(PrimaScena.ToastAttivo(controller));
+
+            controller.TogliToastAttivi();
+            Motore.Esegui(0.5f);
+            controller.NuovoPunteggioArcade(300);
+            Motore.Esegui(0.1f);
+            Assert.False(PrimaScena.ToastAttivo(controller));
+        }
+
+        [Fact]
+        public void LaGaraSbloccaSoloIlSuoGiorno()
+        {
+            Controller controller = PrimaScena.Avvia();
+
+            controller.NuovoTempoRace(600, 2);
+            Assert.False(controller.salvataggio.listaProgressoAchievement[3]?.completato ?? false);
+            controller.NuovoTempoRace(600, 1);
+            Assert.True(controller.salvataggio.listaProgressoAchievement[3].completato);
+        }
+    }
+
+    /// <summary>Daily rewards: the day's objectives and reminders at start, a level end completes one, the diamond is claimed through the modal.</summary>
+    public class DailyRewardTest : TestMotore
+    {
+        [Fact]
+        public void IlLivelloCompletaLObiettivoEIlDiamanteSiRitira()
+        {
+            Controller controller = PrimaScena.Avvia();
+            Assert.Equal(4, Notifications.Programmate.Count);
+            Assert.Equal(DateTime.Now.DayOfYear + 365 * DateTime.Now.Year, controller.salvataggio.dailyReward.oggi);
+
+            controller.modalita = Modalita.Story;
+            controller.SalvaProgressoLivello(controller.listaLivelli.First(l => l.name == "Livello_1"), 2);
+            Assert.Equal(StatoDailyReward.DaRitirareDiamante, controller.salvataggio.dailyReward.story);
+            Assert.Equal(StatoDailyReward.DaFare, controller.salvataggio.dailyReward.arcade);
+            Assert.True(PrimaScena.ToastAttivo(controller));
+
+            int diamanti = controller.salvataggio.diamanti;
+            controller.dailyRewardManager.RitiraDiamanteDailyReward(Modalita.Story);
+            Motore.Esegui(0.5f);
+            Assert.Equal(diamanti + 1, controller.salvataggio.diamanti);
+            Assert.Equal(StatoDailyReward.Completata, controller.salvataggio.dailyReward.story);
+            Assert.True(controller.dailyRewardManager.modaleDailyReward.gameObject.activeSelf);
+            Assert.Equal("Obiettivo storia", controller.dailyRewardManager.modaleDailyReward.scrittaTitolo.text);
+        }
+
+        [Fact]
+        public void UnNuovoGiornoRiparteGliObiettivi()
+        {
+            Controller controller = PrimaScena.Avvia(c => c.salvataggio.dailyReward = new ProgressoDailyReward { oggi = 5, story = StatoDailyReward.Completata, race = StatoDailyReward.DaRitirareDiamante });
+
+            Assert.Equal(5, controller.salvataggio.dailyReward.ieri);
+            Assert.Equal(StatoDailyReward.DaFare, controller.salvataggio.dailyReward.story);
+            Assert.Equal(StatoDailyReward.DaFare, controller.salvataggio.dailyReward.race);
+        }
+    }
+
+    /// <summary>Cloud save: the save goes up to the saved-game service, the options menu brings it back into the Controller's save, signs out and in.</summary>
+    public class SalvataggioCloudTest : TestMotore
+    {
+        static MenuOptions MenuOpzioni()
+        {
+            GameObject oggetto = new GameObject("MenuOptions");
+            oggetto.SetActive(false);
+            new GameObject("Transizione", typeof(RectTransform), typeof(Transizione)).transform.SetParent(oggetto.transform, false);
+            MenuOptions menu = oggetto.AddComponent<MenuOptions>();
+            menu.bottoneLogin = new GameObject("Login");
+            menu.bottoneSignOut = new GameObject("SignOut");
+            menu.bottoneCaricaDalCloud = new GameObject("CaricaDalCloud");
+            menu.sliderVolume = new GameObject("Volume").AddComponent<Slider>();
+            menu.sliderMusica = new GameObject("Musica").AddComponent<Slider>();
+            menu.sliderRisoluzione = new GameObject("Risoluzione").AddComponent<Slider>();
+            menu.toggleVibrazione = new GameObject("Vibrazione").AddComponent<Toggle>();
+            menu.toggleBatterySave = new GameObject("Batteria").AddComponent<Toggle>();
+            DatiToast toast = Resources.Load<DatiToast>("Toast/ToastEsci");
+            toast.scritta = Resources.Load<StringaTradotta>("Traduzioni/ToastEsci");
+            menu.toastLoginFallito = menu.toastLoginEffettuato = menu.toastLogoutEffettuato = menu.toastSalvataggioCaricato = toast;
+            oggetto.SetActive(true);
+            Motore.Passo();
+            return menu;
+        }
+
+        [Fact]
+        public void IlSalvataggioTornaDalCloudNelController()
+        {
+            Controller controller = PrimaScena.Avvia();
+            controller.salvataggio.diamanti = 33;
+            controller.Salva();
+            Motore.Esegui(0.2f);
+            Assert.Contains(Directory.GetFiles(GameServices.Cartella, "*", SearchOption.AllDirectories), f => f.Contains(controller.nomeSalvataggioCloud));
+
+            controller.salvataggio.diamanti = 0;
+            controller.salvataggio.timeStampSalvataggio = 0;
+            MenuOptions menu = MenuOpzioni();
+            Assert.True(menu.bottoneCaricaDalCloud.activeSelf);
+            menu.BottoneCaricaDalCloudPremuto();
+            Assert.True(Motore.EseguiFinche(() => controller.salvataggio.diamanti == 33, 1f));
+
+            menu.BottoneSignOutPremuto();
+            Motore.Passo();
+            Assert.False(EasyMobileProManager.Instance.isLoggedIn);
+            Assert.True(menu.bottoneLogin.activeSelf);
+            menu.BottoneLoginPremuto();
+            Assert.True(Motore.EseguiFinche(() => menu.bottoneSignOut.activeSelf, 1f));
+            Assert.True(EasyMobileProManager.Instance.isLoggedIn);
+        }
+    }
+
+    /// <summary>Cross-promotion and more games: after enough starts another game shows with its video; the link opens per platform.</summary>
+    public class CrossPromotionTest : TestMotore
+    {
+        [Fact]
+        public void DopoLeAccensioniMostraUnAltroGiocoColVideo()
+        {
+            Controller controller = PrimaScena.Avvia(c => c.salvataggio.accensioniTotaliUtente = 4);
+            CrossPromotion crossPromotion = controller.crossPromotion;
+            Assert.True(crossPromotion.interfaccia.activeSelf);
+            Assert.Equal("Altro gioco", crossPromotion.scrittaNomeGioco.GetComponent<TMPro.TMP_Text>().text);
+
+            Motore.Esegui(2f);
+            Assert.True(crossPromotion.video.videoPlayer.isPlaying);
+            Assert.False(crossPromotion.video.rawImage.gameObject.activeSelf);
+
+            string log = PrimaScena.Log(crossPromotion.BottoneGuardaAppPremuto);
+            Assert.Contains("market://details?id=com.example.altrogioco", log);
+            Assert.Equal(1, PlayerPrefs.GetInt("AltroGiocoAperto"));
+        }
+
+        [Fact]
+        public void SottoLeAccensioniNonCompare()
+        {
+            Controller controller = PrimaScena.Avvia();
+            Assert.False(controller.crossPromotion.interfaccia.activeSelf);
+        }
+
+        [Fact]
+        public void IRequisitiEscludonoRamEApi()
+        {
+            GiocoMoreGames gioco = ScriptableObject.CreateInstance<GiocoMoreGames>();
+            gioco.ramMinima = 2048;
+            gioco.apiEscluse = new[] { UnityEngine.Rendering.GraphicsDeviceType.OpenGLES2 };
+            Assert.True(gioco.ControllaSeRequisitiOK());
+            SystemInfo.systemMemorySize = 1024;
+            Assert.False(gioco.ControllaSeRequisitiOK());
+            SystemInfo.systemMemorySize = 4096;
+            gioco.apiEscluse = new[] { SystemInfo.graphicsDeviceType };
+            Assert.False(gioco.ControllaSeRequisitiOK());
+        }
+
+        [Fact]
+        public void IlLinkSiApreSecondoLaPiattaforma()
+        {
+            ApriLinkUrl link = new GameObject("Link").AddComponent<ApriLinkUrl>();
+            link.diversificaUrl = true;
+            link.urlAndroid = "market://details?id=android";
+            link.urlIOS = "itms-apps://ios";
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            Assert.Contains("itms-apps://ios", PrimaScena.Log(link.ApriLink));
+            Application.platform = RuntimePlatform.Android;
+            Assert.Contains("market://details?id=android", PrimaScena.Log(link.ApriLink));
+        }
+    }
+
+    /// <summary>Rating prompt: after enough starts and story progress the Controller asks once, and the save remembers it.</summary>
+    public class ValutazioneTest : TestMotore
+    {
+        [Fact]
+        public void ChiedeUnaVoltaSolaERicorda()
+        {
+            Controller controller = PrimaScena.Avvia(c => c.salvataggio.accensioniTotaliUtente = 10);
+            controller.livelloStoriaMinimoPerValutazione = 1;
+            Assert.True(Motore.EseguiFinche(() => controller.modaleValutazione.gameObject.activeSelf, 5f));
+            Assert.True(controller.salvataggio.valutazioneChiesta);
+            controller.modaleValutazione.gameObject.SetActive(false);
+
+            Motore.Esci();
+            Motore.Azzera();
+            controller = PrimaScena.Avvia();
+            controller.livelloStoriaMinimoPerValutazione = 1;
+            Motore.Esegui(4f);
+            Assert.True(controller.salvataggio.valutazioneChiesta);
+            Assert.False(controller.modaleValutazione.gameObject.activeSelf);
+        }
+    }
+}
