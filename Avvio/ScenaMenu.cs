@@ -12,7 +12,7 @@ namespace Avvio
     /// </summary>
     public static class ScenaMenu
     {
-        /// <summary>The menus of the scene, each with the component of its TipoMenu and the object that holds it.</summary>
+        /// <summary>The other menus of the scene, each with the component of its TipoMenu.</summary>
         static readonly Dictionary<TipoMenu, System.Type> menuDellaScena = new Dictionary<TipoMenu, System.Type>
         {
             { TipoMenu.Story, typeof(MenuStory) },

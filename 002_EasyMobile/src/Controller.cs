@@ -307,7 +307,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
     /// <summary>
     /// Only one scene change can run at a time: while isCambiandoScena is set, further requests are
-    /// dropped. The flag is never cleared in this class.
+    /// dropped. The flag is cleared once the scene has loaded.
     /// </summary>
     public void CaricaLivello(string nomeLivello, Modalita modalita)
     {
@@ -325,7 +325,7 @@ public class Controller : SingletonIstanziabile<Controller>
         // scene.
         MasterAudio.StopAllSoundsOfTransform(Controller.Instance.transform);
 
-        this.controllerMenu.CambiaScena("Spostamento", new object[] { nomeLivello, null });
+        this.controllerMenu.CambiaScena("Spostamento", new object[] { nomeLivello, (System.Action)(() => this.isCambiandoScena = false) });
     }
 
     /// <summary>

@@ -171,6 +171,13 @@ public class ControllerLivello : MonoBehaviour
 
         tempoPartita += Time.deltaTime;
 
+        // Una mossa che finisce nella morte non fa avanzare il checkpoint.
+        if (giocatore.isMorto)
+        {
+            StartCoroutine(MorteCoroutine());
+            return;
+        }
+
         // Un piolo superato dal centro delle mani diventa il checkpoint.
         foreach (Piolo piolo in pioli)
         {
@@ -181,11 +188,7 @@ public class ControllerLivello : MonoBehaviour
             }
         }
 
-        if (giocatore.isMorto)
-        {
-            StartCoroutine(MorteCoroutine());
-        }
-        else if (giocatore.posizioneAttuale.y >= pioli[pioli.Length - 1].transform.position.y)
+        if (giocatore.posizioneAttuale.y >= pioli[pioli.Length - 1].transform.position.y)
         {
             Vittoria();
         }

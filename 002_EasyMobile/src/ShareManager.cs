@@ -139,6 +139,7 @@ public partial class ShareManager : SingletonIstanziabile<ShareManager>
     void CallbackEsportazioneCompletata(AnimatedClip clip, string path)
     {
         isExportingGIF = false;
+        Sharing.ShareImage(path, "");
     }
 
     // Convert a RenderTexture to Texture2D
