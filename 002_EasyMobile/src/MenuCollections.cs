@@ -146,7 +146,8 @@ public partial class MenuCollections : MenuInterfaccia
 	    bloccoDescrizioneMano.gameObject.SetActive(false);
 	    yield return null;
 	    // The first carousel entry is removed one frame after the title is updated.
-	    carosello.EliminaIndice(0);
+	    if (!caroselloInizializzato)
+		carosello.EliminaIndice(0);
 
 	    yield return new WaitForSeconds(1.0f);
 

@@ -67,7 +67,7 @@ namespace UnityEngine.Video
         {
             if (!isActiveAndEnabled) return;
             Prepare();
-            if (clip == null) return;
+            if (length <= 0.0) return;
             Aggiorna();
             suona = true;
             ultimoIstante = Time.unscaledTime;
@@ -102,7 +102,7 @@ namespace UnityEngine.Video
         }
 
         void Update() { Aggiorna(); }
-        void OnEnable() { if (playOnAwake && clip != null) Play(); }
+        void OnEnable() { if (playOnAwake && length > 0.0) Play(); }
         void OnDisable() { Stop(); }
     }
 }

@@ -239,6 +239,7 @@ namespace Gioco.Tests
             Assert.True(EventSystem.Clicca(destra.gameObject, Vector2.zero));
             Motore.Esegui(2f);
             Assert.Equal("Collezione: Destra", menu.scrittaTitolo.text);
+            Assert.Equal(18, menu.carosello.listaSchede.Count);
             Assert.False(punk.bloccoLock.activeSelf);
 
             punk.SetFocus(true);
