@@ -27,6 +27,7 @@ namespace Avvio
             SceneManager.RegistraScena(Iniziale, () => CostruisciPrimaScena());
             SceneManager.RegistraScena(SelezioneStoria, CostruisciSelezioneStoria);
             foreach (Livello livello in Risorse.PrendiTuttiLivelli()) SceneManager.RegistraScena(livello.name, () => ScenaLivello.Costruisci(livello));
+            ScenaModalita.Registra();
             SceneManager.ImpostaScenaIniziale(Iniziale);
         }
 
@@ -73,6 +74,7 @@ namespace Avvio
             controller.dailyRewardManager = Manager<DailyRewardManager>(oggettoController);
             controller.crossPromotion = Manager<CrossPromotion>(oggettoController);
             controller.gestoreMateriali = Manager<GestoreMateriali>(oggettoController);
+            controller.gestoreMateriali.materialeCieloMenu = Resources.Load<Material>("CieloMenu");
             Manager<AudioManager>(oggettoController);
             Manager<VibrationManager>(oggettoController).vibrazioneAttiva = true;
             OpzioniManager opzioniManager = Manager<OpzioniManager>(oggettoController);
@@ -161,6 +163,7 @@ namespace Avvio
             controller.toastDiProva.scritta = Resources.Load<StringaTradotta>("Traduzioni/ToastEsci");
             controller.loader = loader;
             controller.spinner = spinner;
+            ScenaNegozio.PrimaScena(controller);
 
             Sveglia(canvas);
             modaleValutazione.gameObject.SetActive(false);

@@ -29,6 +29,9 @@ namespace Avvio
             controllerCamera.shaker = controllerCamera.pernoTelecamera.GetComponent<Shaker>();
             controllerCamera.shakerCombo = Nuovo("ShakerCombo", controllerCamera.pernoTelecamera, typeof(Shaker)).GetComponent<Shaker>();
             controllerCamera.telecamera = Nuovo("Camera", controllerCamera.shakerCombo.transform, typeof(Camera)).GetComponent<Camera>();
+            // The share manager records the match and the hand through the scene's two tagged cameras.
+            controllerCamera.telecamera.gameObject.tag = "Camera_Gameplay";
+            Nuovo("CameraMano", rig.transform, typeof(Camera)).tag = "Camera_Mano";
             controllerCamera.rotazioneMorte = Nuovo("RotazioneMorte", rig.transform).transform;
             controllerCamera.rotazioneMorte.localEulerAngles = new Vector3(0f, 0f, 20f);
             controllerCamera.rotazioneVelocitaNormale = Nuovo("RotazioneVelocitaNormale", rig.transform).transform;
@@ -86,6 +89,9 @@ namespace Avvio
             input.eventiTocco.onLongPress.AddListener(giocatore.OnLongPress);
             input.eventiTocco.onSwipe.AddListener(giocatore.OnSwipe);
 
+            // A boss level holds the boss, its tutorials and the rocket launchers on the player's watches.
+            GameObject scenaBoss = livello.variabili.isBoss ? ScenaBoss.Costruisci(controllerLivello, canvas.transform) : null;
+
             // The scene's order: managers, camera, player, then the level and its screens.
             Sveglia(managers);
             Sveglia(rig);
@@ -95,6 +101,7 @@ namespace Avvio
             Sveglia(controllerLivello.batteria.gameObject);
             Sveglia(orologio.gameObject);
             Sveglia(oggettoControllore);
+            if (scenaBoss != null) ScenaBoss.Sveglia(scenaBoss);
             Sveglia(canvas);
             controllerLivello.interfaccia.bloccoPostGioco.SetActive(false);
             foreach (IncavoStella incavo in controllerLivello.menuPostStory.incaviStelle) incavo.particella.gameObject.SetActive(false);
@@ -245,7 +252,7 @@ namespace Avvio
             piolo.moduloGhost = new Piolo.ModuloGhost();
             piolo.moduloMagnetico = new Piolo.ModuloMagnetico();
             piolo.moduloTeletrasporto = new Piolo.ModuloTeletrasporto();
-            piolo.moduloInvertito = new Piolo.ModuloInvertito();
+            piolo.moduloInvertito = new Piolo.ModuloInvertito { particella = Particelle("ParticelleInvertito", prefab.transform) };
             piolo.moduloSpinato = new Piolo.ModuloSpinato { velocitaAnimazione = 1f, spineDestra = new GameObject[0], spineSinistra = new GameObject[0] };
 
             AttivaFigli(prefab);

@@ -29,6 +29,7 @@ namespace Avvio
         /// <summary>Builds the scene and wakes it; returns the main menu.</summary>
         public static MenuMain Costruisci()
         {
+            new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
             GameObject eventSystem = Nuovo("EventSystem", null, typeof(EventSystem));
             GameObject canvas = Nuovo("MenuStorySelection", null, typeof(RectTransform), typeof(Canvas));
             ControllerMenu controllerMenu = Nuovo("ControllerMenu", null, typeof(ControllerMenu)).GetComponent<ControllerMenu>();
@@ -36,8 +37,9 @@ namespace Avvio
             MenuMain menuMain = Menu(TipoMenu.Main, typeof(MenuMain), canvas.transform, controllerMenu).GetComponent<MenuMain>();
             menuMain.carosello = Nuovo("Carosello", menuMain.transform, typeof(GestoreCarosello)).GetComponent<GestoreCarosello>();
             menuMain.carosello.blocco = Nuovo("Blocco", menuMain.carosello.transform).transform;
+            menuMain.carosello.curvaInerzia = AnimationCurve.EaseInOut(0, 0, 1, 1);
             menuMain.prefabScheda = PrefabScheda();
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 8; i++)
             {
                 DatiSchedaCaroselloMain dati = Resources.Load<DatiSchedaCaroselloMain>("MenuMain/Scheda_" + i);
                 dati.scritta = Resources.Load<StringaTradotta>("Traduzioni/Menu" + dati.destinazione);
@@ -58,6 +60,7 @@ namespace Avvio
                 spenti.Add(altroMenu.gameObject);
             }
             ((MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade)).scrittaPunteggio = Testo("Punteggio", controllerMenu.PrendiMenu(TipoMenu.Arcade).transform);
+            ScenaModalita.MenuDellaScena(controllerMenu);
             MenuCredits crediti = (MenuCredits)controllerMenu.PrendiMenu(TipoMenu.Credits);
             crediti.velocitaGirata = 180f;
             crediti.tempoGirata = 3f;
@@ -65,6 +68,8 @@ namespace Avvio
             crediti.fotoGarvedex = Nuovo("FotoGarvedex", crediti.cornice.transform, typeof(RectTransform), typeof(UnityEngine.UI.Image));
             crediti.fotoObvalix = Nuovo("FotoObvalix", crediti.cornice.transform, typeof(RectTransform), typeof(UnityEngine.UI.Image));
             spenti.Add(crediti.fotoObvalix);
+
+            ScenaNegozio.MenuDellaScena(controllerMenu, spenti);
 
             controllerMenu.menuAttivo = menuMain;
             controllerMenu.tipoMenuAttivo = TipoMenu.Main;

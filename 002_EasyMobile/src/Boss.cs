@@ -159,6 +159,8 @@ public class Boss : MonoBehaviour
 
         manoDestra.Inizializza(this, controllerLivello.giocatore.manoDestra, Direzione.Right);
         manoSinistra.Inizializza(this, controllerLivello.giocatore.manoSinistra, Direzione.Left);
+        // The player fights the boss with the rocket launchers on his wrist watches.
+        controllerLivello.giocatore.controllerLanciaRazzi.Inizializza(controllerLivello.giocatore);
     }
 
     /// <summary>

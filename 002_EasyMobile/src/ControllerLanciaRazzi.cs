@@ -80,9 +80,9 @@ public class ControllerLanciaRazzi : MonoBehaviour
 		// Effettua raycast per puntare il missile nella posizione colpita, altrimenti lo miri su un attorno al giocatore
 		RaycastHit hit; Vector3 direzione;
 
-		Ray ray = giocatore.controllerCamera.telecamera.ViewportPointToRay(Vector3.one * 0.5f);
-		// Aims at whatever the screen centre ray hits; on a miss it aims from the player toward
-		// the camera and there is no target to launch at.
+		Ray ray = giocatore.controllerCamera.telecamera.ViewportPointToRay(new Vector3(lato == Direzione.Right ? 0.75f : 0.25f, 0.5f, 0f));
+		// Aims at whatever the ray through the middle of the side's half of the screen hits; on a
+		// miss it aims from the player toward the camera and there is no target to launch at.
 		bool colpito = Physics.Raycast(ray, out hit);
 		direzione = colpito ? (hit.point - giocatore.transform.position).normalized : (giocatore.controllerCamera.telecamera.transform.position - giocatore.transform.position).normalized;
 		IBersaglioPerMissile bersaglio = colpito ? hit.collider.GetComponentInParent<IBersaglioPerMissile>() : null;

@@ -56,6 +56,11 @@ public class ControllerLivello : MonoBehaviour
     [ReadOnly] public bool arcadeRinasci;
     [ReadOnly] public RisultatiArcade risultatiArcade;
     [ReadOnly] public RisultatiRace risultatiRace;
+    [Tooltip("Genera i blocchi dell'arcade dai pezzi dell'ambientazione")]
+    public EditorLivelli editorLivelli;
+    public CheckPointArcade prefabCheckPointArcade;
+    [Tooltip("Pioli rimasti sopra il giocatore quando l'arcade aggiunge il blocco successivo")]
+    public int pioliPrimaDelBloccoSuccessivo = 10;
 
     /// <summary>
     /// Fine di una partita arcade: i pioli saliti sono il punteggio, che il Controller confronta col record e
@@ -72,7 +77,9 @@ public class ControllerLivello : MonoBehaviour
 
         interfaccia.bloccoGioco.SetActive(false);
         interfaccia.bloccoPostGioco.SetActive(true);
-        menuPostArcade.gameObject.SetActive(true);
+        // Dopo una rinascita la schermata è già partita: la si riapre col nuovo punteggio.
+        if (morti > 1) menuPostArcade.Start();
+        else menuPostArcade.gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -82,6 +89,8 @@ public class ControllerLivello : MonoBehaviour
     public void FineRace()
     {
         partitaIniziata = false;
+
+        giocatore.Vittoria();
 
         risultatiRace = Controller.Instance.NuovoTempoRace(Mathf.RoundToInt(tempoPartita * 60), (int)System.DateTime.Now.DayOfWeek.ConvertiGiornoSettimana() + 1);
         Controller.Instance.AggiungiTempoDiGioco(tempoPartita, Modalita.Race);
@@ -97,6 +106,51 @@ public class ControllerLivello : MonoBehaviour
     public bool TempoFinitaRace()
     {
         return risultatiRace.isRecord;
+    }
+
+    /// <summary>
+    /// Il primo blocco dell'arcade: l'EditorLivelli della scena genera i pezzi più facili della sua ambientazione e
+    /// ne fa il livello.
+    /// </summary>
+    private Livello CreaLivelloArcade()
+    {
+        GeneraBloccoArcade(editorLivelli.ambientazione.pezziArcadeDifficoltaMinima, 0);
+        return editorLivelli.SerializzaLivello();
+    }
+
+    /// <summary>
+    /// L'EditorLivelli genera un blocco della descrizione data dalla posizione data in su.
+    /// </summary>
+    private void GeneraBloccoArcade(DescrizioneBlocco descrizione, int posizioneIniziale)
+    {
+        editorLivelli.numeroPioli = posizioneIniziale + descrizione.lunghezzaDesiderata;
+        editorLivelli.CambiaDescrizioneBloccoDaGenerare(descrizione);
+        editorLivelli.GeneraBloccoLivello(posizioneIniziale);
+    }
+
+    /// <summary>
+    /// Sopra l'ultimo piolo un blocco dei pezzi più difficili dell'ambientazione, col palloncino del checkpoint alla
+    /// sua base.
+    /// </summary>
+    private void AggiungiBloccoArcade()
+    {
+        int inizio = pioli.Length;
+        GeneraBloccoArcade(editorLivelli.ambientazione.pezziArcadeDifficoltaMassima, inizio);
+        DatiPiolo[] mappa = EditorLivelliGenerazione.Piattaforme.PrendiMappa(editorLivelli);
+
+        System.Array.Resize(ref pioli, mappa.Length);
+        for (int i = inizio; i < mappa.Length; i++)
+        {
+            Piolo piolo = Instantiate(prefabPiolo, GetPosizionePiolo(i, altezzaVeraBase), Quaternion.identity, contenitorePioli);
+            piolo.name = "Piolo_" + i;
+            piolo.Inizializza(this, mappa[i]);
+            pioli[i] = piolo;
+        }
+
+        CheckPointArcade checkPoint = Instantiate(prefabCheckPointArcade, pioli[inizio].transform.position, Quaternion.identity);
+        checkPoint.controllerLivello = this;
+        checkPoint.editorLivelli = editorLivelli;
+        checkPoint.Inizializza();
     }
 
     /// <summary>
@@ -118,9 +172,11 @@ public class ControllerLivello : MonoBehaviour
     private void Start()
     {
         if (livello == null) livello = Controller.Instance.livelloDaCaricare;
+        if (Controller.Instance.modalita == Modalita.Arcade) livello = CreaLivelloArcade();
 
         ambientazioneDaUsare = livello.ambientazione;
-        idLivello = Controller.Instance.GetNumeroLivello(livello);
+        Controller.Instance.gestoreMateriali.ImpostaMateriali(ambientazioneDaUsare.PrendiAsset());
+        if (Controller.Instance.modalita.IsStory()) idLivello = Controller.Instance.GetNumeroLivello(livello);
 
         CreaPioli();
 
@@ -188,9 +244,12 @@ public class ControllerLivello : MonoBehaviour
             }
         }
 
+        // L'arcade non ha cima: prima che il giocatore ci arrivi si aggiunge il blocco successivo.
+        if (Controller.Instance.modalita == Modalita.Arcade && giocatore.posizioneAttuale.y >= pioli[pioli.Length - pioliPrimaDelBloccoSuccessivo].transform.position.y) AggiungiBloccoArcade();
+
         if (giocatore.posizioneAttuale.y >= pioli[pioli.Length - 1].transform.position.y)
         {
-            Vittoria();
+            if (Controller.Instance.modalita == Modalita.Race) FineRace(); else Vittoria();
         }
     }
 
@@ -199,11 +258,22 @@ public class ControllerLivello : MonoBehaviour
         partitaIniziata = false;
 
         morti++;
-        Controller.Instance.AumentaMortiProgressoLivello(livello);
+        if (Controller.Instance.modalita.IsStory()) Controller.Instance.AumentaMortiProgressoLivello(livello);
 
         giocatore.controllerCamera.Muori();
 
         yield return new WaitForSeconds(tempoPrimaDiRinascere);
+
+        // In arcade la morte chiude la partita: si rinasce solo dopo la pubblicità premio della schermata finale.
+        if (Controller.Instance.modalita == Modalita.Arcade)
+        {
+            FineArcade();
+            yield return new WaitUntil(() => arcadeRinasci);
+            arcadeRinasci = false;
+            menuPostArcade.gameObject.SetActive(false);
+            interfaccia.bloccoPostGioco.SetActive(false);
+            interfaccia.bloccoGioco.SetActive(true);
+        }
 
         giocatore.Rinasci();
         giocatore.controllerCamera.Rinasci();

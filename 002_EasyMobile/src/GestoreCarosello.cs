@@ -192,8 +192,8 @@ public class GestoreCarosello : MonoBehaviour
 
             this.listaSchede[i].localScale = new Vector3(scala, scala, scala);
 
-            float deltaPosizione = (this.blocco.position.x - scheda.position.x);
-            // A card is in focus within half the spacing of the block's centre; only the first
+            float deltaPosizione = (this.transform.position.x - scheda.position.x);
+            // A card is in focus within half the spacing of the carousel's centre; only the first
             // such card gets focus, others keep their state.
             if (Mathf.Abs(deltaPosizione) <= (this.distanzaTraSchede / 2))
             {

@@ -74,6 +74,10 @@ public class GestoreMateriali : SingletonIstanziabile<GestoreMateriali> {
         foreach (Material m in materialiIostruzz)
             foreach (GameObject iostruzzo in iostruzzi)
                 iostruzzo.GetComponentInChildren<MeshRenderer>().material = m;
+
+        // The setting's sky: bottom colour first, top colour last.
+        ImpostaColoreInBasso(asset.coloreCielo.coloreInBasso);
+        ImpostaColoreInAlto(asset.coloreCielo.coloreInAlto);
     }
 
     /************************************************************************/
@@ -81,8 +85,8 @@ public class GestoreMateriali : SingletonIstanziabile<GestoreMateriali> {
     private void ImpostaColoreInBasso(Color colore) {
 
         RenderSettings.skybox.SetColor("_GradientBottom", colore);
-        // With a bottom colour of (1, 1, 1), the ambient sky comes out as 0.6 / 255 per channel.
-        RenderSettings.ambientSkyColor = new Color((colore.r / 255f) * 0.6f, (colore.g / 255) * 0.6f, (colore.b / 255f) * 0.6f, 1f);
+        // With a bottom colour of (1, 1, 1), the ambient sky comes out as 0.6 per channel.
+        RenderSettings.ambientSkyColor = new Color(colore.r * 0.6f, colore.g * 0.6f, colore.b * 0.6f, 1f);
     }
 
     /************************************************************************/
@@ -92,7 +96,7 @@ public class GestoreMateriali : SingletonIstanziabile<GestoreMateriali> {
         RenderSettings.skybox.SetColor("_GradientTop", colore);
         // This overwrites the ambient sky colour set from the bottom colour, so whichever of the
         // two runs last decides it.
-        RenderSettings.ambientSkyColor = new Color((colore.r / 255f) * 0.35f, (colore.g / 255) * 0.35f, (colore.b / 255f) * 0.35f, 1f);
+        RenderSettings.ambientSkyColor = new Color(colore.r * 0.35f, colore.g * 0.35f, colore.b * 0.35f, 1f);
     }
 
     /************************************************************************/

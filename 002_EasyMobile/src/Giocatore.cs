@@ -139,8 +139,8 @@ public partial class Giocatore : MonoBehaviour
 
     public bool debugLog;
 
-    private float posizioneMorteSinistra;
-    private float posizioneMorteDestra;
+    private float posizioneMorteSinistra = float.NaN;
+    private float posizioneMorteDestra = float.NaN;
 
     [Space]
     public Skin skinDestra;
@@ -675,6 +675,8 @@ public partial class Giocatore : MonoBehaviour
     {
         // isMorto is set before the delay, so repeated Muori calls during the wait are ignored.
         isMorto = true;
+        posizioneMorteSinistra = manoSinistra.transform.position.y;
+        posizioneMorteDestra = manoDestra.transform.position.y;
 
         canTap = false;
 
@@ -763,6 +765,7 @@ public partial class Giocatore : MonoBehaviour
 
         vinto = false;
         isMorto = false;
+        posizioneMorteSinistra = posizioneMorteDestra = float.NaN;
 
         combo = 0;
 
@@ -909,6 +912,13 @@ public partial class Giocatore : MonoBehaviour
 
     public void OnTap(Tocco tocco)
     {
+        // Where firing is allowed, a tap on the right or left half of the screen is a tap of that side.
+        if (mosseConsentite.sparaDestra || mosseConsentite.sparaSinistra)
+        {
+            if (tocco.posizioneSchermo.x >= Screen.width / 2f) TapRight(); else TapLeft();
+            return;
+        }
+
         Tap();
     }
 
@@ -936,12 +946,13 @@ public partial class Giocatore : MonoBehaviour
 
     public void TapRight()
     {
-        Tap();
+        // The side's tap fires that side's rocket launcher.
+        if (mosseConsentite.sparaDestra) SparaRazzo(Direzione.Right); else Tap();
     }
 
     public void TapLeft()
     {
-        Tap();
+        if (mosseConsentite.sparaSinistra) SparaRazzo(Direzione.Left); else Tap();
     }
 
     public void Tap()
@@ -1122,8 +1133,12 @@ public partial class Giocatore : MonoBehaviour
 
     public void SparaRazzo(Direzione lato)
     {
+        // A shot while taps are locked is queued as that side's tap (the tutorials wait for it).
         if (canTap == false)
+        {
+            AggiungiComandoInCoda(lato == Direzione.Right ? TipoComandoInput.TapRight : TipoComandoInput.TapLeft);
             return;
+        }
 
         vibrationManager.VibrazioneBreve(1);
 

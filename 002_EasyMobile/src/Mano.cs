@@ -1216,6 +1216,10 @@ public class Mano : MonoBehaviour
     {
         //Mando una vibrazione della mano per far capire che c'è stato il tocco
         StartCoroutine(manoGrafica.CoroutineVibraMano());
+
+        //Il piolo salterino fa saltare il giocatore
+        piolo.moduloSalterino.Suona();
+        giocatore.Salta(true);
     }
     #endregion
 
@@ -1316,9 +1320,10 @@ public class Mano : MonoBehaviour
         //Aspetto la detonazione del razzo
         yield return new WaitForSeconds(piolo.moduloRazzo.delay);
 
-        //Il razzo esplode e fa volare la mano
+        //Il razzo esplode e fa volare le mani
         piolo.RazzoEsplodi();
         Vola(Costanti.distanzaRazzo);
+        manoInversa.Vola(Costanti.distanzaRazzo);
     }
     #endregion
 
@@ -1527,10 +1532,13 @@ public class Mano : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
+        //Il piolo che la mano lascia (anche se ne ha già preso un altro nello stesso frame)
+        if (other.tag == "Piolo")
+            other.GetComponent<Piolo>().Lasciato(this);
+
         //Se la mano lascia il suo piolo corrente
         if (pioloCorrente != null && other.gameObject == pioloCorrente.gameObject)
         {
-            pioloCorrente.Lasciato(this);
             PioloLasciato();
         }
     }

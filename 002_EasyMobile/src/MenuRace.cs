@@ -42,9 +42,7 @@ public class MenuRace : MenuInterfaccia
         posterAnimato.Scompari();
 
         // Always streams the first link; an empty linkVideo array throws here.
-        playerVideo.url = linkVideo[0];
-        videoStreaming.videoPlayer = playerVideo;
-        videoStreaming.Play();
+        videoStreaming.CaricaVideo(playerVideo, linkVideo[0]);
     }
 
     private void ApriPosterAnimato()

@@ -178,12 +178,18 @@ public partial class Missile : MonoBehaviour
 	}
 
 	private IEnumerator Esplodi() {
-		attivo = false;
 		particelleFiamme.gameObject.SetActive(false);
 		fumo.gameObject.SetActive(false);
 		particelleEsplosione.Play();
 		// The transition starts at one fifth of the explosion particles' duration, in realtime.
 		yield return new WaitForSecondsRealtime(particelleEsplosione.main.duration / 5);
 		transizione.gameObject.SetActive(true);
+		// Once the explosion is over the missile is free again and goes back to its pool.
+		yield return new WaitForSecondsRealtime(particelleEsplosione.main.duration * 4 / 5);
+		particelleFiamme.gameObject.SetActive(true);
+		fumo.gameObject.SetActive(true);
+		transizione.gameObject.SetActive(false);
+		attivo = false;
+		gameObject.SetActive(false);
 	}
 }

@@ -55,10 +55,10 @@ public class OrologioDaPolso : MonoBehaviour
 
 		scrittaSecondi.text = scrittaIniziale ?? impostazioni.secondi.ToString();
 
-		StartCoroutine(ContoAllaRovesciaCoroutine(impostazioni));
+		StartCoroutine(ContoAllaRovesciaCoroutine(tipoMano, tipoOrologio, impostazioni));
 	}
 
-	private IEnumerator ContoAllaRovesciaCoroutine(Impostazioni impostazioni)
+	private IEnumerator ContoAllaRovesciaCoroutine(TipoMano tipoMano, TipoOrologio tipoOrologio, Impostazioni impostazioni)
 	{
 		while (ticchettiEffettuati < impostazioni.secondi)
 		{
@@ -66,10 +66,22 @@ public class OrologioDaPolso : MonoBehaviour
 
 			ticchettiEffettuati++;
 			scrittaSecondi.text = (impostazioni.secondi - ticchettiEffettuati).ToString();
+
+			//A ogni ticchettio la dinamite sobbalza
+			if (tipoOrologio == TipoOrologio.Esplosivo)
+				(tipoMano == TipoMano.Destra ? dinamiteDestra : dinamiteSinistra).PlayOneShot();
 		}
 
-		//Finito il conto, spengo la miccia e l'orologio
+		//Finito il conto, spengo la miccia: l'esplosivo esplode, il lanciarazzi si stappa e può lanciare; poi spengo l'orologio
 		miccia.Stop();
+		if (tipoOrologio == TipoOrologio.Esplosivo)
+		{
+			esplosiviOrologio.SetActive(false);
+			lanciaRazzi.particellaEsplosione.Play();
+			AudioManager.Instance.Play(lanciaRazzi.suonoEsplosione);
+		}
+		else if (tipoOrologio == TipoOrologio.Lanciarazzi)
+			lanciaRazzi.Stappa();
 		orologio.SetActive(false);
 	}
 }

@@ -278,6 +278,10 @@ public class Piolo : MonoBehaviour {
                 moduloMagnetico.Inizializza(this);
             }
 
+            if (IsInvertito()) {
+                moduloInvertito.Toccato();
+            }
+
             Controller.Instance?.achievementManager.ControllaAchievement(EventoAchievement.PioloScalato, 1);
         }
         catch (Exception e) {

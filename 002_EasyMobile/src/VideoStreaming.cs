@@ -68,6 +68,17 @@ public class VideoStreaming : MonoBehaviour
             StopCoroutine(coroutinePlay);
         coroutinePlay = StartCoroutine(PlayVideo(callback));
     }
+
+    /// <summary>
+    /// Streams the video at the address on the given player and plays it.
+    /// </summary>
+    public void CaricaVideo(VideoPlayer player, string url)
+    {
+        videoPlayer = player;
+        videoPlayer.source = VideoSource.Url;
+        videoPlayer.url = url;
+        Play();
+    }
     IEnumerator PlayVideo(Action callback = null)
     {
         rawImage.gameObject.SetActive(true);

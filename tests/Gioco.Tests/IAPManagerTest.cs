@@ -1,36 +1,42 @@
+using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Gioco.Tests
 {
+    /// <summary>The black market, opened by its card from the start: the IAPManager's products give to the save only when paid.</summary>
     public class IAPManagerTest : TestMotore
     {
+        static void Compra(TMP_Text rigaQuantita)
+        {
+            Assert.True(EventSystem.Clicca(rigaQuantita.transform.parent.Find("Compra").gameObject, Vector2.zero));
+            Motore.Esegui(0.5f);
+        }
+
         [Fact]
-        public void IlPacchettoDaDiamantiSoloConRispostaPagata()
+        public void IlMercatoNeroDaDiamantiERimuoveGliAdSoloConRispostaPagata()
         {
             IAPManager.controllerStore = null;
             IAPManager.controllerProvider = null;
-            int diamanti = 0;
-            var prodotto = new ProdottoIAP { id = "diamanti_tiny", tipoProdotto = ProductType.Consumable, prezzo = "1", callbackSuccesso = new UnityEvent() };
-            prodotto.callbackSuccesso.AddListener(() => diamanti += 100);
-            var iap = new GameObject("IAPManager").AddComponent<IAPManager>();
-            iap.listaProdotti = new[] { prodotto };
-            Motore.EseguiFinche(() => iap.IsInitialized(), 2f);
-            Assert.Equal("0,99 €", iap.GetPrice("diamanti_tiny"));
+            Controller controller = RuotaCollezioniTest.Avvia();
+            int diamanti = controller.salvataggio.diamanti;
+            MenuBlackMarket mercato = RuotaCollezioniTest.Apri<MenuBlackMarket>(TipoMenu.BlackMarket);
+            Assert.Equal("100", mercato.scrittaDiamantiTiny.text);
+            Assert.Equal("0,99 €", mercato.scrittaDiamantiTiny.transform.parent.Find("Prezzo").GetComponent<TMP_Text>().text);
 
-            bool riuscito = false, fallito = false;
-            iap.Acquista("diamanti_tiny", () => riuscito = true, () => fallito = true);
-            Motore.EseguiFinche(() => riuscito || fallito, 2f);
-            Assert.True(fallito);
-            Assert.Equal(0, diamanti);
+            Compra(mercato.scrittaDiamantiTiny);
+            Assert.Equal(diamanti, controller.salvataggio.diamanti);
 
             NegozioDiProva.RispostaPagata = true;
-            iap.Acquista("diamanti_tiny", () => riuscito = true, () => fallito = true);
-            Motore.EseguiFinche(() => riuscito, 2f);
-            Assert.True(riuscito);
-            Assert.Equal(100, diamanti);
+            Compra(mercato.scrittaDiamantiTiny);
+            Assert.Equal(diamanti + 110, controller.salvataggio.diamanti);
+            Assert.Equal((diamanti + 110).ToString(), mercato.scrittaDiamantiAttuali.text);
+            Compra(mercato.rigaRemoveAd.GetComponentInChildren<TMP_Text>());
+            Assert.True(controller.salvataggio.pubblicitaRimosse);
+            Assert.True(mercato.rigaAdRimossi.activeSelf);
+            Assert.Equal(0, Motore.Errori);
         }
     }
 }

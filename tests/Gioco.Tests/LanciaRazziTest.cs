@@ -85,8 +85,10 @@ namespace Gioco.Tests
             Assert.Equal(1, bersaglio.colpi);
             Assert.True(Vector3.Distance(missile.transform.position, bersaglio.transform.position) <= 1f);
             Motore.Esegui(1f);
-            Assert.False(missile.attivo);
             Assert.True(missile.transizione.gameObject.activeSelf);
+            // Once the explosion is over the missile is free and back in its pool (inactive).
+            Assert.True(Motore.EseguiFinche(() => !missile.attivo, 6f));
+            Assert.False(missile.gameObject.activeSelf);
             Assert.Equal(0, Motore.Errori);
         }
 
@@ -122,7 +124,8 @@ namespace Gioco.Tests
             Assert.False(lanciaRazzi.isSurriscaldato);
             Assert.Equal(0f, lanciaRazzi.riscaldamento);
             Assert.Equal(lanciaRazzi.coloreNormale, lanciaRazzi.meshCannone.material.color);
-            Assert.True(lanciaRazzi.Lancia(bersaglio));
+            // Cool again, it fires as soon as an exploded missile is back in its pool.
+            Assert.True(Motore.EseguiFinche(() => lanciaRazzi.Lancia(bersaglio), 6f));
         }
 
         [Fact]

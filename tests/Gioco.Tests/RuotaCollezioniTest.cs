@@ -1,224 +1,40 @@
 using System.Linq;
 using Avvio;
-using EasyMobile;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Gioco.Tests
 {
     /// <summary>
-    /// The shop wheel (MenuShop) and the collections (MenuCollections), in the menu scene the start reaches, with
-    /// the Controller's save.
+    /// The shop wheel (MenuShop) and the collections (MenuCollections), opened by their cards in the menu scene the
+    /// start reaches, with the Controller's save.
     /// </summary>
     public class RuotaCollezioniTest : TestMotore
     {
-        static Controller Avvia()
+        internal static Controller Avvia()
         {
             Scena.Prepara();
             Controller controller = Scena.CostruisciPrimaScena();
             Assert.True(Motore.EseguiFinche(() => SceneManager.GetSceneByName(Scena.SelezioneStoria).isLoaded, 5f));
-            controller.coloriRarita = new[] { Color.white, Color.blue, Color.magenta, Color.yellow };
-            controller.traduzioniRarita = new[] { "Common", "Rare", "Epic", "Legendary" }.Select(r => Resources.Load<StringaTradotta>("Traduzioni/Rarita" + r)).ToArray();
-            foreach (Skin skin in System.Enum.GetValues(typeof(Skin)))
-                Risorse.PrendiDatiSkin(skin).nomeSkin = Resources.Load<StringaTradotta>("Traduzioni/Skin" + skin);
-            new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+            Motore.Esegui(0.2f);
             return controller;
         }
 
-        // The objects the menus reference, as their scene holds them.
-
-        /// <summary>A new object under padre, inactive until its menu is woken.</summary>
-        static GameObject Nuovo(string nome, Transform padre, params System.Type[] componenti)
+        /// <summary>Turns the main menu's carousel to the card of that menu and taps it.</summary>
+        internal static T Apri<T>(TipoMenu tipo) where T : MenuInterfaccia
         {
-            var oggetto = new GameObject(nome);
-            oggetto.SetActive(false);
-            if (padre != null) oggetto.transform.SetParent(padre, false);
-            foreach (System.Type tipo in componenti) oggetto.AddComponent(tipo);
-            return oggetto;
-        }
-
-        /// <summary>Wakes a built menu as its scene does: every object active but those shown later.</summary>
-        static void Sveglia(GameObject radice, params GameObject[] spenti)
-        {
-            foreach (Transform t in radice.GetComponentsInChildren<Transform>(true))
-                if (!spenti.Contains(t.gameObject)) t.gameObject.SetActive(true);
-        }
-
-        static T Nuovo<T>(string nome, Transform padre) where T : Component
-        {
-            return Nuovo(nome, padre, typeof(RectTransform), typeof(T)).GetComponent<T>();
-        }
-
-        static Transizione Vista(string nome, Transform padre)
-        {
-            Transizione vista = Nuovo<Transizione>(nome, padre);
-            vista.statico = true;
-            return vista;
-        }
-
-        /// <summary>The hand prefab: ManoGrafica over a skin hand with its two texture children.</summary>
-        static GameObject PrefabMano(string nome)
-        {
-            GameObject baseMano = Motore.NuovoPrefab(nome + "Base");
-            SkinMano skin = baseMano.AddComponent<SkinMano>();
-            Nuovo("Texture", baseMano.transform);
-            Nuovo("TextureBascoSpark", baseMano.transform);
-            skin.animatorMano = baseMano.AddComponent<Animator>();
-            skin.meshRenderer = Nuovo("Mesh", baseMano.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>();
-            skin.materialiMano = new[] { Resources.Load<Material>("Mani/Mano"), Resources.Load<Material>("Mani/ManoRetro") };
-            skin.manoBruciataMaterial = Resources.Load<Material>("Mani/ManoBruciata");
-            skin.manoElettrizzataMaterial = Resources.Load<Material>("Mani/ManoElettrizzata");
-            GameObject prefab = Motore.NuovoPrefab(nome);
-            prefab.AddComponent<ManoGrafica>().manoBaseDaDuplicare = baseMano;
-            Sveglia(baseMano);
-            Sveglia(prefab);
-            return prefab;
-        }
-
-        static BloccoDescrizioneMano BloccoDescrizione(Transform padre)
-        {
-            BloccoDescrizioneMano blocco = Nuovo<BloccoDescrizioneMano>("BloccoDescrizioneMano", padre);
-            blocco.scrittaRarita = Nuovo<TextMeshProUGUI>("Rarita", blocco.transform);
-            blocco.scrittaNomeMano = Nuovo<TextMeshProUGUI>("NomeMano", blocco.transform);
-            blocco.scrittaDirezione = Nuovo<TextMeshProUGUI>("Direzione", blocco.transform);
-            blocco.stringaLeft = Resources.Load<StringaTradotta>("Traduzioni/ManoSinistra");
-            blocco.stringaRight = Resources.Load<StringaTradotta>("Traduzioni/ManoDestra");
-            blocco.fasciaColorata = Nuovo("Fascia", blocco.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-            blocco.stelline = Enumerable.Range(0, 3).Select(i => Nuovo("Stellina" + i, blocco.transform, typeof(Animator))).ToArray();
-            return blocco;
-        }
-
-        static Modale Modale(string nome, Transform padre, string testi)
-        {
-            Modale modale = Nuovo<Modale>(nome, padre);
-            modale.datiModale = ScriptableObject.CreateInstance<DatiModale>();
-            modale.datiModale.titolo = Resources.Load<StringaTradotta>("Traduzioni/" + testi + "Titolo");
-            modale.datiModale.sottotitolo = Resources.Load<StringaTradotta>("Traduzioni/" + testi + "Sottotitolo");
-            modale.datiModale.si = Resources.Load<StringaTradotta>("Traduzioni/" + testi + "Si");
-            modale.datiModale.no = Resources.Load<StringaTradotta>("Traduzioni/" + testi + "No");
-            modale.scrittaTitolo = Nuovo<TextMeshProUGUI>("Titolo", modale.transform);
-            modale.scrittaSottotitolo = Nuovo<TextMeshProUGUI>("Sottotitolo", modale.transform);
-            modale.scrittaBottoneSi = Nuovo<TextMeshProUGUI>("Si", modale.transform);
-            modale.scrittaBottoneNo = Nuovo<TextMeshProUGUI>("No", modale.transform);
-            modale.iconaSi = Nuovo<Image>("IconaSi", modale.transform);
-            return modale;
-        }
-
-        /// <summary>The share manager with the set that shows a new hand, and the polaroid that plays its clip.</summary>
-        static PolaroidShare Polaroid(Transform padre)
-        {
-            ShareManager share = Nuovo("ShareManager", null, typeof(ShareManager), typeof(Recorder)).GetComponent<ShareManager>();
-            share.recorderMano = share.GetComponent<Recorder>();
-            share.setNewHand = Nuovo("SetNewHand", share.transform);
-            share.manoPrefab = PrefabMano("ManoNewHand").GetComponent<ManoGrafica>();
-            share.scrittaNomeMano = Nuovo<TextMeshProUGUI>("NomeMano", share.transform);
-            share.bollinoDataNewHand = Nuovo<BollinoData>("Bollino", share.transform);
-            share.bollinoDataNewHand.scritta = Nuovo<TextMeshProUGUI>("Mese", share.transform);
-            share.bollinoDataNewHand.nomiMesi = Enumerable.Range(0, 12).Select(i => ScriptableObject.CreateInstance<StringaTradotta>()).ToArray();
-            Sveglia(share.gameObject, share.setNewHand);
-
-            PolaroidShare polaroid = Nuovo<PolaroidShare>("Polaroid", padre);
-            polaroid.clipPlayer = Nuovo<ClipPlayerUI>("Clip", polaroid.transform);
-            polaroid.spinnerLoading = Nuovo("Spinner", polaroid.transform);
-            polaroid.bottone = Nuovo("Condividi", polaroid.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
-            polaroid.scrittaShare = Nuovo<Text>("ScrittaShare", polaroid.transform);
-            polaroid.thumbnailLoading = Nuovo<RawImage>("Thumbnail", polaroid.transform);
-            return polaroid;
-        }
-
-        static AudioClip Suono(string nome)
-        {
-            return Resources.Load<AudioClip>("Suoni/" + nome);
-        }
-
-        static MenuShop Negozio()
-        {
-            GameObject oggetto = Nuovo("MenuShop", null, typeof(RectTransform));
-            Nuovo<Transizione>("Transizione", oggetto.transform);
-            MenuShop negozio = oggetto.AddComponent<MenuShop>();
-            negozio.tipoMenu = TipoMenu.Shop;
-            negozio.viewBuy = Vista("BuyView", oggetto.transform);
-            negozio.scrittaManiPossedute = Nuovo<TextMeshProUGUI>("ManiPossedute", negozio.viewBuy.transform);
-            negozio.scrittaDiamantiPosseduti = Nuovo<TextMeshProUGUI>("DiamantiPosseduti", negozio.viewBuy.transform);
-            negozio.bottoneCompra = Nuovo("Compra", negozio.viewBuy.transform);
-            negozio.bottoneTuttoSbloccato = Nuovo("TuttoSbloccato", negozio.viewBuy.transform);
-            negozio.suonoMoneta = Suono("Moneta");
-
-            negozio.viewTap = Vista("TapView", oggetto.transform);
-            Nuovo("Mani", negozio.viewTap.transform);
-            negozio.titolo = Vista("Titolo", negozio.viewTap.transform);
-            negozio.fascioLuce = Vista("FascioLuce", negozio.viewTap.transform);
-            negozio.prefabManoRuota = PrefabMano("ManoRuota");
-            negozio.distanzaTraMani = 3f;
-            negozio.velocitaMovimentoManiMassima = 40f;
-            negozio.sogliaSuonoRuota = 2f;
-            negozio.numeroMani = 7;
-            negozio.numeroManiOscurate = 2;
-            negozio.particelleVittoria = Nuovo("ParticelleVittoria", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
-            negozio.particelleSconfitta = Nuovo("ParticelleSconfitta", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
-            negozio.suonoRuota = Suono("Ruota");
-            negozio.suonoManoNuova = Suono("ManoNuova");
-            negozio.suonoEpslosioneNuova = Suono("EsplosioneNuova");
-            negozio.suonoEpslosioneVecchia = Suono("EsplosioneVecchia");
-            negozio.suonoManoVecchia = Suono("ManoVecchia");
-
-            negozio.viewAgain = Vista("AgainView", oggetto.transform);
-            negozio.viewNewHand = Vista("NewHandView", oggetto.transform);
-            negozio.bloccoDescrizioneMano = BloccoDescrizione(negozio.viewNewHand.transform);
-            negozio.polaroidCondividiMano = Polaroid(negozio.viewNewHand.transform);
-            negozio.viewResult = Vista("ResultView", oggetto.transform);
-            negozio.modaleEquipaggia = Modale("ModaleEquipaggia", oggetto.transform, "ShopEquipaggia");
-            negozio.modaleRetry = Modale("ModaleRetry", oggetto.transform, "ShopRetry");
-            Sveglia(oggetto, negozio.modaleEquipaggia.gameObject, negozio.modaleRetry.gameObject, negozio.polaroidCondividiMano.gameObject);
-            return negozio;
-        }
-
-        /// <summary>The collection card prefab: the card with its hand, rotation, button, lock and light.</summary>
-        static GameObject PrefabSchedaCollezione()
-        {
-            GameObject prefab = Motore.NuovoPrefab("SchedaCollezione");
-            prefab.AddComponent<RectTransform>();
-            SchedaCaroselloCollection scheda = prefab.AddComponent<SchedaCaroselloCollection>();
-            GameObject mano = Object.Instantiate(PrefabMano("ManoScheda"), prefab.transform);
-            scheda.manoGrafica = mano.GetComponent<ManoGrafica>();
-            scheda.rotazione = mano.AddComponent<Rotazione>();
-            scheda.bottone = Nuovo("Equipaggia", prefab.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
-            scheda.bloccoLock = Nuovo("Lock", prefab.transform);
-            scheda.fascioLuce = Vista("FascioLuce", prefab.transform);
-            Sveglia(prefab);
-            return prefab;
-        }
-
-        static MenuCollections Collezioni()
-        {
-            GameObject oggetto = Nuovo("MenuCollections", null, typeof(RectTransform));
-            Nuovo<Transizione>("Transizione", oggetto.transform);
-            MenuCollections menu = oggetto.AddComponent<MenuCollections>();
-            menu.tipoMenu = TipoMenu.Collection;
-            menu.viewSelectHand = Nuovo<Transizione>("SelectHand", oggetto.transform);
-            menu.viewSelectLeftRight = Nuovo<Transizione>("SelectLeftRight", oggetto.transform);
-            menu.scrittaManiCollezionateSinistra = Nuovo<TextMeshProUGUI>("CollezionateSinistra", menu.viewSelectHand.transform);
-            menu.scrittaManiCollezionateDestra = Nuovo<TextMeshProUGUI>("CollezionateDestra", menu.viewSelectHand.transform);
-            menu.posizioneManoSinistra = Nuovo("PosizioneSinistra", menu.viewSelectHand.transform).transform;
-            menu.posizioneManoDestra = Nuovo("PosizioneDestra", menu.viewSelectHand.transform).transform;
-            menu.prefabManoSelezioneDirezione = PrefabMano("ManoSelezione");
-            menu.carosello = Nuovo<GestoreCarosello>("Carosello", menu.viewSelectLeftRight.transform);
-            menu.carosello.blocco = Nuovo("Blocco", menu.carosello.transform).transform;
-            GameObject segnaposto = Nuovo("Segnaposto", menu.carosello.blocco, typeof(RectTransform));
-            Nuovo("Grafica", segnaposto.transform);
-            menu.carosello.listaSchede.Add(segnaposto.transform);
-            menu.prefabSchedaCarosello = PrefabSchedaCollezione();
-            menu.stringaTradottaLeft = Resources.Load<StringaTradotta>("Traduzioni/ManoSinistra");
-            menu.stringaTradottaRight = Resources.Load<StringaTradotta>("Traduzioni/ManoDestra");
-            menu.scrittaTitolo = Nuovo<TextMeshProUGUI>("Titolo", menu.viewSelectLeftRight.transform);
-            menu.bloccoDescrizioneMano = BloccoDescrizione(menu.viewSelectLeftRight.transform);
-            Sveglia(oggetto);
-            return menu;
+            MenuMain main = Object.FindObjectOfType<MenuMain>();
+            main.carosello.numeroInFocus = main.datiSchedeCarosello.FindIndex(d => d.destinazione == tipo);
+            main.carosello.Fwd();
+            Motore.Esegui(1f);
+            Bottone scheda = main.carosello.listaSchede[main.carosello.numeroInFocus].GetComponentInChildren<Bottone>();
+            Assert.True(EventSystem.Clicca(scheda.gameObject, new Vector2(200, 300)));
+            Motore.Esegui(0.1f);
+            Assert.Equal(tipo, ControllerMenu.Instance.tipoMenuAttivo);
+            return (T)ControllerMenu.Instance.PrendiMenu(tipo);
         }
 
         [Fact]
@@ -226,7 +42,7 @@ namespace Gioco.Tests
         {
             Controller controller = Avvia();
             controller.salvataggio.AggiungiManoAllaCollezione(Skin.Punk, TipoMano.Destra);
-            MenuCollections menu = Collezioni();
+            MenuCollections menu = Apri<MenuCollections>(TipoMenu.Collection);
             Motore.Esegui(2f);
             Assert.Equal(18, menu.carosello.listaSchede.Count);
             Assert.Equal("Collezione: Sinistra", menu.scrittaTitolo.text);
@@ -257,7 +73,7 @@ namespace Gioco.Tests
             Controller controller = Avvia();
             Random.InitState(3);
             controller.salvataggio.diamanti = 150;
-            MenuShop negozio = Negozio();
+            MenuShop negozio = Apri<MenuShop>(TipoMenu.Shop);
             Motore.Esegui(0.1f);
             Assert.Equal("150", negozio.scrittaDiamantiPosseduti.text);
             Assert.Equal("2/36", negozio.scrittaManiPossedute.text);
@@ -299,7 +115,7 @@ namespace Gioco.Tests
         {
             Controller controller = Avvia();
             controller.salvataggio.diamanti = 20;
-            MenuShop negozio = Negozio();
+            MenuShop negozio = Apri<MenuShop>(TipoMenu.Shop);
             Motore.Esegui(2f);
 
             negozio.BottoneCompraPremuto();

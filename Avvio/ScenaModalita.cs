@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+namespace Avvio
+{
+    /// <summary>
+    /// The modes' part of the scenes, built in code as their scene files would: in the menu scene the story carousel
+    /// and the arcade and race menus with their play buttons; the "Arcade" and "Race" scenes, each the level scene with
+    /// its mode's result screen (the arcade one also with the level editor that generates its blocks and the checkpoint
+    /// balloon, the race one with the race level it holds).
+    /// </summary>
+    public static class ScenaModalita
+    {
+        /// <summary>The race level the "Race" scene holds.</summary>
+        public const string LivelloRace = "Asset_Livelli_Race/Race";
+
+        /// <summary>Registers the scenes the arcade and race menus load.</summary>
+        public static void Registra()
+        {
+            SceneManager.RegistraScena(Modalita.Arcade.ToString(), () => CostruisciArcade());
+            SceneManager.RegistraScena(Modalita.Race.ToString(), () => CostruisciRace());
+        }
+
+        /// <summary>Wires the story, arcade and race menus that the menu scene lists.</summary>
+        public static void MenuDellaScena(ControllerMenu controllerMenu)
+        {
+            MenuStory story = (MenuStory)controllerMenu.PrendiMenu(TipoMenu.Story);
+            story.carosello = Nuovo("Carosello", story.transform, typeof(GestoreCarosello)).GetComponent<GestoreCarosello>();
+            story.carosello.blocco = Nuovo("Blocco", story.carosello.transform).transform;
+            story.prefabScheda = PrefabSchedaStory();
+
+            MenuArcade arcade = (MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade);
+            Pulsante(arcade.transform, "Play", arcade.PremiPulsantePlay);
+
+            MenuRace race = (MenuRace)controllerMenu.PrendiMenu(TipoMenu.Race);
+            race.linkVideo = new[] { "http://127.0.0.1/race.mp4" };
+            race.posterAnimato = Nuovo("PosterAnimato", race.transform, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
+            race.videoStreaming = Nuovo("Video", race.transform, typeof(RectTransform), typeof(VideoStreaming), typeof(VideoPlayer)).GetComponent<VideoStreaming>();
+            race.videoStreaming.onStart = false;
+            race.videoStreaming.rawImage = Nuovo("Anteprima", race.videoStreaming.transform, typeof(RectTransform), typeof(RawImage)).GetComponent<RawImage>();
+            race.playerVideo = race.videoStreaming.GetComponent<VideoPlayer>();
+            race.scrittaTempo = Testo("Tempo", race.transform);
+            race.scrittaGiorno = Testo("Giorno", race.transform);
+            Pulsante(race.transform, "Play", race.PremiPulsantePlay);
+        }
+
+        /// <summary>The story card: its first child holds the card, its button, background, stars, lock and play icon.</summary>
+        static GameObject PrefabSchedaStory()
+        {
+            GameObject prefab = Motore.NuovoPrefab("SchedaStory");
+            GameObject grafica = Nuovo("Grafica", prefab.transform, typeof(SpriteRenderer), typeof(SchedaCaroselloStory), typeof(Bottone));
+            SchedaCaroselloStory scheda = grafica.GetComponent<SchedaCaroselloStory>();
+            scheda.sfondo = grafica.GetComponent<SpriteRenderer>();
+            scheda.bottone = grafica.GetComponent<Bottone>();
+            scheda.scritta = Nuovo("Scritta", grafica.transform, typeof(TextMeshPro)).GetComponent<TMP_Text>();
+            scheda.stelline = new GameObject[3];
+            for (int i = 0; i < 3; i++) scheda.stelline[i] = Nuovo("Stellina_" + i, grafica.transform);
+            scheda.distanzaStelline = 0.5f;
+            scheda.lucchetto = Nuovo("Lucchetto", grafica.transform);
+            scheda.iconaPlay = Nuovo("IconaPlay", grafica.transform);
+            scheda.coloreBloccato = Color.gray;
+            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
+            return prefab;
+        }
+
+        /// <summary>A button of a menu or modal that calls premi on a tap.</summary>
+        static void Pulsante(Transform padre, string nome, Action premi)
+        {
+            Bottone bottone = Nuovo(nome, padre, typeof(RectTransform), typeof(Bottone)).GetComponent<Bottone>();
+            bottone.Attiva(true);
+            bottone.AttivaInterazione();
+            bottone.callback.onTap.AddRuntimeListener(() => premi());
+        }
+
+        /// <summary>
+        /// The arcade scene: the level scene with no level of its own (the editor generates it from the setting's
+        /// arcade pieces in a container kept out of play), the checkpoint balloon and the arcade result screen.
+        /// </summary>
+        public static ControllerLivello CostruisciArcade()
+        {
+            ControllerLivello controllerLivello = ScenaLivello.Costruisci(ScriptableObject.CreateInstance<Livello>());
+            controllerLivello.livello = null;
+            controllerLivello.altezzaBase = controllerLivello.altezzaVeraBase;
+
+            EditorLivelli editor = Nuovo("EditorLivelli", null, typeof(EditorLivelli)).GetComponent<EditorLivelli>();
+            editor.controllerLivello = controllerLivello;
+            editor.containerPioli = Nuovo("PioliGenerati", editor.transform).transform;
+            editor.asteLaterali = Nuovo("AsteLaterali", editor.transform).transform;
+            editor.traguardo = Nuovo("Traguardo", editor.transform).transform;
+            editor.prefabPioli = new[] { controllerLivello.prefabPiolo.gameObject };
+            editor.ambientazione = Risorse.PrendiAssetAmbientazione(Ambientazione.Cielo);
+            editor.nomeLivello = Modalita.Arcade.ToString();
+            editor.mosseConsentite = new DatiMosseConsentite { saliAttivo = true, scendiAttivo = true, scambiaManiAttivo = true, saltaAttivo = true, shimmyAttivo = true, appendiAttivo = true };
+            controllerLivello.editorLivelli = editor;
+
+            GameObject palloncino = Motore.NuovoPrefab("CheckPointArcade");
+            CheckPointArcade checkPoint = palloncino.AddComponent<CheckPointArcade>();
+            checkPoint.distanzaCheckPoint = editor.ambientazione.pezziArcadeDifficoltaMassima.lunghezzaDesiderata * Costanti.distanzaPioliY;
+            checkPoint.particelle = Nuovo("Particelle", palloncino.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+            checkPoint.mesh = Nuovo("Palloncino", palloncino.transform);
+            checkPoint.mesh.SetActive(true);
+            checkPoint.scrittaMetriPercorsi = Nuovo("Giorni", checkPoint.mesh.transform, typeof(TextMeshPro)).GetComponent<TMP_Text>();
+            checkPoint.scrittaMetriPercorsi.gameObject.SetActive(true);
+            palloncino.SetActive(true);
+            controllerLivello.prefabCheckPointArcade = checkPoint;
+
+            MenuPostArcade menu = Nuovo("MenuPostArcade", controllerLivello.interfaccia.transform.parent, typeof(RectTransform), typeof(MenuPostArcade)).GetComponent<MenuPostArcade>();
+            menu.tipoMenu = TipoMenu.PostArcade;
+            Transizione("Transizione", menu.transform);
+            menu.scrittaPunteggio = Testo("Punteggio", menu.transform);
+            menu.scrittaPunteggioRecord = Testo("Record", menu.transform);
+            menu.gruppoPunteggio = Nuovo("GruppoPunteggio", menu.transform, typeof(RectTransform));
+            menu.intercettatore = Nuovo("Intercettatore", menu.transform, typeof(RectTransform));
+            menu.polaroid = Polaroid(menu.transform);
+            menu.modaleRewardedAd = Nuovo("ModaleRinasci", menu.transform, typeof(RectTransform), typeof(Modale)).GetComponent<Modale>();
+            menu.modaleRewardedAd.scrittaTitolo = Testo("Titolo", menu.modaleRewardedAd.transform);
+            menu.modaleRewardedAd.scrittaSottotitolo = Testo("Sottotitolo", menu.modaleRewardedAd.transform);
+            menu.modaleRewardedAd.scrittaBottoneSi = Testo("Si", menu.modaleRewardedAd.transform);
+            menu.modaleRewardedAd.scrittaBottoneNo = Testo("No", menu.modaleRewardedAd.transform);
+            menu.modaleRewardedAd.iconaSi = Nuovo("IconaSi", menu.modaleRewardedAd.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+            Pulsante(menu.modaleRewardedAd.transform, "BottoneSi", menu.ModaleCerto);
+            Pulsante(menu.modaleRewardedAd.transform, "BottoneNo", menu.ModaleNo);
+            menu.datiModaleRinasci = ScriptableObject.CreateInstance<DatiModale>();
+            menu.datiModaleRinasci.titolo = Resources.Load<StringaTradotta>("Traduzioni/RinasciTitolo");
+            menu.datiModaleRinasci.sottotitolo = Resources.Load<StringaTradotta>("Traduzioni/RinasciSottotitolo");
+            menu.datiModaleRinasci.si = Resources.Load<StringaTradotta>("Traduzioni/RinasciSi");
+            menu.datiModaleRinasci.no = Resources.Load<StringaTradotta>("Traduzioni/RinasciNo");
+            menu.bloccoNewRecord = Transizione("NewRecord", menu.transform);
+            menu.bloccoYourBest = Transizione("YourBest", menu.transform);
+            menu.particelleNewRecord = Nuovo("ParticelleNewRecord", menu.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+            menu.gruppoInferiore = Transizione("GruppoInferiore", menu.transform);
+            menu.gruppoSuperiore = Transizione("GruppoSuperiore", menu.transform);
+            controllerLivello.menuPostArcade = menu;
+
+            editor.gameObject.SetActive(true);
+            Sveglia(menu.gameObject, menu.polaroid.gameObject, menu.modaleRewardedAd.gameObject, menu.bloccoNewRecord.gameObject, menu.bloccoYourBest.gameObject);
+            return controllerLivello;
+        }
+
+        /// <summary>The race scene: the level scene holding the race level, with the race result screen.</summary>
+        public static ControllerLivello CostruisciRace()
+        {
+            ControllerLivello controllerLivello = ScenaLivello.Costruisci(Resources.Load<Livello>(LivelloRace));
+
+            MenuPostRace menu = Nuovo("MenuPostRace", controllerLivello.interfaccia.transform.parent, typeof(RectTransform), typeof(MenuPostRace)).GetComponent<MenuPostRace>();
+            menu.tipoMenu = TipoMenu.PostRace;
+            Transizione("Transizione", menu.transform);
+            menu.scrittaTempo = Testo("Tempo", menu.transform);
+            menu.labelUnitaDiMisura = Testo("UnitaDiMisura", menu.transform);
+            menu.intercettatore = Nuovo("Intercettatore", menu.transform, typeof(RectTransform));
+            menu.scrittaTempoMigliore = Testo("TempoMigliore", menu.transform);
+            menu.bloccoNewRecord = Nuovo("NewRecord", menu.transform, typeof(RectTransform));
+            menu.bloccoYourBest = Nuovo("YourBest", menu.transform, typeof(RectTransform));
+            menu.particelleNewRecord = Nuovo("ParticelleNewRecord", menu.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+            menu.gruppoInferiore = Transizione("GruppoInferiore", menu.transform);
+            menu.gruppoSuperiore = Transizione("GruppoSuperiore", menu.transform);
+            menu.gruppoPunteggio = Transizione("GruppoPunteggio", menu.transform);
+            menu.polaroid = Polaroid(menu.transform);
+            controllerLivello.menuPostRace = menu;
+
+            Sveglia(menu.gameObject, menu.polaroid.gameObject, menu.bloccoNewRecord, menu.bloccoYourBest);
+            return controllerLivello;
+        }
+
+        /// <summary>The share polaroid of a result screen: loading spinner and thumbnail, share button and its label.</summary>
+        static PolaroidShare Polaroid(Transform padre)
+        {
+            PolaroidShare polaroid = Nuovo("Polaroid", padre, typeof(RectTransform), typeof(PolaroidShare)).GetComponent<PolaroidShare>();
+            polaroid.spinnerLoading = Nuovo("Spinner", polaroid.transform, typeof(RectTransform));
+            polaroid.thumbnailLoading = Nuovo("Thumbnail", polaroid.transform, typeof(RectTransform), typeof(RawImage)).GetComponent<RawImage>();
+            polaroid.bottone = Nuovo("Condividi", polaroid.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
+            polaroid.scrittaShare = Nuovo("ScrittaShare", polaroid.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            return polaroid;
+        }
+
+        static Transizione Transizione(string nome, Transform padre)
+        {
+            return Nuovo(nome, padre, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
+        }
+
+        static TMP_Text Testo(string nome, Transform padre)
+        {
+            return Nuovo(nome, padre, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
+        }
+
+        /// <summary>A new object under padre, inactive until its scene is woken.</summary>
+        static GameObject Nuovo(string nome, Transform padre, params Type[] componenti)
+        {
+            var oggetto = new GameObject(nome);
+            oggetto.SetActive(false);
+            if (padre != null) oggetto.transform.SetParent(padre, false);
+            foreach (Type tipo in componenti) oggetto.AddComponent(tipo);
+            return oggetto;
+        }
+
+        /// <summary>
+        /// Wakes what a result screen holds, the screen itself and the parts it shows later staying off until its
+        /// mode ends.
+        /// </summary>
+        static void Sveglia(GameObject schermata, params GameObject[] spenti)
+        {
+            foreach (Transform t in schermata.GetComponentsInChildren<Transform>(true))
+                if (t.gameObject != schermata && Array.IndexOf(spenti, t.gameObject) < 0) t.gameObject.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,276 @@
+using System.Collections.Generic;
+using System.Linq;
+using EasyMobile;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+
+namespace Avvio
+{
+    /// <summary>
+    /// The shop's part of the scenes, built in code as their scene files would: in the first scene the rarities, the skin
+    /// names and the IAPManager's products; in the menu scene the shop wheel, the collections, the black market and the
+    /// share manager that renders the polaroid of a new hand. The tests reach these menus through the same scenes.
+    /// </summary>
+    public static class ScenaNegozio
+    {
+        /// <summary>
+        /// The Controller's rarity colours and names, the name of each skin's data and the products the IAPManager
+        /// lists, each handing its value to the Controller's save when paid.
+        /// </summary>
+        public static void PrimaScena(Controller controller)
+        {
+            controller.coloriRarita = new[] { Color.white, Color.blue, Color.magenta, Color.yellow };
+            controller.traduzioniRarita = new[] { "Common", "Rare", "Epic", "Legendary" }.Select(r => Resources.Load<StringaTradotta>("Traduzioni/Rarita" + r)).ToArray();
+            foreach (Skin skin in System.Enum.GetValues(typeof(Skin)))
+                Risorse.PrendiDatiSkin(skin).nomeSkin = Resources.Load<StringaTradotta>("Traduzioni/Skin" + skin);
+            controller.iAPManager.listaProdotti = new[]
+            {
+                Prodotto(Controller.IAPStringDiamanti_1(), ProductType.Consumable, controller.CompraDiamondPackTiny),
+                Prodotto(Controller.IAPStringDiamanti_2(), ProductType.Consumable, controller.CompraDiamondPackMedium),
+                Prodotto(Controller.IAPStringDiamanti_3(), ProductType.Consumable, controller.CompraDiamondPackLarge),
+                Prodotto(Controller.IAPStringDiamanti_4(), ProductType.Consumable, controller.CompraDiamondPackHuge),
+                Prodotto(Controller.IAPStringRemoveAds(), ProductType.NonConsumable, controller.CompraRimuoviAd)
+            };
+        }
+
+        /// <summary>
+        /// Wires the shop, the collections and the black market that the menu scene lists, and wakes the share
+        /// manager; the objects shown later are added to spenti.
+        /// </summary>
+        public static void MenuDellaScena(ControllerMenu controllerMenu, List<GameObject> spenti)
+        {
+            ShareManager share = Nuovo("ShareManager", null, typeof(ShareManager), typeof(Recorder)).GetComponent<ShareManager>();
+            share.recorderMano = share.GetComponent<Recorder>();
+            share.setNewHand = Nuovo("SetNewHand", share.transform);
+            share.manoPrefab = PrefabMano("ManoNewHand").GetComponent<ManoGrafica>();
+            share.scrittaNomeMano = Nuovo<TextMeshProUGUI>("NomeMano", share.transform);
+            share.bollinoDataNewHand = Nuovo<BollinoData>("Bollino", share.transform);
+            share.bollinoDataNewHand.scritta = Nuovo<TextMeshProUGUI>("Mese", share.transform);
+            share.bollinoDataNewHand.nomiMesi = Enumerable.Range(0, 12).Select(i => ScriptableObject.CreateInstance<StringaTradotta>()).ToArray();
+            Sveglia(share.gameObject, share.setNewHand);
+
+            Negozio((MenuShop)controllerMenu.PrendiMenu(TipoMenu.Shop), spenti);
+            Collezioni((MenuCollections)controllerMenu.PrendiMenu(TipoMenu.Collection));
+            MercatoNero((MenuBlackMarket)controllerMenu.PrendiMenu(TipoMenu.BlackMarket));
+        }
+
+        /// <summary>
+        /// The shop's views (static: they show and hide without switching their object off), the wheel of hands under
+        /// TapView/Mani, the new hand's description and polaroid, and the equip and retry modals.
+        /// </summary>
+        static void Negozio(MenuShop negozio, List<GameObject> spenti)
+        {
+            Transform oggetto = negozio.transform;
+            negozio.viewBuy = Vista("BuyView", oggetto);
+            negozio.scrittaManiPossedute = Nuovo<TextMeshProUGUI>("ManiPossedute", negozio.viewBuy.transform);
+            negozio.scrittaDiamantiPosseduti = Nuovo<TextMeshProUGUI>("DiamantiPosseduti", negozio.viewBuy.transform);
+            negozio.bottoneCompra = Nuovo("Compra", negozio.viewBuy.transform);
+            negozio.bottoneTuttoSbloccato = Nuovo("TuttoSbloccato", negozio.viewBuy.transform);
+            negozio.suonoMoneta = Suono("Moneta");
+
+            negozio.viewTap = Vista("TapView", oggetto);
+            Nuovo("Mani", negozio.viewTap.transform);
+            negozio.titolo = Vista("Titolo", negozio.viewTap.transform);
+            negozio.fascioLuce = Vista("FascioLuce", negozio.viewTap.transform);
+            negozio.prefabManoRuota = PrefabMano("ManoRuota");
+            negozio.distanzaTraMani = 3f;
+            negozio.velocitaMovimentoManiMassima = 40f;
+            negozio.sogliaSuonoRuota = 2f;
+            negozio.numeroMani = 7;
+            negozio.numeroManiOscurate = 2;
+            negozio.particelleVittoria = Nuovo("ParticelleVittoria", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
+            negozio.particelleSconfitta = Nuovo("ParticelleSconfitta", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
+            negozio.suonoRuota = Suono("Ruota");
+            negozio.suonoManoNuova = Suono("ManoNuova");
+            negozio.suonoEpslosioneNuova = Suono("EsplosioneNuova");
+            negozio.suonoEpslosioneVecchia = Suono("EsplosioneVecchia");
+            negozio.suonoManoVecchia = Suono("ManoVecchia");
+
+            negozio.viewAgain = Vista("AgainView", oggetto);
+            negozio.viewNewHand = Vista("NewHandView", oggetto);
+            negozio.bloccoDescrizioneMano = BloccoDescrizione(negozio.viewNewHand.transform);
+            negozio.polaroidCondividiMano = Nuovo<PolaroidShare>("Polaroid", negozio.viewNewHand.transform);
+            negozio.polaroidCondividiMano.clipPlayer = Nuovo<ClipPlayerUI>("Clip", negozio.polaroidCondividiMano.transform);
+            negozio.polaroidCondividiMano.spinnerLoading = Nuovo("Spinner", negozio.polaroidCondividiMano.transform);
+            negozio.polaroidCondividiMano.bottone = Nuovo("Condividi", negozio.polaroidCondividiMano.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
+            negozio.polaroidCondividiMano.scrittaShare = Nuovo<Text>("ScrittaShare", negozio.polaroidCondividiMano.transform);
+            negozio.polaroidCondividiMano.thumbnailLoading = Nuovo<RawImage>("Thumbnail", negozio.polaroidCondividiMano.transform);
+            negozio.viewResult = Vista("ResultView", oggetto);
+            negozio.modaleEquipaggia = Modale("ModaleEquipaggia", oggetto, "ShopEquipaggia");
+            negozio.modaleRetry = Modale("ModaleRetry", oggetto, "ShopRetry");
+            spenti.AddRange(new[] { negozio.modaleEquipaggia.gameObject, negozio.modaleRetry.gameObject, negozio.polaroidCondividiMano.gameObject });
+        }
+
+        /// <summary>
+        /// The collections' two views: the choice of the hand type and the skin carousel, which opens on a placeholder
+        /// card that the menu replaces with the cards of the skins.
+        /// </summary>
+        static void Collezioni(MenuCollections menu)
+        {
+            menu.viewSelectHand = Nuovo<Transizione>("SelectHand", menu.transform);
+            menu.viewSelectLeftRight = Nuovo<Transizione>("SelectLeftRight", menu.transform);
+            menu.scrittaManiCollezionateSinistra = Nuovo<TextMeshProUGUI>("CollezionateSinistra", menu.viewSelectHand.transform);
+            menu.scrittaManiCollezionateDestra = Nuovo<TextMeshProUGUI>("CollezionateDestra", menu.viewSelectHand.transform);
+            menu.posizioneManoSinistra = Nuovo("PosizioneSinistra", menu.viewSelectHand.transform).transform;
+            menu.posizioneManoDestra = Nuovo("PosizioneDestra", menu.viewSelectHand.transform).transform;
+            menu.prefabManoSelezioneDirezione = PrefabMano("ManoSelezione");
+            menu.carosello = Nuovo<GestoreCarosello>("Carosello", menu.viewSelectLeftRight.transform);
+            menu.carosello.blocco = Nuovo("Blocco", menu.carosello.transform).transform;
+            menu.carosello.curvaInerzia = AnimationCurve.EaseInOut(0, 0, 1, 1);
+            GameObject segnaposto = Nuovo("Segnaposto", menu.carosello.blocco, typeof(RectTransform));
+            Nuovo("Grafica", segnaposto.transform);
+            menu.carosello.listaSchede.Add(segnaposto.transform);
+            menu.prefabSchedaCarosello = PrefabSchedaCollezione();
+            menu.stringaTradottaLeft = Resources.Load<StringaTradotta>("Traduzioni/ManoSinistra");
+            menu.stringaTradottaRight = Resources.Load<StringaTradotta>("Traduzioni/ManoDestra");
+            menu.scrittaTitolo = Nuovo<TextMeshProUGUI>("Titolo", menu.viewSelectLeftRight.transform);
+            menu.bloccoDescrizioneMano = BloccoDescrizione(menu.viewSelectLeftRight.transform);
+        }
+
+        /// <summary>
+        /// The black market: a row for each diamond pack and one for removing the ads, each with the amount, the
+        /// store's price and the button that buys it, the diamonds owned, and the row shown once the ads are removed.
+        /// </summary>
+        static void MercatoNero(MenuBlackMarket menu)
+        {
+            menu.scrittaDiamantiTiny = Riga("Tiny", menu.transform, Controller.IAPStringDiamanti_1(), menu.CompraDiamantiTiny);
+            menu.scrittaDiamantiMedium = Riga("Medium", menu.transform, Controller.IAPStringDiamanti_2(), menu.CompraDiamantiMedium);
+            menu.scrittaDiamantiLarge = Riga("Large", menu.transform, Controller.IAPStringDiamanti_3(), menu.CompraDiamantiLarge);
+            menu.scrittaDiamantiHuge = Riga("Huge", menu.transform, Controller.IAPStringDiamanti_4(), menu.CompraDiamantiHuge);
+            menu.rigaRemoveAd = Riga("RemoveAd", menu.transform, Controller.IAPStringRemoveAds(), menu.CompraRemoveAds).transform.parent.gameObject;
+            menu.rigaAdRimossi = Nuovo("AdRimossi", menu.transform, typeof(RectTransform));
+            menu.iconaDiamantiPosseduti = Nuovo("IconaDiamanti", menu.transform, typeof(RectTransform), typeof(Image));
+            menu.scrittaDiamantiAttuali = Nuovo<TextMeshProUGUI>("DiamantiAttuali", menu.transform);
+            Bottone(Nuovo("Ripristina", menu.transform, typeof(RectTransform), typeof(Image)), menu.RestorePurchases);
+        }
+
+        /// <summary>A row of the black market; returns its amount's text.</summary>
+        static TMP_Text Riga(string nome, Transform padre, string idProdotto, UnityAction compra)
+        {
+            GameObject riga = Nuovo("Riga" + nome, padre, typeof(RectTransform));
+            PrezzoLocalizzato prezzo = Nuovo("Prezzo", riga.transform, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Scritta), typeof(PrezzoLocalizzato)).GetComponent<PrezzoLocalizzato>();
+            prezzo.idProdotto = idProdotto;
+            Bottone(Nuovo("Compra", riga.transform, typeof(RectTransform), typeof(Image)), compra);
+            return Nuovo<TextMeshProUGUI>("Quantita", riga.transform);
+        }
+
+        /// <summary>A button that calls azione when tapped.</summary>
+        static void Bottone(GameObject oggetto, UnityAction azione)
+        {
+            Bottone bottone = oggetto.AddComponent<Bottone>();
+            bottone.AttivaInterazione();
+            bottone.Attiva(true);
+            bottone.callback.onTap.AddRuntimeListener(azione);
+        }
+
+        static ProdottoIAP Prodotto(string id, ProductType tipo, UnityAction callback)
+        {
+            var prodotto = new ProdottoIAP { id = id, tipoProdotto = tipo, prezzo = "0,99", callbackSuccesso = new UnityEvent() };
+            prodotto.callbackSuccesso.AddListener(callback);
+            return prodotto;
+        }
+
+        /// <summary>The hand prefab: ManoGrafica over a skin hand with its two texture children.</summary>
+        static GameObject PrefabMano(string nome)
+        {
+            GameObject baseMano = Motore.NuovoPrefab(nome + "Base");
+            SkinMano skin = baseMano.AddComponent<SkinMano>();
+            Nuovo("Texture", baseMano.transform);
+            Nuovo("TextureBascoSpark", baseMano.transform);
+            skin.animatorMano = baseMano.AddComponent<Animator>();
+            skin.meshRenderer = Nuovo("Mesh", baseMano.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>();
+            skin.materialiMano = new[] { Resources.Load<Material>("Mani/Mano"), Resources.Load<Material>("Mani/ManoRetro") };
+            skin.manoBruciataMaterial = Resources.Load<Material>("Mani/ManoBruciata");
+            skin.manoElettrizzataMaterial = Resources.Load<Material>("Mani/ManoElettrizzata");
+            GameObject prefab = Motore.NuovoPrefab(nome);
+            prefab.AddComponent<ManoGrafica>().manoBaseDaDuplicare = baseMano;
+            Sveglia(baseMano);
+            Sveglia(prefab);
+            return prefab;
+        }
+
+        /// <summary>The collection card prefab: the card with its hand, rotation, button, lock and light.</summary>
+        static GameObject PrefabSchedaCollezione()
+        {
+            GameObject prefab = Motore.NuovoPrefab("SchedaCollezione");
+            prefab.AddComponent<RectTransform>();
+            SchedaCaroselloCollection scheda = prefab.AddComponent<SchedaCaroselloCollection>();
+            GameObject mano = Object.Instantiate(PrefabMano("ManoScheda"), prefab.transform);
+            scheda.manoGrafica = mano.GetComponent<ManoGrafica>();
+            scheda.rotazione = mano.AddComponent<Rotazione>();
+            scheda.bottone = Nuovo("Equipaggia", prefab.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
+            scheda.bloccoLock = Nuovo("Lock", prefab.transform);
+            scheda.fascioLuce = Vista("FascioLuce", prefab.transform);
+            Sveglia(prefab);
+            return prefab;
+        }
+
+        static BloccoDescrizioneMano BloccoDescrizione(Transform padre)
+        {
+            BloccoDescrizioneMano blocco = Nuovo<BloccoDescrizioneMano>("BloccoDescrizioneMano", padre);
+            blocco.scrittaRarita = Nuovo<TextMeshProUGUI>("Rarita", blocco.transform);
+            blocco.scrittaNomeMano = Nuovo<TextMeshProUGUI>("NomeMano", blocco.transform);
+            blocco.scrittaDirezione = Nuovo<TextMeshProUGUI>("Direzione", blocco.transform);
+            blocco.stringaLeft = Resources.Load<StringaTradotta>("Traduzioni/ManoSinistra");
+            blocco.stringaRight = Resources.Load<StringaTradotta>("Traduzioni/ManoDestra");
+            blocco.fasciaColorata = Nuovo("Fascia", blocco.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+            blocco.stelline = Enumerable.Range(0, 3).Select(i => Nuovo("Stellina" + i, blocco.transform, typeof(Animator))).ToArray();
+            return blocco;
+        }
+
+        /// <summary>A modal whose texts are the translations named testi + Titolo, Sottotitolo, Si and No.</summary>
+        static Modale Modale(string nome, Transform padre, string testi)
+        {
+            Modale modale = Nuovo<Modale>(nome, padre);
+            modale.datiModale = ScriptableObject.CreateInstance<DatiModale>();
+            modale.datiModale.titolo = Resources.Load<StringaTradotta>("Traduzioni/" + testi + "Titolo");
+            modale.datiModale.sottotitolo = Resources.Load<StringaTradotta>("Traduzioni/" + testi + "Sottotitolo");
+            modale.datiModale.si = Resources.Load<StringaTradotta>("Traduzioni/" + testi + "Si");
+            modale.datiModale.no = Resources.Load<StringaTradotta>("Traduzioni/" + testi + "No");
+            modale.scrittaTitolo = Nuovo<TextMeshProUGUI>("Titolo", modale.transform);
+            modale.scrittaSottotitolo = Nuovo<TextMeshProUGUI>("Sottotitolo", modale.transform);
+            modale.scrittaBottoneSi = Nuovo<TextMeshProUGUI>("Si", modale.transform);
+            modale.scrittaBottoneNo = Nuovo<TextMeshProUGUI>("No", modale.transform);
+            modale.iconaSi = Nuovo<Image>("IconaSi", modale.transform);
+            return modale;
+        }
+
+        /// <summary>A view of the shop: Transizione.Appari does not switch an inactive object back on, so it stays on.</summary>
+        static Transizione Vista(string nome, Transform padre)
+        {
+            Transizione vista = Nuovo<Transizione>(nome, padre);
+            vista.statico = true;
+            return vista;
+        }
+
+        static AudioClip Suono(string nome)
+        {
+            return Resources.Load<AudioClip>("Suoni/" + nome);
+        }
+
+        static T Nuovo<T>(string nome, Transform padre) where T : Component
+        {
+            return Nuovo(nome, padre, typeof(RectTransform), typeof(T)).GetComponent<T>();
+        }
+
+        /// <summary>A new object under padre, inactive until its scene is woken.</summary>
+        static GameObject Nuovo(string nome, Transform padre, params System.Type[] componenti)
+        {
+            var oggetto = new GameObject(nome);
+            oggetto.SetActive(false);
+            if (padre != null) oggetto.transform.SetParent(padre, false);
+            foreach (System.Type tipo in componenti) oggetto.AddComponent(tipo);
+            return oggetto;
+        }
+
+        /// <summary>Wakes a built hierarchy: every object active but those shown later.</summary>
+        static void Sveglia(GameObject radice, params GameObject[] spenti)
+        {
+            foreach (Transform t in radice.GetComponentsInChildren<Transform>(true))
+                if (!spenti.Contains(t.gameObject)) t.gameObject.SetActive(true);
+        }
+    }
+}
