@@ -13,9 +13,6 @@ namespace Avvio
     /// </summary>
     public static class ScenaBoss
     {
-        /// <summary>How far behind the ladder the boss stands.</summary>
-        const float profondita = 40f;
-
         public static GameObject Costruisci(ControllerLivello controllerLivello, Transform canvas)
         {
             Livello livello = controllerLivello.livello;
@@ -28,8 +25,8 @@ namespace Avvio
             AttivaFigli(graficaMano.orologio.gameObject);
             graficaMano.orologio.orologio.SetActive(false);
             ControllerLanciaRazzi controllerLanciaRazzi = giocatore.controllerLanciaRazzi;
-            controllerLanciaRazzi.poolMissiliDestra = Pool("PoolMissiliDestra", radice.transform, PrefabMissile(), 4);
-            controllerLanciaRazzi.poolMissiliSinistra = Pool("PoolMissiliSinistra", radice.transform, PrefabMissile(), 4);
+            controllerLanciaRazzi.poolMissiliDestra = Pool("PoolMissiliDestra", radice.transform, PrefabMissile(), 8);
+            controllerLanciaRazzi.poolMissiliSinistra = Pool("PoolMissiliSinistra", radice.transform, PrefabMissile(), 8);
             controllerLanciaRazzi.particellaEsplosione = Particelle("EsplosioneLanciaRazzi", controllerLanciaRazzi.transform);
 
             Boss boss = Nuovo("Boss", radice.transform, typeof(Boss)).GetComponent<Boss>();
@@ -43,12 +40,14 @@ namespace Avvio
                 limitiIntervalloTraAzioni = new Vector2(2f, 0.8f)
             };
 
-            // The hands stand to either side, behind the ladder, where the player's side shots aim.
-            float altezza = controllerLivello.altezzaVeraBase + Costanti.distanzaPioliY / 2f;
+            // The hands stand to either side in the plane of the ladder, where the player's side shots aim: in
+            // the middle of each half of the camera's view.
+            float altezza = giocatore.controllerCamera.transform.position.y;
+            float lato = -giocatore.controllerCamera.transform.position.z * Mathf.Tan(giocatore.controllerCamera.telecamera.fieldOfView / 2f * Mathf.Deg2Rad) * Screen.width / Screen.height / 2f;
             boss.spawnDestra = Nuovo("SpawnDestra", boss.transform).transform;
-            boss.spawnDestra.position = new Vector3(16f, altezza, profondita);
+            boss.spawnDestra.position = new Vector3(lato, altezza, 0f);
             boss.spawnSinistra = Nuovo("SpawnSinistra", boss.transform).transform;
-            boss.spawnSinistra.position = new Vector3(-16f, altezza, profondita);
+            boss.spawnSinistra.position = new Vector3(-lato, altezza, 0f);
             GameObject prefabMeteora = PrefabMeteora();
             boss.manoDestra = ManoBoss("ManoBossDestra", boss.transform, prefabMeteora, TipoMano.Destra);
             boss.manoSinistra = ManoBoss("ManoBossSinistra", boss.transform, prefabMeteora, TipoMano.Sinistra);
@@ -75,7 +74,7 @@ namespace Avvio
         static ManoBoss ManoBoss(string nome, Transform padre, GameObject prefabMeteora, TipoMano tipo)
         {
             ManoBoss mano = Nuovo(nome, padre, typeof(ManoBoss), typeof(BoxCollider)).GetComponent<ManoBoss>();
-            mano.GetComponent<BoxCollider>().size = new Vector3(16f, 16f, 2f);
+            mano.GetComponent<BoxCollider>().size = new Vector3(6f, 6f, 2f);
             ManoGrafica grafica = Nuovo("Grafica", mano.transform, typeof(ManoGrafica), typeof(Animator)).GetComponent<ManoGrafica>();
             grafica.tipo = tipo;
             grafica.animator = grafica.GetComponent<Animator>();
@@ -165,8 +164,7 @@ namespace Avvio
         {
             GameObject prefab = Motore.NuovoPrefab("Missile");
             Missile missile = prefab.AddComponent<Missile>();
-            missile.curvaAnimazioneTraiettoria = AnimationCurve.Linear(0, 40, 1, 40);
-            missile.velocita = 2f;
+            missile.curvaAnimazioneTraiettoria = AnimationCurve.Linear(0, 10, 1, 10);
             missile.tempoPrimaDiAccendereFumo = 0.2f;
             missile.fumo = Particelle("Fumo", prefab.transform);
             missile.particelleFiamme = Particelle("Fiamme", prefab.transform);
@@ -197,12 +195,12 @@ namespace Avvio
         /// <summary>The tutorial panel: text, finger animation, the group that hides it, the skip button and its transition.</summary>
         static Tutorial Tutorial(Transform canvas, ControllerLivello controllerLivello)
         {
-            Tutorial tutorial = Nuovo("TutorialBoss", canvas, typeof(RectTransform), typeof(CanvasGroup), typeof(Animator), typeof(Transizione), typeof(Tutorial)).GetComponent<Tutorial>();
+            Tutorial tutorial = Nuovo("TutorialBoss", canvas, typeof(RectTransform), typeof(CanvasGroup), typeof(Animator), typeof(Tutorial)).GetComponent<Tutorial>();
             tutorial.controllerLivello = controllerLivello;
             tutorial.scritta = Nuovo("Scritta", tutorial.transform, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
             tutorial.animazione = tutorial.GetComponent<Animator>();
             tutorial.canvasGroup = tutorial.GetComponent<CanvasGroup>();
-            tutorial.transizione = tutorial.GetComponent<Transizione>();
+            tutorial.transizione = Nuovo("Pannello", tutorial.transform, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
             tutorial.bottoneSkipTutorial = Nuovo("BottoneSkip", tutorial.transform, typeof(RectTransform), typeof(Button)).GetComponent<Button>();
             return tutorial;
         }

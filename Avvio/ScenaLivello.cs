@@ -80,6 +80,7 @@ namespace Avvio
 
             controllerLivello.interfaccia = CostruisciInterfaccia(canvas.transform, controllerLivello);
             controllerLivello.menuPostStory = CostruisciMenuPostStory(canvas.transform);
+            controllerLivello.tutorial = CostruisciTutorial(canvas.transform, controllerLivello);
 
             // The player's input: the gestures made on the screen become the player's commands.
             Touchable input = Nuovo("InputGiocatore", canvas.transform, typeof(RectTransform), typeof(Touchable)).GetComponent<Touchable>();
@@ -315,6 +316,23 @@ namespace Avvio
             menu.particelleDiamante = Particelle("ParticelleDiamante", menu.transform);
             menu.labelPerfetto = Nuovo("LabelPerfetto", menu.transform, typeof(RectTransform));
             return menu;
+        }
+
+        /// <summary>
+        /// The tutorial panel the level's events show: text, finger animation, the group that shows and hides it, the
+        /// skip button and its transition (static: the group hides the panel, which stays active for the next step).
+        /// </summary>
+        static Tutorial CostruisciTutorial(Transform canvas, ControllerLivello controllerLivello)
+        {
+            Tutorial tutorial = Nuovo("Tutorial", canvas, typeof(RectTransform), typeof(CanvasGroup), typeof(Animator), typeof(Transizione), typeof(Tutorial)).GetComponent<Tutorial>();
+            tutorial.controllerLivello = controllerLivello;
+            tutorial.scritta = Nuovo("Scritta", tutorial.transform, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
+            tutorial.animazione = tutorial.GetComponent<Animator>();
+            tutorial.canvasGroup = tutorial.GetComponent<CanvasGroup>();
+            tutorial.transizione = tutorial.GetComponent<Transizione>();
+            tutorial.transizione.statico = true;
+            tutorial.bottoneSkipTutorial = Nuovo("BottoneSkip", tutorial.transform, typeof(RectTransform), typeof(Button)).GetComponent<Button>();
+            return tutorial;
         }
 
         static Transizione Transizione(string nome, Transform padre)

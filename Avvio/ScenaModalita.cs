@@ -32,6 +32,7 @@ namespace Avvio
             MenuStory story = (MenuStory)controllerMenu.PrendiMenu(TipoMenu.Story);
             story.carosello = Nuovo("Carosello", story.transform, typeof(GestoreCarosello)).GetComponent<GestoreCarosello>();
             story.carosello.blocco = Nuovo("Blocco", story.carosello.transform).transform;
+            story.carosello.curvaInerzia = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
             story.prefabScheda = PrefabSchedaStory();
 
             MenuArcade arcade = (MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade);

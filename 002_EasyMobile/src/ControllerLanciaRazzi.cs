@@ -92,9 +92,11 @@ public class ControllerLanciaRazzi : MonoBehaviour
 		{
 			case Direzione.Left:
 
-				// Assumes the pooled object carries a Missile; a missing component makes the next
-				// lines throw.
-				Missile missileSinistra = GetMissileComponent(poolMissiliSinistra.GetItemDisponibile(), Direzione.Left);
+				// Assumes the pooled object carries a Missile.
+				GameObject oggettoSinistra = poolMissiliSinistra.GetItemDisponibile();
+				// With every missile of the side in flight the launcher has nothing to fire.
+				if (oggettoSinistra == null) break;
+				Missile missileSinistra = GetMissileComponent(oggettoSinistra, Direzione.Left);
 
 				missileSinistra.colpoEffettuato = false;
 				missileSinistra.transform.position = lanciaRazziSinistra.cannone.transform.position;
@@ -102,17 +104,24 @@ public class ControllerLanciaRazzi : MonoBehaviour
 				missileSinistra.gameObject.SetActive(true);
 				// True when the launcher took the shot; the missile flies to the target by itself.
 				colpitoBersaglio = bersaglio != null && lanciaRazziSinistra.Lancia(bersaglio);
+				// A missile that did not leave goes back to the pool.
+				if (!colpitoBersaglio) missileSinistra.gameObject.SetActive(false);
 
 				break;
 			case Direzione.Right:
 
-				Missile missileDestra = GetMissileComponent(poolMissiliDestra.GetItemDisponibile(), Direzione.Right);
+				GameObject oggettoDestra = poolMissiliDestra.GetItemDisponibile();
+				// With every missile of the side in flight the launcher has nothing to fire.
+				if (oggettoDestra == null) break;
+				Missile missileDestra = GetMissileComponent(oggettoDestra, Direzione.Right);
 
 				missileDestra.colpoEffettuato = false;
 				missileDestra.transform.position = lanciaRazziDestra.cannone.transform.position;
 				missileDestra.transform.forward = direzione;
 				missileDestra.gameObject.SetActive(true);
 				colpitoBersaglio = bersaglio != null && lanciaRazziDestra.Lancia(bersaglio);
+				// A missile that did not leave goes back to the pool.
+				if (!colpitoBersaglio) missileDestra.gameObject.SetActive(false);
 
 				break;
 		}

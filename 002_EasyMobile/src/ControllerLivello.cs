@@ -27,6 +27,11 @@ public class ControllerLivello : MonoBehaviour
     public MenuPostRace menuPostRace;
     public OrologioDaPolso orologio;
 
+    [Header("Eventi")]
+    [Tooltip("Mostra i passi del tutorial che gli eventi del livello nominano")]
+    public Tutorial tutorial;
+    [ReadOnly] public EventoLivelloRuntime[] eventiPiolo;
+
     [Header("Batteria")]
     public Renderer batteria;
     public Color coloreCaricaDiDefault = Color.white;
@@ -89,8 +94,6 @@ public class ControllerLivello : MonoBehaviour
     public void FineRace()
     {
         partitaIniziata = false;
-
-        giocatore.Vittoria();
 
         risultatiRace = Controller.Instance.NuovoTempoRace(Mathf.RoundToInt(tempoPartita * 60), (int)System.DateTime.Now.DayOfWeek.ConvertiGiornoSettimana() + 1);
         Controller.Instance.AggiungiTempoDiGioco(tempoPartita, Modalita.Race);
@@ -179,6 +182,7 @@ public class ControllerLivello : MonoBehaviour
         if (Controller.Instance.modalita.IsStory()) idLivello = Controller.Instance.GetNumeroLivello(livello);
 
         CreaPioli();
+        eventiPiolo = System.Array.ConvertAll(livello.eventiPiolo, evento => new EventoLivelloRuntime { piolo = evento.piolo, nomeEvento = evento.nomeEvento });
 
         giocatore.controllerLivello = this;
         giocatore.mosseConsentite = livello.mosseConsentite;
@@ -241,6 +245,16 @@ public class ControllerLivello : MonoBehaviour
             {
                 checkpointAttuale = piolo;
                 posizioneSpawnMani = piolo.transform.position;
+            }
+        }
+
+        // Il piolo di un evento superato dal centro delle mani mostra, una volta sola, il passo del tutorial che l'evento nomina.
+        foreach (EventoLivelloRuntime evento in eventiPiolo)
+        {
+            if (!evento.isConsumato && giocatore.posizioneAttuale.y >= pioli[evento.piolo].transform.position.y)
+            {
+                evento.isConsumato = true;
+                tutorial.Appari(Resources.Load<DatiTutorial>("Tutorial/" + evento.nomeEvento));
             }
         }
 

@@ -62,15 +62,21 @@ namespace Gioco.Tests
 
             // The setting's easiest pieces make the first block; the first rungs are made plain to climb them.
             Assert.Equal(Risorse.PrendiAssetAmbientazione(Ambientazione.Cielo).pezziArcadeDifficoltaMinima.lunghezzaDesiderata, livello.pioli.Length);
-            for (int i = 0; i < 6; i++) livello.pioli[i].Inizializza(livello, new DatiPiolo { tipo = TipoPiolo.Normale });
-            Swipe(Vector2.up);
-            Swipe(Vector2.up);
+            for (int i = 0; i < livello.pioli.Length; i++) livello.pioli[i].Inizializza(livello, new DatiPiolo { tipo = TipoPiolo.Normale });
+            for (int i = 0; i < 10; i++) Swipe(Vector2.up);
+
+            // Near the top the next block of the hardest pieces is added, with the balloon of the next day at its base.
+            Assert.Equal(40, livello.pioli.Length);
+            CheckPointArcade palloncino = Object.FindObjectOfType<CheckPointArcade>();
+            Assert.Equal(livello.pioli[20].transform.position, palloncino.transform.position);
+            Assert.Equal("1 Giorno", palloncino.scrittaMetriPercorsi.text);
+
             Swipe(Vector2.left);
             Assert.True(Motore.EseguiFinche(() => livello.menuPostArcade.gameObject.activeSelf, 5f));
             Motore.Esegui(0.5f);
 
-            Assert.Equal(2, livello.risultatiArcade.metriPercorsi);
-            Assert.Equal("2", livello.menuPostArcade.scrittaPunteggio.text);
+            Assert.Equal(10, livello.risultatiArcade.metriPercorsi);
+            Assert.Equal("10", livello.menuPostArcade.scrittaPunteggio.text);
             Assert.Equal("" + controller.salvataggio.recordArcade, livello.menuPostArcade.scrittaPunteggioRecord.text);
             Assert.Equal("50", livello.menuPostArcade.scrittaPunteggioRecord.text);
             Assert.True(livello.menuPostArcade.modaleRewardedAd.gameObject.activeSelf);
@@ -80,7 +86,59 @@ namespace Gioco.Tests
             Assert.True(Motore.EseguiFinche(() => !giocatore.isMorto && giocatore.canTap, 8f));
             Assert.False(livello.menuPostArcade.gameObject.activeSelf);
             Assert.True(livello.interfaccia.bloccoGioco.activeSelf);
-            Assert.Same(livello.pioli[2], livello.checkpointAttuale);
+            Assert.Same(livello.pioli[10], livello.checkpointAttuale);
+
+            // A second fall opens the screen again with the new score.
+            Swipe(Vector2.up);
+            Swipe(Vector2.left);
+            Assert.True(Motore.EseguiFinche(() => livello.menuPostArcade.gameObject.activeSelf, 5f));
+            Motore.Esegui(0.5f);
+            Assert.Equal("11", livello.menuPostArcade.scrittaPunteggio.text);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
+        public void LaRaceDelGiornoArrivaInCimaEMostraTempoEIlMiglioreDelSalvataggio()
+        {
+            ControllerMenu controllerMenu = Avvia();
+            int giorno = (int)System.DateTime.Now.DayOfWeek.ConvertiGiornoSettimana();
+            controller.salvataggio.recordRace[giorno] = 60;
+            MenuRace menu = (MenuRace)EntraEGioca(controllerMenu, TipoMenu.Race);
+            Assert.Equal(menu.linkVideo[0], menu.playerVideo.url);
+
+            while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) Swipe(Vector2.up);
+            Assert.False(livello.menuPostRace.gameObject.activeSelf);
+            // At the top a long press hangs the lower hand on the last rung too: the race is over.
+            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
+            Motore.Esegui(0.6f);
+            EventSystem.Rilascia();
+            Assert.True(Motore.EseguiFinche(() => livello.menuPostRace.gameObject.activeSelf, 3f));
+            Motore.Esegui(1.5f);
+
+            Assert.True(livello.risultatiRace.tempoOttenuto > 60);
+            Assert.Equal(livello.risultatiRace.tempoOttenuto.ConvertiInStringaRecordCorsa(), livello.menuPostRace.scrittaTempo.text);
+            Assert.Equal(60, controller.salvataggio.recordRace[giorno]);
+            Assert.Equal(60.ConvertiInStringaRecordCorsa(), livello.menuPostRace.scrittaTempoMigliore.text);
+            Assert.True(livello.menuPostRace.bloccoYourBest.activeSelf);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
+        public void LaStoryMostraUnaSchedaPerLivelloEIlFocusSegueLaSchedaAlCentro()
+        {
+            ControllerMenu controllerMenu = Avvia();
+            controllerMenu.CambiaMenu(TipoMenu.Story);
+            Motore.Esegui(1f);
+            MenuStory menu = (MenuStory)controllerMenu.PrendiMenu(TipoMenu.Story);
+            SchedaCaroselloStory[] schede = menu.carosello.blocco.GetComponentsInChildren<SchedaCaroselloStory>(true);
+            Assert.Equal(controller.listaLivelli.Length, schede.Length);
+
+            // Brought to the centre, the second card takes the focus and only its button answers.
+            menu.SchedaCaroselloPremuta(2);
+            Motore.Esegui(1.5f);
+            Assert.Equal(1, menu.carosello.numeroInFocus);
+            Assert.True(schede[1].bottone.IsAttivo());
+            Assert.False(schede[0].bottone.IsAttivo());
             Assert.Equal(0, Motore.Errori);
         }
     }
