@@ -165,6 +165,9 @@ public partial class Missile : MonoBehaviour
 
 			yield return new WaitForEndOfFrame();
 		}
+
+		// Flight time over without meeting the target: the missile ends against the wall.
+		StartCoroutine(Esplodi());
 	}
 
 	private IEnumerator AccendiFumoCoroutine() {
