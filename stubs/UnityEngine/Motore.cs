@@ -412,6 +412,7 @@ namespace UnityEngine
                 case GameObject go:
                     bool attivo = go.activeInHierarchy;
                     var tutti = go.GetComponentsInChildren(typeof(Component), true);
+                    var oggettiFigli = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
                     if (attivo)
                         foreach (Component c in tutti)
                             if (c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy && svegli.Contains(c)) ChiamaMessaggio(c, "OnDisable");
@@ -419,7 +420,7 @@ namespace UnityEngine
                         if (svegli.Contains(c) && c is Behaviour) ChiamaMessaggio(c, "OnDestroy");
                     go.transform.genitore?.figli.Remove(go.transform);
                     foreach (Component c in tutti) Togli(c);
-                    foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) { t.gameObject.distrutto = true; oggetti.Remove(t.gameObject); }
+                    foreach (GameObject g in oggettiFigli) { g.distrutto = true; oggetti.Remove(g); }
                     break;
                 case Transform _:
                     Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");

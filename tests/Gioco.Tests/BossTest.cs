@@ -1,0 +1,126 @@
+using Avvio;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Gioco.Tests
+{
+    /// <summary>
+    /// The boss level as the program plays it: the Controller loads the shipped boss level, the boss enters
+    /// with its two hands, the player's taps on either half of the screen fire that side's rocket launcher,
+    /// the hands' meteors kill the player, and both hands dead win the level.
+    /// </summary>
+    public class BossTest : TestMotore
+    {
+        Controller controller;
+        ControllerLivello livello;
+        Giocatore giocatore;
+        Boss boss;
+
+        const float destra = 800f, sinistra = 200f;
+
+        /// <summary>The start straight into the first story level, then the boss level loaded from it, past its countdown.</summary>
+        void AvviaBoss()
+        {
+            Scena.Prepara();
+            controller = Scena.CostruisciPrimaScena();
+            controller.impostazioniDebug.saltaIntroAStoria = true;
+            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerLivello") != null, 5f));
+            Motore.Esegui(0.5f);
+            controller.CaricaLivelloInRam("Livello_3");
+            Assert.True(Motore.EseguiFinche(() => Object.FindObjectOfType<Boss>() != null, 5f));
+            livello = Object.FindObjectOfType<ControllerLivello>();
+            giocatore = livello.giocatore;
+            boss = Object.FindObjectOfType<Boss>();
+            Assert.True(Motore.EseguiFinche(() => giocatore.canTap && boss.controllerLivello != null, 6f));
+        }
+
+        static void Tap(float x)
+        {
+            EventSystem.Premi(Object.FindObjectOfType<Touchable>().gameObject, new Vector2(x, 960));
+            Motore.Passo();
+            EventSystem.Rilascia();
+        }
+
+        [Fact]
+        public void UnToccoSuUnLatoSparaIlMissileDiQuelLatoSullaManoDelBoss()
+        {
+            AvviaBoss();
+            Motore.Esegui(0.2f);
+            ControllerLanciaRazzi lanciaRazzi = giocatore.controllerLanciaRazzi;
+            Assert.True(lanciaRazzi.inizializzato);
+
+            Tap(destra);
+            Assert.True(lanciaRazzi.lanciaRazziDestra.riscaldamento > 0f);
+            Assert.Equal(0f, lanciaRazzi.lanciaRazziSinistra.riscaldamento);
+            Assert.True(boss.manoDestra.Bersagliato);
+            Assert.Contains(lanciaRazzi.poolMissiliDestra.oggettiPool, missile => missile.GetComponent<Missile>().attivo);
+
+            Tap(sinistra);
+            Assert.True(lanciaRazzi.lanciaRazziSinistra.riscaldamento > 0f);
+            Assert.True(boss.manoSinistra.Bersagliato);
+        }
+
+        [Fact]
+        public void ColpendoLeDueManiFinoAllaMorteSiVince()
+        {
+            AvviaBoss();
+            int vitaIniziale = boss.manoDestra.vita;
+            Assert.True(vitaIniziale > 0);
+
+            // Each missile that lands on a hand takes one life (one that meets a meteor first breaks it);
+            // the energy-sphere tutorial that shows at each hit closes at the next tap. The meteors that
+            // land kill the player, who is back after the countdown.
+            foreach ((ManoBoss mano, float x) in new[] { (boss.manoDestra, destra), (boss.manoSinistra, sinistra) })
+            {
+                for (int i = 0; i < 240 && !mano.isMorto; i++) { Tap(x); Motore.Esegui(0.5f); }
+                Assert.True(mano.isMorto);
+                Assert.True(mano.vita <= 0);
+            }
+
+            Assert.True(Motore.EseguiFinche(() => giocatore.vinto, 5f));
+            Assert.True(livello.menuPostStory.gameObject.activeSelf);
+            Assert.True(controller.salvataggio.listaProgressoLivelli[controller.GetNumeroLivello(livello.livello)].isDone);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
+        public void LaMeteoraCheArrivaUccideIlGiocatore()
+        {
+            AvviaBoss();
+
+            // No shot: the hands' meteors fly at the player's hands until one lands.
+            Assert.True(Motore.EseguiFinche(() => giocatore.isMorto, 30f));
+            Motore.Esegui(0.2f);
+            Assert.Equal(1, livello.morti);
+            Assert.False(giocatore.vinto);
+            Assert.False(boss.manoDestra.isMorto || boss.manoSinistra.isMorto);
+        }
+
+        [Fact]
+        public void LOrologioEsplosivoTicchettaAccendeLaMicciaEFinisceInEsplosione()
+        {
+            AvviaBoss();
+            OrologioDaPolso orologio = giocatore.manoDestra.manoGrafica.orologio;
+
+            giocatore.manoDestra.manoGrafica.AttivaOrologio(TipoMano.Destra, TipoOrologio.Esplosivo);
+            Assert.True(orologio.orologio.activeSelf);
+            Assert.True(orologio.esplosiviOrologio.activeSelf);
+            Assert.True(orologio.miccia.isPlaying);
+            Assert.Equal("3", orologio.scrittaSecondi.text);
+
+            // A watch in use is not started again.
+            giocatore.manoDestra.manoGrafica.AttivaOrologio(TipoMano.Destra, TipoOrologio.Cronometro, "X");
+            Assert.Equal("3", orologio.scrittaSecondi.text);
+
+            Motore.Esegui(1.05f);
+            Assert.Equal("2", orologio.scrittaSecondi.text);
+            Motore.Esegui(2f);
+            Assert.Equal("0", orologio.scrittaSecondi.text);
+            Assert.False(orologio.orologio.activeSelf);
+            Assert.False(orologio.miccia.isPlaying);
+            Assert.False(orologio.esplosiviOrologio.activeSelf);
+            Assert.True(orologio.lanciaRazzi.particellaEsplosione.isPlaying);
+        }
+    }
+}
