@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,6 +21,8 @@ namespace Avvio
             if (!VibrationManager.IsCreato) Nuovo("VibrationManager", managers.transform, typeof(VibrationManager));
             if (!AudioManager.IsCreato) Nuovo("AudioManager", managers.transform, typeof(AudioManager));
             Nuovo("PowerupManager", managers.transform, typeof(PowerupManager));
+            // The sky setting's flying object, named by its asset.
+            Resources.Registra("OggettiVolanti/Mongolfiera", PrefabOggettoVolante());
 
             // Camera rig: the controller follows the player, roll and perno carry the death tilt and the shakes.
             GameObject rig = Nuovo("Telecamera", null, typeof(ControllerCamera));
@@ -28,7 +31,7 @@ namespace Avvio
             controllerCamera.pernoTelecamera = Nuovo("PernoTelecamera", controllerCamera.roll, typeof(Shaker)).transform;
             controllerCamera.shaker = controllerCamera.pernoTelecamera.GetComponent<Shaker>();
             controllerCamera.shakerCombo = Nuovo("ShakerCombo", controllerCamera.pernoTelecamera, typeof(Shaker)).GetComponent<Shaker>();
-            controllerCamera.telecamera = Nuovo("Camera", controllerCamera.shakerCombo.transform, typeof(Camera)).GetComponent<Camera>();
+            controllerCamera.telecamera = Nuovo("Camera", controllerCamera.shakerCombo.transform, typeof(Camera), typeof(EasyMobile.Recorder)).GetComponent<Camera>();
             // The share manager records the match and the hand through the scene's two tagged cameras.
             controllerCamera.telecamera.gameObject.tag = "Camera_Gameplay";
             Nuovo("CameraMano", rig.transform, typeof(Camera)).tag = "Camera_Mano";
@@ -204,6 +207,21 @@ namespace Avvio
         }
 
         /// <summary>
+        /// A static flying object of the sky setting at the foot of the ladder: its balloon spawns while the hand is
+        /// within 30 units and goes once the hand has climbed farther than 60.
+        /// </summary>
+        static GameObject PrefabOggettoVolante()
+        {
+            GameObject prefab = Motore.NuovoPrefab("OggettoVolante");
+            OggettoVolante oggettoVolante = prefab.AddComponent<OggettoVolante>();
+            oggettoVolante.statico = true;
+            oggettoVolante.distanzaSpawn = 30;
+            oggettoVolante.distanzaDisattivazione = 60;
+            oggettoVolante.listaOggettiSpawnati = new List<OggettoVolante.CoppiaAmbientazioneGameObject> { new OggettoVolante.CoppiaAmbientazioneGameObject { ambientazione = Ambientazione.Cielo, oggettoSpawnato = Nuovo("Mongolfiera", prefab.transform) } };
+            return prefab;
+        }
+
+        /// <summary>
         /// The rung: a trigger box tagged Piolo, the image behind it, and the parts every module works on.
         /// </summary>
         static Piolo PrefabPiolo()
@@ -292,7 +310,10 @@ namespace Avvio
             return interfaccia;
         }
 
-        /// <summary>The post-story screen: its transition child, the three star sockets, the perfect badge and its buttons.</summary>
+        /// <summary>
+        /// The post-story screen: its transition child, the three star sockets, the perfect badge and its buttons (the
+        /// next level's play, home and shop in the lower bar).
+        /// </summary>
         static MenuPostStory CostruisciMenuPostStory(Transform canvas)
         {
             MenuPostStory menu = Nuovo("MenuPostStory", canvas, typeof(RectTransform), typeof(MenuPostStory)).GetComponent<MenuPostStory>();
@@ -300,8 +321,10 @@ namespace Avvio
             Transizione("Transizione", menu.transform);
             menu.scrittaLivello = Nuovo("ScrittaLivello", menu.transform, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
             menu.intercettatore = Nuovo("Intercettatore", menu.transform, typeof(RectTransform));
-            menu.pulsantePlay = Nuovo("PulsantePlay", menu.transform, typeof(RectTransform));
+            menu.pulsantePlay = ScenaModalita.Pulsante(menu.transform, "PulsantePlay", menu.PusantePlay);
             menu.gruppoInferiore = Transizione("GruppoInferiore", menu.transform);
+            ScenaModalita.Pulsante(menu.gruppoInferiore.transform, "PulsanteHome", menu.PulsanteHome);
+            ScenaModalita.Pulsante(menu.gruppoInferiore.transform, "PulsanteShop", menu.PulsanteShop);
             menu.gruppoSuperiore = Transizione("GruppoSuperiore", menu.transform);
             menu.bloccoPunteggio = Nuovo("BloccoPunteggio", menu.transform, typeof(RectTransform));
             menu.incaviStelle = new IncavoStella[3];

@@ -34,6 +34,12 @@ namespace Avvio
             story.carosello.blocco = Nuovo("Blocco", story.carosello.transform).transform;
             story.carosello.curvaInerzia = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
             story.prefabScheda = PrefabSchedaStory();
+            // The menu's flying object shows the balloon while a sky card is in focus.
+            OggettoVolante volante = Nuovo("OggettoVolante", story.transform, typeof(OggettoVolante)).GetComponent<OggettoVolante>();
+            volante.isMenu = true;
+            volante.frequenzaAggiornamentoControllo = 0.5f;
+            volante.listaOggettiSpawnati = new List<OggettoVolante.CoppiaAmbientazioneGameObject> { new OggettoVolante.CoppiaAmbientazioneGameObject { ambientazione = Ambientazione.Cielo, oggettoSpawnato = Nuovo("Mongolfiera", volante.transform) } };
+            story.oggettiVolanti = new[] { volante };
 
             MenuArcade arcade = (MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade);
             Pulsante(arcade.transform, "Play", arcade.PremiPulsantePlay);
@@ -69,13 +75,14 @@ namespace Avvio
             return prefab;
         }
 
-        /// <summary>A button of a menu or modal that calls premi on a tap.</summary>
-        static void Pulsante(Transform padre, string nome, Action premi)
+        /// <summary>A button of a menu, modal or result screen that calls premi on a tap.</summary>
+        internal static GameObject Pulsante(Transform padre, string nome, Action premi)
         {
             Bottone bottone = Nuovo(nome, padre, typeof(RectTransform), typeof(Bottone)).GetComponent<Bottone>();
             bottone.Attiva(true);
             bottone.AttivaInterazione();
             bottone.callback.onTap.AddRuntimeListener(() => premi());
+            return bottone.gameObject;
         }
 
         /// <summary>
@@ -136,6 +143,7 @@ namespace Avvio
             menu.particelleNewRecord = Nuovo("ParticelleNewRecord", menu.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
             menu.gruppoInferiore = Transizione("GruppoInferiore", menu.transform);
             menu.gruppoSuperiore = Transizione("GruppoSuperiore", menu.transform);
+            PulsantiRisultati(menu.gruppoInferiore.transform, menu.PulsanteReset, menu.PulsanteHome, menu.PulsanteShop);
             controllerLivello.menuPostArcade = menu;
 
             editor.gameObject.SetActive(true);
@@ -162,20 +170,34 @@ namespace Avvio
             menu.gruppoSuperiore = Transizione("GruppoSuperiore", menu.transform);
             menu.gruppoPunteggio = Transizione("GruppoPunteggio", menu.transform);
             menu.polaroid = Polaroid(menu.transform);
+            PulsantiRisultati(menu.gruppoInferiore.transform, menu.PulsanteReset, menu.PulsanteHome, menu.PulsanteShop);
             controllerLivello.menuPostRace = menu;
 
             Sveglia(menu.gameObject, menu.polaroid.gameObject, menu.bloccoNewRecord, menu.bloccoYourBest);
             return controllerLivello;
         }
 
-        /// <summary>The share polaroid of a result screen: loading spinner and thumbnail, share button and its label.</summary>
+        /// <summary>The result screen's lower bar: the buttons that restart the mode, go home and open the shop.</summary>
+        static void PulsantiRisultati(Transform gruppoInferiore, Action reset, Action home, Action shop)
+        {
+            Pulsante(gruppoInferiore, "Reset", reset);
+            Pulsante(gruppoInferiore, "Home", home);
+            Pulsante(gruppoInferiore, "Shop", shop);
+        }
+
+        /// <summary>
+        /// The share polaroid of a result screen: the clip player, loading spinner and thumbnail, the share button and its
+        /// label, and the button that closes it.
+        /// </summary>
         static PolaroidShare Polaroid(Transform padre)
         {
             PolaroidShare polaroid = Nuovo("Polaroid", padre, typeof(RectTransform), typeof(PolaroidShare)).GetComponent<PolaroidShare>();
+            polaroid.clipPlayer = Nuovo("Clip", polaroid.transform, typeof(RectTransform), typeof(EasyMobile.ClipPlayerUI)).GetComponent<EasyMobile.ClipPlayerUI>();
             polaroid.spinnerLoading = Nuovo("Spinner", polaroid.transform, typeof(RectTransform));
             polaroid.thumbnailLoading = Nuovo("Thumbnail", polaroid.transform, typeof(RectTransform), typeof(RawImage)).GetComponent<RawImage>();
-            polaroid.bottone = Nuovo("Condividi", polaroid.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
+            polaroid.bottone = Pulsante(polaroid.transform, "Condividi", polaroid.Condividi).AddComponent<Image>().GetComponent<Bottone>();
             polaroid.scrittaShare = Nuovo("ScrittaShare", polaroid.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            Pulsante(polaroid.transform, "Chiudi", polaroid.Chiudi);
             return polaroid;
         }
 

@@ -11,14 +11,14 @@ namespace Avvio
 {
     /// <summary>
     /// The shop's part of the scenes, built in code as their scene files would: in the first scene the rarities, the skin
-    /// names and the IAPManager's products; in the menu scene the shop wheel, the collections, the black market and the
-    /// share manager that renders the polaroid of a new hand. The tests reach these menus through the same scenes.
+    /// names, the IAPManager's products and the share manager that renders the polaroid of a new hand; in the menu scene
+    /// the shop wheel, the collections and the black market. The tests reach these menus through the same scenes.
     /// </summary>
     public static class ScenaNegozio
     {
         /// <summary>
-        /// The Controller's rarity colours and names, the name of each skin's data and the products the IAPManager
-        /// lists, each handing its value to the Controller's save when paid.
+        /// The Controller's rarity colours and names, the name of each skin's data, the products the IAPManager
+        /// lists, each handing its value to the Controller's save when paid, and the share manager.
         /// </summary>
         public static void PrimaScena(Controller controller)
         {
@@ -34,14 +34,9 @@ namespace Avvio
                 Prodotto(Controller.IAPStringDiamanti_4(), ProductType.Consumable, controller.CompraDiamondPackHuge),
                 Prodotto(Controller.IAPStringRemoveAds(), ProductType.NonConsumable, controller.CompraRimuoviAd)
             };
-        }
 
-        /// <summary>
-        /// Wires the shop, the collections and the black market that the menu scene lists, and wakes the share
-        /// manager; the objects shown later are added to spenti.
-        /// </summary>
-        public static void MenuDellaScena(ControllerMenu controllerMenu, List<GameObject> spenti)
-        {
+            // The share manager stays with the Controller through the scene changes: each scene it loads holds the
+            // cameras it records through.
             ShareManager share = Nuovo("ShareManager", null, typeof(ShareManager), typeof(Recorder)).GetComponent<ShareManager>();
             share.recorderMano = share.GetComponent<Recorder>();
             share.setNewHand = Nuovo("SetNewHand", share.transform);
@@ -51,6 +46,21 @@ namespace Avvio
             share.bollinoDataNewHand.scritta = Nuovo<TextMeshProUGUI>("Mese", share.transform);
             share.bollinoDataNewHand.nomiMesi = Enumerable.Range(0, 12).Select(i => ScriptableObject.CreateInstance<StringaTradotta>()).ToArray();
             Sveglia(share.gameObject, share.setNewHand);
+        }
+
+        /// <summary>
+        /// Wires the shop, the collections and the black market that the menu scene lists, with the cameras the share
+        /// manager records through; the objects shown later are added to spenti.
+        /// </summary>
+        public static void MenuDellaScena(ControllerMenu controllerMenu, List<GameObject> spenti)
+        {
+            // The first scene's share manager records the new hand and the match through the scene's two tagged cameras.
+            GameObject cameraMano = Nuovo("CameraMano", null, typeof(Camera));
+            cameraMano.tag = "Camera_Mano";
+            GameObject cameraGameplay = Nuovo("CameraGameplay", null, typeof(Camera));
+            cameraGameplay.tag = "Camera_Gameplay";
+            Sveglia(cameraMano);
+            Sveglia(cameraGameplay);
 
             Negozio((MenuShop)controllerMenu.PrendiMenu(TipoMenu.Shop), spenti);
             Collezioni((MenuCollections)controllerMenu.PrendiMenu(TipoMenu.Collection));

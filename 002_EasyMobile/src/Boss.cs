@@ -236,7 +236,7 @@ public class Boss : MonoBehaviour
         }
 
         // Outside the tutorial each hit pauses the boss and shows the energy-sphere tutorial until
-        // the controller clears pausaBossDaTutorial.
+        // the player closes it.
         StartCoroutine(TutorialBreakEnergySphere());
     }
 

@@ -287,6 +287,22 @@ public class Controller : SingletonIstanziabile<Controller>
         CaricaLivello(scena.ToString(), Modalita.NoMode);
     }
 
+    /// <summary>
+    /// Loads the menu scene, then enters the given menu of it once the scene is loaded (the result screens' shop
+    /// button).
+    /// </summary>
+    public void CambiaScena(TipoMenu scena, TipoMenu menu)
+    {
+        CambiaScena(scena);
+        StartCoroutine(EntraMenuCoroutine(menu));
+    }
+
+    private IEnumerator EntraMenuCoroutine(TipoMenu menu)
+    {
+        yield return new WaitWhile(() => this.isCambiandoScena);
+        ControllerMenu.Instance.CambiaMenu(menu);
+    }
+
     private IEnumerator CoroutineCambiaScena(string nomeScena)
     {
         if (this.isCambiandoScena) yield break;

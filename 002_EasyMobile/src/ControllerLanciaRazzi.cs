@@ -87,6 +87,10 @@ public class ControllerLanciaRazzi : MonoBehaviour
 		direzione = colpito ? (hit.point - giocatore.transform.position).normalized : (giocatore.controllerCamera.telecamera.transform.position - giocatore.transform.position).normalized;
 		IBersaglioPerMissile bersaglio = colpito ? hit.collider.GetComponentInParent<IBersaglioPerMissile>() : null;
 
+		// A shot into the cap jams the launcher, which explodes at the end of the jam.
+		LanciaRazzi lanciaRazzi = lato == Direzione.Right ? lanciaRazziDestra : lanciaRazziSinistra;
+		if (lanciaRazzi.isTappato && !lanciaRazzi.isIngorgato) lanciaRazzi.Ingorga(LanciarazziEsploso);
+
 		// Spara
 		switch (lato)
 		{

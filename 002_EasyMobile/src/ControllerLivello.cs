@@ -78,7 +78,9 @@ public class ControllerLivello : MonoBehaviour
         int metriPercorsi = Mathf.Max(0, Mathf.RoundToInt((checkpointAttuale.transform.position.y - spawnPiolo.transform.position.y) / Costanti.distanzaPioliY));
         risultatiArcade = Controller.Instance.NuovoPunteggioArcade(metriPercorsi);
         punteggioArcade = risultatiArcade.risultato == RisultatoArcade.NewRecord;
+        // Il tempo già salvato riparte da zero: dopo una rinascita si aggiunge solo quello giocato da allora.
         Controller.Instance.AggiungiTempoDiGioco(tempoPartita, Modalita.Arcade);
+        tempoPartita = 0f;
 
         interfaccia.bloccoGioco.SetActive(false);
         interfaccia.bloccoPostGioco.SetActive(true);
@@ -189,6 +191,11 @@ public class ControllerLivello : MonoBehaviour
         giocatore.SetCanTap(false);
 
         StartCoroutine(giocatore.Inizializza());
+        // The setting's flying objects watch the player's right hand.
+        GameObject[] oggettiVolanti = ambientazioneDaUsare.PrendiAsset().oggettiVolanti;
+        if (oggettiVolanti != null)
+            foreach (GameObject oggettoVolante in oggettiVolanti)
+                Instantiate(oggettoVolante).GetComponent<OggettoVolante>().manoGiocatore = giocatore.manoDestra.transform;
 
         CambiaColoreBatteria(coloreCaricaDiDefault);
 
@@ -217,12 +224,13 @@ public class ControllerLivello : MonoBehaviour
     }
 
     /// <summary>
-    /// Chiamato dal conto alla rovescia: il giocatore può toccare.
+    /// Chiamato dal conto alla rovescia: il giocatore può toccare e la partita si registra per la polaroid.
     /// </summary>
     public void IniziaPartita()
     {
         partitaIniziata = true;
         giocatore.SetCanTap(true);
+        ShareManager.Instance.IniziaRegistrazionePartita();
     }
 
     private void Update()

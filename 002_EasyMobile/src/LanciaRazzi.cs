@@ -22,6 +22,8 @@ public class LanciaRazzi : MonoBehaviour
     public bool isLanciando = false;
     [ReadOnly]
     public bool isTappato = false;
+    [ReadOnly]
+    public bool isIngorgato = false;
     [EnableInPlayMode]
     [ButtonInspector] [SerializeField]
     private bool inspector_bottone_20;
@@ -225,6 +227,7 @@ public class LanciaRazzi : MonoBehaviour
         // Clears the firing flag right away so the launcher is not left stuck in that state during
         // the jam.
         isLanciando = false;
+        isIngorgato = true;
 
         materialeCannone.color = coloreSurriscaldato;
 
@@ -248,6 +251,7 @@ public class LanciaRazzi : MonoBehaviour
 
         yield return new WaitForSeconds(1.2f);
 
+        isIngorgato = false;
         // The callback runs about 2 seconds after the call: 0.1 + 0.7 + 1.2.
         callback?.Invoke();
     }

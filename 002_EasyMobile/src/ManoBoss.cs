@@ -169,6 +169,8 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 					// is shown only after a chained action.
 					if(azione != TipoAzioneBoss.None) {
 						manoGrafica.AttivaOrologio(direzione == Direzione.Right ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Cronometro, "O");
+						// The hands stand still while the boss is still (a tutorial shows).
+						yield return new WaitWhile(() => boss.isFermo);
 						ScegliProssimaAzione();
 					}
 				}
@@ -263,6 +265,13 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 		if(direzione == Direzione.Left) {
 			manoGrafica.SetStatoAnimazione(StatoAnimazione.SpaccioTappo, true);
 		}
+		// The plug caps the player's launcher on this side; the launcher watch on his wrist counts
+		// down to the uncap.
+		ManoGrafica manoGiocatore = bersaglioProiettili.GetComponent<Mano>().manoGrafica;
+		manoGiocatore.orologio.lanciaRazzi.Tappa(boss.parametriDifficolta.tempoTappo);
+		manoGiocatore.AttivaOrologio(manoGiocatore.tipo, TipoOrologio.Lanciarazzi);
+		particellaTappa.Play();
+		AudioManager.Instance.Play(suonoTappo);
 		yield return new WaitForSeconds(eseguiAutomaticamenteAzioneDopo ? boss.parametriDifficolta.intervalloTraAzioni : 0f);
 
 		if(!eseguiAutomaticamenteAzioneDopo) {

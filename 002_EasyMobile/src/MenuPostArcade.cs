@@ -164,6 +164,7 @@ public class MenuPostArcade : MenuInterfaccia
 
     public void PulsanteShop()
     {
-        Controller.Instance.controllerMenu.CambiaMenu(TipoMenu.Shop);
+        // The shop is a menu of the menu scene: the scene is loaded, then the shop entered.
+        Controller.Instance.CambiaScena(TipoMenu.StorySelection, TipoMenu.Shop);
     }
 }

@@ -227,6 +227,7 @@ public class MenuPostStory : MenuInterfaccia
 
     public void PulsanteShop()
     {
-        Controller.Instance.controllerMenu.CambiaMenu(TipoMenu.Shop);
+        // The shop is a menu of the menu scene: the scene is loaded, then the shop entered.
+        Controller.Instance.CambiaScena(TipoMenu.StorySelection, TipoMenu.Shop);
     }
 }

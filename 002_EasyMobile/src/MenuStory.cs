@@ -73,6 +73,9 @@ public partial class MenuStory : MenuInterfaccia {
 				carosello.Back();
 			}
 		}
+		if (numeroLivello == listaSchede.Count) {
+			oggettiVolanti[0].ControllaFineLivelliStory();
+		}
 	}
 
 	public void SchedaCaroselloInFocus(int numeroScheda) {

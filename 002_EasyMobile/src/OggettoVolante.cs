@@ -32,6 +32,53 @@ public class OggettoVolante : MonoBehaviour
 	[NonSerialized]
 	private CoppiaAmbientazioneGameObject ambientazioneAttiva; // 0x2C
 
+	private void Start()
+	{
+		Inizializza();
+	}
+
+	/// <summary>
+	/// Shows the object paired with the active setting (the story menu's card in focus, or the level's) and
+	/// hides the others; a static object stays hidden until the player's hand comes near.
+	/// </summary>
+	private void Inizializza()
+	{
+		Ambientazione ambientazione = isMenu ? Controller.Instance.listaLivelli[FindObjectOfType<MenuStory>().carosello.numeroInFocus].ambientazione : FindObjectOfType<ControllerLivello>().ambientazioneDaUsare;
+		ambientazioneAttiva = listaOggettiSpawnati.Find(coppia => coppia.ambientazione == ambientazione);
+		foreach (CoppiaAmbientazioneGameObject coppia in listaOggettiSpawnati)
+			coppia.oggettoSpawnato.SetActive(coppia == ambientazioneAttiva && !statico);
+		timerAggiornamento = 0f;
+		inizializzato = true;
+	}
+
+	private void Update()
+	{
+		if (!inizializzato || ambientazioneAttiva == null && statico)
+			return;
+		if (!statico)
+		{
+			// The active setting is checked again every frequenzaAggiornamentoControllo seconds.
+			timerAggiornamento += Time.deltaTime;
+			if (timerAggiornamento >= frequenzaAggiornamentoControllo)
+				Inizializza();
+			return;
+		}
+		// Spawned once the hand comes within distanzaSpawn, deactivated once it is farther than distanzaDisattivazione.
+		float distanza = Vector3.Distance(manoGiocatore.position, transform.position);
+		if (distanza <= distanzaSpawn)
+			ambientazioneAttiva.oggettoSpawnato.SetActive(true);
+		else if (distanza > distanzaDisattivazione)
+			ambientazioneAttiva.oggettoSpawnato.SetActive(false);
+	}
+
+	/// <summary>
+	/// The last story card was pressed: the setting is checked at once, not at the next update.
+	/// </summary>
+	public void ControllaFineLivelliStory()
+	{
+		Inizializza();
+	}
+
 	[Serializable]
 	public class CoppiaAmbientazioneGameObject
 	{

@@ -65,12 +65,14 @@ public partial class ShareManager : SingletonIstanziabile<ShareManager>
     }
 
     /// <summary>
+    /// The scene's tagged cameras: their render textures and the recorder of the match on the gameplay camera.
     /// Throws when either tagged camera is missing from the loaded scene.
     /// </summary>
     public void PrendiReferences()
     {
         renderTextureCameraMano = GameObject.FindGameObjectWithTag("Camera_Mano").GetComponent<Camera>().targetTexture;
         renderTextureCameraPartita = GameObject.FindGameObjectWithTag("Camera_Gameplay").GetComponent<Camera>().targetTexture;
+        recorderPartita = GameObject.FindGameObjectWithTag("Camera_Gameplay").GetComponent<Recorder>();
     }
 
     public void IniziaRegistrazionePartita()

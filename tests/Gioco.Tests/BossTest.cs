@@ -62,6 +62,32 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void IlTappoDellaManoBloccaIlLanciaRazziCheSIngorgaEsplodeESiStappaAFineOrologio()
+        {
+            AvviaBoss();
+            boss.CPU = false;
+            LanciaRazzi lanciaRazzi = giocatore.controllerLanciaRazzi.lanciaRazziDestra;
+
+            boss.manoDestra.Tappa(false);
+            Assert.True(lanciaRazzi.isTappato);
+            Assert.True(giocatore.manoDestra.manoGrafica.orologio.orologio.activeSelf);
+
+            // A shot into the cap does not leave: the launcher jams and explodes at the end of the jam.
+            Tap(destra);
+            Assert.False(boss.manoDestra.Bersagliato);
+            Assert.True(lanciaRazzi.isIngorgato);
+            Motore.Esegui(2.2f);
+            Assert.False(lanciaRazzi.isIngorgato);
+            Assert.True(giocatore.controllerLanciaRazzi.particellaEsplosione.isPlaying);
+
+            // The watch's countdown ends in the uncap, and the launcher fires again.
+            Assert.True(Motore.EseguiFinche(() => !lanciaRazzi.isTappato, 3f));
+            Tap(destra);
+            Assert.True(boss.manoDestra.Bersagliato);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
         public void ColpendoLeDueManiFinoAllaMorteSiVince()
         {
             AvviaBoss();
