@@ -137,8 +137,13 @@ public class MenuPostArcade : MenuInterfaccia
 
         controllerLivello.arcadeRinasci = true;
 
+        // Score and bars are put back on, so the screen opens at the next fall as it did at the first.
+        gruppoPunteggio.SetActive(true);
+
+        gruppoInferiore.gameObject.SetActive(true);
         gruppoInferiore.Appari();
 
+        gruppoSuperiore.gameObject.SetActive(true);
         gruppoSuperiore.Appari();
     }
 
