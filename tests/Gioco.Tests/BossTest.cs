@@ -90,6 +90,9 @@ namespace Gioco.Tests
         [Fact]
         public void ColpendoLeDueManiFinoAllaMorteSiVince()
         {
+            // The hands choose their actions at random (a plug can cap a launcher for seconds): a fixed
+            // seed plays the same fight at every run.
+            Random.InitState(1);
             AvviaBoss();
             int vitaIniziale = boss.manoDestra.vita;
             Assert.True(vitaIniziale > 0);
