@@ -236,13 +236,13 @@ namespace Avvio
             return Nuovo(typeof(T).Name, padre.transform, typeof(T)).GetComponent<T>();
         }
 
-        static TMP_Text Testo(string nome, Transform padre)
+        internal static TMP_Text Testo(string nome, Transform padre)
         {
             return Nuovo(nome, padre, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
         }
 
         /// <summary>A new object under padre, inactive until its scene is woken.</summary>
-        static GameObject Nuovo(string nome, Transform padre, params Type[] componenti)
+        internal static GameObject Nuovo(string nome, Transform padre, params Type[] componenti)
         {
             var oggetto = new GameObject(nome);
             oggetto.SetActive(false);
@@ -252,9 +252,25 @@ namespace Avvio
         }
 
         /// <summary>Wakes a built hierarchy as a loaded scene does: every object active once it is wired.</summary>
-        static void Sveglia(GameObject radice)
+        internal static void Sveglia(GameObject radice)
         {
             foreach (Transform t in radice.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
+        }
+
+        internal static ParticleSystem Particelle(string nome, Transform padre)
+        {
+            return Nuovo(nome, padre, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        }
+
+        internal static Transizione Transizione(string nome, Transform padre)
+        {
+            return Nuovo(nome, padre, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
+        }
+
+        internal static void AttivaFigli(GameObject prefab)
+        {
+            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) if (t != prefab.transform) t.gameObject.SetActive(true);
+            prefab.SetActive(true);
         }
     }
 }

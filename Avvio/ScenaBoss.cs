@@ -3,6 +3,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
+using static Avvio.Scena;
+
 namespace Avvio
 {
     /// <summary>
@@ -83,7 +85,7 @@ namespace Avvio
             grafica.materialeDannoIstantaneo = Resources.Load<Material>("ManoDanno");
             grafica.particelleRage = Particelle("ParticelleRage", grafica.transform);
             grafica.particelleRageEsplosione = Particelle("ParticelleRageEsplosione", grafica.transform);
-            grafica.manoBaseDaDuplicare = PrefabManoBase();
+            grafica.manoBaseDaDuplicare = ScenaLivello.PrefabManoBase("ManoBossBase");
             grafica.orologio = Orologio(grafica.transform);
 
             mano.manoGrafica = grafica;
@@ -98,24 +100,6 @@ namespace Avvio
             mano.suonoTappo = Resources.Load<AudioClip>("Boss/Tappo");
             mano.suonoMorte = Resources.Load<AudioClip>("Boss/Morte");
             return mano;
-        }
-
-        /// <summary>The skin hand a ManoGrafica duplicates: animator, mesh, materials and the damage watch.</summary>
-        static GameObject PrefabManoBase()
-        {
-            GameObject manoBase = Motore.NuovoPrefab("ManoBossBase");
-            SkinMano skin = manoBase.AddComponent<SkinMano>();
-            Nuovo("Basco", manoBase.transform);
-            Nuovo("BascoSpark", manoBase.transform);
-            skin.animatorMano = manoBase.AddComponent<Animator>();
-            skin.meshRenderer = manoBase.AddComponent<SkinnedMeshRenderer>();
-            skin.materialiMano = new[] { Resources.Load<Material>("Mano"), Resources.Load<Material>("ManoRetro") };
-            skin.manoBruciataMaterial = Resources.Load<Material>("ManoBruciata");
-            skin.manoElettrizzataMaterial = Resources.Load<Material>("ManoElettrizzata");
-            skin.orologioDanni = Nuovo("OrologioDanni", manoBase.transform);
-            skin.texture = Resources.Load<Texture>("ManoTexture");
-            AttivaFigli(manoBase);
-            return manoBase;
         }
 
         /// <summary>
@@ -216,26 +200,8 @@ namespace Avvio
             return pool;
         }
 
-        static ParticleSystem Particelle(string nome, Transform padre)
-        {
-            return Nuovo(nome, padre, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-        }
-
         /// <summary>A new object under padre, inactive until its scene is woken.</summary>
-        static GameObject Nuovo(string nome, Transform padre, params Type[] componenti)
-        {
-            var oggetto = new GameObject(nome);
-            oggetto.SetActive(false);
-            if (padre != null) oggetto.transform.SetParent(padre, false);
-            foreach (Type tipo in componenti) oggetto.AddComponent(tipo);
-            return oggetto;
-        }
 
         /// <summary>The children of a prefab are active in it.</summary>
-        static void AttivaFigli(GameObject prefab)
-        {
-            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) if (t != prefab.transform) t.gameObject.SetActive(true);
-            prefab.SetActive(true);
-        }
     }
 }

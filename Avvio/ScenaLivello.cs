@@ -4,6 +4,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
+using static Avvio.Scena;
+
 namespace Avvio
 {
     /// <summary>
@@ -176,19 +178,7 @@ namespace Avvio
             manoGrafica.materialeOscurato = Resources.Load<Material>("ManoOscurata");
             manoGrafica.materialeDannoIstantaneo = Resources.Load<Material>("ManoDanno");
 
-            GameObject manoBase = Motore.NuovoPrefab("ManoBase");
-            SkinMano skin = manoBase.AddComponent<SkinMano>();
-            Nuovo("Basco", manoBase.transform);
-            Nuovo("BascoSpark", manoBase.transform);
-            skin.animatorMano = manoBase.AddComponent<Animator>();
-            skin.meshRenderer = manoBase.AddComponent<SkinnedMeshRenderer>();
-            skin.materialiMano = new[] { Resources.Load<Material>("Mano"), Resources.Load<Material>("ManoRetro") };
-            skin.manoBruciataMaterial = Resources.Load<Material>("ManoBruciata");
-            skin.manoElettrizzataMaterial = Resources.Load<Material>("ManoElettrizzata");
-            skin.orologioDanni = Nuovo("OrologioDanni", manoBase.transform);
-            skin.texture = Resources.Load<Texture>("ManoTexture");
-            AttivaFigli(manoBase);
-            manoGrafica.manoBaseDaDuplicare = manoBase;
+            manoGrafica.manoBaseDaDuplicare = PrefabManoBase("ManoBase");
 
             mano.audioSource = Nuovo("Audio", prefab.transform, typeof(AudioSource)).GetComponent<AudioSource>();
             mano.audioSourceIncandescente = Nuovo("AudioIncandescente", prefab.transform, typeof(AudioSource)).GetComponent<AudioSource>();
@@ -219,6 +209,24 @@ namespace Avvio
             oggettoVolante.distanzaDisattivazione = 60;
             oggettoVolante.listaOggettiSpawnati = new List<OggettoVolante.CoppiaAmbientazioneGameObject> { new OggettoVolante.CoppiaAmbientazioneGameObject { ambientazione = Ambientazione.Cielo, oggettoSpawnato = Nuovo("Mongolfiera", prefab.transform) } };
             return prefab;
+        }
+
+        /// <summary>The skin hand a ManoGrafica duplicates: animator, mesh, materials and the damage watch.</summary>
+        internal static GameObject PrefabManoBase(string nome)
+        {
+            GameObject manoBase = Motore.NuovoPrefab(nome);
+            SkinMano skin = manoBase.AddComponent<SkinMano>();
+            Nuovo("Basco", manoBase.transform);
+            Nuovo("BascoSpark", manoBase.transform);
+            skin.animatorMano = manoBase.AddComponent<Animator>();
+            skin.meshRenderer = manoBase.AddComponent<SkinnedMeshRenderer>();
+            skin.materialiMano = new[] { Resources.Load<Material>("Mano"), Resources.Load<Material>("ManoRetro") };
+            skin.manoBruciataMaterial = Resources.Load<Material>("ManoBruciata");
+            skin.manoElettrizzataMaterial = Resources.Load<Material>("ManoElettrizzata");
+            skin.orologioDanni = Nuovo("OrologioDanni", manoBase.transform);
+            skin.texture = Resources.Load<Texture>("ManoTexture");
+            AttivaFigli(manoBase);
+            return manoBase;
         }
 
         /// <summary>
@@ -358,37 +366,10 @@ namespace Avvio
             return tutorial;
         }
 
-        static Transizione Transizione(string nome, Transform padre)
-        {
-            return Nuovo(nome, padre, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
-        }
-
-        static ParticleSystem Particelle(string nome, Transform padre)
-        {
-            return Nuovo(nome, padre, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-        }
-
         /// <summary>A new object under padre, inactive until its scene is woken.</summary>
-        static GameObject Nuovo(string nome, Transform padre, params Type[] componenti)
-        {
-            var oggetto = new GameObject(nome);
-            oggetto.SetActive(false);
-            if (padre != null) oggetto.transform.SetParent(padre, false);
-            foreach (Type tipo in componenti) oggetto.AddComponent(tipo);
-            return oggetto;
-        }
 
         /// <summary>The children of a prefab are active in it; the prefab itself stays out of the scene.</summary>
-        static void AttivaFigli(GameObject prefab)
-        {
-            foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) if (t != prefab.transform) t.gameObject.SetActive(true);
-            prefab.SetActive(true);
-        }
 
         /// <summary>Wakes a built hierarchy as a loaded scene does: every object active once it is wired.</summary>
-        static void Sveglia(GameObject radice)
-        {
-            foreach (Transform t in radice.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
-        }
     }
 }

@@ -3,6 +3,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
+using static Avvio.Scena;
+
 namespace Avvio
 {
     /// <summary>
@@ -116,19 +118,6 @@ namespace Avvio
             return prefab;
         }
 
-        static TMP_Text Testo(string nome, Transform padre)
-        {
-            return Nuovo(nome, padre, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
-        }
-
         /// <summary>A new object under padre, inactive until the scene is woken.</summary>
-        static GameObject Nuovo(string nome, Transform padre, params System.Type[] componenti)
-        {
-            var oggetto = new GameObject(nome);
-            oggetto.SetActive(false);
-            if (padre != null) oggetto.transform.SetParent(padre, false);
-            foreach (System.Type tipo in componenti) oggetto.AddComponent(tipo);
-            return oggetto;
-        }
     }
 }

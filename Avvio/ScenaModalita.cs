@@ -6,6 +6,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Video;
 
+using static Avvio.Scena;
+
 namespace Avvio
 {
     /// <summary>
@@ -201,25 +203,7 @@ namespace Avvio
             return polaroid;
         }
 
-        static Transizione Transizione(string nome, Transform padre)
-        {
-            return Nuovo(nome, padre, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
-        }
-
-        static TMP_Text Testo(string nome, Transform padre)
-        {
-            return Nuovo(nome, padre, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
-        }
-
         /// <summary>A new object under padre, inactive until its scene is woken.</summary>
-        static GameObject Nuovo(string nome, Transform padre, params Type[] componenti)
-        {
-            var oggetto = new GameObject(nome);
-            oggetto.SetActive(false);
-            if (padre != null) oggetto.transform.SetParent(padre, false);
-            foreach (Type tipo in componenti) oggetto.AddComponent(tipo);
-            return oggetto;
-        }
 
         /// <summary>
         /// Wakes what a result screen holds, the screen itself and the parts it shows later staying off until its

@@ -7,6 +7,7 @@ using UnityEngine.Events;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
+
 namespace Avvio
 {
     /// <summary>
@@ -37,9 +38,9 @@ namespace Avvio
 
             // The share manager stays with the Controller through the scene changes: each scene it loads holds the
             // cameras it records through.
-            ShareManager share = Nuovo("ShareManager", null, typeof(ShareManager), typeof(Recorder)).GetComponent<ShareManager>();
+            ShareManager share = Scena.Nuovo("ShareManager", null, typeof(ShareManager), typeof(Recorder)).GetComponent<ShareManager>();
             share.recorderMano = share.GetComponent<Recorder>();
-            share.setNewHand = Nuovo("SetNewHand", share.transform);
+            share.setNewHand = Scena.Nuovo("SetNewHand", share.transform);
             share.manoPrefab = PrefabMano("ManoNewHand").GetComponent<ManoGrafica>();
             share.scrittaNomeMano = Nuovo<TextMeshProUGUI>("NomeMano", share.transform);
             share.bollinoDataNewHand = Nuovo<BollinoData>("Bollino", share.transform);
@@ -55,9 +56,9 @@ namespace Avvio
         public static void MenuDellaScena(ControllerMenu controllerMenu, List<GameObject> spenti)
         {
             // The first scene's share manager records the new hand and the match through the scene's two tagged cameras.
-            GameObject cameraMano = Nuovo("CameraMano", null, typeof(Camera));
+            GameObject cameraMano = Scena.Nuovo("CameraMano", null, typeof(Camera));
             cameraMano.tag = "Camera_Mano";
-            GameObject cameraGameplay = Nuovo("CameraGameplay", null, typeof(Camera));
+            GameObject cameraGameplay = Scena.Nuovo("CameraGameplay", null, typeof(Camera));
             cameraGameplay.tag = "Camera_Gameplay";
             Sveglia(cameraMano);
             Sveglia(cameraGameplay);
@@ -77,12 +78,12 @@ namespace Avvio
             negozio.viewBuy = Vista("BuyView", oggetto);
             negozio.scrittaManiPossedute = Nuovo<TextMeshProUGUI>("ManiPossedute", negozio.viewBuy.transform);
             negozio.scrittaDiamantiPosseduti = Nuovo<TextMeshProUGUI>("DiamantiPosseduti", negozio.viewBuy.transform);
-            negozio.bottoneCompra = Nuovo("Compra", negozio.viewBuy.transform);
-            negozio.bottoneTuttoSbloccato = Nuovo("TuttoSbloccato", negozio.viewBuy.transform);
+            negozio.bottoneCompra = Scena.Nuovo("Compra", negozio.viewBuy.transform);
+            negozio.bottoneTuttoSbloccato = Scena.Nuovo("TuttoSbloccato", negozio.viewBuy.transform);
             negozio.suonoMoneta = Suono("Moneta");
 
             negozio.viewTap = Vista("TapView", oggetto);
-            Nuovo("Mani", negozio.viewTap.transform);
+            Scena.Nuovo("Mani", negozio.viewTap.transform);
             negozio.titolo = Vista("Titolo", negozio.viewTap.transform);
             negozio.fascioLuce = Vista("FascioLuce", negozio.viewTap.transform);
             negozio.prefabManoRuota = PrefabMano("ManoRuota");
@@ -91,8 +92,8 @@ namespace Avvio
             negozio.sogliaSuonoRuota = 2f;
             negozio.numeroMani = 7;
             negozio.numeroManiOscurate = 2;
-            negozio.particelleVittoria = Nuovo("ParticelleVittoria", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
-            negozio.particelleSconfitta = Nuovo("ParticelleSconfitta", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
+            negozio.particelleVittoria = Scena.Nuovo("ParticelleVittoria", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
+            negozio.particelleSconfitta = Scena.Nuovo("ParticelleSconfitta", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
             negozio.suonoRuota = Suono("Ruota");
             negozio.suonoManoNuova = Suono("ManoNuova");
             negozio.suonoEpslosioneNuova = Suono("EsplosioneNuova");
@@ -104,8 +105,8 @@ namespace Avvio
             negozio.bloccoDescrizioneMano = BloccoDescrizione(negozio.viewNewHand.transform);
             negozio.polaroidCondividiMano = Nuovo<PolaroidShare>("Polaroid", negozio.viewNewHand.transform);
             negozio.polaroidCondividiMano.clipPlayer = Nuovo<ClipPlayerUI>("Clip", negozio.polaroidCondividiMano.transform);
-            negozio.polaroidCondividiMano.spinnerLoading = Nuovo("Spinner", negozio.polaroidCondividiMano.transform);
-            negozio.polaroidCondividiMano.bottone = Nuovo("Condividi", negozio.polaroidCondividiMano.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
+            negozio.polaroidCondividiMano.spinnerLoading = Scena.Nuovo("Spinner", negozio.polaroidCondividiMano.transform);
+            negozio.polaroidCondividiMano.bottone = Scena.Nuovo("Condividi", negozio.polaroidCondividiMano.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
             negozio.polaroidCondividiMano.scrittaShare = Nuovo<Text>("ScrittaShare", negozio.polaroidCondividiMano.transform);
             negozio.polaroidCondividiMano.thumbnailLoading = Nuovo<RawImage>("Thumbnail", negozio.polaroidCondividiMano.transform);
             negozio.viewResult = Vista("ResultView", oggetto);
@@ -124,14 +125,14 @@ namespace Avvio
             menu.viewSelectLeftRight = Nuovo<Transizione>("SelectLeftRight", menu.transform);
             menu.scrittaManiCollezionateSinistra = Nuovo<TextMeshProUGUI>("CollezionateSinistra", menu.viewSelectHand.transform);
             menu.scrittaManiCollezionateDestra = Nuovo<TextMeshProUGUI>("CollezionateDestra", menu.viewSelectHand.transform);
-            menu.posizioneManoSinistra = Nuovo("PosizioneSinistra", menu.viewSelectHand.transform).transform;
-            menu.posizioneManoDestra = Nuovo("PosizioneDestra", menu.viewSelectHand.transform).transform;
+            menu.posizioneManoSinistra = Scena.Nuovo("PosizioneSinistra", menu.viewSelectHand.transform).transform;
+            menu.posizioneManoDestra = Scena.Nuovo("PosizioneDestra", menu.viewSelectHand.transform).transform;
             menu.prefabManoSelezioneDirezione = PrefabMano("ManoSelezione");
             menu.carosello = Nuovo<GestoreCarosello>("Carosello", menu.viewSelectLeftRight.transform);
-            menu.carosello.blocco = Nuovo("Blocco", menu.carosello.transform).transform;
+            menu.carosello.blocco = Scena.Nuovo("Blocco", menu.carosello.transform).transform;
             menu.carosello.curvaInerzia = AnimationCurve.EaseInOut(0, 0, 1, 1);
-            GameObject segnaposto = Nuovo("Segnaposto", menu.carosello.blocco, typeof(RectTransform));
-            Nuovo("Grafica", segnaposto.transform);
+            GameObject segnaposto = Scena.Nuovo("Segnaposto", menu.carosello.blocco, typeof(RectTransform));
+            Scena.Nuovo("Grafica", segnaposto.transform);
             menu.carosello.listaSchede.Add(segnaposto.transform);
             menu.prefabSchedaCarosello = PrefabSchedaCollezione();
             menu.stringaTradottaLeft = Resources.Load<StringaTradotta>("Traduzioni/ManoSinistra");
@@ -151,19 +152,19 @@ namespace Avvio
             menu.scrittaDiamantiLarge = Riga("Large", menu.transform, Controller.IAPStringDiamanti_3(), menu.CompraDiamantiLarge);
             menu.scrittaDiamantiHuge = Riga("Huge", menu.transform, Controller.IAPStringDiamanti_4(), menu.CompraDiamantiHuge);
             menu.rigaRemoveAd = Riga("RemoveAd", menu.transform, Controller.IAPStringRemoveAds(), menu.CompraRemoveAds).transform.parent.gameObject;
-            menu.rigaAdRimossi = Nuovo("AdRimossi", menu.transform, typeof(RectTransform));
-            menu.iconaDiamantiPosseduti = Nuovo("IconaDiamanti", menu.transform, typeof(RectTransform), typeof(Image));
+            menu.rigaAdRimossi = Scena.Nuovo("AdRimossi", menu.transform, typeof(RectTransform));
+            menu.iconaDiamantiPosseduti = Scena.Nuovo("IconaDiamanti", menu.transform, typeof(RectTransform), typeof(Image));
             menu.scrittaDiamantiAttuali = Nuovo<TextMeshProUGUI>("DiamantiAttuali", menu.transform);
-            Bottone(Nuovo("Ripristina", menu.transform, typeof(RectTransform), typeof(Image)), menu.RestorePurchases);
+            Bottone(Scena.Nuovo("Ripristina", menu.transform, typeof(RectTransform), typeof(Image)), menu.RestorePurchases);
         }
 
         /// <summary>A row of the black market; returns its amount's text.</summary>
         static TMP_Text Riga(string nome, Transform padre, string idProdotto, UnityAction compra)
         {
-            GameObject riga = Nuovo("Riga" + nome, padre, typeof(RectTransform));
-            PrezzoLocalizzato prezzo = Nuovo("Prezzo", riga.transform, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Scritta), typeof(PrezzoLocalizzato)).GetComponent<PrezzoLocalizzato>();
+            GameObject riga = Scena.Nuovo("Riga" + nome, padre, typeof(RectTransform));
+            PrezzoLocalizzato prezzo = Scena.Nuovo("Prezzo", riga.transform, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(Scritta), typeof(PrezzoLocalizzato)).GetComponent<PrezzoLocalizzato>();
             prezzo.idProdotto = idProdotto;
-            Bottone(Nuovo("Compra", riga.transform, typeof(RectTransform), typeof(Image)), compra);
+            Bottone(Scena.Nuovo("Compra", riga.transform, typeof(RectTransform), typeof(Image)), compra);
             return Nuovo<TextMeshProUGUI>("Quantita", riga.transform);
         }
 
@@ -188,10 +189,10 @@ namespace Avvio
         {
             GameObject baseMano = Motore.NuovoPrefab(nome + "Base");
             SkinMano skin = baseMano.AddComponent<SkinMano>();
-            Nuovo("Texture", baseMano.transform);
-            Nuovo("TextureBascoSpark", baseMano.transform);
+            Scena.Nuovo("Texture", baseMano.transform);
+            Scena.Nuovo("TextureBascoSpark", baseMano.transform);
             skin.animatorMano = baseMano.AddComponent<Animator>();
-            skin.meshRenderer = Nuovo("Mesh", baseMano.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>();
+            skin.meshRenderer = Scena.Nuovo("Mesh", baseMano.transform, typeof(SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer>();
             skin.materialiMano = new[] { Resources.Load<Material>("Mani/Mano"), Resources.Load<Material>("Mani/ManoRetro") };
             skin.manoBruciataMaterial = Resources.Load<Material>("Mani/ManoBruciata");
             skin.manoElettrizzataMaterial = Resources.Load<Material>("Mani/ManoElettrizzata");
@@ -211,8 +212,8 @@ namespace Avvio
             GameObject mano = Object.Instantiate(PrefabMano("ManoScheda"), prefab.transform);
             scheda.manoGrafica = mano.GetComponent<ManoGrafica>();
             scheda.rotazione = mano.AddComponent<Rotazione>();
-            scheda.bottone = Nuovo("Equipaggia", prefab.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
-            scheda.bloccoLock = Nuovo("Lock", prefab.transform);
+            scheda.bottone = Scena.Nuovo("Equipaggia", prefab.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
+            scheda.bloccoLock = Scena.Nuovo("Lock", prefab.transform);
             scheda.fascioLuce = Vista("FascioLuce", prefab.transform);
             Sveglia(prefab);
             return prefab;
@@ -226,8 +227,8 @@ namespace Avvio
             blocco.scrittaDirezione = Nuovo<TextMeshProUGUI>("Direzione", blocco.transform);
             blocco.stringaLeft = Resources.Load<StringaTradotta>("Traduzioni/ManoSinistra");
             blocco.stringaRight = Resources.Load<StringaTradotta>("Traduzioni/ManoDestra");
-            blocco.fasciaColorata = Nuovo("Fascia", blocco.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-            blocco.stelline = Enumerable.Range(0, 3).Select(i => Nuovo("Stellina" + i, blocco.transform, typeof(Animator))).ToArray();
+            blocco.fasciaColorata = Scena.Nuovo("Fascia", blocco.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+            blocco.stelline = Enumerable.Range(0, 3).Select(i => Scena.Nuovo("Stellina" + i, blocco.transform, typeof(Animator))).ToArray();
             return blocco;
         }
 
@@ -263,18 +264,10 @@ namespace Avvio
 
         static T Nuovo<T>(string nome, Transform padre) where T : Component
         {
-            return Nuovo(nome, padre, typeof(RectTransform), typeof(T)).GetComponent<T>();
+            return Scena.Nuovo(nome, padre, typeof(RectTransform), typeof(T)).GetComponent<T>();
         }
 
         /// <summary>A new object under padre, inactive until its scene is woken.</summary>
-        static GameObject Nuovo(string nome, Transform padre, params System.Type[] componenti)
-        {
-            var oggetto = new GameObject(nome);
-            oggetto.SetActive(false);
-            if (padre != null) oggetto.transform.SetParent(padre, false);
-            foreach (System.Type tipo in componenti) oggetto.AddComponent(tipo);
-            return oggetto;
-        }
 
         /// <summary>Wakes a built hierarchy: every object active but those shown later.</summary>
         static void Sveglia(GameObject radice, params GameObject[] spenti)
