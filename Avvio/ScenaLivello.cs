@@ -276,7 +276,17 @@ namespace Avvio
                 particelleEsplosione = Particelle("EsplosioneRazzo", containerRazzo.transform),
                 particelleRazzo = Particelle("ParticelleRazzo", containerRazzo.transform)
             };
-            piolo.moduloGhost = new Piolo.ModuloGhost();
+            piolo.moduloGhost = new Piolo.ModuloGhost
+            {
+                distanzaComparsa = 2 * Costanti.distanzaPioliY,
+                pezzoSinistra = Nuovo("PezzoGhostSinistra", prefab.transform, typeof(MeshRenderer)),
+                pezzoCentrale = Nuovo("PezzoGhostCentrale", prefab.transform, typeof(MeshRenderer)),
+                pezzoDestra = Nuovo("PezzoGhostDestra", prefab.transform, typeof(MeshRenderer)),
+                particella = Particelle("ParticelleGhost", prefab.transform)
+            };
+            piolo.moduloGhost.meshPezzoSinistra = piolo.moduloGhost.pezzoSinistra.GetComponent<MeshRenderer>();
+            piolo.moduloGhost.meshPezzoCentrale = piolo.moduloGhost.pezzoCentrale.GetComponent<MeshRenderer>();
+            piolo.moduloGhost.meshPezzoDestra = piolo.moduloGhost.pezzoDestra.GetComponent<MeshRenderer>();
             piolo.moduloMagnetico = new Piolo.ModuloMagnetico();
             piolo.moduloTeletrasporto = new Piolo.ModuloTeletrasporto();
             piolo.moduloInvertito = new Piolo.ModuloInvertito { particella = Particelle("ParticelleInvertito", prefab.transform) };

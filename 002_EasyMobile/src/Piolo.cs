@@ -138,11 +138,14 @@ public class Piolo : MonoBehaviour {
 
     /// <summary>
     /// Only the spiked module needs a per-frame tick. The other modules' Update methods are never
-    /// called from here.
+    /// called from here; a ghost rung appears once the player comes within its distanzaComparsa.
     /// </summary>
     private void Update() {
         if (IsSpinato()) {
             moduloSpinato.Update();
+        }
+        if (IsGhost() && !moduloGhost.apparso && Vector3.Distance(controller.giocatore.posizioneAttuale, transform.position) <= moduloGhost.distanzaComparsa) {
+            moduloGhost.Appari();
         }
     }
 
@@ -733,6 +736,7 @@ public class Piolo : MonoBehaviour {
 
         public void Inizializza(Piolo piolo) {
             base.Inizializza(piolo);
+            MettiPezzoAlLatoGiusto();
         }
         
         

@@ -61,6 +61,7 @@ namespace Gioco.Tests
         [InlineData(TipoPiolo.Invertito)]
         [InlineData(TipoPiolo.Teletrasporto)]
         [InlineData(TipoPiolo.Salterino)]
+        [InlineData(TipoPiolo.Ghost)]
         public void IPioliSuCuiSiPuoStareFannoIlLoroEffettoELaSalitaContinua(TipoPiolo tipo)
         {
             AvviaLivello();
@@ -81,6 +82,15 @@ namespace Gioco.Tests
                     // No points on the rung: the hands shrink away and come back on the same rungs.
                     Assert.Equal(Vector3.one, giocatore.transform.GetChild(0).localScale);
                     Assert.Equal(Piolo(3), giocatore.manoDestra.transform.position.y, 3);
+                    break;
+                case TipoPiolo.Ghost:
+                    // Within its distanzaComparsa of the player the ghost rung appears, its pieces on their side; a far one not yet.
+                    Assert.True(piolo.moduloGhost.apparso);
+                    Assert.True(piolo.moduloGhost.particella.isPlaying);
+                    Assert.Equal(-0.004f, piolo.moduloGhost.pezzoDestra.transform.localPosition.x, 4);
+                    livello.pioli[9].Inizializza(livello, new DatiPiolo { tipo = TipoPiolo.Ghost });
+                    Motore.Passo();
+                    Assert.False(livello.pioli[9].moduloGhost.apparso);
                     break;
                 case TipoPiolo.Salterino:
                     // The jumper throws the player on with no command: the lower hand jumps past the other.
