@@ -33,12 +33,7 @@ namespace Gioco.Tests
 
         void SwipeSu()
         {
-            GameObject schermo = GameObject.Find("InputGiocatore");
-            EventSystem.Premi(schermo, new Vector2(500, 500));
-            Motore.Passo();
-            EventSystem.Trascina(new Vector2(500, 700));
-            Motore.Passo();
-            EventSystem.Rilascia();
+            Swipe(Vector2.up);
             Assert.True(Motore.EseguiFinche(() => giocatore.canTap || giocatore.isMorto, 3f));
             Motore.Esegui(0.05f);
         }

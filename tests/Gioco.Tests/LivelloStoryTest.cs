@@ -38,15 +38,6 @@ namespace Gioco.Tests
             EventSystem.Rilascia();
         }
 
-        static void Swipe(Vector2 direzione)
-        {
-            EventSystem.Premi(Schermo(), new Vector2(500, 500));
-            Motore.Passo();
-            EventSystem.Trascina(new Vector2(500, 500) + direzione * 200);
-            Motore.Passo();
-            EventSystem.Rilascia();
-        }
-
         static void PressioneLunga()
         {
             EventSystem.Premi(Schermo(), new Vector2(500, 500));

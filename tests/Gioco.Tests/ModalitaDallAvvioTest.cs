@@ -15,15 +15,6 @@ namespace Gioco.Tests
         ControllerLivello livello;
         Giocatore giocatore;
 
-        /// <summary>The start up to the menu scene.</summary>
-        ControllerMenu Avvia()
-        {
-            Scena.Prepara();
-            controller = Scena.CostruisciPrimaScena();
-            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerMenu") != null, 5f));
-            return GameObject.Find("ControllerMenu").GetComponent<ControllerMenu>();
-        }
-
         /// <summary>The mode's menu entered from the main menu, its play button pressed, past the countdown.</summary>
         MenuInterfaccia EntraEGioca(ControllerMenu controllerMenu, TipoMenu tipo)
         {
@@ -38,14 +29,9 @@ namespace Gioco.Tests
             return menu;
         }
 
-        void Swipe(Vector2 direzione)
+        void SwipeEAtterra(Vector2 direzione)
         {
-            GameObject schermo = GameObject.Find("InputGiocatore");
-            EventSystem.Premi(schermo, new Vector2(500, 500));
-            Motore.Passo();
-            EventSystem.Trascina(new Vector2(500, 500) + direzione * 200);
-            Motore.Passo();
-            EventSystem.Rilascia();
+            Swipe(direzione);
             Assert.True(Motore.EseguiFinche(() => giocatore.canTap || giocatore.isMorto, 3f));
             Motore.Esegui(0.05f);
         }
@@ -53,7 +39,7 @@ namespace Gioco.Tests
         [Fact]
         public void LArcadeFinisceAllaMorteMostraPunteggioERecordESiRinasceConLaPubblicita()
         {
-            ControllerMenu controllerMenu = Avvia();
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             controller.salvataggio.recordArcade = 50;
             controllerMenu.CambiaMenu(TipoMenu.Arcade);
             Motore.Esegui(0.5f);
@@ -63,7 +49,7 @@ namespace Gioco.Tests
             // The setting's easiest pieces make the first block; the first rungs are made plain to climb them.
             Assert.Equal(Risorse.PrendiAssetAmbientazione(Ambientazione.Cielo).pezziArcadeDifficoltaMinima.lunghezzaDesiderata, livello.pioli.Length);
             for (int i = 0; i < livello.pioli.Length; i++) livello.pioli[i].Inizializza(livello, new DatiPiolo { tipo = TipoPiolo.Normale });
-            for (int i = 0; i < 10; i++) Swipe(Vector2.up);
+            for (int i = 0; i < 10; i++) SwipeEAtterra(Vector2.up);
 
             // Near the top the next block of the hardest pieces is added, with the balloon of the next day at its base.
             Assert.Equal(40, livello.pioli.Length);
@@ -71,7 +57,7 @@ namespace Gioco.Tests
             Assert.Equal(livello.pioli[20].transform.position, palloncino.transform.position);
             Assert.Equal("1 Giorno", palloncino.scrittaMetriPercorsi.text);
 
-            Swipe(Vector2.left);
+            SwipeEAtterra(Vector2.left);
             Assert.True(Motore.EseguiFinche(() => livello.menuPostArcade.gameObject.activeSelf, 5f));
             Motore.Esegui(0.5f);
 
@@ -89,8 +75,8 @@ namespace Gioco.Tests
             Assert.Same(livello.pioli[10], livello.checkpointAttuale);
 
             // A second fall opens the screen again with the new score.
-            Swipe(Vector2.up);
-            Swipe(Vector2.left);
+            SwipeEAtterra(Vector2.up);
+            SwipeEAtterra(Vector2.left);
             Assert.True(Motore.EseguiFinche(() => livello.menuPostArcade.gameObject.activeSelf, 5f));
             Motore.Esegui(0.5f);
             Assert.Equal("11", livello.menuPostArcade.scrittaPunteggio.text);
@@ -100,13 +86,13 @@ namespace Gioco.Tests
         [Fact]
         public void LaRaceDelGiornoArrivaInCimaEMostraTempoEIlMiglioreDelSalvataggio()
         {
-            ControllerMenu controllerMenu = Avvia();
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             int giorno = (int)System.DateTime.Now.DayOfWeek.ConvertiGiornoSettimana();
             controller.salvataggio.recordRace[giorno] = 60;
             MenuRace menu = (MenuRace)EntraEGioca(controllerMenu, TipoMenu.Race);
             Assert.Equal(menu.linkVideo[0], menu.playerVideo.url);
 
-            while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) Swipe(Vector2.up);
+            while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) SwipeEAtterra(Vector2.up);
             Assert.False(livello.menuPostRace.gameObject.activeSelf);
             // At the top a long press hangs the lower hand on the last rung too: the race is over.
             EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
@@ -126,7 +112,7 @@ namespace Gioco.Tests
         [Fact]
         public void LaStoryMostraUnaSchedaPerLivelloEIlFocusSegueLaSchedaAlCentro()
         {
-            ControllerMenu controllerMenu = Avvia();
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             controllerMenu.CambiaMenu(TipoMenu.Story);
             Motore.Esegui(1f);
             MenuStory menu = (MenuStory)controllerMenu.PrendiMenu(TipoMenu.Story);

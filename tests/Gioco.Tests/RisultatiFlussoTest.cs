@@ -16,14 +16,6 @@ namespace Gioco.Tests
         ControllerLivello livello;
         Giocatore giocatore;
 
-        ControllerMenu Avvia()
-        {
-            Scena.Prepara();
-            controller = Scena.CostruisciPrimaScena();
-            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerMenu") != null, 5f));
-            return GameObject.Find("ControllerMenu").GetComponent<ControllerMenu>();
-        }
-
         /// <summary>The level the scene now holds, past its countdown.</summary>
         void AspettaLivello()
         {
@@ -46,13 +38,9 @@ namespace Gioco.Tests
             Assert.True(EventSystem.Clicca(padre.Find(nome).gameObject, Vector2.zero));
         }
 
-        void Swipe(Vector2 direzione)
+        void SwipeEAtterra(Vector2 direzione)
         {
-            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
-            Motore.Passo();
-            EventSystem.Trascina(new Vector2(500, 500) + direzione * 200);
-            Motore.Passo();
-            EventSystem.Rilascia();
+            Swipe(direzione);
             Assert.True(Motore.EseguiFinche(() => giocatore.canTap || giocatore.isMorto, 3f));
             Motore.Esegui(0.05f);
         }
@@ -60,17 +48,17 @@ namespace Gioco.Tests
         /// <summary>A fall off the ladder, up to the death that stops the match.</summary>
         void Cadi()
         {
-            Swipe(Vector2.left);
+            SwipeEAtterra(Vector2.left);
             Assert.True(Motore.EseguiFinche(() => !livello.partitaIniziata, 1f));
         }
 
         [Fact]
         public void UnNuovoRecordArcadeSiCondivideColLaPolaroidResetRicominciaEShopApreIlNegozio()
         {
-            ControllerMenu controllerMenu = Avvia();
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             Gioca(controllerMenu, TipoMenu.Arcade);
             for (int i = 0; i < livello.pioli.Length; i++) livello.pioli[i].Inizializza(livello, new DatiPiolo { tipo = TipoPiolo.Normale });
-            for (int i = 0; i < 3; i++) Swipe(Vector2.up);
+            for (int i = 0; i < 3; i++) SwipeEAtterra(Vector2.up);
             Cadi();
 
             // The first run is a record: the screen shows it and opens the polaroid on the match just played.
@@ -118,9 +106,9 @@ namespace Gioco.Tests
         [Fact]
         public void LaPrimaRaceDelGiornoEUnRecordApreLaPolaroidEHomeTornaAlMenu()
         {
-            ControllerMenu controllerMenu = Avvia();
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             Gioca(controllerMenu, TipoMenu.Race);
-            while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) Swipe(Vector2.up);
+            while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) SwipeEAtterra(Vector2.up);
             EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
             Motore.Esegui(0.6f);
             EventSystem.Rilascia();

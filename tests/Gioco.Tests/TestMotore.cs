@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using Avvio;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,6 +37,25 @@ namespace Gioco.Tests
             Motore.Azzera();
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
             try { Directory.Delete(Path.GetDirectoryName(cartellaDati), true); } catch (IOException) { }
+        }
+
+        /// <summary>The start up to the menu scene it changes to; the Controller of the first scene comes out.</summary>
+        protected static ControllerMenu AvviaFinoAlMenu(out Controller controller)
+        {
+            Scena.Prepara();
+            controller = Scena.CostruisciPrimaScena();
+            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerMenu") != null, 5f));
+            return GameObject.Find("ControllerMenu").GetComponent<ControllerMenu>();
+        }
+
+        /// <summary>A finger swiping on the level's input area (the "InputGiocatore" Touchable).</summary>
+        protected static void Swipe(Vector2 direzione)
+        {
+            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
+            Motore.Passo();
+            EventSystem.Trascina(new Vector2(500, 500) + direzione * 200);
+            Motore.Passo();
+            EventSystem.Rilascia();
         }
     }
 }

@@ -14,13 +14,9 @@ namespace Gioco.Tests
         Giocatore giocatore;
         Tutorial tutorial;
 
-        void Swipe(Vector2 direzione)
+        void SwipeEAtterra(Vector2 direzione)
         {
-            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
-            Motore.Passo();
-            EventSystem.Trascina(new Vector2(500, 500) + direzione * 200);
-            Motore.Passo();
-            EventSystem.Rilascia();
+            Swipe(direzione);
             // Until the hands land, or a step shows and holds them.
             Motore.EseguiFinche(() => giocatore.canTap || tutorial.canvasGroup.alpha == 1f, 3f);
             Motore.Esegui(0.05f);
@@ -43,13 +39,13 @@ namespace Gioco.Tests
             Assert.True(Motore.EseguiFinche(() => livello.partitaIniziata, 5f));
             Motore.Esegui(0.1f);
             Assert.Equal(0f, tutorial.canvasGroup.alpha);
-            Swipe(Vector2.up);
+            SwipeEAtterra(Vector2.up);
             Assert.Equal(1f, tutorial.canvasGroup.alpha);
             Assert.Equal(Resources.Load<StringaTradotta>("Traduzioni/TutorialSalta").GetStringaTradotta(), tutorial.scritta.text);
 
             // The player is held on the step's moves: a swipe moves nothing, the step stays.
             Assert.True(giocatore.mosseConsentite.saltaAttivo && !giocatore.mosseConsentite.scambiaManiAttivo);
-            Swipe(Vector2.up);
+            SwipeEAtterra(Vector2.up);
             Motore.Esegui(1f);
             Assert.Equal(livello.pioli[1].transform.position.y, giocatore.manoDestra.transform.position.y, 3);
             Assert.Equal(1f, tutorial.canvasGroup.alpha);
@@ -64,7 +60,7 @@ namespace Gioco.Tests
             Assert.True(giocatore.canTap);
 
             // Climbing past rung 5 shows the second step once; its skip button closes it and frees the player.
-            for (int i = 0; i < 3; i++) Swipe(Vector2.up);
+            for (int i = 0; i < 3; i++) SwipeEAtterra(Vector2.up);
             Assert.Equal(1f, tutorial.canvasGroup.alpha);
             Assert.Equal(Resources.Load<StringaTradotta>("Traduzioni/TutorialCombo").GetStringaTradotta(), tutorial.scritta.text);
             Assert.False(giocatore.canTap);
