@@ -38,7 +38,7 @@ namespace Avvio
         /// </summary>
         public static Controller CostruisciPrimaScena()
         {
-            new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+            new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" }.transform.position = new Vector3(0f, 0f, -10f);
 
             GameObject canvas = Nuovo("Canvas", null, typeof(RectTransform), typeof(Canvas));
             GameObject menuIniziale = Nuovo("MenuIniziale", canvas.transform, typeof(RectTransform));
@@ -265,6 +265,18 @@ namespace Avvio
         internal static Transizione Transizione(string nome, Transform padre)
         {
             return Nuovo(nome, padre, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
+        }
+
+        /// <summary>The touch surface of a carousel: a finger's press, drag and release scroll it.</summary>
+        internal static Touchable AreaTocco(GestoreCarosello carosello)
+        {
+            Touchable area = Nuovo("AreaTocco", carosello.transform, typeof(RectTransform), typeof(Touchable)).GetComponent<Touchable>();
+            area.Inizializza();
+            area.eventiTocco.onPress.AddListener(carosello.OnPressScroller);
+            area.eventiTocco.onBeginDrag.AddListener(carosello.OnBeginDragScroller);
+            area.eventiTocco.onDrag.AddListener(carosello.OnKeepScroller);
+            area.eventiTocco.onRelease.AddListener(carosello.OnReleaseScroller);
+            return area;
         }
 
         internal static void AttivaFigli(GameObject prefab)

@@ -40,6 +40,7 @@ namespace Avvio
             menuMain.carosello = Nuovo("Carosello", menuMain.transform, typeof(GestoreCarosello)).GetComponent<GestoreCarosello>();
             menuMain.carosello.blocco = Nuovo("Blocco", menuMain.carosello.transform).transform;
             menuMain.carosello.curvaInerzia = AnimationCurve.EaseInOut(0, 0, 1, 1);
+            AreaTocco(menuMain.carosello);
             menuMain.prefabScheda = PrefabScheda();
             for (int i = 0; i < 8; i++)
             {

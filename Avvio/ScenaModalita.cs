@@ -35,6 +35,7 @@ namespace Avvio
             story.carosello = Nuovo("Carosello", story.transform, typeof(GestoreCarosello)).GetComponent<GestoreCarosello>();
             story.carosello.blocco = Nuovo("Blocco", story.carosello.transform).transform;
             story.carosello.curvaInerzia = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
+            AreaTocco(story.carosello);
             story.prefabScheda = PrefabSchedaStory();
             // The menu's flying object shows the balloon while a sky card is in focus.
             OggettoVolante volante = Nuovo("OggettoVolante", story.transform, typeof(OggettoVolante)).GetComponent<OggettoVolante>();

@@ -53,7 +53,7 @@ namespace UnityEngine
         {
             tasti.Clear(); dita.Clear(); ultimiTocchi.Clear();
             mousePosition = Vector3.zero; acceleration = Vector3.zero;
-            touchSupported = true; multiTouchEnabled = true;
+            touchSupported = true; multiTouchEnabled = true; simulateMouseWithTouches = true; ditoMouse = -1;
         }
 
         // ---- the game's side ----------------------------------------------------------------------------
@@ -72,6 +72,9 @@ namespace UnityEngine
         public static Vector3 acceleration { get; set; }
         public static bool touchSupported { get; set; } = true;
         public static bool multiTouchEnabled { get; set; } = true;
+        /// <summary>As in Unity, the first finger down also holds and moves the mouse's left button.</summary>
+        public static bool simulateMouseWithTouches { get; set; } = true;
+        static int ditoMouse = -1;
 
         public static int touchCount { get { return Dita().Count; } }
         public static Touch[] touches { get { return Dita().Select(Tocco).ToArray(); } }
@@ -125,6 +128,7 @@ namespace UnityEngine
             ultimiTocchi[dito] = (Time.unscaledTime, posizione, tocchi);
             dita.Remove(vecchio);
             dita.Add(new Dito { id = dito, inizio = Prossimo, posizione = posizione, tocchi = tocchi });
+            if (simulateMouseWithTouches && ditoMouse < 0) { ditoMouse = dito; PremiMouse(0, posizione); }
         }
 
         /// <summary>Host side: a touching finger moves to a position; the delta adds up until the next frame.</summary>
@@ -135,6 +139,7 @@ namespace UnityEngine
             d.delta = (d.mosso == Prossimo ? d.delta : Vector2.zero) + posizione - d.posizione;
             d.posizione = posizione;
             d.mosso = Prossimo;
+            if (dito == ditoMouse) MuoviMouse(posizione);
         }
 
         /// <summary>Host side: the finger is lifted; the next frame sees it Ended, the one after no longer.</summary>
@@ -142,6 +147,7 @@ namespace UnityEngine
         {
             Dito d = Dita().FirstOrDefault(x => x.id == dito && x.fine == 0);
             if (d != null) d.fine = Prossimo;
+            if (dito == ditoMouse) { ditoMouse = -1; RilasciaMouse(0); }
         }
     }
 }

@@ -53,6 +53,22 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void LoScorrimentoPortaOgniSchedaInFocusEIlTapApreIlSuoMenu()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            for (int i = main.datiSchedeCarosello.Count - 1; i >= 0; i--)
+            {
+                TipoMenu destinazione = main.datiSchedeCarosello[i].destinazione;
+                if (destinazione == TipoMenu.Achievement) continue;
+                ScorriETocca(main.carosello, i);
+                Assert.Equal(destinazione, ControllerMenu.Instance.tipoMenuAttivo);
+                Assert.True(ControllerMenu.Instance.PrendiMenu(destinazione).gameObject.activeSelf);
+                Indietro();
+                Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
+            }
+        }
+
+        [Fact]
         public void IndietroSulMenuPrincipaleChiedeConUnToastPrimaDiUscire()
         {
             MenuMain main = AvviaFinoAlMenu();

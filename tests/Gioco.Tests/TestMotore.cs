@@ -48,6 +48,31 @@ namespace Gioco.Tests
             return GameObject.Find("ControllerMenu").GetComponent<ControllerMenu>();
         }
 
+        /// <summary>
+        /// The player's finger on a carousel's touch area: short swipes, one card at a time, until the card at that index
+        /// is in focus, then a tap on that card.
+        /// </summary>
+        protected static void ScorriETocca(GestoreCarosello carosello, int indice)
+        {
+            GameObject area = carosello.transform.Find("AreaTocco").gameObject;
+            for (int i = 0; i < 20 && carosello.numeroInFocus != indice; i++)
+            {
+                float verso = indice > carosello.numeroInFocus ? -1f : 1f;
+                EventSystem.Premi(area, new Vector2(540, 900), 0);
+                for (int passo = 1; passo <= 10; passo++)
+                {
+                    Motore.Passo();
+                    EventSystem.Trascina(new Vector2(540 + verso * 42 * passo, 900), 0);
+                }
+                Motore.Passo();
+                EventSystem.Rilascia(0);
+                Motore.Esegui(carosello.durataInerzia + 0.2f);
+            }
+            Assert.Equal(indice, carosello.numeroInFocus);
+            Assert.True(EventSystem.Clicca(carosello.listaSchede[indice].GetComponentInChildren<Bottone>().gameObject, new Vector2(540, 900), 0));
+            Motore.Esegui(0.5f);
+        }
+
         /// <summary>A finger swiping on the level's input area (the "InputGiocatore" Touchable).</summary>
         protected static void Swipe(Vector2 direzione)
         {
