@@ -991,7 +991,7 @@ public partial class Giocatore : MonoBehaviour
 
     public void Sali()
     {
-        if (canTap == false)
+        if (canTap == false || !mosseConsentite.saliAttivo)
             return;
 
         vibrationManager.VibrazioneBreve(0);
@@ -1013,7 +1013,7 @@ public partial class Giocatore : MonoBehaviour
 
     public void Scendi()
     {
-        if (canTap == false)
+        if (canTap == false || !mosseConsentite.scendiAttivo)
             return;
 
         vibrationManager.VibrazioneBreve(0);
@@ -1030,7 +1030,10 @@ public partial class Giocatore : MonoBehaviour
     public void Salta(bool pioloSalterino = false, bool eseguiPostSalto = true)
     {
         // A tap while taps are locked is queued for tempoCodaInput seconds instead of being lost.
-        // A pioloSalterino jump bypasses the lock.
+        // A pioloSalterino jump bypasses the lock and the allowed moves.
+        if (!mosseConsentite.saltaAttivo && !pioloSalterino)
+            return;
+
         if (canTap == false && !pioloSalterino)
         {
             AggiungiComandoInCoda(TipoComandoInput.Tap);
@@ -1083,7 +1086,7 @@ public partial class Giocatore : MonoBehaviour
 
     public void Appenditi()
     {
-        if (canTap == false)
+        if (canTap == false || !mosseConsentite.appendiAttivo)
             return;
 
         vibrationManager.VibrazioneBreve(0);
@@ -1095,7 +1098,7 @@ public partial class Giocatore : MonoBehaviour
 
     public void ScambiaMani(bool controllaSePossibile = true)
     {
-        if (canTap == false)
+        if (canTap == false || !mosseConsentite.scambiaManiAttivo)
             return;
 
         if (stato == StatoGiocatore.Elettrizzato)
@@ -1158,7 +1161,7 @@ public partial class Giocatore : MonoBehaviour
 
     public void Shimmy(DirezioneShimmy direzione)
     {
-        if (canTap == false)
+        if (canTap == false || !mosseConsentite.shimmyAttivo)
             return;
 
         vibrationManager.VibrazioneBreve(1);
