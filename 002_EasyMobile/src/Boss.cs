@@ -186,9 +186,14 @@ public class Boss : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A meteor that lands kills the player only while the match is on: a dead or respawning player is
+    /// not killed again.
+    /// </summary>
     public void ColpisciGiocatoreConProiettile(Direzione direzione)
     {
-        controllerLivello.giocatore.Muori(TipoMorte.Esploso);
+        if (controllerLivello.partitaIniziata)
+            controllerLivello.giocatore.Muori(TipoMorte.Esploso);
     }
     
     public void AggiornaDifficolta()

@@ -169,8 +169,9 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 					// is shown only after a chained action.
 					if(azione != TipoAzioneBoss.None) {
 						manoGrafica.AttivaOrologio(direzione == Direzione.Right ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Cronometro, "O");
-						// The hands stand still while the boss is still (a tutorial shows).
-						yield return new WaitWhile(() => boss.isFermo);
+						// The hands stand still while the boss is still (a tutorial shows) and while the player
+						// is dead or respawning.
+						yield return new WaitWhile(() => boss.isFermo || !boss.controllerLivello.partitaIniziata || boss.controllerLivello.giocatore.isMorto);
 						ScegliProssimaAzione();
 					}
 				}

@@ -136,8 +136,9 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void LaMeteoraCheArrivaUccideIlGiocatore()
+        public void LaMeteoraCheArrivaUccideIlGiocatoreELoScontroAspettaCheRinasca()
         {
+            Random.InitState(1);
             AvviaBoss();
 
             // No shot: the hands' meteors fly at the player's hands until one lands.
@@ -146,6 +147,18 @@ namespace Gioco.Tests
             Assert.Equal(1, livello.morti);
             Assert.False(giocatore.vinto);
             Assert.False(boss.manoDestra.isMorto || boss.manoSinistra.isMorto);
+
+            // While he respawns the fight stops: the meteors in flight land and no other is fired until the
+            // countdown ends, which finds him alive; then the fight goes on to the next death.
+            ProiettileBoss[] meteore = boss.GetComponentsInChildren<ProiettileBoss>(true);
+            Assert.True(Motore.EseguiFinche(() => !System.Array.Exists(meteore, m => m.attivo), 2f));
+            Assert.True(Motore.EseguiFinche(() => livello.partitaIniziata || System.Array.Exists(meteore, m => m.attivo), 10f));
+            Assert.True(livello.partitaIniziata);
+            Motore.Passo();
+            Assert.False(giocatore.isMorto);
+            Assert.True(giocatore.canTap);
+            Assert.Equal(1, livello.morti);
+            Assert.True(Motore.EseguiFinche(() => giocatore.isMorto, 30f));
         }
 
         [Fact]
