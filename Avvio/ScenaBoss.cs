@@ -56,9 +56,7 @@ namespace Avvio
 
             boss.tutorial = Tutorial(canvas, controllerLivello);
             boss.tutorialBreakEnergySphere = Resources.Load<DatiTutorial>("Tutorial/TutorialBossRompiSfera");
-            boss.tutorialBreakEnergySphere.scritta = Resources.Load<StringaTradotta>("Traduzioni/TutorialBossRompiSfera");
             boss.tutorialDontTap = Resources.Load<DatiTutorial>("Tutorial/TutorialBossNonToccare");
-            boss.tutorialDontTap.scritta = Resources.Load<StringaTradotta>("Traduzioni/TutorialBossNonToccare");
             return radice;
         }
 

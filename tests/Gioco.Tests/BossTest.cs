@@ -59,6 +59,10 @@ namespace Gioco.Tests
             Tap(sinistra);
             Assert.True(lanciaRazzi.lanciaRazziSinistra.riscaldamento > 0f);
             Assert.True(boss.manoSinistra.Bersagliato);
+
+            // The hit shows the energy-sphere tutorial with its text from the game data.
+            Assert.True(Motore.EseguiFinche(() => boss.tutorial.canvasGroup.alpha == 1f, 3f));
+            Assert.Equal(Resources.Load<StringaTradotta>("Traduzioni/TutorialBossRompiSfera").GetStringaTradotta(), boss.tutorial.scritta.text);
         }
 
         [Fact]
