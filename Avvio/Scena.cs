@@ -147,8 +147,8 @@ namespace Avvio
             controller.livelloStoriaMinimoPerValutazione = 3;
             controller.modaleValutazione = modaleValutazione;
             controller.sogliaInterstitialAd = 120;
-            controller.nomeSalvataggio = "SalvataggioClimbTheLadder";
-            controller.nomeSalvataggioCloud = "SalvataggioClimbTheLadderCloud";
+            controller.nomeSalvataggio = "Salvataggio";
+            controller.nomeSalvataggioCloud = "SalvataggioCloud";
             SalvataggioIniziale(controller.salvataggio);
             controller.menuIniziale = menuIniziale;
             controller.poolToast = poolToast;
