@@ -55,66 +55,64 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
     public void AggiornaDailyReward()
     {
         ProgressoDailyReward progresso = controller.salvataggio.dailyReward;
-        {
-            oggiController = DateTime.Now.DayOfYear + 365 * DateTime.Now.Year;
+        oggiController = DateTime.Now.DayOfYear + 365 * DateTime.Now.Year;
 
-            if (progresso.oggi != oggiController)
-            {
-                progresso.ieri = progresso.oggi;
-                progresso.AzzeraObiettivi();
+        if (progresso.oggi != oggiController)
+        {
+            progresso.ieri = progresso.oggi;
+            progresso.AzzeraObiettivi();
 
 #if !REMOVE_GENERIC_NO_GUI
-                if (obiettivoArcade.isAttivo)
+            if (obiettivoArcade.isAttivo)
+            {
+                if (obiettivoArcade.eventoUno == EventoDailyReward.PartitaArcadeCompletata)
                 {
-                    if (obiettivoArcade.eventoUno == EventoDailyReward.PartitaArcadeCompletata)
-                    {
-                        obiettivoArcade.valoreEventoUno = 3;
-                    }
-                    if (obiettivoArcade.eventoDue == EventoDailyReward.OttieniStelle)
-                    {
-                        obiettivoArcade.valoreEventoDue = 50;
-                    }
+                    obiettivoArcade.valoreEventoUno = 3;
                 }
+                if (obiettivoArcade.eventoDue == EventoDailyReward.OttieniStelle)
+                {
+                    obiettivoArcade.valoreEventoDue = 50;
+                }
+            }
 #endif 
 
-                if (obiettivoRace.isAttivo)
+            if (obiettivoRace.isAttivo)
+            {
+                switch (UnityEngine.Random.Range(0, 2))
                 {
-                    switch (UnityEngine.Random.Range(0, 2))
-                    {
-                        case 0:
-                            obiettivoRace.eventoUno = EventoDailyReward.CorsaCompletata;
-                            obiettivoRace.valoreEventoUno = 5;
-                            obiettivoRace.eventoDue = EventoDailyReward.SuperaCorsaArrivandoSecondo;
-                            obiettivoRace.valoreEventoDue = 0;
-                            break;
-                        case 1:
-                            obiettivoRace.eventoUno = EventoDailyReward.PiazzaCorsaPrimo;
-                            obiettivoRace.valoreEventoUno = 3;
-                            obiettivoRace.eventoDue = EventoDailyReward.PiazzaCorsaSuiPodio;
-                            obiettivoRace.valoreEventoDue = 0;
-                            break;
-                    }
+                    case 0:
+                        obiettivoRace.eventoUno = EventoDailyReward.CorsaCompletata;
+                        obiettivoRace.valoreEventoUno = 5;
+                        obiettivoRace.eventoDue = EventoDailyReward.SuperaCorsaArrivandoSecondo;
+                        obiettivoRace.valoreEventoDue = 0;
+                        break;
+                    case 1:
+                        obiettivoRace.eventoUno = EventoDailyReward.PiazzaCorsaPrimo;
+                        obiettivoRace.valoreEventoUno = 3;
+                        obiettivoRace.eventoDue = EventoDailyReward.PiazzaCorsaSuiPodio;
+                        obiettivoRace.valoreEventoDue = 0;
+                        break;
                 }
-
             }
 
-            progresso.oggi = oggiController;
-            controller.Salva();
+        }
 
-            Notifications.CancelAllPendingLocalNotifications();
+        progresso.oggi = oggiController;
+        controller.Salva();
 
-            for (int w = 0; w < obiettivoStoria.giorniUnLocco.Count; w++)
-            {
-                ProgrammaNotifica(stringaSottotitoloStoriaParteUno, stringaSottotitoloStoriaParteDue, obiettivoStoria.giorniUnLocco[w]);
-            }
-            for (int w = 0; w < obiettivoArcade.giorniUnLocco.Count; w++)
-            {
-                ProgrammaNotifica(stringaSottotitoloArcadeParteUno, stringaSottotitoloArcadeParteDue, obiettivoArcade.giorniUnLocco[w]);
-            }
-            for (int w = 0; w < obiettivoRace.giorniUnLocco.Count; w++)
-            {
-                ProgrammaNotifica(stringaSottotitoloRace, stringaSottotitoloArcadeParteDue, obiettivoRace.giorniUnLocco[w]);
-            }
+        Notifications.CancelAllPendingLocalNotifications();
+
+        for (int w = 0; w < obiettivoStoria.giorniUnLocco.Count; w++)
+        {
+            ProgrammaNotifica(stringaSottotitoloStoriaParteUno, stringaSottotitoloStoriaParteDue, obiettivoStoria.giorniUnLocco[w]);
+        }
+        for (int w = 0; w < obiettivoArcade.giorniUnLocco.Count; w++)
+        {
+            ProgrammaNotifica(stringaSottotitoloArcadeParteUno, stringaSottotitoloArcadeParteDue, obiettivoArcade.giorniUnLocco[w]);
+        }
+        for (int w = 0; w < obiettivoRace.giorniUnLocco.Count; w++)
+        {
+            ProgrammaNotifica(stringaSottotitoloRace, stringaSottotitoloArcadeParteDue, obiettivoRace.giorniUnLocco[w]);
         }
     }
 

@@ -170,7 +170,7 @@ public partial class Giocatore : MonoBehaviour
         manoSinistra.gameObject.SetActive(true);
         manoDestra.gameObject.SetActive(true);
 
-        // Waits one frame so both hands finish loading before the level-finished setup.
+        // Waits one frame so both hands finish loading before their setup.
         yield return null;
 
         manoSinistra.Inizializza(impostazioniMano, skinSinistra);
@@ -182,8 +182,8 @@ public partial class Giocatore : MonoBehaviour
 
     public Mano PrendiManoPiuInAlto(bool snap = true)
     {
-        // The placeholder's mano field stays null unless the snap check below picks a hand, and
-        // that null is what triggers the height comparison.
+        // manoInAlto stays null unless the snap check below picks a hand, and that null is what
+        // triggers the height comparison.
         Mano manoInAlto = null;
 
         if (snap)

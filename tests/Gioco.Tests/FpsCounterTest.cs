@@ -5,7 +5,6 @@ namespace Gioco.Tests
 {
     /// <summary>
     /// The FPS counter hands on the FPS and the milliseconds of the frame as one text.
-    /// STAGED (editor): FpsCounter needs UnityEngine.GUILayout.Label(string) in the engine stand-in.
     /// </summary>
     public class FpsCounterTest : TestMotore
     {

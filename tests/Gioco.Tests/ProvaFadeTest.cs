@@ -5,8 +5,7 @@ using Xunit;
 namespace Gioco.Tests
 {
     /// <summary>
-    /// The fade test component. STAGED (editor): LorrariaTween.Alpha(GameObject) must fade a UI graphic through its
-    /// ElementoGrafico (today the Alfa tween reads a Renderer unless usaSharedMaterial is set).
+    /// The fade test component: its fade takes the UI image it sits on to transparent.
     /// </summary>
     public class ProvaFadeTest : TestMotore
     {
