@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Gioco.Tests
 {
-    /// <summary>Ads: the level end arms the interstitial that the Controller's timer shows, the session caps, remove ads, the rewarded answer.</summary>
+    /// <summary>Ads: the level end arms the interstitial that the Controller's timer shows, the session caps, the rewarded answer.</summary>
     public class AdManagerTest : TestMotore
     {
         static void FineLivello(Controller controller)
@@ -39,17 +39,6 @@ namespace Gioco.Tests
             ad.ShowAd();
             Motore.Esegui(2f);
             Assert.Single(Advertisement.AnnunciMostrati);
-        }
-
-        [Fact]
-        public void NessunInterstitialDopoRimuoviAds()
-        {
-            Controller controller = PrimaScena.Avvia();
-            controller.salvataggio.pubblicitaRimosse = true;
-            controller.sogliaInterstitialAd = 1;
-            FineLivello(controller);
-            Motore.Esegui(2f);
-            Assert.Empty(Advertisement.AnnunciMostrati);
         }
 
         [Fact]

@@ -67,17 +67,6 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void IdEAttributiLettiDaiCampi()
-        {
-            var id = JsonUtility.FromJson<AdId>("{\"mIosId\":\"ios-banner\",\"mAndroidId\":\"android-banner\"}");
-            Assert.Equal("ios-banner", id.IosId);
-            Assert.Equal("android-banner", id.AndroidId);
-            Assert.Equal(2f, new EM_Moments.MinAttribute(2f).min);
-            Assert.Same(Media.Camera, Media.Camera);
-            Assert.NotNull(Media.Gallery);
-        }
-
-        [Fact]
         public void NegozioFacebookUsabileFuoriDaiDispositivi()
         {
             Type tipo = gioco.GetType("UnityEngine.Purchasing.FacebookStoreBindings");

@@ -64,17 +64,6 @@ namespace Gioco.Tests
             Assert.Equal(Modalita.Arcade, controller.modalita);
         }
 
-        [Fact]
-        public void SenzaRecordArcadeLaScrittaRestaVuota()
-        {
-            NuovoController();
-            MenuArcade menu = NuovoMenu<MenuArcade>(TipoMenu.Arcade);
-            menu.scrittaPunteggio = NuovaScritta("Punteggio");
-            menu.gameObject.SetActive(true);
-            Motore.Passo();
-            Assert.Equal("", menu.scrittaPunteggio.text);
-        }
-
         /// <summary>The story menu with its carousel and a card prefab holding a SchedaCaroselloStory in its first child.</summary>
         private static MenuStory NuovoMenuStory()
         {

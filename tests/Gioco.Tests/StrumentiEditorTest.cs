@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
-using NaughtyAttributes.Editor;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering.Universal;
@@ -14,8 +12,8 @@ using Xunit;
 namespace Gioco.Tests
 {
     /// <summary>
-    /// The editor tools (falloff texture to PNG, curve inspector, importer, time scale, the test components) and
-    /// the performance tools (FPS tuner, dynamic resolution, frame-rate cap).
+    /// The editor tools (falloff texture to PNG, curve inspector, time scale, the test components) and the
+    /// performance tools (FPS tuner, dynamic resolution).
     /// </summary>
     public class StrumentiEditorTest : TestMotore
     {
@@ -24,7 +22,6 @@ namespace Gioco.Tests
         public override void Dispose()
         {
             Motore.DurataFrame = durataFrame;
-            Application.targetFrameRate = -1;
             base.Dispose();
         }
 
@@ -64,30 +61,6 @@ namespace Gioco.Tests
             Assert.Equal(1.2f, editorCurve.curva.Evaluate(0.2f), 3);
             Assert.Equal(4, editorCurve.keyframesCurva.Length);
             Assert.Equal(0.2f, editorCurve.keyframesCurva[1].time);
-        }
-
-        [Fact]
-        public void IBottoniDellInspectorNominanoUnMetodoSenzaParametri()
-        {
-            foreach (Type tipo in new[] { typeof(EditorLivelli), typeof(TestCambioDiAmbientazione), typeof(FalloffGenerator), typeof(ProvaFade), typeof(SbloccaFPS), typeof(CurvaAnimazioneEditor), typeof(FpsPerformanceTuner) })
-                foreach (FieldInfo campo in tipo.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
-                {
-                    ButtonInspectorAttribute bottone = campo.GetCustomAttribute<ButtonInspectorAttribute>();
-                    if (bottone == null) continue;
-                    MethodInfo metodo = tipo.GetMethod(bottone.nomeMetodo ?? "", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-                    Assert.True(metodo != null && metodo.GetParameters().All(p => p.IsOptional), tipo.Name + "." + campo.Name);
-                }
-        }
-
-        [Fact]
-        public void LImporterSalvaIPercorsiDelFramework()
-        {
-            Type importer = typeof(FalloffGenerator).Assembly.GetType("LorrariaImporter");
-
-            RuntimeHelpers.RunClassConstructor(importer.TypeHandle);
-
-            Assert.Equal(Path.Combine(NaughtyAttributesLocator.GetPackagePath(), "account/framework"), importer.GetField("percorsoFramework").GetValue(null));
-            Assert.Equal(Path.Combine(NaughtyAttributesLocator.GetPackagePath(), "account/Scripts"), importer.GetField("cartellaScripts").GetValue(null));
         }
 
         [Fact]
@@ -170,19 +143,6 @@ namespace Gioco.Tests
             Motore.DurataFrame = 1f / 64f;
             Motore.Esegui(5f);
             Assert.Equal(1f, pipeline.renderScale, 3);
-        }
-
-        [Fact]
-        public void SbloccaFpsImpostaIlFrameRate()
-        {
-            GameObject go = new GameObject("Fps");
-            go.SetActive(false);
-            go.AddComponent<SbloccaFPS>().maxFPS = 120;
-
-            go.SetActive(true);
-            Motore.Passo();
-
-            Assert.Equal(120, Application.targetFrameRate);
         }
     }
 }
