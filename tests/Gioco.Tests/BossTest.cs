@@ -72,8 +72,8 @@ namespace Gioco.Tests
             boss.CPU = false;
             Vector3 manoSinistra = giocatore.manoSinistra.transform.position, manoDestra = giocatore.manoDestra.transform.position;
 
-            // The boss level allows none of the ladder's moves: swipes and a long press leave the hands, the respawn
-            // point and the camera where they are, and the side shot still reaches the boss hand.
+            // The boss level allows none of the ladder's moves: swipes and a long press leave the hands and the
+            // respawn point where they are, and the side shot still reaches the boss hand.
             foreach (Vector2 direzione in new[] { Vector2.up, Vector2.down, Vector2.right, Vector2.left }) { Swipe(direzione); Motore.Esegui(0.5f); }
             EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 960));
             Motore.Esegui(0.6f);
