@@ -59,6 +59,32 @@ namespace Gioco.Tests
             Tap(sinistra);
             Assert.True(lanciaRazzi.lanciaRazziSinistra.riscaldamento > 0f);
             Assert.True(boss.manoSinistra.Bersagliato);
+
+            // The hit shows the energy-sphere tutorial with its text from the game data.
+            Assert.True(Motore.EseguiFinche(() => boss.tutorial.canvasGroup.alpha == 1f, 3f));
+            Assert.Equal(Resources.Load<StringaTradotta>("Traduzioni/TutorialBossRompiSfera").GetStringaTradotta(), boss.tutorial.scritta.text);
+        }
+
+        [Fact]
+        public void SulBossLeMosseDellaScalaNonMuovonoIlGiocatoreEIlColpoTrovaLaMano()
+        {
+            AvviaBoss();
+            boss.CPU = false;
+            Vector3 manoSinistra = giocatore.manoSinistra.transform.position, manoDestra = giocatore.manoDestra.transform.position;
+
+            // The boss level allows none of the ladder's moves: swipes and a long press leave the hands and the
+            // respawn point where they are, and the side shot still reaches the boss hand.
+            foreach (Vector2 direzione in new[] { Vector2.up, Vector2.down, Vector2.right, Vector2.left }) { Swipe(direzione); Motore.Esegui(0.5f); }
+            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 960));
+            Motore.Esegui(0.6f);
+            EventSystem.Rilascia();
+            Motore.Esegui(0.5f);
+            Assert.Equal(manoSinistra, giocatore.manoSinistra.transform.position);
+            Assert.Equal(manoDestra, giocatore.manoDestra.transform.position);
+            Assert.Same(livello.spawnPiolo, livello.checkpointAttuale);
+
+            Tap(destra);
+            Assert.True(boss.manoDestra.Bersagliato);
         }
 
         [Fact]
@@ -114,8 +140,9 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void LaMeteoraCheArrivaUccideIlGiocatore()
+        public void LaMeteoraCheArrivaUccideIlGiocatoreELoScontroAspettaCheRinasca()
         {
+            Random.InitState(1);
             AvviaBoss();
 
             // No shot: the hands' meteors fly at the player's hands until one lands.
@@ -124,6 +151,18 @@ namespace Gioco.Tests
             Assert.Equal(1, livello.morti);
             Assert.False(giocatore.vinto);
             Assert.False(boss.manoDestra.isMorto || boss.manoSinistra.isMorto);
+
+            // While he respawns the fight stops: the meteors in flight land and no other is fired until the
+            // countdown ends, which finds him alive; then the fight goes on to the next death.
+            ProiettileBoss[] meteore = boss.GetComponentsInChildren<ProiettileBoss>(true);
+            Assert.True(Motore.EseguiFinche(() => !System.Array.Exists(meteore, m => m.attivo), 2f));
+            Assert.True(Motore.EseguiFinche(() => livello.partitaIniziata || System.Array.Exists(meteore, m => m.attivo), 10f));
+            Assert.True(livello.partitaIniziata);
+            Motore.Passo();
+            Assert.False(giocatore.isMorto);
+            Assert.True(giocatore.canTap);
+            Assert.Equal(1, livello.morti);
+            Assert.True(Motore.EseguiFinche(() => giocatore.isMorto, 30f));
         }
 
         [Fact]
