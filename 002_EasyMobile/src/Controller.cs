@@ -386,7 +386,8 @@ public class Controller : SingletonIstanziabile<Controller>
         this.Carica(salvataggio);
 
         if (!imp.saltaInizializzazioneServizi) this.InizializzaManager();
-        if (!imp.saltaCaricamentoCloud) this.CaricaTuttiPunteggiOnline();
+        // The boards are reported once sign-in has answered: a report sent before it is dropped.
+        if (!imp.saltaCaricamentoCloud) this.StartCoroutine(this.easyMobile.LogIn(accesso => { if (accesso) this.CaricaTuttiPunteggiOnline(); }));
 
         SaveManager.Salva(this.nomeSalvataggio, this.salvataggio);
     }
@@ -552,6 +553,7 @@ public class Controller : SingletonIstanziabile<Controller>
         this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.LivelloStoriaCompletato, stelle);
 
         this.Salva();
+        this.SubmitRecordStoryOnline();
     }
 
     /// <summary>

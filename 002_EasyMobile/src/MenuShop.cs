@@ -334,8 +334,13 @@ public partial class MenuShop : MenuInterfaccia {
 					manoSbloccata.posseduta = IsManoGiaPosseduta(manoSbloccata.tipo, manoSbloccata.skin);
 			if (!manoSbloccata.posseduta) {
 				Controller.Instance.salvataggio.AggiungiManoAllaCollezione(manoSbloccata.skin, manoSbloccata.tipo);
-				Controller.Instance.Salva();
 			}
+			// Every spin counts for the lucky-hand board, one that gave no new hand also for the unlucky-hand one.
+			Controller.Instance.salvataggio.tentativiTotaliAcquistoMani++;
+			if (manoSbloccata.posseduta) Controller.Instance.salvataggio.tentativiFallitiAcquistoMani++;
+			Controller.Instance.Salva();
+			Controller.Instance.SubmitRecordLuckyHandOnline();
+			Controller.Instance.SubmitRecordUnluckyHandOnline();
 
 			fascioLuce.Scompari();
 			while (Mathf.Abs(velocitaMovimentoMani) > velocitaMovimentoManiMassima / 30f) {

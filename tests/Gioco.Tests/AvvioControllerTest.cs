@@ -29,6 +29,9 @@ namespace Gioco.Tests
             Assert.NotNull(GameObject.Find("MenuStorySelection"));
             Assert.True(controller);
             Assert.True(GameServices.IsInitialized());
+            // Once sign-in has answered every board gets the save's score.
+            string profilo = File.ReadAllText(Path.Combine(GameServices.Cartella, "Profilo.json"));
+            Assert.All(new[] { "story", "arcade", "mano_migliore", "mano_peggiore", "corsa_1", "corsa_7" }, id => Assert.Contains("\"leaderboard_" + id + "\"", profilo));
             Assert.Equal(0, Motore.Errori);
         }
 

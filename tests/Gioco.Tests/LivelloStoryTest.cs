@@ -112,6 +112,7 @@ namespace Gioco.Tests
             Assert.Equal(3, progresso.stelline);
             Assert.Equal(0, progresso.numeroMorti);
             Assert.Contains("\"stelline\": 3", System.IO.File.ReadAllText(System.IO.Path.Combine(cartellaDati, controller.nomeSalvataggio + ".json")).Replace(":3", ": 3"));
+            Assert.Contains("\"leaderboard_story\": " + controller.salvataggio.ContaStelle(), System.IO.File.ReadAllText(System.IO.Path.Combine(EasyMobile.GameServices.Cartella, "Profilo.json")));
 
             // The post-story screen lights three stars, shows the perfect badge, and the next level is the one to play.
             Assert.True(livello.menuPostStory.gameObject.activeSelf);
