@@ -192,7 +192,7 @@ namespace Avvio
         /// The share polaroid of a result screen: the clip player, loading spinner and thumbnail, the share button and its
         /// label, and the button that closes it.
         /// </summary>
-        static PolaroidShare Polaroid(Transform padre)
+        internal static PolaroidShare Polaroid(Transform padre)
         {
             PolaroidShare polaroid = Nuovo("Polaroid", padre, typeof(RectTransform), typeof(PolaroidShare)).GetComponent<PolaroidShare>();
             polaroid.clipPlayer = Nuovo("Clip", polaroid.transform, typeof(RectTransform), typeof(EasyMobile.ClipPlayerUI)).GetComponent<EasyMobile.ClipPlayerUI>();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EasyMobile;
 using TMPro;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Purchasing;
@@ -78,12 +79,15 @@ namespace Avvio
             negozio.viewBuy = Vista("BuyView", oggetto);
             negozio.scrittaManiPossedute = Nuovo<TextMeshProUGUI>("ManiPossedute", negozio.viewBuy.transform);
             negozio.scrittaDiamantiPosseduti = Nuovo<TextMeshProUGUI>("DiamantiPosseduti", negozio.viewBuy.transform);
-            negozio.bottoneCompra = Scena.Nuovo("Compra", negozio.viewBuy.transform);
+            negozio.bottoneCompra = Scena.Nuovo("Compra", negozio.viewBuy.transform, typeof(RectTransform));
+            Bottone(negozio.bottoneCompra, negozio.BottoneCompraPremuto);
             negozio.bottoneTuttoSbloccato = Scena.Nuovo("TuttoSbloccato", negozio.viewBuy.transform);
             negozio.suonoMoneta = Suono("Moneta");
 
             negozio.viewTap = Vista("TapView", oggetto);
             Scena.Nuovo("Mani", negozio.viewTap.transform);
+            Bottone(Scena.Nuovo("Tap", negozio.viewTap.transform, typeof(RectTransform)), negozio.Tap);
+            Bottone(Scena.Nuovo("Aargh", negozio.viewTap.transform, typeof(RectTransform)), negozio.BottoneAarghPremuto);
             negozio.titolo = Vista("Titolo", negozio.viewTap.transform);
             negozio.fascioLuce = Vista("FascioLuce", negozio.viewTap.transform);
             negozio.prefabManoRuota = PrefabMano("ManoRuota");
@@ -101,18 +105,28 @@ namespace Avvio
             negozio.suonoManoVecchia = Suono("ManoVecchia");
 
             negozio.viewAgain = Vista("AgainView", oggetto);
+            Bottone(Scena.Nuovo("Nice", negozio.viewAgain.transform, typeof(RectTransform)), negozio.BottoneNicePremuto);
+            Bottone(Scena.Nuovo("Ancora", negozio.viewAgain.transform, typeof(RectTransform)), negozio.BottoneCompraPremuto);
             negozio.viewNewHand = Vista("NewHandView", oggetto);
             negozio.bloccoDescrizioneMano = BloccoDescrizione(negozio.viewNewHand.transform);
-            negozio.polaroidCondividiMano = Nuovo<PolaroidShare>("Polaroid", negozio.viewNewHand.transform);
-            negozio.polaroidCondividiMano.clipPlayer = Nuovo<ClipPlayerUI>("Clip", negozio.polaroidCondividiMano.transform);
-            negozio.polaroidCondividiMano.spinnerLoading = Scena.Nuovo("Spinner", negozio.polaroidCondividiMano.transform);
-            negozio.polaroidCondividiMano.bottone = Scena.Nuovo("Condividi", negozio.polaroidCondividiMano.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
-            negozio.polaroidCondividiMano.scrittaShare = Nuovo<Text>("ScrittaShare", negozio.polaroidCondividiMano.transform);
-            negozio.polaroidCondividiMano.thumbnailLoading = Nuovo<RawImage>("Thumbnail", negozio.polaroidCondividiMano.transform);
+            negozio.polaroidCondividiMano = ScenaModalita.Polaroid(negozio.viewNewHand.transform);
+            Bottone(Scena.Nuovo("Equipaggia", negozio.viewNewHand.transform, typeof(RectTransform)), negozio.BottoneEquipaggiaPremuto);
             negozio.viewResult = Vista("ResultView", oggetto);
-            negozio.modaleEquipaggia = Modale("ModaleEquipaggia", oggetto, "ShopEquipaggia");
-            negozio.modaleRetry = Modale("ModaleRetry", oggetto, "ShopRetry");
+            negozio.modaleEquipaggia = Modale("ModaleEquipaggia", oggetto, "ShopEquipaggia", negozio.BottoneEquipaggiaOraPremuto, negozio.BottoneNonEquipaggiarePremuto);
+            negozio.modaleRetry = Modale("ModaleRetry", oggetto, "ShopRetry", negozio.BottoneRetryPremuto, negozio.BottoneAdRifiutato);
+            negozio.modaleRetry.impostaOnStart = true;
             spenti.AddRange(new[] { negozio.modaleEquipaggia.gameObject, negozio.modaleRetry.gameObject, negozio.polaroidCondividiMano.gameObject });
+
+            // The species shop: the two purses, the hourglass the species go to, and a button for each species at its price.
+            GestioneSoldi soldi = Scena.Nuovo("GestioneSoldi", oggetto, typeof(GestioneSoldi)).GetComponent<GestioneSoldi>();
+            soldi.Reponti = 50f;
+            soldi.Denaroso = 100f;
+            negozio.clessidra = Scena.Nuovo("Clessidra", oggetto, typeof(Clessidra)).GetComponent<Clessidra>();
+            Transform specie = Scena.Nuovo("Specie", oggetto, typeof(RectTransform)).transform;
+            Bottone(Scena.Nuovo(EVAS.Singorum.ToString(), specie, typeof(RectTransform)), () => negozio.IlDenaro(40f));
+            Bottone(Scena.Nuovo(EVAS.Raxador.ToString(), specie, typeof(RectTransform)), () => negozio.IlDenaro2(60f));
+            Bottone(Scena.Nuovo(EVAS.Tarmaker.ToString(), specie, typeof(RectTransform)), () => negozio.IlDenaro3(80f));
+            Bottone(Scena.Nuovo(EVAS.Motendon.ToString(), specie, typeof(RectTransform)), () => negozio.IlDenaro4(100f));
         }
 
         /// <summary>
@@ -131,6 +145,7 @@ namespace Avvio
             menu.carosello = Nuovo<GestoreCarosello>("Carosello", menu.viewSelectLeftRight.transform);
             menu.carosello.blocco = Scena.Nuovo("Blocco", menu.carosello.transform).transform;
             menu.carosello.curvaInerzia = AnimationCurve.EaseInOut(0, 0, 1, 1);
+            Scena.AreaTocco(menu.carosello);
             GameObject segnaposto = Scena.Nuovo("Segnaposto", menu.carosello.blocco, typeof(RectTransform));
             Scena.Nuovo("Grafica", segnaposto.transform);
             menu.carosello.listaSchede.Add(segnaposto.transform);
@@ -213,6 +228,8 @@ namespace Avvio
             scheda.manoGrafica = mano.GetComponent<ManoGrafica>();
             scheda.rotazione = mano.AddComponent<Rotazione>();
             scheda.bottone = Scena.Nuovo("Equipaggia", prefab.transform, typeof(RectTransform), typeof(Image), typeof(Bottone)).GetComponent<Bottone>();
+            scheda.bottone.AttivaInterazione();
+            UnityEventTools.AddPersistentListener(scheda.bottone.callback.onTap.evento, scheda.Equipaggia);
             scheda.bloccoLock = Scena.Nuovo("Lock", prefab.transform);
             scheda.fascioLuce = Vista("FascioLuce", prefab.transform);
             Sveglia(prefab);
@@ -232,8 +249,8 @@ namespace Avvio
             return blocco;
         }
 
-        /// <summary>A modal whose texts are the translations named testi + Titolo, Sottotitolo, Si and No.</summary>
-        static Modale Modale(string nome, Transform padre, string testi)
+        /// <summary>A modal whose texts are the translations named testi + Titolo, Sottotitolo, Si and No, with its yes and no buttons.</summary>
+        static Modale Modale(string nome, Transform padre, string testi, UnityAction si, UnityAction no)
         {
             Modale modale = Nuovo<Modale>(nome, padre);
             modale.datiModale = ScriptableObject.CreateInstance<DatiModale>();
@@ -246,6 +263,8 @@ namespace Avvio
             modale.scrittaBottoneSi = Nuovo<TextMeshProUGUI>("Si", modale.transform);
             modale.scrittaBottoneNo = Nuovo<TextMeshProUGUI>("No", modale.transform);
             modale.iconaSi = Nuovo<Image>("IconaSi", modale.transform);
+            Bottone(Scena.Nuovo("BottoneSi", modale.transform, typeof(RectTransform)), si);
+            Bottone(Scena.Nuovo("BottoneNo", modale.transform, typeof(RectTransform)), no);
             return modale;
         }
 

@@ -2,6 +2,7 @@
 // #if UNITY_EDITOR code. AssetDatabase works over the same asset files as Resources (Resources.Cartella): the
 // asset path "Assets/.../Resources/X/Y.asset" is the JSON file X/Y.json and its GUID is "X/Y"; other paths are
 // what the host registered under them (AssetDatabase.Registra), else the Resources asset of the same file name.
+// UnityEventTools wires an event as the inspector does, with a persistent listener.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -127,6 +128,18 @@ namespace UnityEditor
             JsonUtility.FromJsonOverwrite(testo, so);
             so.name = Path.GetFileNameWithoutExtension(file);
             return so;
+        }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    public static class UnityEventTools
+    {
+        /// <summary>The inspector's wiring: the call's object and method become a persistent listener of the event.</summary>
+        public static void AddPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction call)
+        {
+            unityEvent.persistenti.Add(new UnityEngine.Events.UnityEventBase.Persistente { bersaglio = (Object)call.Target, metodo = call.Method.Name });
         }
     }
 }

@@ -1,8 +1,10 @@
 // Stand-in for Unity's events (UnityEngine CoreModule, UnityEngine.Events): UnityAction delegates and
-// UnityEvent with its runtime listeners. Persistent listeners are those set in the inspector; the start
-// program wires what the scene would through AddListener, so their count is always 0 here.
+// UnityEvent with its runtime listeners. Persistent listeners are those set in the inspector (here through the
+// editor's UnityEventTools): an object and the name of its method without arguments, serialized with the event,
+// so a copy of a prefab calls its own copy; UnityEvent calls them before the runtime ones.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -14,7 +16,22 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        public int GetPersistentEventCount() { return 0; }
+        [Serializable]
+        internal sealed class Persistente
+        {
+            public Object bersaglio;
+            public string metodo;
+        }
+
+        [SerializeField] internal List<Persistente> persistenti = new List<Persistente>();
+
+        public int GetPersistentEventCount() { return persistenti.Count; }
+
+        internal void InvocaPersistenti()
+        {
+            foreach (Persistente p in persistenti.ToArray())
+                if (p.bersaglio != null) p.bersaglio.GetType().GetMethod(p.metodo, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(p.bersaglio, null);
+        }
     }
 
     [Serializable]
@@ -24,7 +41,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { ascoltatori.Add(call); }
         public void RemoveListener(UnityAction call) { ascoltatori.Remove(call); }
         public void RemoveAllListeners() { ascoltatori.Clear(); }
-        public void Invoke() { foreach (UnityAction a in ascoltatori.ToArray()) a(); }
+        public void Invoke() { InvocaPersistenti(); foreach (UnityAction a in ascoltatori.ToArray()) a(); }
     }
 
     [Serializable]

@@ -1,55 +1,41 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Gioco.Tests
 {
     /// <summary>
-    /// The shop: the species shop (MenuShop.2) and the hand's description block of the collections.
+    /// The species shop (MenuShop.2) in the shop the start's menu scene holds: its buttons buy the species with the two
+    /// purses of GestioneSoldi.
     /// </summary>
     public class NegozioTest : TestMotore
     {
-        static MenuShop NegozioSpecie(float reponti, float denaroso)
+        static void Compra(MenuShop negozio, EVAS specie)
         {
-            GameObject oggetto = new GameObject("NegozioSpecie");
-            oggetto.SetActive(false);
-            new GameObject("Vista").AddComponent<Transizione>().transform.SetParent(oggetto.transform);
-            GestioneSoldi soldi = oggetto.AddComponent<GestioneSoldi>();
-            soldi.Reponti = reponti;
-            soldi.Denaroso = denaroso;
-            MenuShop negozio = oggetto.AddComponent<MenuShop>();
-            negozio.clessidra = oggetto.AddComponent<Clessidra>();
-            oggetto.SetActive(true);
-            return negozio;
+            Assert.True(EventSystem.Clicca(negozio.transform.Find("Specie/" + specie).gameObject, new Vector2(540, 900), 0));
+            Motore.Esegui(0.2f);
         }
 
         [Fact]
-        public void UnaSpecieSiCompraUnaVoltaConLeDueBorseEPoiVieneRifiutata()
+        public void DueSpecieSiCompranoConLeDueBorseUnaGiaComprataOTroppoCaraVieneRifiutata()
         {
-            MenuShop negozio = NegozioSpecie(30f, 50f);
-
-            negozio.IlDenaro2(60f);
+            AvviaFinoAlMenu(out _);
             Motore.Esegui(0.2f);
-            Assert.True(GestioneSoldi.INSTANCE.LiMieLeggi[(int)EVAS.Raxador]);
-            Assert.IsType<SingoloRaxador>(Assert.Single(negozio.clessidra.specie));
+            MenuShop negozio = RuotaCollezioniTest.Apri<MenuShop>(TipoMenu.Shop);
+
+            Compra(negozio, EVAS.Singorum);
+            Compra(negozio, EVAS.Raxador);
+            Assert.Equal(new[] { typeof(Uber), typeof(SingoloRaxador) }, negozio.clessidra.specie.Select(s => s.GetType()));
             Assert.Equal(0f, GestioneSoldi.INSTANCE.Reponti);
-            Assert.Equal(20f, GestioneSoldi.INSTANCE.Denaroso);
+            Assert.Equal(50f, GestioneSoldi.INSTANCE.Denaroso);
 
-            negozio.IlDenaro2(10f);
-            Motore.Esegui(0.2f);
-            Assert.Single(negozio.clessidra.specie);
-            Assert.Equal(20f, GestioneSoldi.INSTANCE.Denaroso);
-        }
-
-        [Fact]
-        public void SenzaSoldiBastantiLaSpecieNonArriva()
-        {
-            MenuShop negozio = NegozioSpecie(10f, 10f);
-
-            negozio.IlDenaro4(21f);
-            Motore.Esegui(0.2f);
-            Assert.Empty(negozio.clessidra.specie);
-            Assert.False(GestioneSoldi.INSTANCE.LiMieLeggi[(int)EVAS.Motendon]);
-            Assert.Equal(20f, GestioneSoldi.INSTANCE.Reponti + GestioneSoldi.INSTANCE.Denaroso);
+            Compra(negozio, EVAS.Singorum);
+            Compra(negozio, EVAS.Tarmaker);
+            Assert.Equal(2, negozio.clessidra.specie.Count);
+            Assert.False(GestioneSoldi.INSTANCE.LiMieLeggi[(int)EVAS.Tarmaker]);
+            Assert.Equal(50f, GestioneSoldi.INSTANCE.Denaroso);
+            Assert.Equal(0, Motore.Errori);
         }
     }
 }

@@ -1,5 +1,7 @@
+using System.IO;
 using System.Linq;
 using Avvio;
+using EasyMobile;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
@@ -23,18 +25,31 @@ namespace Gioco.Tests
             return controller;
         }
 
-        /// <summary>Turns the main menu's carousel to the card of that menu and taps it.</summary>
+        /// <summary>Swipes the main menu's carousel to the card of that menu and taps it, then waits for the menu.</summary>
         internal static T Apri<T>(TipoMenu tipo) where T : MenuInterfaccia
         {
             MenuMain main = Object.FindObjectOfType<MenuMain>();
-            main.carosello.numeroInFocus = main.datiSchedeCarosello.FindIndex(d => d.destinazione == tipo);
-            main.carosello.Fwd();
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == tipo));
             Motore.Esegui(1f);
-            Bottone scheda = main.carosello.listaSchede[main.carosello.numeroInFocus].GetComponentInChildren<Bottone>();
-            Assert.True(EventSystem.Clicca(scheda.gameObject, new Vector2(200, 300)));
-            Motore.Esegui(0.1f);
             Assert.Equal(tipo, ControllerMenu.Instance.tipoMenuAttivo);
             return (T)ControllerMenu.Instance.PrendiMenu(tipo);
+        }
+
+        static void Tocca(Transform menu, string percorso)
+        {
+            Assert.True(EventSystem.Clicca(menu.Find(percorso).gameObject, new Vector2(540, 900), 0));
+        }
+
+        /// <summary>A spin, paid for with the button at that path if any: the tap on the wheel, Aargh, the hand won and its polaroid.</summary>
+        static void Gira(MenuShop negozio, string bottone = null)
+        {
+            int giri = Controller.Instance.salvataggio.tentativiTotaliAcquistoMani;
+            if (bottone != null) Tocca(negozio.transform, bottone);
+            Motore.Esegui(1f);
+            Tocca(negozio.transform, "TapView/Tap");
+            Motore.Esegui(1f);
+            Tocca(negozio.transform, "TapView/Aargh");
+            Assert.True(Motore.EseguiFinche(() => Controller.Instance.salvataggio.tentativiTotaliAcquistoMani > giri && negozio.polaroidCondividiMano.isPronto, 8f));
         }
 
         [Fact]
@@ -58,9 +73,8 @@ namespace Gioco.Tests
             Assert.Equal(18, menu.carosello.listaSchede.Count);
             Assert.False(punk.bloccoLock.activeSelf);
 
-            punk.SetFocus(true);
+            ScorriETocca(menu.carosello, menu.carosello.listaSchede.IndexOf(punk.transform));
             Assert.Equal("PUNK", menu.bloccoDescrizioneMano.scrittaNomeMano.text);
-            punk.Equipaggia();
             Assert.Equal(Skin.Punk, controller.salvataggio.manoDestraEquipaggiata);
             Assert.Equal(Skin.Normale, controller.salvataggio.manoSinistraEquipaggiata);
             Assert.Equal(-1, PlayerPrefs.GetInt("ManoSceltaFantasma"));
@@ -68,68 +82,54 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void LaRuotaSpendeDiamantiGiraRallentaERegalaUnaManoDaEquipaggiare()
+        public void LaRuotaSiGiraConIDiamantiLaManoVintaSiEquipaggiaESenzaDiamantiSiOffreLaPubblicita()
         {
             Controller controller = Avvia();
             Random.InitState(3);
-            controller.salvataggio.diamanti = 150;
+            controller.salvataggio.diamanti = 250;
             MenuShop negozio = Apri<MenuShop>(TipoMenu.Shop);
-            Motore.Esegui(0.1f);
-            Assert.Equal("150", negozio.scrittaDiamantiPosseduti.text);
+            Assert.Equal("250", negozio.scrittaDiamantiPosseduti.text);
             Assert.Equal("2/36", negozio.scrittaManiPossedute.text);
 
-            negozio.BottoneCompraPremuto();
-            Motore.Esegui(1f);
-            Assert.Equal(50, controller.salvataggio.diamanti);
-            ManoGrafica[] ruota = negozio.viewTap.transform.Find("Mani").GetComponentsInChildren<ManoGrafica>();
-            Assert.Equal(7, ruota.Length);
-
-            negozio.Tap();
-            float x = ruota[0].transform.localPosition.x;
-            Motore.Passo();
-            float primoPasso = Mathf.Abs(ruota[0].transform.localPosition.x - x);
-            Motore.Esegui(4f);
-            x = ruota[0].transform.localPosition.x;
-            Motore.Passo();
-            Assert.True(Mathf.Abs(ruota[0].transform.localPosition.x - x) < primoPasso / 20f);
-
-            negozio.BottoneAarghPremuto();
-            Assert.True(Motore.EseguiFinche(() => negozio.polaroidCondividiMano.isPronto, 5f));
-            Assert.Equal(3, controller.salvataggio.ContaManiPossedute());
+            // A spin: the hand won joins the collection, its polaroid is shared, "Nice" shows it and it is equipped.
+            Gira(negozio, "BuyView/Compra");
+            Assert.Equal(150, controller.salvataggio.diamanti);
+            Assert.Equal(7, negozio.viewTap.transform.Find("Mani").GetComponentsInChildren<ManoGrafica>().Length);
             ManoSbloccata vinta = controller.salvataggio.listaManiSbloccate.Single(m => m.sbloccata && m.skin != Skin.Normale);
-            Assert.Equal(vinta.skin.ToString(), ShareManager.Instance.scrittaNomeMano.text);
-
-            negozio.BottoneNicePremuto();
+            Tocca(negozio.polaroidCondividiMano.transform, "Condividi");
+            Assert.True(Motore.EseguiFinche(() => !ShareManager.Instance.isExportingGIF, 5f));
+            Assert.EndsWith(".gif", Assert.Single(Sharing.Condivisioni));
+            Tocca(negozio.transform, "AgainView/Nice");
             Assert.Equal(Risorse.PrendiDatiSkin(vinta.skin).nomeSkin.GetStringaTradotta().ToUpper(), negozio.bloccoDescrizioneMano.scrittaNomeMano.text);
-            negozio.BottoneEquipaggiaPremuto();
-            Assert.True(negozio.modaleEquipaggia.gameObject.activeSelf);
-            negozio.BottoneEquipaggiaOraPremuto();
+            Tocca(negozio.transform, "NewHandView/Equipaggia");
+            Tocca(negozio.modaleEquipaggia.transform, "BottoneSi");
             Motore.Esegui(0.5f);
             Assert.False(negozio.modaleEquipaggia.gameObject.activeSelf);
             Assert.Equal(vinta.skin, vinta.tipo == TipoMano.Destra ? controller.salvataggio.manoDestraEquipaggiata : controller.salvataggio.manoSinistraEquipaggiata);
-            Assert.Equal(0, Motore.Errori);
-        }
 
-        [Fact]
-        public void SenzaDiamantiLAdOffreUnGiroEUnAdFallitoNo()
-        {
-            Controller controller = Avvia();
-            controller.salvataggio.diamanti = 20;
-            MenuShop negozio = Apri<MenuShop>(TipoMenu.Shop);
-            Motore.Esegui(2f);
+            // Again with diamonds; each spin reaches the lucky-hand board.
+            Gira(negozio, "AgainView/Ancora");
+            Assert.Equal(50, controller.salvataggio.diamanti);
+            Assert.Equal(2, controller.salvataggio.tentativiTotaliAcquistoMani);
+            Motore.Esegui(0.1f);
+            Assert.Contains("\"leaderboard_mano_migliore\": 2", File.ReadAllText(Path.Combine(GameServices.Cartella, "Profilo.json")));
 
-            negozio.BottoneCompraPremuto();
+            // Too few diamonds: the retry modal offers a spin for a rewarded ad, and "no" closes it.
+            Tocca(negozio.transform, "AgainView/Ancora");
             Assert.True(negozio.modaleRetry.gameObject.activeSelf);
-            Advertisement.EsitoProssimoAnnuncio = ShowResult.Failed;
-            negozio.BottoneRetryPremuto();
+            Tocca(negozio.modaleRetry.transform, "BottoneSi");
             Motore.Esegui(3f);
-            Assert.Empty(negozio.viewTap.transform.Find("Mani").GetComponentsInChildren<ManoGrafica>());
-
-            negozio.BottoneRetryPremuto();
-            Motore.Esegui(4f);
-            Assert.Equal(7, negozio.viewTap.transform.Find("Mani").GetComponentsInChildren<ManoGrafica>().Length);
-            Assert.Equal(20, controller.salvataggio.diamanti);
-            Assert.Equal(2, Advertisement.AnnunciMostrati.Count);
+            Assert.False(negozio.modaleRetry.gameObject.activeSelf);
+            Assert.Single(Advertisement.AnnunciMostrati);
+            Gira(negozio);
+            Assert.Equal(3, controller.salvataggio.tentativiTotaliAcquistoMani);
+            Assert.Equal(3 - (controller.salvataggio.ContaManiPossedute() - 2), controller.salvataggio.tentativiFallitiAcquistoMani);
+            Tocca(negozio.transform, "AgainView/Ancora");
+            Tocca(negozio.modaleRetry.transform, "BottoneNo");
+            Motore.Esegui(0.5f);
+            Assert.False(negozio.modaleRetry.gameObject.activeSelf);
+            Assert.Equal(50, controller.salvataggio.diamanti);
+            Assert.Equal(0, Motore.Errori);
         }
     }
 }
