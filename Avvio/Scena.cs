@@ -111,6 +111,7 @@ namespace Avvio
             dailyRewardManager.obiettivoRace = new DailyReward { isAttivo = true, giorniUnLocco = new List<int> { 4 } };
             dailyRewardManager.toastDailyReward = DatiToast("ToastDailyReward");
             dailyRewardManager.modaleDailyReward = Modale("ModaleDailyReward", canvas.transform);
+            ScenaModalita.Pulsante(dailyRewardManager.modaleDailyReward.transform, "BottoneSi", dailyRewardManager.modaleDailyReward.Chiudi);
             dailyRewardManager.stringaTitoloStoria = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardTitoloStoria");
             dailyRewardManager.stringaSottotitoloStoriaParteUno = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardStoriaParteUno");
             dailyRewardManager.stringaSottotitoloStoriaParteDue = Resources.Load<StringaTradotta>("Traduzioni/DailyRewardStoriaParteDue");

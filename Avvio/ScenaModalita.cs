@@ -57,6 +57,21 @@ namespace Avvio
             race.scrittaTempo = Testo("Tempo", race.transform);
             race.scrittaGiorno = Testo("Giorno", race.transform);
             Pulsante(race.transform, "Play", race.PremiPulsantePlay);
+
+            BottoneDailyReward(story.transform, Modalita.Story);
+            BottoneDailyReward(arcade.transform, Modalita.Arcade);
+            BottoneDailyReward(race.transform, Modalita.Race);
+        }
+
+        /// <summary>A mode menu's daily reward button, with its badge and its "come back tomorrow" text.</summary>
+        static void BottoneDailyReward(Transform menu, Modalita modalita)
+        {
+            BottoneRotondo bottone = null;
+            bottone = Pulsante(menu, "DailyReward", () => bottone.RitiraDailyReward()).AddComponent<BottoneRotondo>();
+            bottone.tipoBottone = BottoneRotondo.TipoBottone.DailyReward;
+            bottone.modalita = modalita;
+            bottone.badge = Nuovo("Badge", bottone.transform, typeof(RectTransform));
+            bottone.scrittaComeBackTomorrow = Testo("ComeBackTomorrow", bottone.transform).gameObject;
         }
 
         /// <summary>The story card: its first child holds the card, its button, background, stars, lock and play icon.</summary>

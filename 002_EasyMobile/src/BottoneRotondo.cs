@@ -26,6 +26,35 @@ public class BottoneRotondo : MonoBehaviour
     public Color coloreSfondoGrayed;
     public Color coloreDiamanteGrayed;
 
+    private void OnEnable()
+    {
+        if (tipoBottone == TipoBottone.DailyReward) AggiornaDailyReward();
+    }
+
+    /// <summary>
+    /// The tap of a daily reward button: the mode's diamond is claimed while it waits, so only once a day.
+    /// </summary>
+    public void RitiraDailyReward()
+    {
+        if (StatoModalita() == StatoDailyReward.DaRitirareDiamante) DailyRewardManager.Instance.RitiraDiamanteDailyReward(modalita);
+        AggiornaDailyReward();
+    }
+
+    /// <summary>
+    /// The badge while the mode's diamond waits to be claimed, "come back tomorrow" once it is claimed today.
+    /// </summary>
+    private void AggiornaDailyReward()
+    {
+        badge.SetActive(StatoModalita() == StatoDailyReward.DaRitirareDiamante);
+        scrittaComeBackTomorrow.SetActive(StatoModalita() == StatoDailyReward.Completata);
+    }
+
+    private StatoDailyReward StatoModalita()
+    {
+        ProgressoDailyReward progresso = Controller.Instance.salvataggio.dailyReward;
+        return modalita.IsStory() ? progresso.story : modalita.IsArcade() ? progresso.arcade : progresso.race;
+    }
+
     public enum TipoBottone
     {
         /// <summary>

@@ -444,6 +444,10 @@ public class Controller : SingletonIstanziabile<Controller>
 
         this.SubmitRecordRaceOnline(giorno);
         this.achievementManager.ControllaAchievement(EventoAchievement.GaraCompletata, giorno);
+        // Against the day's record a race ends first (a new record) or second, on the podium either way.
+        this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.CorsaCompletata, tempo);
+        this.dailyRewardManager.ControllaDailyReward(risultatiRace.isRecord ? EventoDailyReward.PiazzaCorsaPrimo : EventoDailyReward.SuperaCorsaArrivandoSecondo, tempo);
+        this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.PiazzaCorsaSuiPodio, tempo);
 
         return risultatiRace;
     }
@@ -551,6 +555,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
         this.achievementManager.ControllaAchievement(EventoAchievement.LivelloCompletato, GetNumeroLivello(livello, true));
         this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.LivelloStoriaCompletato, stelle);
+        this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.OttieniStelle, salvataggio.ContaStelle());
 
         this.Salva();
         this.SubmitRecordStoryOnline();

@@ -104,9 +104,12 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void LaPrimaRaceDelGiornoEUnRecordApreLaPolaroidEHomeTornaAlMenu()
+        public void LaPrimaRaceDelGiornoEUnRecordApreLaPolaroidEHomeTornaAlMenuDoveSiRitiraIlDiamanteDelGiorno()
         {
+            // A seed that draws the day's race objective of first place and the podium.
+            Random.InitState(3);
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
+            Assert.Equal(EventoDailyReward.PiazzaCorsaPrimo, controller.dailyRewardManager.obiettivoRace.eventoUno);
             Gioca(controllerMenu, TipoMenu.Race);
             while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) SwipeEAtterra(Vector2.up);
             EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
@@ -124,6 +127,21 @@ namespace Gioco.Tests
             Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerMenu") != null, 5f));
             Assert.Null(GameObject.Find("ControllerLivello"));
             Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
+
+            // First on the day's board, on the podium: the race objective is done and the race menu's button claims its diamond once.
+            Motore.Esegui(0.2f);
+            Transform bottone = RuotaCollezioniTest.Apri<MenuRace>(TipoMenu.Race).transform.Find("DailyReward");
+            Assert.True(bottone.Find("Badge").gameObject.activeSelf);
+            int diamanti = controller.salvataggio.diamanti;
+            Clicca(bottone.parent, "DailyReward");
+            Clicca(bottone.parent, "DailyReward");
+            Assert.Equal(diamanti + 1, controller.salvataggio.diamanti);
+            Assert.Equal(StatoDailyReward.Completata, controller.salvataggio.dailyReward.race);
+            Assert.True(bottone.Find("ComeBackTomorrow").gameObject.activeSelf);
+            Modale modale = controller.dailyRewardManager.modaleDailyReward;
+            Assert.Equal(controller.dailyRewardManager.stringaTitoloRace.GetStringaTradotta(), modale.scrittaTitolo.text);
+            Clicca(modale.transform, "BottoneSi");
+            Assert.False(modale.gameObject.activeSelf);
             Assert.Equal(0, Motore.Errori);
         }
     }
