@@ -386,7 +386,8 @@ public class Controller : SingletonIstanziabile<Controller>
         this.Carica(salvataggio);
 
         if (!imp.saltaInizializzazioneServizi) this.InizializzaManager();
-        if (!imp.saltaCaricamentoCloud) this.CaricaTuttiPunteggiOnline();
+        // The boards are reported once sign-in has answered: a report sent before it is dropped.
+        if (!imp.saltaCaricamentoCloud) this.StartCoroutine(this.easyMobile.LogIn(accesso => { if (accesso) this.CaricaTuttiPunteggiOnline(); }));
 
         SaveManager.Salva(this.nomeSalvataggio, this.salvataggio);
     }
@@ -443,6 +444,10 @@ public class Controller : SingletonIstanziabile<Controller>
 
         this.SubmitRecordRaceOnline(giorno);
         this.achievementManager.ControllaAchievement(EventoAchievement.GaraCompletata, giorno);
+        // Against the day's record a race ends first (a new record) or second, on the podium either way.
+        this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.CorsaCompletata, tempo);
+        this.dailyRewardManager.ControllaDailyReward(risultatiRace.isRecord ? EventoDailyReward.PiazzaCorsaPrimo : EventoDailyReward.SuperaCorsaArrivandoSecondo, tempo);
+        this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.PiazzaCorsaSuiPodio, tempo);
 
         return risultatiRace;
     }
@@ -550,8 +555,10 @@ public class Controller : SingletonIstanziabile<Controller>
 
         this.achievementManager.ControllaAchievement(EventoAchievement.LivelloCompletato, GetNumeroLivello(livello, true));
         this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.LivelloStoriaCompletato, stelle);
+        this.dailyRewardManager.ControllaDailyReward(EventoDailyReward.OttieniStelle, salvataggio.ContaStelle());
 
         this.Salva();
+        this.SubmitRecordStoryOnline();
     }
 
     /// <summary>
