@@ -304,8 +304,8 @@ public class GestoreCarosello : MonoBehaviour
     }
 
     /// <summary>
-    /// Only pauses the tween, leaving the block where it stopped; calling it before initialisation
-    /// fails because tweenInerzia is still null.
+    /// Cancels the inertia tween, if one is running, leaving the block where it stopped; before any
+    /// tween (or initialisation) it does nothing.
     /// </summary>
     public void CancellaTweenInerzia()
     {

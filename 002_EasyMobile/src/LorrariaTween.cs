@@ -131,8 +131,8 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween> {
 		return listaTween.FindAll( tween => tween.gameObject == gameObject && !tween.prontoPerEssereEliminato );
 	}
 	/// <summary>
-	/// Every factory ends here: the tween goes from a (start, start, end, end) Bezier, which is a straight
-	/// line, is registered and returned for the caller's settings.
+	/// Every factory ends here: the tween goes along a Bezier with its handles at a third and two thirds of
+	/// the way, a path linear in time, is registered and returned for the caller's settings.
 	/// </summary>
 	static Tween CreaTween( GameObject gameObject, Tween.TipoTween tipoTween, Vector3 valoreIniziale, Vector3 valoreDaRaggiungere, float tempo ){
 		Istanza(  );
@@ -144,9 +144,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween> {
 		tween.tempo = tempo;
 		tween.valoreVector3Iniziale = valoreIniziale;
 		tween.valoreVector3DaRaggiungere = valoreDaRaggiungere;
-		tween.curvaBezierMovimento = new CurvaBezier { puntoIniziale = valoreIniziale, manigliaIniziale = valoreIniziale, manigliaFinale = valoreDaRaggiungere, puntoFinale = valoreDaRaggiungere };
+		tween.curvaBezierMovimento = CurvaLineare( valoreIniziale, valoreDaRaggiungere );
 		tween.PlayTween(  );
 		return tween;
+	}
+	static CurvaBezier CurvaLineare( Vector3 inizio, Vector3 fine ){
+		return new CurvaBezier { puntoIniziale = inizio, manigliaIniziale = Vector3.Lerp( inizio, fine, 1f / 3f ), manigliaFinale = Vector3.Lerp( inizio, fine, 2f / 3f ), puntoFinale = fine };
 	}
 	public static Tween DelayedCall( GameObject gameObject, Action metodoDaInvocare, float delay ){
 		Tween tween = CreaTween( gameObject, Tween.TipoTween.DelayedCall, Vector3.zero, Vector3.zero, 0f );
@@ -237,7 +240,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween> {
 		Tween tween = Alpha( renderer.gameObject, renderer.sharedMaterial, valoreDaRaggiungere, tempo );
 		tween.nomeProprietaColore = nomeProprietaColore;
 		tween.valoreColoreIniziale = renderer.sharedMaterial.GetColore( nomeProprietaColore );
-		tween.curvaBezierMovimento = new CurvaBezier { puntoIniziale = new Vector3( tween.valoreColoreIniziale.a, 0, 0 ), manigliaIniziale = new Vector3( tween.valoreColoreIniziale.a, 0, 0 ), manigliaFinale = new Vector3( valoreDaRaggiungere, 0, 0 ), puntoFinale = new Vector3( valoreDaRaggiungere, 0, 0 ) };
+		tween.curvaBezierMovimento = CurvaLineare( new Vector3( tween.valoreColoreIniziale.a, 0, 0 ), new Vector3( valoreDaRaggiungere, 0, 0 ) );
 		return tween;
 	}
 	public static Tween Alpha( GameObject gameObject, Material material, float valoreDaRaggiungere, float tempo ){

@@ -1,7 +1,7 @@
 // Stand-in for Unity's Application, Debug and Screen (UnityEngine CoreModule). The player runs as in the
 // editor's play mode on Linux. persistentDataPath is a folder that the environment variable
 // UNITY_PERSISTENT_DATA_PATH can point elsewhere (the tests use a temporary folder); OpenURL only logs the
-// address; Debug prints to the console.
+// address; Quit quits at the end of the frame; Debug prints to the console.
 using System;
 using System.Globalization;
 using System.IO;
@@ -63,7 +63,8 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 
-        public static void Quit() { Motore.Esci(); }
+        /// <summary>Quits at the end of the frame, as the engine does, so the frame's messages still reach live objects.</summary>
+        public static void Quit() { Motore.AllaFineDelFrame(Motore.Esci); }
     }
 
     public interface ILogger { bool logEnabled { get; set; } }

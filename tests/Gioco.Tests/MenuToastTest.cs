@@ -81,6 +81,7 @@ namespace Gioco.Tests
 
             Indietro();
             Assert.True(Motore.Uscito);
+            Assert.Equal(0, Motore.Errori);
         }
 
         [Fact]

@@ -14,13 +14,14 @@ namespace Gioco.Tests
         {
             GameObject oggetto = new GameObject("Oggetto");
             bool completato = false;
-            Tween tween = LorrariaTween.Muovi(oggetto, new Vector3(2, 4, 0), 0.5f).SetOnComplete(() => completato = true);
+            Tween tween = LorrariaTween.Muovi(oggetto, new Vector3(2, 4, 0), 0.6f).SetOnComplete(() => completato = true);
 
-            Motore.Esegui(0.25f);
-            Assert.InRange(oggetto.transform.position.x, 0.5f, 1.5f);
+            // With no curve the path is linear in time: a quarter of the time, a quarter of the way.
+            Motore.Esegui(0.15f);
+            Assert.Equal(0.5f, oggetto.transform.position.x, 2);
             Assert.True(LorrariaTween.IsTweening(oggetto));
 
-            Motore.Esegui(0.4f);
+            Motore.Esegui(0.5f);
             Assert.Equal(new Vector3(2, 4, 0), oggetto.transform.position);
             Assert.True(completato);
             Assert.False(LorrariaTween.IsTweening(tween));
