@@ -109,6 +109,8 @@ public class GestoreCarosello : MonoBehaviour
             this.elementiCarosello[i]=elementoCarosello;
         }
 
+        if (this.listaSchede.Count > 1) this.distanzaTraSchede = (this.listaSchede[1].position - this.listaSchede[0].position).magnitude;
+
         this.ApplicaScala();
 
         this.posizioneInizialeBlocco = this.blocco.localPosition;
@@ -124,8 +126,6 @@ public class GestoreCarosello : MonoBehaviour
             Vector2 estremi = new Vector2(distanza * (this.listaSchede.Count - 1), 0);
             this.limiti = estremi;
         }
-
-        if (this.listaSchede.Count > 1) this.distanzaTraSchede = (this.listaSchede[1].position - this.listaSchede[0].position).magnitude;
 
         this.scalaInizialeScheda = this.listaSchede[0].localScale.x;
         this.inizializzato = true;
@@ -354,7 +354,10 @@ public class GestoreCarosello : MonoBehaviour
     public void CreaCarosello()
     {
         this.blocco.localPosition = Vector3.zero;
+        int schedaInFocus = this.numeroInFocus;
         this.InizializzaCarosello();
+        // Initialising gives the focus to the card at the centre: the card asked for is brought there.
+        this.numeroInFocus = schedaInFocus;
         if (this.inizializzato) this.VaiAllaScheda(0f);
     }
 
@@ -380,7 +383,10 @@ public class GestoreCarosello : MonoBehaviour
         for (int i = 0; i < this.listaSchede.Count; i++)
             this.listaSchede[i].localPosition = Vector3.right * this.distanzaOggetti * i;
         this.blocco.localPosition = Vector3.zero;
+        int schedaInFocus = this.numeroInFocus;
         this.InizializzaCarosello();
+        // Initialising gives the focus to the card at the centre: the card asked for is brought there.
+        this.numeroInFocus = schedaInFocus;
         if (this.inizializzato) this.VaiAllaScheda(0f);
     }
 

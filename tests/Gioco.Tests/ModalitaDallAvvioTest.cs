@@ -110,21 +110,28 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void LaStoryMostraUnaSchedaPerLivelloEIlFocusSegueLaSchedaAlCentro()
+        public void LaStorySiApreSulLivelloDaGiocareELoScorrimentoCambiaLivello()
         {
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
-            controllerMenu.CambiaMenu(TipoMenu.Story);
+            controller.salvataggio.listaProgressoLivelli[0].isDone = true;
+            MenuMain main = (MenuMain)controllerMenu.PrendiMenu(TipoMenu.Main);
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Story));
             Motore.Esegui(1f);
             MenuStory menu = (MenuStory)controllerMenu.PrendiMenu(TipoMenu.Story);
             SchedaCaroselloStory[] schede = menu.carosello.blocco.GetComponentsInChildren<SchedaCaroselloStory>(true);
             Assert.Equal(controller.listaLivelli.Length, schede.Length);
 
-            // Brought to the centre, the second card takes the focus and only its button answers.
-            menu.SchedaCaroselloPremuta(2);
-            Motore.Esegui(1.5f);
+            // The story select opens on the level to play, the second: only its card's button answers.
             Assert.Equal(1, menu.carosello.numeroInFocus);
             Assert.True(schede[1].bottone.IsAttivo());
             Assert.False(schede[0].bottone.IsAttivo());
+
+            // A swipe brings the first level to the centre, and back.
+            Scorri(menu.carosello, 0);
+            Assert.True(schede[0].bottone.IsAttivo());
+            Assert.False(schede[1].bottone.IsAttivo());
+            Scorri(menu.carosello, 1);
+            Assert.True(schede[1].bottone.IsAttivo());
             Assert.Equal(0, Motore.Errori);
         }
     }

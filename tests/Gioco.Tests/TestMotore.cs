@@ -54,6 +54,14 @@ namespace Gioco.Tests
         /// </summary>
         protected static void ScorriETocca(GestoreCarosello carosello, int indice)
         {
+            Scorri(carosello, indice);
+            Assert.True(EventSystem.Clicca(carosello.listaSchede[indice].GetComponentInChildren<Bottone>().gameObject, new Vector2(540, 900), 0));
+            Motore.Esegui(0.5f);
+        }
+
+        /// <summary>Short swipes on a carousel's touch area, one card at a time, until the card at that index is in focus.</summary>
+        protected static void Scorri(GestoreCarosello carosello, int indice)
+        {
             GameObject area = carosello.transform.Find("AreaTocco").gameObject;
             for (int i = 0; i < 20 && carosello.numeroInFocus != indice; i++)
             {
@@ -69,8 +77,6 @@ namespace Gioco.Tests
                 Motore.Esegui(carosello.durataInerzia + 0.2f);
             }
             Assert.Equal(indice, carosello.numeroInFocus);
-            Assert.True(EventSystem.Clicca(carosello.listaSchede[indice].GetComponentInChildren<Bottone>().gameObject, new Vector2(540, 900), 0));
-            Motore.Esegui(0.5f);
         }
 
         /// <summary>A finger swiping on the level's input area (the "InputGiocatore" Touchable).</summary>
