@@ -23,6 +23,7 @@ namespace Avvio
             { TipoMenu.Collection, typeof(MenuCollections) },
             { TipoMenu.Options, typeof(MenuOptions) },
             { TipoMenu.Leaderboard, typeof(MenuLeaderboard) },
+            { TipoMenu.Achievement, typeof(MenuAchievement) },
             { TipoMenu.Credits, typeof(MenuCredits) },
             { TipoMenu.Shop, typeof(MenuShop) },
             { TipoMenu.BlackMarket, typeof(MenuBlackMarket) }
@@ -64,6 +65,8 @@ namespace Avvio
             }
             ((MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade)).scrittaPunteggio = Testo("Punteggio", controllerMenu.PrendiMenu(TipoMenu.Arcade).transform);
             ScenaModalita.MenuDellaScena(controllerMenu);
+            MenuAchievement achievement = (MenuAchievement)controllerMenu.PrendiMenu(TipoMenu.Achievement);
+            achievement.bottoneAchievement = ScenaModalita.Pulsante(achievement.transform, "BottoneAchievement", () => achievement.bottoneAchievement.Apri()).AddComponent<BottoneAchievement>();
             MenuCredits crediti = (MenuCredits)controllerMenu.PrendiMenu(TipoMenu.Credits);
             crediti.velocitaGirata = 180f;
             crediti.tempoGirata = 3f;

@@ -1,7 +1,8 @@
 // Stand-in for EasyMobile's game services (Game Center / Google Play Games): a sign-in service with one local
 // user, signed in a frame after Init. Scores (the best per leaderboard), achievement progress and saved games are
 // kept in files under Application.persistentDataPath/GameServices; answers come a frame later. The leaderboard
-// and achievement screens are only logged and recorded. Motore.Azzera signs the user out (the files stay).
+// and achievement screens are recorded and shown by printing what they hold (each leaderboard's score, each
+// achievement's progress). Motore.Azzera signs the user out (the files stay).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,9 +87,19 @@ namespace EasyMobile
             Rispondi(() => callback?.Invoke(leaderboardName, punteggio));
         }
 
-        public static void ShowLeaderboardUI(string leaderboardName) { Mostra(leaderboardName == null ? "Leaderboard" : "Leaderboard:" + leaderboardName); }
+        /// <summary>Shows the scores of that leaderboard (of every leaderboard when null).</summary>
+        public static void ShowLeaderboardUI(string leaderboardName)
+        {
+            if (!Mostra(leaderboardName == null ? "Leaderboard" : "Leaderboard:" + leaderboardName)) return;
+            foreach (var punteggio in Leggi().punteggi.Where(p => leaderboardName == null || p.Key == leaderboardName)) Debug.Log("  " + punteggio.Key + ": 1. local user " + punteggio.Value);
+        }
 
-        public static void ShowAchievementsUI() { Mostra("Achievements"); }
+        /// <summary>Shows each achievement with its progress.</summary>
+        public static void ShowAchievementsUI()
+        {
+            if (!Mostra("Achievements")) return;
+            foreach (var achievement in Leggi().achievement) Debug.Log("  " + achievement.Key + ": " + achievement.Value + "%" + (achievement.Value >= 100.0 ? " unlocked" : ""));
+        }
 
         public static void UnlockAchievement(string achievementName, Action<bool> callback = null) { ReportAchievementProgress(achievementName, 100.0, callback); }
 
@@ -111,11 +122,12 @@ namespace EasyMobile
 
         internal static void Rispondi(Action risposta) { Differiti.TraFrame(2, risposta); }
 
-        static void Mostra(string schermata)
+        static bool Mostra(string schermata)
         {
-            if (!Autenticato("show " + schermata)) return;
+            if (!Autenticato("show " + schermata)) return false;
             schermate.Add(schermata);
             Debug.Log("Game services stand-in: showing " + schermata);
+            return true;
         }
 
         static string FileProfilo { get { return Path.Combine(Cartella, "Profilo.json"); } }

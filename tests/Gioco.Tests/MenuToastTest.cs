@@ -59,13 +59,24 @@ namespace Gioco.Tests
             for (int i = main.datiSchedeCarosello.Count - 1; i >= 0; i--)
             {
                 TipoMenu destinazione = main.datiSchedeCarosello[i].destinazione;
-                if (destinazione == TipoMenu.Achievement) continue;
                 ScorriETocca(main.carosello, i);
                 Assert.Equal(destinazione, ControllerMenu.Instance.tipoMenuAttivo);
                 Assert.True(ControllerMenu.Instance.PrendiMenu(destinazione).gameObject.activeSelf);
                 Indietro();
                 Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
             }
+        }
+
+        [Fact]
+        public void IlBottoneDegliAchievementMostraLaVistaDelServizio()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Achievement));
+            MenuAchievement menu = (MenuAchievement)ControllerMenu.Instance.PrendiMenu(TipoMenu.Achievement);
+
+            Assert.True(EventSystem.Clicca(menu.bottoneAchievement.gameObject, new Vector2(540, 900)));
+            Assert.Equal("Achievements", EasyMobile.GameServices.SchermateMostrate.Last());
+            Assert.Equal(0, Motore.Errori);
         }
 
         [Fact]
