@@ -65,8 +65,7 @@ namespace Avvio
             }
             ((MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade)).scrittaPunteggio = Testo("Punteggio", controllerMenu.PrendiMenu(TipoMenu.Arcade).transform);
             ScenaModalita.MenuDellaScena(controllerMenu);
-            MenuAchievement achievement = (MenuAchievement)controllerMenu.PrendiMenu(TipoMenu.Achievement);
-            achievement.bottoneAchievement = ScenaModalita.Pulsante(achievement.transform, "BottoneAchievement", () => achievement.bottoneAchievement.Apri()).AddComponent<BottoneAchievement>();
+            MenuServizi(controllerMenu);
             MenuCredits crediti = (MenuCredits)controllerMenu.PrendiMenu(TipoMenu.Credits);
             crediti.velocitaGirata = 180f;
             crediti.tempoGirata = 3f;
@@ -100,6 +99,35 @@ namespace Avvio
             oggetto.AddComponent<TastoBack>().suono = true;
             controllerMenu.listaMenu.Add(menu);
             return menu;
+        }
+
+        /// <summary>
+        /// The achievements menu, with its round button to the service's achievements view and the button to the leaderboard
+        /// menu, which lists its five boards in rows.
+        /// </summary>
+        static void MenuServizi(ControllerMenu controllerMenu)
+        {
+            MenuAchievement achievement = (MenuAchievement)controllerMenu.PrendiMenu(TipoMenu.Achievement);
+            achievement.bottoneAchievement = ScenaModalita.Pulsante(achievement.transform, "BottoneAchievement", () => achievement.bottoneAchievement.Apri()).AddComponent<BottoneAchievement>();
+            ComandoMenu versoLeaderboard = null;
+            versoLeaderboard = ScenaModalita.Pulsante(achievement.transform, "Leaderboard", () => versoLeaderboard.Esegui()).AddComponent<ComandoMenu>();
+            versoLeaderboard.comando = ComandoMenu.TipoComando.Cambia;
+            versoLeaderboard.menuDestinazione = TipoMenu.Leaderboard;
+
+            MenuLeaderboard leaderboard = (MenuLeaderboard)controllerMenu.PrendiMenu(TipoMenu.Leaderboard);
+            leaderboard.offsetRighe = 300f;
+            leaderboard.distanzaRighe = -150f;
+            leaderboard.container = Nuovo("Righe", leaderboard.transform, typeof(RectTransform)).transform;
+            leaderboard.datiLeaderboard = new DatiLeaderboard[5];
+            for (int i = 0; i < 5; i++) leaderboard.datiLeaderboard[i] = Resources.Load<DatiLeaderboard>("Leaderboard/Leaderboard_" + i);
+            GameObject riga = Motore.NuovoPrefab("RigaLeaderboard");
+            riga.AddComponent<RectTransform>();
+            RigaLeaderboard logica = riga.AddComponent<RigaLeaderboard>();
+            logica.scrittaTitolo = Testo("Titolo", riga.transform);
+            logica.scrittaDescrizione = Testo("Descrizione", riga.transform);
+            logica.immagine = Nuovo("Immagine", riga.transform, typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+            AttivaFigli(riga);
+            leaderboard.prefabRigaLeaderboard = riga;
         }
 
         /// <summary>

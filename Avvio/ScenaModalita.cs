@@ -56,6 +56,7 @@ namespace Avvio
             race.playerVideo = race.videoStreaming.GetComponent<VideoPlayer>();
             race.scrittaTempo = Testo("Tempo", race.transform);
             race.scrittaGiorno = Testo("Giorno", race.transform);
+            race.bottoneLeaderboard = BottoneLeaderboard(race.transform);
             Pulsante(race.transform, "Play", race.PremiPulsantePlay);
         }
 
@@ -173,11 +174,27 @@ namespace Avvio
             menu.gruppoSuperiore = Transizione("GruppoSuperiore", menu.transform);
             menu.gruppoPunteggio = Transizione("GruppoPunteggio", menu.transform);
             menu.polaroid = Polaroid(menu.transform);
+            menu.bottoneLeaderboard = BottoneLeaderboard(menu.gruppoInferiore.transform);
             PulsantiRisultati(menu.gruppoInferiore.transform, menu.PulsanteReset, menu.PulsanteHome, menu.PulsanteShop);
             controllerLivello.menuPostRace = menu;
 
             Sveglia(menu.gameObject, menu.polaroid.gameObject, menu.bloccoNewRecord, menu.bloccoYourBest);
             return controllerLivello;
+        }
+
+        /// <summary>
+        /// The round leaderboard button of the race screens: the race has a board a weekday, which a scene can't name, so
+        /// it opens the service's view of every board.
+        /// </summary>
+        static BottoneRotondo BottoneLeaderboard(Transform padre)
+        {
+            BottoneLeaderboard bottone = null;
+            bottone = Pulsante(padre, "BottoneLeaderboard", () => bottone.Apri()).AddComponent<BottoneLeaderboard>();
+            bottone.idLeaderboard = null;
+            BottoneRotondo rotondo = bottone.gameObject.AddComponent<BottoneRotondo>();
+            rotondo.tipoBottone = BottoneRotondo.TipoBottone.Leaderboard;
+            rotondo.idLeaderboard = null;
+            return rotondo;
         }
 
         /// <summary>The result screen's lower bar: the buttons that restart the mode, go home and open the shop.</summary>

@@ -80,6 +80,24 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void DagliAchievementSiApronoLeClassificheConLeCinqueRighe()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            EasyMobile.GameServices.ReportScore(120, "leaderboard_arcade");
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Achievement));
+            Assert.True(EventSystem.Clicca(ControllerMenu.Instance.PrendiMenu(TipoMenu.Achievement).transform.Find("Leaderboard").gameObject, new Vector2(540, 900)));
+            Motore.Esegui(0.5f);
+
+            MenuLeaderboard menu = (MenuLeaderboard)ControllerMenu.Instance.PrendiMenu(TipoMenu.Leaderboard);
+            Assert.Equal(TipoMenu.Leaderboard, ControllerMenu.Instance.tipoMenuAttivo);
+            RigaLeaderboard[] righe = menu.container.GetComponentsInChildren<RigaLeaderboard>();
+            Assert.Equal(5, righe.Length);
+            Assert.Equal(menu.datiLeaderboard[1].descrizione.GetStringaTradotta().Replace("%s", "120"), righe[1].scrittaDescrizione.text);
+            Assert.Equal(menu.datiLeaderboard[1].nome.GetStringaTradotta(), righe[1].scrittaTitolo.text);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
         public void IndietroSulMenuPrincipaleChiedeConUnToastPrimaDiUscire()
         {
             MenuMain main = AvviaFinoAlMenu();

@@ -15,18 +15,23 @@ namespace Gioco.Tests
         ControllerLivello livello;
         Giocatore giocatore;
 
-        /// <summary>The mode's menu entered from the main menu, its play button pressed, past the countdown.</summary>
-        MenuInterfaccia EntraEGioca(ControllerMenu controllerMenu, TipoMenu tipo)
+        /// <summary>The menu of that card of the main menu, swiped to and tapped.</summary>
+        static MenuInterfaccia Entra(ControllerMenu controllerMenu, TipoMenu tipo)
         {
-            controllerMenu.CambiaMenu(tipo);
-            Motore.Esegui(0.5f);
-            MenuInterfaccia menu = controllerMenu.PrendiMenu(tipo);
+            MenuMain main = (MenuMain)controllerMenu.PrendiMenu(TipoMenu.Main);
+            Assert.True(Motore.EseguiFinche(() => main.carosello.inizializzato, 1f));
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == tipo));
+            return controllerMenu.PrendiMenu(tipo);
+        }
+
+        /// <summary>The mode menu's play button pressed, past the countdown.</summary>
+        void Gioca(MenuInterfaccia menu)
+        {
             EventSystem.Clicca(menu.transform.Find("Play").gameObject, Vector2.zero);
             Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerLivello") != null, 5f));
             livello = GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>();
             giocatore = livello.giocatore;
             Assert.True(Motore.EseguiFinche(() => giocatore.canTap, 5f));
-            return menu;
         }
 
         void SwipeEAtterra(Vector2 direzione)
@@ -41,10 +46,9 @@ namespace Gioco.Tests
         {
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             controller.salvataggio.recordArcade = 50;
-            controllerMenu.CambiaMenu(TipoMenu.Arcade);
-            Motore.Esegui(0.5f);
-            Assert.Equal("50", ((MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade)).scrittaPunteggio.text);
-            EntraEGioca(controllerMenu, TipoMenu.Arcade);
+            MenuArcade arcade = (MenuArcade)Entra(controllerMenu, TipoMenu.Arcade);
+            Assert.Equal("50", arcade.scrittaPunteggio.text);
+            Gioca(arcade);
 
             // The setting's easiest pieces make the first block; the first rungs are made plain to climb them.
             Assert.Equal(Risorse.PrendiAssetAmbientazione(Ambientazione.Cielo).pezziArcadeDifficoltaMinima.lunghezzaDesiderata, livello.pioli.Length);
@@ -89,7 +93,11 @@ namespace Gioco.Tests
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             int giorno = (int)System.DateTime.Now.DayOfWeek.ConvertiGiornoSettimana();
             controller.salvataggio.recordRace[giorno] = 60;
-            MenuRace menu = (MenuRace)EntraEGioca(controllerMenu, TipoMenu.Race);
+            MenuRace menu = (MenuRace)Entra(controllerMenu, TipoMenu.Race);
+            // The round button shows the service's leaderboards (a board a weekday: all of them).
+            Assert.True(EventSystem.Clicca(menu.bottoneLeaderboard.gameObject, Vector2.zero));
+            Assert.Equal("Leaderboard", EasyMobile.GameServices.SchermateMostrate[0]);
+            Gioca(menu);
             Assert.Equal(menu.linkVideo[0], menu.playerVideo.url);
 
             while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) SwipeEAtterra(Vector2.up);
@@ -106,6 +114,8 @@ namespace Gioco.Tests
             Assert.Equal(60, controller.salvataggio.recordRace[giorno]);
             Assert.Equal(60.ConvertiInStringaRecordCorsa(), livello.menuPostRace.scrittaTempoMigliore.text);
             Assert.True(livello.menuPostRace.bloccoYourBest.activeSelf);
+            Assert.True(EventSystem.Clicca(livello.menuPostRace.bottoneLeaderboard.gameObject, Vector2.zero));
+            Assert.Equal(2, EasyMobile.GameServices.SchermateMostrate.Count);
             Assert.Equal(0, Motore.Errori);
         }
 
@@ -114,10 +124,8 @@ namespace Gioco.Tests
         {
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             controller.salvataggio.listaProgressoLivelli[0].isDone = true;
-            MenuMain main = (MenuMain)controllerMenu.PrendiMenu(TipoMenu.Main);
-            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Story));
+            MenuStory menu = (MenuStory)Entra(controllerMenu, TipoMenu.Story);
             Motore.Esegui(1f);
-            MenuStory menu = (MenuStory)controllerMenu.PrendiMenu(TipoMenu.Story);
             SchedaCaroselloStory[] schede = menu.carosello.blocco.GetComponentsInChildren<SchedaCaroselloStory>(true);
             Assert.Equal(controller.listaLivelli.Length, schede.Length);
 
