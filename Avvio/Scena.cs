@@ -166,6 +166,7 @@ namespace Avvio
             ScenaNegozio.PrimaScena(controller);
 
             Sveglia(canvas);
+            spinner.gameObject.SetActive(false);
             modaleValutazione.gameObject.SetActive(false);
             dailyRewardManager.modaleDailyReward.gameObject.SetActive(false);
             Sveglia(oggettoController);

@@ -109,6 +109,7 @@ namespace Avvio
             Sveglia(oggettoControllore);
             if (scenaBoss != null) ScenaBoss.Sveglia(scenaBoss);
             Sveglia(canvas);
+            foreach (Transizione scritta in new[] { timerCooldown.scrittaTre, timerCooldown.scrittaDue, timerCooldown.scrittaUno }) scritta.gameObject.SetActive(false);
             controllerLivello.interfaccia.bloccoPostGioco.SetActive(false);
             foreach (IncavoStella incavo in controllerLivello.menuPostStory.incaviStelle) incavo.particella.gameObject.SetActive(false);
             controllerLivello.menuPostStory.gameObject.SetActive(false);

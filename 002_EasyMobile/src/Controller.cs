@@ -231,6 +231,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
     public void EntraSpinner()
     {
+        this.spinner.gameObject.SetActive(true);
         this.spinner.Appari();
     }
 

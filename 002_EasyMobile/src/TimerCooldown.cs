@@ -51,11 +51,14 @@ public partial class TimerCooldown : MonoBehaviour
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x281700", Offset = "0x281700")]
 	private IEnumerator CoroutineCooldown()
 	{
+		// Scompari switched them off at the last countdown: each is switched on, then enters.
+		overlay.gameObject.SetActive(true);
 		overlay.Appari();
 
 		// Tre, due, uno: ogni scritta resta tempoTraSecondi con il suo suono.
 		foreach (Transizione scritta in new[] { scrittaTre, scrittaDue, scrittaUno })
 		{
+			scritta.gameObject.SetActive(true);
 			scritta.Appari();
 			AudioManager.Instance.Play(suonoContoRovescia);
 

@@ -31,7 +31,20 @@ namespace Gioco.Tests
             Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerLivello") != null, 5f));
             livello = GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>();
             giocatore = livello.giocatore;
+            ContoAllaRovescia();
             Assert.True(Motore.EseguiFinche(() => giocatore.canTap, 5f));
+        }
+
+        /// <summary>The countdown shows 3, 2 and 1, one at a time.</summary>
+        void ContoAllaRovescia()
+        {
+            TimerCooldown timer = livello.timerCooldown;
+            GameObject[] scritte = { timer.scrittaTre.gameObject, timer.scrittaDue.gameObject, timer.scrittaUno.gameObject };
+            foreach (GameObject scritta in scritte)
+            {
+                Assert.True(Motore.EseguiFinche(() => scritta.activeSelf, 2f));
+                Assert.Single(scritte, s => s.activeSelf);
+            }
         }
 
         void SwipeEAtterra(Vector2 direzione)
@@ -73,6 +86,7 @@ namespace Gioco.Tests
 
             // The rewarded ad revives the run at the checkpoint, with the game back on screen.
             EventSystem.Clicca(livello.menuPostArcade.modaleRewardedAd.transform.Find("BottoneSi").gameObject, Vector2.zero);
+            ContoAllaRovescia();
             Assert.True(Motore.EseguiFinche(() => !giocatore.isMorto && giocatore.canTap, 8f));
             Assert.False(livello.menuPostArcade.gameObject.activeSelf);
             Assert.True(livello.interfaccia.bloccoGioco.activeSelf);
