@@ -44,11 +44,11 @@ namespace Avvio
             GameObject menuIniziale = Nuovo("MenuIniziale", canvas.transform, typeof(RectTransform));
 
             Loader loader = Nuovo("Loader", canvas.transform, typeof(RectTransform), typeof(Loader), typeof(Transizione)).GetComponent<Loader>();
-            loader.transizione = loader.GetComponent<Transizione>();
+            loader.transizione = Animata(loader.GetComponent<Transizione>());
             loader.scrittaFraseLoader = Testo("FraseLoader", loader.transform);
             loader.frasiLoader = new[] { Resources.Load<StringaTradotta>("Traduzioni/Loader_1"), Resources.Load<StringaTradotta>("Traduzioni/Loader_2"), Resources.Load<StringaTradotta>("Traduzioni/Loader_3") };
 
-            Transizione spinner = Nuovo("Spinner", canvas.transform, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
+            Transizione spinner = Animata(Nuovo("Spinner", canvas.transform, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>());
 
             PoolSystem poolToast = Nuovo("PoolToast", canvas.transform, typeof(RectTransform), typeof(PoolSystem)).GetComponent<PoolSystem>();
             poolToast.prefab = PrefabToast();
@@ -266,6 +266,23 @@ namespace Avvio
         internal static Transizione Transizione(string nome, Transform padre)
         {
             return Nuovo(nome, padre, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
+        }
+
+        /// <summary>
+        /// The entrance and exit that a menu's, the loader's or a popup's transition holds: it grows from half its size, and
+        /// shrinks back, in a fifth of a second. A menu's transition is static: the menu switches itself off once it is out.
+        /// </summary>
+        internal static Transizione Animata(Transizione transizione, bool statico = false)
+        {
+            transizione.ENTRATA = transizione.USCITA = true;
+            transizione.statico = statico;
+            foreach (Transizione.AnimazioneCompleta animazione in new[] { transizione.animazioneEntrata, transizione.animazioneUscita })
+            {
+                animazione.SCALA = true;
+                animazione.scala.scala = Vector3.one * 0.5f;
+                animazione.scala.parametri.durata = 0.2f;
+            }
+            return transizione;
         }
 
         /// <summary>The touch surface of a carousel: a finger's press, drag and release scroll it.</summary>

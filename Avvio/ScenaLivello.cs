@@ -337,7 +337,7 @@ namespace Avvio
         {
             MenuPostStory menu = Nuovo("MenuPostStory", canvas, typeof(RectTransform), typeof(MenuPostStory)).GetComponent<MenuPostStory>();
             menu.tipoMenu = TipoMenu.PostStory;
-            Transizione("Transizione", menu.transform);
+            Animata(Transizione("Transizione", menu.transform), true);
             menu.scrittaLivello = Nuovo("ScrittaLivello", menu.transform, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
             menu.intercettatore = Nuovo("Intercettatore", menu.transform, typeof(RectTransform));
             menu.pulsantePlay = ScenaModalita.Pulsante(menu.transform, "PulsantePlay", menu.PusantePlay);

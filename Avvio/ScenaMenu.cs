@@ -93,7 +93,7 @@ namespace Avvio
         static MenuInterfaccia Menu(TipoMenu tipo, System.Type componente, Transform canvas, ControllerMenu controllerMenu)
         {
             GameObject oggetto = Nuovo("Menu" + tipo, canvas, typeof(RectTransform));
-            Nuovo("Transizione", oggetto.transform, typeof(RectTransform), typeof(Transizione));
+            Animata(Transizione("Transizione", oggetto.transform), true);
             MenuInterfaccia menu = (MenuInterfaccia)oggetto.AddComponent(componente);
             menu.tipoMenu = tipo;
             oggetto.AddComponent<TastoBack>().suono = true;

@@ -123,7 +123,7 @@ namespace Avvio
 
             MenuPostArcade menu = Nuovo("MenuPostArcade", controllerLivello.interfaccia.transform.parent, typeof(RectTransform), typeof(MenuPostArcade)).GetComponent<MenuPostArcade>();
             menu.tipoMenu = TipoMenu.PostArcade;
-            Transizione("Transizione", menu.transform);
+            Animata(Transizione("Transizione", menu.transform), true);
             menu.scrittaPunteggio = Testo("Punteggio", menu.transform);
             menu.scrittaPunteggioRecord = Testo("Record", menu.transform);
             menu.gruppoPunteggio = Nuovo("GruppoPunteggio", menu.transform, typeof(RectTransform));
@@ -162,7 +162,7 @@ namespace Avvio
 
             MenuPostRace menu = Nuovo("MenuPostRace", controllerLivello.interfaccia.transform.parent, typeof(RectTransform), typeof(MenuPostRace)).GetComponent<MenuPostRace>();
             menu.tipoMenu = TipoMenu.PostRace;
-            Transizione("Transizione", menu.transform);
+            Animata(Transizione("Transizione", menu.transform), true);
             menu.scrittaTempo = Testo("Tempo", menu.transform);
             menu.labelUnitaDiMisura = Testo("UnitaDiMisura", menu.transform);
             menu.intercettatore = Nuovo("Intercettatore", menu.transform, typeof(RectTransform));

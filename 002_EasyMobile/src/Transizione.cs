@@ -414,8 +414,10 @@ public partial class Transizione : MonoBehaviour {
     /// <summary>
     /// If the object is inactive in the hierarchy no coroutine can run, so the callback fires at
     /// once and nothing is animated; callers always get their callback either way.
+    /// An exit still running is cut short, with its callback: the entrance takes over from it.
     /// </summary>
     public void Appari (Action callbackAppariRuntime = null) {
+        StopAllCoroutines ();
         if (gameObject.activeInHierarchy)
             StartCoroutine (Lancia (callbackAppariRuntime));
         else {

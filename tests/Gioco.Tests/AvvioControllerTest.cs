@@ -24,7 +24,11 @@ namespace Gioco.Tests
             Assert.Equal(Modalita.Intro, controller.modalita);
             Assert.True(controller.menuIniziale.activeSelf);
 
+            // The loader grows in through its transition at the first second, and goes once the scene is loaded.
+            Motore.Esegui(0.6f);
+            Assert.InRange(controller.loader.transform.localScale.x, 0.55f, 0.95f);
             Assert.True(Motore.EseguiFinche(() => SceneManager.GetSceneByName(Scena.SelezioneStoria).isLoaded, 5f));
+            Assert.True(Motore.EseguiFinche(() => !controller.loader.gameObject.activeSelf, 1f));
             Assert.False(controller.menuIniziale.activeSelf);
             Assert.NotNull(GameObject.Find("MenuStorySelection"));
             Assert.True(controller);

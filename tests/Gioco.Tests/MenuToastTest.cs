@@ -39,7 +39,13 @@ namespace Gioco.Tests
             MenuInterfaccia arcade = ControllerMenu.Instance.PrendiMenu(TipoMenu.Arcade);
 
             Assert.True(EventSystem.Clicca(schedaInFocus.gameObject, new Vector2(200, 300)));
+            // The menus change through their transitions: the main menu shrinks out while the arcade grows in.
+            Motore.Esegui(0.1f);
+            Assert.True(main.gameObject.activeSelf);
+            Assert.InRange(main.transizione.transform.localScale.x, 0.55f, 0.95f);
+            Assert.InRange(arcade.transizione.transform.localScale.x, 0.55f, 0.95f);
             Motore.Esegui(0.2f);
+            Assert.Equal(Vector3.one, arcade.transizione.transform.localScale);
             Assert.True(arcade.gameObject.activeSelf);
             Assert.False(main.gameObject.activeSelf);
             Assert.Equal(TipoMenu.Arcade, ControllerMenu.Instance.tipoMenuAttivo);
@@ -50,6 +56,20 @@ namespace Gioco.Tests
             Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
             Assert.DoesNotContain(Controller.Instance.poolToast.GetComponentsInChildren<Toast>(), t => t.isAttivo);
             Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
+        public void IndietroMentreIlMenuPrincipaleEsceLoRiportaIndietro()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            Assert.True(EventSystem.Clicca(main.carosello.listaSchede[main.carosello.numeroInFocus].GetComponentInChildren<Bottone>().gameObject, new Vector2(200, 300)));
+            Motore.Esegui(0.05f);
+
+            // The main menu's entrance takes over from its exit, which no longer switches it off.
+            Indietro();
+            Motore.Esegui(0.5f);
+            Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
+            Assert.True(main.gameObject.activeSelf);
         }
 
         [Fact]
