@@ -9,7 +9,8 @@ namespace Gioco.Tests
 {
     /// <summary>
     /// Navigation from the start: the menu scene the start loads opens on the main menu, a tap on its card in focus
-    /// opens that card's menu and the back key returns; the credits' photo turns; back on the main menu asks with a toast before quitting; a
+    /// opens that card's menu through the menus' transitions and the back key returns; the achievements menu leads to
+    /// the service's view and to the leaderboards; the credits' photo turns; back on the main menu asks with a toast before quitting; a
     /// toast slides in, expires and goes back to the pool.
     /// </summary>
     public class MenuToastTest : TestMotore
