@@ -109,6 +109,7 @@ namespace Avvio
             Sveglia(oggettoControllore);
             if (scenaBoss != null) ScenaBoss.Sveglia(scenaBoss);
             Sveglia(canvas);
+            foreach (Transizione scritta in new[] { timerCooldown.scrittaTre, timerCooldown.scrittaDue, timerCooldown.scrittaUno }) scritta.gameObject.SetActive(false);
             controllerLivello.interfaccia.bloccoPostGioco.SetActive(false);
             foreach (IncavoStella incavo in controllerLivello.menuPostStory.incaviStelle) incavo.particella.gameObject.SetActive(false);
             controllerLivello.menuPostStory.gameObject.SetActive(false);
@@ -336,7 +337,7 @@ namespace Avvio
         {
             MenuPostStory menu = Nuovo("MenuPostStory", canvas, typeof(RectTransform), typeof(MenuPostStory)).GetComponent<MenuPostStory>();
             menu.tipoMenu = TipoMenu.PostStory;
-            Transizione("Transizione", menu.transform);
+            Animata(Transizione("Transizione", menu.transform), true);
             menu.scrittaLivello = Nuovo("ScrittaLivello", menu.transform, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TMP_Text>();
             menu.intercettatore = Nuovo("Intercettatore", menu.transform, typeof(RectTransform));
             menu.pulsantePlay = ScenaModalita.Pulsante(menu.transform, "PulsantePlay", menu.PusantePlay);

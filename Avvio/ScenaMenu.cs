@@ -23,6 +23,7 @@ namespace Avvio
             { TipoMenu.Collection, typeof(MenuCollections) },
             { TipoMenu.Options, typeof(MenuOptions) },
             { TipoMenu.Leaderboard, typeof(MenuLeaderboard) },
+            { TipoMenu.Achievement, typeof(MenuAchievement) },
             { TipoMenu.Credits, typeof(MenuCredits) },
             { TipoMenu.Shop, typeof(MenuShop) },
             { TipoMenu.BlackMarket, typeof(MenuBlackMarket) }
@@ -64,6 +65,7 @@ namespace Avvio
             }
             ((MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade)).scrittaPunteggio = Testo("Punteggio", controllerMenu.PrendiMenu(TipoMenu.Arcade).transform);
             ScenaModalita.MenuDellaScena(controllerMenu);
+            MenuServizi(controllerMenu);
             MenuCredits crediti = (MenuCredits)controllerMenu.PrendiMenu(TipoMenu.Credits);
             crediti.velocitaGirata = 180f;
             crediti.tempoGirata = 3f;
@@ -91,12 +93,41 @@ namespace Avvio
         static MenuInterfaccia Menu(TipoMenu tipo, System.Type componente, Transform canvas, ControllerMenu controllerMenu)
         {
             GameObject oggetto = Nuovo("Menu" + tipo, canvas, typeof(RectTransform));
-            Nuovo("Transizione", oggetto.transform, typeof(RectTransform), typeof(Transizione));
+            Animata(Transizione("Transizione", oggetto.transform), true);
             MenuInterfaccia menu = (MenuInterfaccia)oggetto.AddComponent(componente);
             menu.tipoMenu = tipo;
             oggetto.AddComponent<TastoBack>().suono = true;
             controllerMenu.listaMenu.Add(menu);
             return menu;
+        }
+
+        /// <summary>
+        /// The achievements menu, with its round button to the service's achievements view and the button to the leaderboard
+        /// menu, which lists its five boards in rows.
+        /// </summary>
+        static void MenuServizi(ControllerMenu controllerMenu)
+        {
+            MenuAchievement achievement = (MenuAchievement)controllerMenu.PrendiMenu(TipoMenu.Achievement);
+            achievement.bottoneAchievement = ScenaModalita.Pulsante(achievement.transform, "BottoneAchievement", () => achievement.bottoneAchievement.Apri()).AddComponent<BottoneAchievement>();
+            ComandoMenu versoLeaderboard = null;
+            versoLeaderboard = ScenaModalita.Pulsante(achievement.transform, "Leaderboard", () => versoLeaderboard.Esegui()).AddComponent<ComandoMenu>();
+            versoLeaderboard.comando = ComandoMenu.TipoComando.Cambia;
+            versoLeaderboard.menuDestinazione = TipoMenu.Leaderboard;
+
+            MenuLeaderboard leaderboard = (MenuLeaderboard)controllerMenu.PrendiMenu(TipoMenu.Leaderboard);
+            leaderboard.offsetRighe = 300f;
+            leaderboard.distanzaRighe = -150f;
+            leaderboard.container = Nuovo("Righe", leaderboard.transform, typeof(RectTransform)).transform;
+            leaderboard.datiLeaderboard = new DatiLeaderboard[5];
+            for (int i = 0; i < 5; i++) leaderboard.datiLeaderboard[i] = Resources.Load<DatiLeaderboard>("Leaderboard/Leaderboard_" + i);
+            GameObject riga = Motore.NuovoPrefab("RigaLeaderboard");
+            riga.AddComponent<RectTransform>();
+            RigaLeaderboard logica = riga.AddComponent<RigaLeaderboard>();
+            logica.scrittaTitolo = Testo("Titolo", riga.transform);
+            logica.scrittaDescrizione = Testo("Descrizione", riga.transform);
+            logica.immagine = Nuovo("Immagine", riga.transform, typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+            AttivaFigli(riga);
+            leaderboard.prefabRigaLeaderboard = riga;
         }
 
         /// <summary>

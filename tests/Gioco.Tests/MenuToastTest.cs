@@ -9,7 +9,8 @@ namespace Gioco.Tests
 {
     /// <summary>
     /// Navigation from the start: the menu scene the start loads opens on the main menu, a tap on its card in focus
-    /// opens that card's menu and the back key returns; the credits' photo turns; back on the main menu asks with a toast before quitting; a
+    /// opens that card's menu through the menus' transitions and the back key returns; the achievements menu leads to
+    /// the service's view and to the leaderboards; the credits' photo turns; back on the main menu asks with a toast before quitting; a
     /// toast slides in, expires and goes back to the pool.
     /// </summary>
     public class MenuToastTest : TestMotore
@@ -39,7 +40,13 @@ namespace Gioco.Tests
             MenuInterfaccia arcade = ControllerMenu.Instance.PrendiMenu(TipoMenu.Arcade);
 
             Assert.True(EventSystem.Clicca(schedaInFocus.gameObject, new Vector2(200, 300)));
+            // The menus change through their transitions: the main menu shrinks out while the arcade grows in.
+            Motore.Esegui(0.1f);
+            Assert.True(main.gameObject.activeSelf);
+            Assert.InRange(main.transizione.transform.localScale.x, 0.55f, 0.95f);
+            Assert.InRange(arcade.transizione.transform.localScale.x, 0.55f, 0.95f);
             Motore.Esegui(0.2f);
+            Assert.Equal(Vector3.one, arcade.transizione.transform.localScale);
             Assert.True(arcade.gameObject.activeSelf);
             Assert.False(main.gameObject.activeSelf);
             Assert.Equal(TipoMenu.Arcade, ControllerMenu.Instance.tipoMenuAttivo);
@@ -53,19 +60,62 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void IndietroMentreIlMenuPrincipaleEsceLoRiportaIndietro()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            Assert.True(EventSystem.Clicca(main.carosello.listaSchede[main.carosello.numeroInFocus].GetComponentInChildren<Bottone>().gameObject, new Vector2(200, 300)));
+            Motore.Esegui(0.05f);
+
+            // The main menu's entrance takes over from its exit, which no longer switches it off.
+            Indietro();
+            Motore.Esegui(0.5f);
+            Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
+            Assert.True(main.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void LoScorrimentoPortaOgniSchedaInFocusEIlTapApreIlSuoMenu()
         {
             MenuMain main = AvviaFinoAlMenu();
             for (int i = main.datiSchedeCarosello.Count - 1; i >= 0; i--)
             {
                 TipoMenu destinazione = main.datiSchedeCarosello[i].destinazione;
-                if (destinazione == TipoMenu.Achievement) continue;
                 ScorriETocca(main.carosello, i);
                 Assert.Equal(destinazione, ControllerMenu.Instance.tipoMenuAttivo);
                 Assert.True(ControllerMenu.Instance.PrendiMenu(destinazione).gameObject.activeSelf);
                 Indietro();
                 Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
             }
+        }
+
+        [Fact]
+        public void IlBottoneDegliAchievementMostraLaVistaDelServizio()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Achievement));
+            MenuAchievement menu = (MenuAchievement)ControllerMenu.Instance.PrendiMenu(TipoMenu.Achievement);
+
+            Assert.True(EventSystem.Clicca(menu.bottoneAchievement.gameObject, new Vector2(540, 900)));
+            Assert.Equal("Achievements", EasyMobile.GameServices.SchermateMostrate.Last());
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
+        public void DagliAchievementSiApronoLeClassificheConLeCinqueRighe()
+        {
+            MenuMain main = AvviaFinoAlMenu();
+            EasyMobile.GameServices.ReportScore(120, "leaderboard_arcade");
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Achievement));
+            Assert.True(EventSystem.Clicca(ControllerMenu.Instance.PrendiMenu(TipoMenu.Achievement).transform.Find("Leaderboard").gameObject, new Vector2(540, 900)));
+            Motore.Esegui(0.5f);
+
+            MenuLeaderboard menu = (MenuLeaderboard)ControllerMenu.Instance.PrendiMenu(TipoMenu.Leaderboard);
+            Assert.Equal(TipoMenu.Leaderboard, ControllerMenu.Instance.tipoMenuAttivo);
+            RigaLeaderboard[] righe = menu.container.GetComponentsInChildren<RigaLeaderboard>();
+            Assert.Equal(5, righe.Length);
+            Assert.Equal(menu.datiLeaderboard[1].descrizione.GetStringaTradotta().Replace("%s", "120"), righe[1].scrittaDescrizione.text);
+            Assert.Equal(menu.datiLeaderboard[1].nome.GetStringaTradotta(), righe[1].scrittaTitolo.text);
+            Assert.Equal(0, Motore.Errori);
         }
 
         [Fact]
@@ -81,6 +131,7 @@ namespace Gioco.Tests
 
             Indietro();
             Assert.True(Motore.Uscito);
+            Assert.Equal(0, Motore.Errori);
         }
 
         [Fact]
