@@ -126,6 +126,10 @@ namespace Avvio
             logica.scrittaTitolo = Testo("Titolo", riga.transform);
             logica.scrittaDescrizione = Testo("Descrizione", riga.transform);
             logica.immagine = Nuovo("Immagine", riga.transform, typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+            Bottone bottoneRiga = riga.AddComponent<Bottone>();
+            bottoneRiga.Attiva(true);
+            bottoneRiga.AttivaInterazione();
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(bottoneRiga.callback.onTap.evento, logica.Premi);
             AttivaFigli(riga);
             leaderboard.prefabRigaLeaderboard = riga;
         }

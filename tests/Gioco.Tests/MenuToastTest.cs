@@ -115,6 +115,8 @@ namespace Gioco.Tests
             Assert.Equal(5, righe.Length);
             Assert.Equal(menu.datiLeaderboard[1].descrizione.GetStringaTradotta().Replace("%s", "120"), righe[1].scrittaDescrizione.text);
             Assert.Equal(menu.datiLeaderboard[1].nome.GetStringaTradotta(), righe[1].scrittaTitolo.text);
+            Assert.True(EventSystem.Clicca(righe[1].gameObject, new Vector2(540, 900)));
+            Assert.Equal("Leaderboard:leaderboard_arcade", EasyMobile.GameServices.SchermateMostrate.Last());
             Assert.Equal(0, Motore.Errori);
         }
 
