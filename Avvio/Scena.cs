@@ -21,13 +21,14 @@ namespace Avvio
         /// <summary>The story selection menu scene that the start changes to.</summary>
         public static readonly string SelezioneStoria = TipoMenu.StorySelection.ToString();
 
-        /// <summary>Registers the scenes of the build settings and makes the first one active.</summary>
+        /// <summary>Registers the scenes of the build settings and the prefabs of the Resources folder, and makes the first scene active.</summary>
         public static void Prepara()
         {
             SceneManager.RegistraScena(Iniziale, () => CostruisciPrimaScena());
             SceneManager.RegistraScena(SelezioneStoria, CostruisciSelezioneStoria);
             foreach (Livello livello in Risorse.PrendiTuttiLivelli()) SceneManager.RegistraScena(livello.name, () => ScenaLivello.Costruisci(livello));
             ScenaModalita.Registra();
+            Resources.Registra("MoreGames", ScenaMenu.PrefabMoreGames());
             SceneManager.ImpostaScenaIniziale(Iniziale);
         }
 

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 using static Avvio.Scena;
 
@@ -71,6 +73,9 @@ namespace Avvio
             crediti.fotoGarvedex = Nuovo("FotoGarvedex", crediti.cornice.transform, typeof(RectTransform), typeof(UnityEngine.UI.Image));
             crediti.fotoObvalix = Nuovo("FotoObvalix", crediti.cornice.transform, typeof(RectTransform), typeof(UnityEngine.UI.Image));
             spenti.Add(crediti.fotoObvalix);
+            ScenaModalita.Pulsante(crediti.transform, "MoreGames", crediti.MostraMoreGames);
+            crediti.transform.Find("Indietro").GetComponent<ComandoMenu>().menuDestinazione = TipoMenu.Options;
+            MenuOpzioni((MenuOptions)controllerMenu.PrendiMenu(TipoMenu.Options));
 
             ScenaNegozio.MenuDellaScena(controllerMenu, spenti);
 
@@ -97,6 +102,122 @@ namespace Avvio
             oggetto.AddComponent<TastoBack>().suono = true;
             controllerMenu.listaMenu.Add(menu);
             return menu;
+        }
+
+        /// <summary>
+        /// The more-games screen as the Resources folder holds it: a canvas with the window that enters and leaves through
+        /// its transition, the scrolled list its cards go in, the video limits, the close button and two placeholder games.
+        /// </summary>
+        public static GameObject PrefabMoreGames()
+        {
+            GameObject prefab = Motore.NuovoPrefab("MoreGames");
+            prefab.AddComponent<RectTransform>();
+            prefab.AddComponent<Canvas>();
+            MoreGames moreGames = prefab.AddComponent<MoreGames>();
+            moreGames.transizione = Transizione("Finestra", prefab.transform);
+            moreGames.transizione.ENTRATA = moreGames.transizione.USCITA = true;
+            moreGames.transizione.animazioneEntrata = moreGames.transizione.animazioneUscita = new Transizione.AnimazioneCompleta
+            {
+                SCALA = true,
+                scala = new Transizione.AnimazioneScala { scala = Vector3.zero, parametri = new ParametriAnimazione { durata = 0.3f } }
+            };
+            ScrollRect lista = Nuovo("Lista", moreGames.transizione.transform, typeof(RectTransform), typeof(ScrollRect)).GetComponent<ScrollRect>();
+            lista.horizontal = false;
+            moreGames.contenutoScrollRect = lista.content = Nuovo("Contenuto", lista.transform, typeof(RectTransform)).GetComponent<RectTransform>();
+            moreGames.containerSchede = lista.content;
+            moreGames.limiteVideoAlto = Nuovo("LimiteVideoAlto", moreGames.transizione.transform, typeof(RectTransform)).transform;
+            moreGames.limiteVideoAlto.localPosition = new Vector3(0f, 900f, 0f);
+            moreGames.limiteVideoBasso = Nuovo("LimiteVideoBasso", moreGames.transizione.transform, typeof(RectTransform)).transform;
+            moreGames.limiteVideoBasso.localPosition = new Vector3(0f, -900f, 0f);
+            PulsantePrefab(moreGames.transizione.transform, "Chiudi", moreGames.ChiudiMoreGames);
+            moreGames.gapTraSchede = 40f;
+            moreGames.prefabScheda = PrefabSchedaMoreGames();
+            moreGames.listaGiochi = new List<GiocoMoreGames> { GiocoSegnaposto("Gioco uno", "giocouno"), GiocoSegnaposto("Gioco due", "giocodue") };
+            AttivaFigli(prefab);
+            return prefab;
+        }
+
+        /// <summary>The card of a game: its title, video with its preview, and the button that opens the game's link.</summary>
+        static GameObject PrefabSchedaMoreGames()
+        {
+            GameObject prefab = Motore.NuovoPrefab("SchedaMoreGames");
+            prefab.AddComponent<RectTransform>().sizeDelta = new Vector2(900f, 500f);
+            SchedaMoreGames scheda = prefab.AddComponent<SchedaMoreGames>();
+            scheda.videoPlayer = prefab.AddComponent<UnityEngine.Video.VideoPlayer>();
+            scheda.videoStreaming = prefab.AddComponent<VideoStreaming>();
+            scheda.videoStreaming.onStart = false;
+            scheda.videoStreaming.videoPlayer = scheda.videoPlayer;
+            scheda.rawImage = scheda.videoStreaming.rawImage = Nuovo("Anteprima", prefab.transform, typeof(RectTransform), typeof(RawImage)).GetComponent<RawImage>();
+            scheda.scrittaTitolo = Nuovo("Titolo", prefab.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            scheda.scriptLinkUrl = prefab.AddComponent<ApriLinkUrl>();
+            PulsantePrefab(prefab.transform, "Apri", scheda.scriptLinkUrl.ApriLink);
+            AttivaFigli(prefab);
+            return prefab;
+        }
+
+        /// <summary>A button of a prefab: its tap is an inspector call, which the copies of the prefab make on their own objects.</summary>
+        static void PulsantePrefab(Transform padre, string nome, UnityAction premi)
+        {
+            Bottone bottone = Nuovo(nome, padre, typeof(RectTransform), typeof(Bottone)).GetComponent<Bottone>();
+            bottone.Attiva(true);
+            bottone.AttivaInterazione();
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(bottone.callback.onTap.evento, premi);
+        }
+
+        /// <summary>A placeholder game with its video and store links.</summary>
+        static GiocoMoreGames GiocoSegnaposto(string titolo, string id)
+        {
+            GiocoMoreGames gioco = ScriptableObject.CreateInstance<GiocoMoreGames>();
+            gioco.titoloGioco = titolo;
+            gioco.videoClip = Resources.Load<UnityEngine.Video.VideoClip>("MoreGames/" + id);
+            gioco.linkAndroid = "market://details?id=com.example." + id;
+            gioco.linkIOS = "itms-apps://itunes.apple.com/app/" + id;
+            gioco.chiavePlayerPrefs = id;
+            return gioco;
+        }
+
+        /// <summary>
+        /// The options menu: the volume, music and resolution sliders, the vibration and battery-save toggles, the login,
+        /// sign-out, load-from-cloud and check-my-games buttons, the button to the credits and the four toasts it shows.
+        /// </summary>
+        static void MenuOpzioni(MenuOptions opzioni)
+        {
+            opzioni.sliderVolume = Cursore(opzioni.transform, "Volume", 0f, 1f, opzioni.SliderVolume);
+            opzioni.sliderMusica = Cursore(opzioni.transform, "Musica", 0f, 1f, opzioni.SliderMusica);
+            opzioni.sliderRisoluzione = Cursore(opzioni.transform, "Risoluzione", 0.5f, 2f, opzioni.SliderRisoluzione);
+            opzioni.toggleVibrazione = Interruttore(opzioni.transform, "Vibrazione", opzioni.ToggleVibrazione);
+            opzioni.toggleBatterySave = Interruttore(opzioni.transform, "BatterySave", opzioni.ToggleBatterySave);
+            opzioni.bottoneLogin = ScenaModalita.Pulsante(opzioni.transform, "Login", opzioni.BottoneLoginPremuto);
+            opzioni.bottoneSignOut = ScenaModalita.Pulsante(opzioni.transform, "SignOut", opzioni.BottoneSignOutPremuto);
+            opzioni.bottoneCaricaDalCloud = ScenaModalita.Pulsante(opzioni.transform, "CaricaDalCloud", opzioni.BottoneCaricaDalCloudPremuto);
+            ScenaModalita.Pulsante(opzioni.transform, "CheckMyGames", opzioni.BottoneCheckMyGames);
+            ComandoMenu versoCrediti = null;
+            versoCrediti = ScenaModalita.Pulsante(opzioni.transform, "Crediti", () => versoCrediti.Esegui()).AddComponent<ComandoMenu>();
+            versoCrediti.comando = ComandoMenu.TipoComando.Cambia;
+            versoCrediti.menuDestinazione = TipoMenu.Credits;
+            opzioni.toastLoginFallito = Resources.Load<DatiToast>("Toast/ToastLoginFallito");
+            opzioni.toastLoginEffettuato = Resources.Load<DatiToast>("Toast/ToastLoginEffettuato");
+            opzioni.toastLogoutEffettuato = Resources.Load<DatiToast>("Toast/ToastLogoutEffettuato");
+            opzioni.toastSalvataggioCaricato = Resources.Load<DatiToast>("Toast/ToastSalvataggioCaricato");
+        }
+
+        /// <summary>A slider from minimo to massimo whose every change calls cambia.</summary>
+        static Slider Cursore(Transform padre, string nome, float minimo, float massimo, UnityAction<float> cambia)
+        {
+            Slider slider = Nuovo(nome, padre, typeof(RectTransform), typeof(Slider)).GetComponent<Slider>();
+            slider.GetComponent<RectTransform>().sizeDelta = new Vector2(600f, 60f);
+            slider.minValue = minimo;
+            slider.maxValue = massimo;
+            slider.onValueChanged.AddListener(cambia);
+            return slider;
+        }
+
+        /// <summary>A toggle whose every change calls cambia.</summary>
+        static Toggle Interruttore(Transform padre, string nome, UnityAction<bool> cambia)
+        {
+            Toggle toggle = Nuovo(nome, padre, typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>();
+            toggle.onValueChanged.AddListener(cambia);
+            return toggle;
         }
 
         /// <summary>

@@ -15,11 +15,11 @@ public class MenuCredits : MenuInterfaccia
     private bool isGirando;
 
     /// <summary>
-    /// Opens the developer's store page in the device browser or store app.
+    /// Opens the more-games screen over the credits, unless it is already open.
     /// </summary>
     public void MostraMoreGames()
     {
-	Application.OpenURL("https://play.google.com/store/apps/dev?id=DEVELOPER_ID");
+	if (!MoreGames.IsAttivo()) MoreGames.Istanzia();
     }
 
     /// <summary>

@@ -2,6 +2,7 @@
 // #if UNITY_EDITOR code. AssetDatabase works over the same asset files as Resources (Resources.Cartella): the
 // asset path "Assets/.../Resources/X/Y.asset" is the JSON file X/Y.json and its GUID is "X/Y"; other paths are
 // what the host registered under them (AssetDatabase.Registra), else the Resources asset of the same file name.
+// UnityEventTools (UnityEditor.Events) writes the inspector calls of a prefab that the host builds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -127,6 +128,20 @@ namespace UnityEditor
             JsonUtility.FromJsonOverwrite(testo, so);
             so.name = Path.GetFileNameWithoutExtension(file);
             return so;
+        }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    /// <summary>The editor's tool that writes an inspector call into an event, as a scene or prefab file keeps it.</summary>
+    public static class UnityEventTools
+    {
+        /// <summary>The call's target must be an object of the scene or prefab, and its method public, as in Unity.</summary>
+        public static void AddPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction call)
+        {
+            if (!(call.Target is Object target) || !call.Method.IsPublic) throw new ArgumentException("Could not register callback " + call.Method.Name + ": its target is not a UnityEngine.Object or the method is not public.");
+            unityEvent.AggiungiPersistente(target, call.Method.Name);
         }
     }
 }

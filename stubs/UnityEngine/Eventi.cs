@@ -1,8 +1,11 @@
 // Stand-in for Unity's events (UnityEngine CoreModule, UnityEngine.Events): UnityAction delegates and
-// UnityEvent with its runtime listeners. Persistent listeners are those set in the inspector; the start
-// program wires what the scene would through AddListener, so their count is always 0 here.
+// UnityEvent with its runtime listeners and its persistent calls. Persistent calls are those set in the
+// inspector (a target object and its method's name, written by the editor's UnityEventTools): they are
+// serialized, so the copy that Instantiate makes of a prefab calls the copy's own objects; runtime listeners
+// are not copied. They run before the runtime listeners, as in Unity.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -14,7 +17,28 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        public int GetPersistentEventCount() { return 0; }
+        [Serializable]
+        class ChiamataPersistente
+        {
+            public Object target;
+            public string metodo;
+        }
+
+        [SerializeField] List<ChiamataPersistente> m_PersistentCalls = new List<ChiamataPersistente>();
+
+        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
+
+        internal void AggiungiPersistente(Object target, string metodo)
+        {
+            m_PersistentCalls.Add(new ChiamataPersistente { target = target, metodo = metodo });
+        }
+
+        /// <summary>Each persistent call's public method, taking the event's arguments, on its target; a destroyed target is skipped.</summary>
+        protected void InvocaPersistenti(Type[] tipi, object[] argomenti)
+        {
+            foreach (ChiamataPersistente c in m_PersistentCalls.ToArray())
+                if (c.target != null) c.target.GetType().GetMethod(c.metodo, BindingFlags.Instance | BindingFlags.Public, null, tipi, null).Invoke(c.target, argomenti);
+        }
     }
 
     [Serializable]
@@ -24,7 +48,11 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { ascoltatori.Add(call); }
         public void RemoveListener(UnityAction call) { ascoltatori.Remove(call); }
         public void RemoveAllListeners() { ascoltatori.Clear(); }
-        public void Invoke() { foreach (UnityAction a in ascoltatori.ToArray()) a(); }
+        public void Invoke()
+        {
+            InvocaPersistenti(Type.EmptyTypes, null);
+            foreach (UnityAction a in ascoltatori.ToArray()) a();
+        }
     }
 
     [Serializable]

@@ -163,7 +163,11 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    /// <summary>
+    /// A press takes the handle where it is (as a press on Unity's handle keeps its offset); a drag then moves the
+    /// value by the pointer's travel along the slider's width, from minValue at its left edge to maxValue at its right.
+    /// </summary>
+    public class Slider : Selectable, IPointerDownHandler, IDragHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
@@ -178,6 +182,18 @@ namespace UnityEngine.UI
 
         /// <summary>Clamped to minValue..maxValue (rounded with wholeNumbers); a change fires onValueChanged.</summary>
         public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Imposta(value); } }
+
+        [NonSerialized] float valoreAllaPressione;
+
+        public virtual void OnPointerDown(PointerEventData eventData) { valoreAllaPressione = m_Value; }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            float larghezza = ((RectTransform)transform).rect.width;
+            if (!IsActive() || !IsInteractable() || eventData.button != PointerEventData.InputButton.Left || larghezza <= 0f) return;
+            float corsa = transform.InverseTransformVector(eventData.position - eventData.pressPosition).x;
+            Imposta(valoreAllaPressione + corsa / larghezza * (m_MaxValue - m_MinValue));
+        }
 
         void Imposta(float v)
         {

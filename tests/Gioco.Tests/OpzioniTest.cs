@@ -1,6 +1,8 @@
 using System.Reflection;
 using MoreMountains.NiceVibrations;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;
 using Xunit;
 
@@ -45,6 +47,34 @@ namespace Gioco.Tests
             Assert.False(VibrationManager.Instance.vibrazioneAttiva);
             AudioManager.Instance.Play(AudioClip.Create("suono", 44100, 1, 44100, false));
             Assert.Equal(0.25f, AudioManager.Instance.GetComponents<AudioSource>()[0].volume, 3);
+        }
+
+        [Fact]
+        public void IlGiocatoreCambiaLeOpzioniNelMenuELeRitrovaAllaSecondaAccensione()
+        {
+            MenuOptions menu = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out _);
+            Assert.Equal(1f, menu.sliderVolume.value);
+            TrascinaCursore(menu.sliderVolume, -300);
+            TrascinaCursore(menu.sliderMusica, -150);
+            TrascinaCursore(menu.sliderRisoluzione, 100);
+            EventSystem.Clicca(menu.toggleVibrazione.gameObject, new Vector2(540, 900), 0);
+            EventSystem.Clicca(menu.toggleBatterySave.gameObject, new Vector2(540, 900), 0);
+            Assert.Equal(0.5f, OpzioniManager.Instance.opzioniAudio.volume, 3);
+            Assert.Equal(1.25f, ((UniversalRenderPipelineAsset)GraphicsSettings.defaultRenderPipeline).renderScale, 3);
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.False(VibrationManager.Instance.vibrazioneAttiva);
+
+            Motore.Esci();
+            Motore.Azzera();
+            menu = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out _);
+
+            Assert.Equal(0.5f, menu.sliderVolume.value, 3);
+            Assert.Equal(0.75f, menu.sliderMusica.value, 3);
+            Assert.Equal(1.25f, menu.sliderRisoluzione.value, 3);
+            Assert.False(menu.toggleVibrazione.isOn);
+            Assert.True(menu.toggleBatterySave.isOn);
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.False(VibrationManager.Instance.vibrazioneAttiva);
         }
     }
 

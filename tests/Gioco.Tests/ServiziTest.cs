@@ -4,6 +4,7 @@ using System.Linq;
 using Avvio;
 using EasyMobile;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
@@ -112,54 +113,39 @@ namespace Gioco.Tests
         }
     }
 
-    /// <summary>Cloud save: the save goes up to the saved-game service, the options menu brings it back into the Controller's save, signs out and in.</summary>
+    /// <summary>Cloud save: the save goes up to the saved-game service; the options menu's buttons sign out and in and bring it back, newer only.</summary>
     public class SalvataggioCloudTest : TestMotore
     {
-        static MenuOptions MenuOpzioni()
+        static void Tocca(GameObject bottone)
         {
-            GameObject oggetto = new GameObject("MenuOptions");
-            oggetto.SetActive(false);
-            new GameObject("Transizione", typeof(RectTransform), typeof(Transizione)).transform.SetParent(oggetto.transform, false);
-            MenuOptions menu = oggetto.AddComponent<MenuOptions>();
-            menu.bottoneLogin = new GameObject("Login");
-            menu.bottoneSignOut = new GameObject("SignOut");
-            menu.bottoneCaricaDalCloud = new GameObject("CaricaDalCloud");
-            menu.sliderVolume = new GameObject("Volume").AddComponent<Slider>();
-            menu.sliderMusica = new GameObject("Musica").AddComponent<Slider>();
-            menu.sliderRisoluzione = new GameObject("Risoluzione").AddComponent<Slider>();
-            menu.toggleVibrazione = new GameObject("Vibrazione").AddComponent<Toggle>();
-            menu.toggleBatterySave = new GameObject("Batteria").AddComponent<Toggle>();
-            DatiToast toast = Resources.Load<DatiToast>("Toast/ToastEsci");
-            toast.scritta = Resources.Load<StringaTradotta>("Traduzioni/ToastEsci");
-            menu.toastLoginFallito = menu.toastLoginEffettuato = menu.toastLogoutEffettuato = menu.toastSalvataggioCaricato = toast;
-            oggetto.SetActive(true);
-            Motore.Passo();
-            return menu;
+            Assert.True(EventSystem.Clicca(bottone, new Vector2(540, 900), 0));
+            Motore.Esegui(0.5f);
         }
 
         [Fact]
-        public void IlSalvataggioTornaDalCloudNelController()
+        public void IlGiocatoreEsceRientraERiprendeIlSalvataggioDalCloud()
         {
-            Controller controller = PrimaScena.Avvia();
+            MenuOptions menu = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out Controller controller);
+            Assert.True(EasyMobileProManager.Instance.isLoggedIn);
             controller.salvataggio.diamanti = 33;
             controller.Salva();
             Motore.Esegui(0.2f);
             Assert.Contains(Directory.GetFiles(GameServices.Cartella, "*", SearchOption.AllDirectories), f => f.Contains(controller.nomeSalvataggioCloud));
 
-            controller.salvataggio.diamanti = 0;
-            controller.salvataggio.timeStampSalvataggio = 0;
-            MenuOptions menu = MenuOpzioni();
-            Assert.True(menu.bottoneCaricaDalCloud.activeSelf);
-            menu.BottoneCaricaDalCloudPremuto();
-            Assert.True(Motore.EseguiFinche(() => controller.salvataggio.diamanti == 33, 1f));
-
-            menu.BottoneSignOutPremuto();
-            Motore.Passo();
+            Tocca(menu.bottoneSignOut);
             Assert.False(EasyMobileProManager.Instance.isLoggedIn);
-            Assert.True(menu.bottoneLogin.activeSelf);
-            menu.BottoneLoginPremuto();
-            Assert.True(Motore.EseguiFinche(() => menu.bottoneSignOut.activeSelf, 1f));
+            Assert.False(menu.bottoneCaricaDalCloud.activeSelf);
+            Tocca(menu.bottoneLogin);
             Assert.True(EasyMobileProManager.Instance.isLoggedIn);
+
+            // A save on the phone newer than the cloud copy stays; an older one gives way to it.
+            controller.salvataggio.diamanti = 0;
+            controller.salvataggio.timeStampSalvataggio = uint.MaxValue;
+            Tocca(menu.bottoneCaricaDalCloud);
+            Assert.Equal(0, controller.salvataggio.diamanti);
+            controller.salvataggio.timeStampSalvataggio = 0;
+            Tocca(menu.bottoneCaricaDalCloud);
+            Assert.Equal(33, controller.salvataggio.diamanti);
         }
     }
 
@@ -181,6 +167,32 @@ namespace Gioco.Tests
             string log = PrimaScena.Log(crossPromotion.BottoneGuardaAppPremuto);
             Assert.Contains("market://details?id=com.example.altrogioco", log);
             Assert.Equal(1, PlayerPrefs.GetInt("AltroGiocoAperto"));
+        }
+
+        [Fact]
+        public void DalleOpzioniICreditiApronoMoreGamesEOgniSchedaIlSuoGioco()
+        {
+            MenuInterfaccia opzioni = ApriDalMenuPrincipale(TipoMenu.Options, out _);
+            Assert.True(EventSystem.Clicca(opzioni.transform.Find("Crediti").gameObject, new Vector2(540, 900), 0));
+            Motore.Esegui(1f);
+            MenuInterfaccia crediti = ControllerMenu.Instance.PrendiMenu(TipoMenu.Credits);
+            Assert.True(crediti.gameObject.activeSelf);
+
+            Assert.True(EventSystem.Clicca(crediti.transform.Find("MoreGames").gameObject, new Vector2(540, 900), 0));
+            Motore.Esegui(2f);
+            MoreGames moreGames = UnityEngine.Object.FindObjectOfType<MoreGames>();
+            SchedaMoreGames[] schede = moreGames.containerSchede.GetComponentsInChildren<SchedaMoreGames>();
+            Assert.Equal(new[] { "Gioco uno", "Gioco due" }, schede.Select(s => s.scrittaTitolo.text));
+            Assert.All(schede, s => Assert.True(s.isPlaying));
+            string log = PrimaScena.Log(() => EventSystem.Clicca(schede[1].transform.Find("Apri").gameObject, new Vector2(540, 900), 0));
+            Assert.Contains("market://details?id=com.example.giocodue", log);
+
+            EventSystem.Clicca(moreGames.transizione.transform.Find("Chiudi").gameObject, new Vector2(540, 900), 0);
+            Motore.Passo();
+            Assert.True(moreGames != null && moreGames.transizione.transform.localScale.x < 1f);
+            Motore.Esegui(0.5f);
+            Assert.True(moreGames == null);
+            Assert.True(crediti.gameObject.activeSelf);
         }
 
         [Fact]

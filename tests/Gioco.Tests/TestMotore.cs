@@ -48,6 +48,27 @@ namespace Gioco.Tests
             return GameObject.Find("ControllerMenu").GetComponent<ControllerMenu>();
         }
 
+        /// <summary>The start up to the main menu, then the player's swipe and tap on the card that opens that menu.</summary>
+        protected static MenuInterfaccia ApriDalMenuPrincipale(TipoMenu destinazione, out Controller controller)
+        {
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
+            Motore.Esegui(0.2f);
+            MenuMain main = (MenuMain)controllerMenu.PrendiMenu(TipoMenu.Main);
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == destinazione));
+            Motore.Esegui(1f);
+            return controllerMenu.PrendiMenu(destinazione);
+        }
+
+        /// <summary>A finger's drag of a slider by that many pixels along it.</summary>
+        protected static void TrascinaCursore(UnityEngine.UI.Slider cursore, float pixel)
+        {
+            EventSystem.Premi(cursore.gameObject, new Vector2(540, 900), 0);
+            Motore.Passo();
+            EventSystem.Trascina(new Vector2(540 + pixel, 900), 0);
+            Motore.Passo();
+            EventSystem.Rilascia(0);
+        }
+
         /// <summary>
         /// The player's finger on a carousel's touch area: short swipes, one card at a time, until the card at that index
         /// is in focus, then a tap on that card.
