@@ -82,7 +82,10 @@ namespace Avvio
             typeof(OpzioniManager).GetField("impostazioniRenderPipeline", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(opzioniManager, GraphicsSettings.defaultRenderPipeline);
             opzioniManager.opzioniAudio = new OpzioniAudio { volume = 1, volumeMusica = 1, volumeSFX = 1 };
             opzioniManager.opzioniVarie = new OpzioniVarie { vibrazione = true };
-            Nuovo("MusicManager", oggettoController.transform, typeof(AudioSource), typeof(MusicManager));
+            AudioSource sorgenteMusica = Nuovo("MusicManager", oggettoController.transform, typeof(AudioSource), typeof(MusicManager)).GetComponent<AudioSource>();
+            sorgenteMusica.playOnAwake = false;
+            sorgenteMusica.loop = true;
+            controller.tracciaMainMenu = Resources.Load<TracciaMusicale>("TracceMusicali/MusicaMenu");
             controller.achievementManager.controller = controller;
             controller.achievementManager.toastDiamante = DatiToast("ToastAchievement");
             controller.achievementManager.listaAchievement = new[]

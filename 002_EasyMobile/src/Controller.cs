@@ -337,6 +337,9 @@ public class Controller : SingletonIstanziabile<Controller>
 
         if (modalita != Modalita.NoMode) CambiaModalita(modalita);
 
+        // A menu scene plays the main-menu track; a level changes to its own once it starts.
+        if (modalita == Modalita.NoMode) MusicManager.Instance.CambiaTraccia(this.tracciaMainMenu.name, 1f, 1f);
+
         // Sounds attached to this object are stopped so they do not carry over into the next
         // scene.
         MasterAudio.StopAllSoundsOfTransform(Controller.Instance.transform);

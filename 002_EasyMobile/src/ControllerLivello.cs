@@ -181,6 +181,10 @@ public class ControllerLivello : MonoBehaviour
 
         ambientazioneDaUsare = livello.ambientazione;
         Controller.Instance.gestoreMateriali.ImpostaMateriali(ambientazioneDaUsare.PrendiAsset());
+        // The level's own track, else one of its setting's.
+        TracciaMusicale[] tracceAmbientazione = ambientazioneDaUsare.PrendiAsset().tracceMusicali;
+        TracciaMusicale traccia = livello.sovrascriviMusica ? livello.tracciaMusicale : tracceAmbientazione[Random.Range(0, tracceAmbientazione.Length)];
+        MusicManager.Instance.CambiaTraccia(traccia.name, 1f, 1f);
         if (Controller.Instance.modalita.IsStory()) idLivello = Controller.Instance.GetNumeroLivello(livello);
 
         CreaPioli();

@@ -108,6 +108,64 @@ namespace Gioco.Tests
         }
     }
 
+    /// <summary>The music as the player hears it: the menu's track, each mode's track, at the volume of the options' music slider.</summary>
+    public class MusicaDallAvvioTest : TestMotore
+    {
+        static void Tocca(Transform padre, string nome)
+        {
+            Assert.True(EventSystem.Clicca(padre.Find(nome).gameObject, new Vector2(540, 900), 0));
+        }
+
+        static void Gioca(TipoMenu modalita)
+        {
+            MenuMain main = (MenuMain)ControllerMenu.Instance.PrendiMenu(TipoMenu.Main);
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == modalita));
+            Motore.Esegui(1f);
+            Tocca(ControllerMenu.Instance.PrendiMenu(modalita).transform, "Play");
+            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerLivello") != null, 5f));
+        }
+
+        static AudioSource Traccia(string nome)
+        {
+            Assert.True(Motore.EseguiFinche(() => MusicManager.Instance.audioSource.clip?.name == nome && !MusicManager.Instance.isAzioneInCorso, 5f));
+            Assert.True(MusicManager.Instance.audioSource.isPlaying);
+            return MusicManager.Instance.audioSource;
+        }
+
+        [Fact]
+        public void IlMenuELeModalitaSuonanoLeLoroTracceAlVolumeDelleOpzioni()
+        {
+            MenuOptions opzioni = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out Controller controller);
+            controller.salvataggio.recordArcade = 50;
+            Assert.Equal(1f, Traccia("MusicaMenu").volume);
+            TrascinaCursore(opzioni.sliderMusica, -300);
+            Motore.Esegui(0.1f);
+            Assert.Equal(0.5f, Traccia("MusicaMenu").volume, 3);
+            Input.PremiTasto(KeyCode.Escape);
+            Motore.Passo();
+            Input.RilasciaTasto(KeyCode.Escape);
+            Motore.Esegui(1f);
+
+            // The arcade level has no track of its own: it plays its setting's; from the result screen (no record, so
+            // the music goes on), home brings the menu's back.
+            Gioca(TipoMenu.Arcade);
+            Assert.Equal(0.5f, Traccia("MusicaCielo").volume, 3);
+            ControllerLivello livello = GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>();
+            Assert.True(Motore.EseguiFinche(() => livello.giocatore.canTap, 5f));
+            Swipe(Vector2.left);
+            Assert.True(Motore.EseguiFinche(() => livello.menuPostArcade.modaleRewardedAd.gameObject.activeSelf, 5f));
+            Tocca(livello.menuPostArcade.modaleRewardedAd.transform, "BottoneNo");
+            Motore.Esegui(1f);
+            Tocca(livello.menuPostArcade.gruppoInferiore.transform, "Home");
+            Assert.Equal(0.5f, Traccia("MusicaMenu").volume, 3);
+
+            // The race level has its own.
+            Motore.Esegui(1f);
+            Gioca(TipoMenu.Race);
+            Traccia("MusicaRace");
+        }
+    }
+
     /// <summary>Sound effects and haptics: a busy channel hands the clip on; light, medium and heavy differ.</summary>
     public class SuoniTest : TestMotore
     {
