@@ -63,6 +63,9 @@ namespace Avvio
             modaleValutazione.scrittaSottotitolo = Testo("Sottotitolo", modaleValutazione.transform);
             modaleValutazione.scrittaBottoneSi = Testo("Si", modaleValutazione.transform);
             modaleValutazione.scrittaBottoneNo = Testo("No", modaleValutazione.transform);
+            ApriLinkUrl paginaStore = null;
+            paginaStore = ScenaModalita.Pulsante(modaleValutazione.transform, "BottoneSi", () => { paginaStore.ApriLink(); modaleValutazione.Chiudi(); }).AddComponent<ApriLinkUrl>();
+            ScenaModalita.Pulsante(modaleValutazione.transform, "BottoneNo", modaleValutazione.Chiudi);
 
             GameObject oggettoController = Nuovo("Controller", null, typeof(Controller), typeof(ControllerMenu));
             Controller controller = oggettoController.GetComponent<Controller>();
@@ -108,6 +111,12 @@ namespace Avvio
             altroGioco.linkIOS = "itms-apps://itunes.apple.com/app/id284593857";
             altroGioco.chiavePlayerPrefs = "AltroGiocoAperto";
             controller.crossPromotion.listaGiochi = new[] { altroGioco };
+            ScenaModalita.Pulsante(controller.crossPromotion.interfaccia.transform, "Guarda", controller.crossPromotion.BottoneGuardaAppPremuto);
+            ScenaModalita.Pulsante(controller.crossPromotion.interfaccia.transform, "NonMiInteressa", controller.crossPromotion.BottoneNonMiInteressaPremuto);
+            // The game's own store page, which the rating modal's yes opens.
+            paginaStore.diversificaUrl = true;
+            paginaStore.url = paginaStore.urlAndroid = "market://details?id=com.example.gioco";
+            paginaStore.urlIOS = "itms-apps://itunes.apple.com/app/id000000000?action=write-review";
             controller.dailyRewardManager.controller = controller;
             DailyRewardManager dailyRewardManager = controller.dailyRewardManager;
             dailyRewardManager.obiettivoStoria = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.LivelloStoriaCompletato, valoreEventoUno = 1, giorniUnLocco = new List<int> { 1, 3 } };

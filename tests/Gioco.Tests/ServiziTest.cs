@@ -164,9 +164,11 @@ namespace Gioco.Tests
             Assert.True(crossPromotion.video.videoPlayer.isPlaying);
             Assert.False(crossPromotion.video.rawImage.gameObject.activeSelf);
 
-            string log = PrimaScena.Log(crossPromotion.BottoneGuardaAppPremuto);
+            string log = PrimaScena.Log(() => EventSystem.Clicca(crossPromotion.interfaccia.transform.Find("Guarda").gameObject, new Vector2(540, 900), 0));
             Assert.Contains("market://details?id=com.example.altrogioco", log);
             Assert.Equal(1, PlayerPrefs.GetInt("AltroGiocoAperto"));
+            EventSystem.Clicca(crossPromotion.interfaccia.transform.Find("NonMiInteressa").gameObject, new Vector2(540, 900), 0);
+            Assert.False(crossPromotion.interfaccia.activeSelf);
         }
 
         [Fact]
@@ -240,7 +242,8 @@ namespace Gioco.Tests
             controller.livelloStoriaMinimoPerValutazione = 1;
             Assert.True(Motore.EseguiFinche(() => controller.modaleValutazione.gameObject.activeSelf, 5f));
             Assert.True(controller.salvataggio.valutazioneChiesta);
-            controller.modaleValutazione.gameObject.SetActive(false);
+            Assert.True(EventSystem.Clicca(controller.modaleValutazione.transform.Find("BottoneNo").gameObject, new Vector2(540, 900), 0));
+            Assert.False(controller.modaleValutazione.gameObject.activeSelf);
 
             Motore.Esci();
             Motore.Azzera();
@@ -248,6 +251,18 @@ namespace Gioco.Tests
             controller.livelloStoriaMinimoPerValutazione = 1;
             Motore.Esegui(4f);
             Assert.True(controller.salvataggio.valutazioneChiesta);
+            Assert.False(controller.modaleValutazione.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void IlSiApreLaPaginaDelGiocoNelloStoreEChiude()
+        {
+            Controller controller = PrimaScena.Avvia(c => c.salvataggio.accensioniTotaliUtente = 10);
+            controller.livelloStoriaMinimoPerValutazione = 1;
+            Assert.True(Motore.EseguiFinche(() => controller.modaleValutazione.gameObject.activeSelf, 5f));
+
+            string log = PrimaScena.Log(() => EventSystem.Clicca(controller.modaleValutazione.transform.Find("BottoneSi").gameObject, new Vector2(540, 900), 0));
+            Assert.Contains("market://details?id=com.example.gioco", log);
             Assert.False(controller.modaleValutazione.gameObject.activeSelf);
         }
     }
