@@ -33,8 +33,9 @@ namespace Avvio
         }
 
         /// <summary>
-        /// Builds the objects of the first scene: the camera, the canvas with the start menu, loader, spinner,
-        /// toast pool and rating modal, and the Controller with the managers and menus its fields reference.
+        /// Builds the objects of the first scene: the camera, the canvas with the start menu, loader, spinner, FPS counter,
+        /// toast pool and rating modal, the performance tools, and the Controller with the managers and menus its fields
+        /// reference.
         /// Every object is built inactive and wired before it wakes, as a scene file is loaded.
         /// </summary>
         public static Controller CostruisciPrimaScena()
@@ -51,6 +52,14 @@ namespace Avvio
 
             Transizione spinner = Nuovo("Spinner", canvas.transform, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>();
 
+            // Shown in development mode only: the Controller's debug settings hide it once the start is done.
+            FpsCounter contatoreFps = Nuovo("FpsCounter", canvas.transform, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(FpsCounter)).GetComponent<FpsCounter>();
+            contatoreFps.sogliaTimer = 0.5f;
+            contatoreFps.mostraFPS = contatoreFps.mostraMillisecondi = true;
+            contatoreFps.eventoAggiornaScritta = new UnityEventStringa();
+            TMP_Text scrittaFps = contatoreFps.GetComponent<TMP_Text>();
+            contatoreFps.eventoAggiornaScritta.AddListener(testo => scrittaFps.text = testo);
+
             PoolSystem poolToast = Nuovo("PoolToast", canvas.transform, typeof(RectTransform), typeof(PoolSystem)).GetComponent<PoolSystem>();
             poolToast.prefab = PrefabToast();
             poolToast.numeroOggetti = 3;
@@ -66,6 +75,23 @@ namespace Avvio
             ApriLinkUrl paginaStore = null;
             paginaStore = ScenaModalita.Pulsante(modaleValutazione.transform, "BottoneSi", () => { paginaStore.ApriLink(); modaleValutazione.Chiudi(); }).AddComponent<ApriLinkUrl>();
             ScenaModalita.Pulsante(modaleValutazione.transform, "BottoneNo", modaleValutazione.Chiudi);
+
+            // The frame-rate cap, and the tuner that hands the render scale to the dynamic resolution while the frames are slow.
+            GameObject prestazioni = Nuovo("Prestazioni", null, typeof(SbloccaFPS), typeof(FpsPerformanceTuner), typeof(RisoluzioneDinamica));
+            prestazioni.GetComponent<SbloccaFPS>().maxFPS = 60;
+            RisoluzioneDinamica risoluzioneDinamica = prestazioni.GetComponent<RisoluzioneDinamica>();
+            risoluzioneDinamica.enabled = false;
+            risoluzioneDinamica.intervalloAggiornamento = 30;
+            risoluzioneDinamica.fpsDesiderati = 30;
+            risoluzioneDinamica.stepAggiustamentoRisoluzione = 0.1f;
+            risoluzioneDinamica.risoluzioneMinima = 0.5f;
+            typeof(RisoluzioneDinamica).GetField("impostazioniRenderPipeline", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(risoluzioneDinamica, GraphicsSettings.defaultRenderPipeline);
+            FpsPerformanceTuner tuner = prestazioni.GetComponent<FpsPerformanceTuner>();
+            tuner.onStart = true;
+            tuner.delayOnStart = 3f;
+            tuner.frequenzaInvocazioneEventi = 1f;
+            tuner.listaEventi = new[] { new FpsPerformanceTuner.EventoFPS { sogliaFPS = 25, eventoSottoFPS = new UnityEngine.Events.UnityEvent(), eventoSopraFPS = new UnityEngine.Events.UnityEvent() } };
+            tuner.listaEventi[0].eventoSottoFPS.AddListener(() => risoluzioneDinamica.enabled = true);
 
             GameObject oggettoController = Nuovo("Controller", null, typeof(Controller), typeof(ControllerMenu));
             Controller controller = oggettoController.GetComponent<Controller>();
@@ -179,6 +205,7 @@ namespace Avvio
             ScenaNegozio.PrimaScena(controller);
 
             Sveglia(canvas);
+            Sveglia(prestazioni);
             modaleValutazione.gameObject.SetActive(false);
             dailyRewardManager.modaleDailyReward.gameObject.SetActive(false);
             Sveglia(oggettoController);

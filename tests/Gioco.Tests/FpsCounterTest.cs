@@ -1,11 +1,14 @@
+using Avvio;
+using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Gioco.Tests
 {
     /// <summary>
-    /// The FPS counter hands on the FPS and the milliseconds of the frame as one text.
-    /// STAGED (editor): FpsCounter needs UnityEngine.GUILayout.Label(string) in the engine stand-in.
+    /// The FPS counter hands on the FPS and the milliseconds of the frame as one text; the first scene shows it in
+    /// development mode only.
     /// </summary>
     public class FpsCounterTest : TestMotore
     {
@@ -35,6 +38,23 @@ namespace Gioco.Tests
             Motore.Esegui(0.5f);
 
             Assert.Equal("32fps 31", testo);
+        }
+
+        [Fact]
+        public void NellaPrimaScenaIlContatoreSiVedeSoloInModalitaSviluppo()
+        {
+            for (int avvio = 0; avvio < 2; avvio++)
+            {
+                Motore.Azzera();
+                Scena.Prepara();
+                Scena.CostruisciPrimaScena().impostazioniDebug.developmentMode = avvio == 0;
+                GameObject contatore = GameObject.Find("FpsCounter");
+                Assert.True(Motore.EseguiFinche(() => SceneManager.GetSceneByName(Scena.SelezioneStoria).isLoaded, 5f));
+                Motore.Esegui(0.5f);
+
+                Assert.Equal(avvio == 0, contatore.activeSelf);
+                Assert.Matches(@"^\d+fps \d+$", contatore.GetComponent<TMP_Text>().text);
+            }
         }
     }
 }

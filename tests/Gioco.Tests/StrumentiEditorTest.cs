@@ -173,6 +173,21 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void NellaPrimaScenaIFrameLentiPassanoLaScalaDiRenderingAllaRisoluzioneDinamica()
+        {
+            Avvio.Scena.Prepara();
+            Avvio.Scena.CostruisciPrimaScena();
+            UniversalRenderPipelineAsset pipeline = (UniversalRenderPipelineAsset)UnityEngine.Rendering.GraphicsSettings.defaultRenderPipeline;
+            Motore.Esegui(5f);
+            Assert.Equal(1f, pipeline.renderScale);
+
+            Motore.DurataFrame = 1f / 16f;
+            Motore.Esegui(15f);
+
+            Assert.Equal(0.5f, pipeline.renderScale, 3);
+        }
+
+        [Fact]
         public void SbloccaFpsImpostaIlFrameRate()
         {
             GameObject go = new GameObject("Fps");
