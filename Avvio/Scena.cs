@@ -18,6 +18,9 @@ namespace Avvio
         /// <summary>The first scene of the build settings.</summary>
         public const string Iniziale = "Iniziale";
 
+        /// <summary>The setting (an environment variable) with the address the download counter posts to.</summary>
+        public const string VariabileContatoreDownload = "DOWNLOAD_COUNTER_URL";
+
         /// <summary>The story selection menu scene that the start changes to.</summary>
         public static readonly string SelezioneStoria = TipoMenu.StorySelection.ToString();
 
@@ -143,6 +146,10 @@ namespace Avvio
             paginaStore.diversificaUrl = true;
             paginaStore.url = paginaStore.urlAndroid = "market://details?id=com.example.gioco";
             paginaStore.urlIOS = "itms-apps://itunes.apple.com/app/id000000000?action=write-review";
+            // The install counter posts to the address of the setting the README names, this machine by default.
+            DownloadCounter contatoreDownload = Manager<DownloadCounter>(oggettoController);
+            contatoreDownload.urlFilePHP = Environment.GetEnvironmentVariable(VariabileContatoreDownload) ?? "http://127.0.0.1:8642/";
+            contatoreDownload.delay = 1f;
             controller.dailyRewardManager.controller = controller;
             DailyRewardManager dailyRewardManager = controller.dailyRewardManager;
             dailyRewardManager.obiettivoStoria = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.LivelloStoriaCompletato, valoreEventoUno = 1, giorniUnLocco = new List<int> { 1, 3 } };

@@ -1,5 +1,7 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
+using Avvio;
 using UnityEngine;
 using Xunit;
 
@@ -7,8 +9,14 @@ namespace Gioco.Tests
 {
     public class DownloadCounterTest : TestMotore
     {
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable(Scena.VariabileContatoreDownload, null);
+            base.Dispose();
+        }
+
         [Fact]
-        public void IlNuovoUtenteVieneContatoUnaVoltaSola()
+        public void IlPrimoAvvioContaIlDownloadEIlSecondoNonInviaNulla()
         {
             var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int porta = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
             using var ascoltatore = new HttpListener();
@@ -17,18 +25,21 @@ namespace Gioco.Tests
             int richieste = 0;
             void Rispondi() => ascoltatore.GetContextAsync().ContinueWith(t => { richieste++; t.Result.Response.Close(); Rispondi(); });
             Rispondi();
+            Environment.SetEnvironmentVariable(Scena.VariabileContatoreDownload, "http://127.0.0.1:" + porta + "/");
 
-            Controller controller = new GameObject("Controller").AddComponent<Controller>();
-            controller.enabled = false;
-            controller.salvataggio = new Controller.SalvataggioClimbTheLadder();
+            Controller controller = null;
             for (int avvio = 0; avvio < 2; avvio++)
             {
-                DownloadCounter contatore = new GameObject("DownloadCounter").AddComponent<DownloadCounter>();
-                contatore.urlFilePHP = "http://127.0.0.1:" + porta + "/";
+                Motore.Azzera();
+                Scena.Prepara();
+                controller = Scena.CostruisciPrimaScena();
+                Assert.True(Motore.EseguiFinche(() => controller.salvataggio.downSalvato, 3f));
                 Motore.Esegui(2f);
+                Motore.Esci();
             }
+            // Time for a request of the second start, had there been one, to arrive.
+            System.Threading.Thread.Sleep(300);
             Assert.Equal(1, richieste);
-            Assert.True(controller.salvataggio.downSalvato);
             Assert.Equal(1, controller.salvataggio.downloadsTotali);
         }
     }
