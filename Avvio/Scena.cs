@@ -24,7 +24,10 @@ namespace Avvio
         /// <summary>The story selection menu scene that the start changes to.</summary>
         public static readonly string SelezioneStoria = TipoMenu.StorySelection.ToString();
 
-        /// <summary>Registers the scenes of the build settings and the prefabs of the Resources folder, and makes the first scene active.</summary>
+        /// <summary>
+        /// Loads the scripts as the editor does, registers the scenes of the build settings and the prefabs of the
+        /// Resources folder, and makes the first scene active.
+        /// </summary>
         public static void Prepara()
         {
             SceneManager.RegistraScena(Iniziale, () => CostruisciPrimaScena());
@@ -32,6 +35,9 @@ namespace Avvio
             foreach (Livello livello in Risorse.PrendiTuttiLivelli()) SceneManager.RegistraScena(livello.name, () => ScenaLivello.Costruisci(livello));
             ScenaModalita.Registra();
             Resources.Registra("MoreGames", ScenaMenu.PrefabMoreGames());
+            // The editor runs the static constructor of each [InitializeOnLoad] class (UNITY_EDITOR code) as it loads the scripts.
+            foreach (Type tipo in typeof(Controller).Assembly.GetTypes())
+                if (tipo.IsDefined(typeof(UnityEditor.InitializeOnLoadAttribute), false)) System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(tipo.TypeHandle);
             SceneManager.ImpostaScenaIniziale(Iniziale);
         }
 

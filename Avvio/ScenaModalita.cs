@@ -103,6 +103,13 @@ namespace Avvio
             editor.containerPioli = Nuovo("PioliGenerati", editor.transform).transform;
             editor.asteLaterali = Nuovo("AsteLaterali", editor.transform).transform;
             editor.traguardo = Nuovo("Traguardo", editor.transform).transform;
+            editor.materialeCielo = Resources.Load<Material>("Cielo");
+            editor.materialeUber = Resources.Load<Material>("Uber");
+            editor.containerOggettiVolanti = Nuovo("OggettiVolanti", editor.transform).transform;
+            editor.containerOggettiAllaBase = Nuovo("OggettiAllaBase", editor.transform).transform;
+            editor.containerOggettiAncoratiAlGiocatore = Nuovo("OggettiAncorati", editor.transform).transform;
+            editor.containerOggettiPermanenti = Nuovo("OggettiPermanenti", editor.transform).transform;
+            editor.containerOggettiTunnel = new[] { Nuovo("TunnelSinistra", editor.transform).transform, Nuovo("TunnelDestra", editor.transform).transform };
             editor.prefabPioli = new[] { controllerLivello.prefabPiolo.gameObject };
             editor.ambientazione = Risorse.PrendiAssetAmbientazione(Ambientazione.Cielo);
             editor.nomeLivello = Modalita.Arcade.ToString();

@@ -556,19 +556,22 @@ public class EditorLivelli : MonoBehaviour {
         AssetDatabase.Refresh();
 #endif
     }
-    public void CalcolaPunteggioMassimo() {
+    /// <summary>
+    /// Writes the maximum score of the rungs in the editor into the file of the level named (the loaded level's by default).
+    /// </summary>
+    public void CalcolaPunteggioMassimo(string nomeFile = null) {
         bool modalitaRaceStretta = false;
         float totalePunteggio = EditorLivelliGenerazione.Piattaforme.GetPunteggioMassimoPioli(controllerLivello, this, 0);
         Livello vecchioLivello = SerializzaLivello();
-        vecchioLivello.CambiaPunteggioMassimo(percorsoSalvataggio + livelloDaCaricare.name + ".json", modalitaRaceStretta, totalePunteggio);
+        vecchioLivello.CambiaPunteggioMassimo(percorsoSalvataggio + (nomeFile ?? livelloDaCaricare.name) + ".json", modalitaRaceStretta, totalePunteggio);
 #if UNITY_EDITOR
         AssetDatabase.Refresh();
 #endif
     }
     public void CreaLivello(int posizioneIniziale = 0) {
         GeneraLivelloCasuale(posizioneIniziale);
-        CalcolaPunteggioMassimo();
         SalvaLivello();
+        CalcolaPunteggioMassimo(nomeLivello);
     }
 
     public void ContaPioli() {

@@ -126,6 +126,7 @@ namespace UnityEditor
             if (!typeof(ScriptableObject).IsAssignableFrom(tipo) || tipo.IsAbstract) return null;
             ScriptableObject so = ScriptableObject.CreateInstance(tipo);
             JsonUtility.FromJsonOverwrite(testo, so);
+            Resources.CollegaRiferimenti(JObject.Parse(testo), so);
             so.name = Path.GetFileNameWithoutExtension(file);
             return so;
         }

@@ -133,7 +133,10 @@ namespace UnityEngine
 
 namespace UnityEditor
 {
-    /// <summary>Editor attribute (UnityEditor): runs the static constructor of the class when the editor loads scripts.</summary>
+    /// <summary>
+    /// Editor attribute (UnityEditor): the editor runs the static constructor of the class when it loads the scripts;
+    /// here the start does (Scena.Prepara).
+    /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class InitializeOnLoadAttribute : Attribute { }
 }

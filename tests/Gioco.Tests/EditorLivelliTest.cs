@@ -9,10 +9,43 @@ namespace Gioco.Tests
 {
     /// <summary>
     /// The level editor: the setting preview, the rungs under its cursor, the random level, the maximum score and
-    /// the level file it saves, loads and deletes, which the game loads through Resources.
+    /// the level file it saves, loads and deletes, which the game loads through Resources; the arcade scene's editor
+    /// loading a level and creating another with its score.
     /// </summary>
     public class EditorLivelliTest : TestMotore
     {
+        [Fact]
+        public void NellArcadeLEditorCaricaUnLivelloENeCreaUnAltroColSuoPunteggio()
+        {
+            Motore.Azzera(); // the editor this class builds outside a scene goes: this test uses the arcade scene's
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out _);
+            Motore.Esegui(0.2f);
+            MenuMain main = (MenuMain)controllerMenu.PrendiMenu(TipoMenu.Main);
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Arcade));
+            Motore.Esegui(1f);
+            Assert.True(UnityEngine.EventSystems.EventSystem.Clicca(controllerMenu.PrendiMenu(TipoMenu.Arcade).transform.Find("Play").gameObject, Vector2.zero));
+            Assert.True(Motore.EseguiFinche(() => UnityEngine.Object.FindObjectOfType<EditorLivelli>() != null, 5f));
+            Motore.Esegui(1f);
+            EditorLivelli editor = UnityEngine.Object.FindObjectOfType<EditorLivelli>();
+            string cartella = Path.Combine(Path.GetDirectoryName(cartellaDati), "Livelli");
+            editor.percorsoSalvataggio = cartella + "/";
+
+            editor.nomeLivello = "Caricato";
+            editor.BottoneSalvaLivello();
+            string caricato = File.ReadAllText(Path.Combine(cartella, "Caricato.json"));
+            editor.livelloDaCaricare = ScriptableObject.CreateInstance<Livello>();
+            editor.livelloDaCaricare.name = "Caricato";
+            editor.CaricaTuttiAssetAmbientazione();
+            editor.BottoneCaricaLivello();
+            Assert.Equal(1, editor.containerOggettiVolanti.childCount);
+
+            editor.nomeLivello = "Creato";
+            editor.CreaLivello();
+            Livello creato = ScriptableObject.CreateInstance<Livello>().CaricaLivello(Path.Combine(cartella, "Creato.json"));
+            Assert.True(creato.GetPunteggioMassimo() > 0);
+            Assert.Equal(caricato, File.ReadAllText(Path.Combine(cartella, "Caricato.json")));
+        }
+
         EditorLivelli editor;
         AssetAmbientazione spooky;
 

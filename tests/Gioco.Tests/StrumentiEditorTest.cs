@@ -80,11 +80,11 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void LImporterSalvaIPercorsiDelFramework()
+        public void LAvvioCaricaGliScriptEDLImporterSalvaIPercorsiDelFramework()
         {
             Type importer = typeof(FalloffGenerator).Assembly.GetType("LorrariaImporter");
 
-            RuntimeHelpers.RunClassConstructor(importer.TypeHandle);
+            Avvio.Scena.Prepara();
 
             Assert.Equal(Path.Combine(NaughtyAttributesLocator.GetPackagePath(), "account/framework"), importer.GetField("percorsoFramework").GetValue(null));
             Assert.Equal(Path.Combine(NaughtyAttributesLocator.GetPackagePath(), "account/Scripts"), importer.GetField("cartellaScripts").GetValue(null));
