@@ -18,22 +18,33 @@ namespace Avvio
         /// <summary>The first scene of the build settings.</summary>
         public const string Iniziale = "Iniziale";
 
+        /// <summary>The setting (an environment variable) with the address the download counter posts to.</summary>
+        public const string VariabileContatoreDownload = "DOWNLOAD_COUNTER_URL";
+
         /// <summary>The story selection menu scene that the start changes to.</summary>
         public static readonly string SelezioneStoria = TipoMenu.StorySelection.ToString();
 
-        /// <summary>Registers the scenes of the build settings and makes the first one active.</summary>
+        /// <summary>
+        /// Loads the scripts as the editor does, registers the scenes of the build settings and the prefabs of the
+        /// Resources folder, and makes the first scene active.
+        /// </summary>
         public static void Prepara()
         {
             SceneManager.RegistraScena(Iniziale, () => CostruisciPrimaScena());
             SceneManager.RegistraScena(SelezioneStoria, CostruisciSelezioneStoria);
             foreach (Livello livello in Risorse.PrendiTuttiLivelli()) SceneManager.RegistraScena(livello.name, () => ScenaLivello.Costruisci(livello));
             ScenaModalita.Registra();
+            Resources.Registra("MoreGames", ScenaMenu.PrefabMoreGames());
+            // The editor runs the static constructor of each [InitializeOnLoad] class (UNITY_EDITOR code) as it loads the scripts.
+            foreach (Type tipo in typeof(Controller).Assembly.GetTypes())
+                if (tipo.IsDefined(typeof(UnityEditor.InitializeOnLoadAttribute), false)) System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(tipo.TypeHandle);
             SceneManager.ImpostaScenaIniziale(Iniziale);
         }
 
         /// <summary>
-        /// Builds the objects of the first scene: the camera, the canvas with the start menu, loader, spinner,
-        /// toast pool and rating modal, and the Controller with the managers and menus its fields reference.
+        /// Builds the objects of the first scene: the camera, the canvas with the start menu, loader, spinner, FPS counter,
+        /// toast pool and rating modal, the performance tools, and the Controller with the managers and menus its fields
+        /// reference.
         /// Every object is built inactive and wired before it wakes, as a scene file is loaded.
         /// </summary>
         public static Controller CostruisciPrimaScena()
@@ -50,6 +61,14 @@ namespace Avvio
 
             Transizione spinner = Animata(Nuovo("Spinner", canvas.transform, typeof(RectTransform), typeof(Transizione)).GetComponent<Transizione>());
 
+            // Shown in development mode only: the Controller's debug settings hide it once the start is done.
+            FpsCounter contatoreFps = Nuovo("FpsCounter", canvas.transform, typeof(RectTransform), typeof(TextMeshProUGUI), typeof(FpsCounter)).GetComponent<FpsCounter>();
+            contatoreFps.sogliaTimer = 0.5f;
+            contatoreFps.mostraFPS = contatoreFps.mostraMillisecondi = true;
+            contatoreFps.eventoAggiornaScritta = new UnityEventStringa();
+            TMP_Text scrittaFps = contatoreFps.GetComponent<TMP_Text>();
+            contatoreFps.eventoAggiornaScritta.AddListener(testo => scrittaFps.text = testo);
+
             PoolSystem poolToast = Nuovo("PoolToast", canvas.transform, typeof(RectTransform), typeof(PoolSystem)).GetComponent<PoolSystem>();
             poolToast.prefab = PrefabToast();
             poolToast.numeroOggetti = 3;
@@ -62,6 +81,26 @@ namespace Avvio
             modaleValutazione.scrittaSottotitolo = Testo("Sottotitolo", modaleValutazione.transform);
             modaleValutazione.scrittaBottoneSi = Testo("Si", modaleValutazione.transform);
             modaleValutazione.scrittaBottoneNo = Testo("No", modaleValutazione.transform);
+            ApriLinkUrl paginaStore = null;
+            paginaStore = ScenaModalita.Pulsante(modaleValutazione.transform, "BottoneSi", () => { paginaStore.ApriLink(); modaleValutazione.Chiudi(); }).AddComponent<ApriLinkUrl>();
+            ScenaModalita.Pulsante(modaleValutazione.transform, "BottoneNo", modaleValutazione.Chiudi);
+
+            // The frame-rate cap, and the tuner that hands the render scale to the dynamic resolution while the frames are slow.
+            GameObject prestazioni = Nuovo("Prestazioni", null, typeof(SbloccaFPS), typeof(FpsPerformanceTuner), typeof(RisoluzioneDinamica));
+            prestazioni.GetComponent<SbloccaFPS>().maxFPS = 60;
+            RisoluzioneDinamica risoluzioneDinamica = prestazioni.GetComponent<RisoluzioneDinamica>();
+            risoluzioneDinamica.enabled = false;
+            risoluzioneDinamica.intervalloAggiornamento = 30;
+            risoluzioneDinamica.fpsDesiderati = 30;
+            risoluzioneDinamica.stepAggiustamentoRisoluzione = 0.1f;
+            risoluzioneDinamica.risoluzioneMinima = 0.5f;
+            typeof(RisoluzioneDinamica).GetField("impostazioniRenderPipeline", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(risoluzioneDinamica, GraphicsSettings.defaultRenderPipeline);
+            FpsPerformanceTuner tuner = prestazioni.GetComponent<FpsPerformanceTuner>();
+            tuner.onStart = true;
+            tuner.delayOnStart = 3f;
+            tuner.frequenzaInvocazioneEventi = 1f;
+            tuner.listaEventi = new[] { new FpsPerformanceTuner.EventoFPS { sogliaFPS = 25, eventoSottoFPS = new UnityEngine.Events.UnityEvent(), eventoSopraFPS = new UnityEngine.Events.UnityEvent() } };
+            tuner.listaEventi[0].eventoSottoFPS.AddListener(() => risoluzioneDinamica.enabled = true);
 
             GameObject oggettoController = Nuovo("Controller", null, typeof(Controller), typeof(ControllerMenu));
             Controller controller = oggettoController.GetComponent<Controller>();
@@ -81,7 +120,10 @@ namespace Avvio
             typeof(OpzioniManager).GetField("impostazioniRenderPipeline", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(opzioniManager, GraphicsSettings.defaultRenderPipeline);
             opzioniManager.opzioniAudio = new OpzioniAudio { volume = 1, volumeMusica = 1, volumeSFX = 1 };
             opzioniManager.opzioniVarie = new OpzioniVarie { vibrazione = true };
-            Nuovo("MusicManager", oggettoController.transform, typeof(AudioSource), typeof(MusicManager));
+            AudioSource sorgenteMusica = Nuovo("MusicManager", oggettoController.transform, typeof(AudioSource), typeof(MusicManager)).GetComponent<AudioSource>();
+            sorgenteMusica.playOnAwake = false;
+            sorgenteMusica.loop = true;
+            controller.tracciaMainMenu = Resources.Load<TracciaMusicale>("TracceMusicali/MusicaMenu");
             controller.achievementManager.controller = controller;
             controller.achievementManager.toastDiamante = DatiToast("ToastAchievement");
             controller.achievementManager.listaAchievement = new[]
@@ -104,6 +146,16 @@ namespace Avvio
             altroGioco.linkIOS = "itms-apps://itunes.apple.com/app/id284593857";
             altroGioco.chiavePlayerPrefs = "AltroGiocoAperto";
             controller.crossPromotion.listaGiochi = new[] { altroGioco };
+            ScenaModalita.Pulsante(controller.crossPromotion.interfaccia.transform, "Guarda", controller.crossPromotion.BottoneGuardaAppPremuto);
+            ScenaModalita.Pulsante(controller.crossPromotion.interfaccia.transform, "NonMiInteressa", controller.crossPromotion.BottoneNonMiInteressaPremuto);
+            // The game's own store page, which the rating modal's yes opens.
+            paginaStore.diversificaUrl = true;
+            paginaStore.url = paginaStore.urlAndroid = "market://details?id=com.example.gioco";
+            paginaStore.urlIOS = "itms-apps://itunes.apple.com/app/id000000000?action=write-review";
+            // The install counter posts to the address of the setting the README names, this machine by default.
+            DownloadCounter contatoreDownload = Manager<DownloadCounter>(oggettoController);
+            contatoreDownload.urlFilePHP = Environment.GetEnvironmentVariable(VariabileContatoreDownload) ?? "http://127.0.0.1:8642/";
+            contatoreDownload.delay = 1f;
             controller.dailyRewardManager.controller = controller;
             DailyRewardManager dailyRewardManager = controller.dailyRewardManager;
             dailyRewardManager.obiettivoStoria = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.LivelloStoriaCompletato, valoreEventoUno = 1, giorniUnLocco = new List<int> { 1, 3 } };
@@ -168,6 +220,7 @@ namespace Avvio
 
             Sveglia(canvas);
             spinner.gameObject.SetActive(false);
+            Sveglia(prestazioni);
             modaleValutazione.gameObject.SetActive(false);
             dailyRewardManager.modaleDailyReward.gameObject.SetActive(false);
             Sveglia(oggettoController);

@@ -2,7 +2,7 @@
 // #if UNITY_EDITOR code. AssetDatabase works over the same asset files as Resources (Resources.Cartella): the
 // asset path "Assets/.../Resources/X/Y.asset" is the JSON file X/Y.json and its GUID is "X/Y"; other paths are
 // what the host registered under them (AssetDatabase.Registra), else the Resources asset of the same file name.
-// UnityEventTools wires an event as the inspector does, with a persistent listener.
+// UnityEventTools (UnityEditor.Events) writes the inspector calls of a prefab that the host builds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -126,6 +126,7 @@ namespace UnityEditor
             if (!typeof(ScriptableObject).IsAssignableFrom(tipo) || tipo.IsAbstract) return null;
             ScriptableObject so = ScriptableObject.CreateInstance(tipo);
             JsonUtility.FromJsonOverwrite(testo, so);
+            Resources.CollegaRiferimenti(JObject.Parse(testo), so);
             so.name = Path.GetFileNameWithoutExtension(file);
             return so;
         }
@@ -134,12 +135,14 @@ namespace UnityEditor
 
 namespace UnityEditor.Events
 {
+    /// <summary>The editor's tool that writes an inspector call into an event, as a scene or prefab file keeps it.</summary>
     public static class UnityEventTools
     {
-        /// <summary>The inspector's wiring: the call's object and method become a persistent listener of the event.</summary>
+        /// <summary>The call's target must be an object of the scene or prefab, and its method public, as in Unity.</summary>
         public static void AddPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction call)
         {
-            unityEvent.persistenti.Add(new UnityEngine.Events.UnityEventBase.Persistente { bersaglio = (Object)call.Target, metodo = call.Method.Name });
+            if (!(call.Target is Object target) || !call.Method.IsPublic) throw new ArgumentException("Could not register callback " + call.Method.Name + ": its target is not a UnityEngine.Object or the method is not public.");
+            unityEvent.AggiungiPersistente(target, call.Method.Name);
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for Unity's events (UnityEngine CoreModule, UnityEngine.Events): UnityAction delegates and
-// UnityEvent with its runtime listeners. Persistent listeners are those set in the inspector (here through the
-// editor's UnityEventTools): an object and the name of its method without arguments, serialized with the event,
-// so a copy of a prefab calls its own copy; UnityEvent calls them before the runtime ones.
+// UnityEvent with its runtime listeners and its persistent calls. Persistent calls are those set in the
+// inspector (a target object and its method's name, written by the editor's UnityEventTools): they are
+// serialized, so the copy that Instantiate makes of a prefab calls the copy's own objects; runtime listeners
+// are not copied. They run before the runtime listeners, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -17,20 +18,26 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [Serializable]
-        internal sealed class Persistente
+        class ChiamataPersistente
         {
-            public Object bersaglio;
+            public Object target;
             public string metodo;
         }
 
-        [SerializeField] internal List<Persistente> persistenti = new List<Persistente>();
+        [SerializeField] List<ChiamataPersistente> m_PersistentCalls = new List<ChiamataPersistente>();
 
-        public int GetPersistentEventCount() { return persistenti.Count; }
+        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
 
-        internal void InvocaPersistenti()
+        internal void AggiungiPersistente(Object target, string metodo)
         {
-            foreach (Persistente p in persistenti.ToArray())
-                if (p.bersaglio != null) p.bersaglio.GetType().GetMethod(p.metodo, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(p.bersaglio, null);
+            m_PersistentCalls.Add(new ChiamataPersistente { target = target, metodo = metodo });
+        }
+
+        /// <summary>Each persistent call's public method, taking the event's arguments, on its target; a destroyed target is skipped.</summary>
+        protected void InvocaPersistenti(Type[] tipi, object[] argomenti)
+        {
+            foreach (ChiamataPersistente c in m_PersistentCalls.ToArray())
+                if (c.target != null) c.target.GetType().GetMethod(c.metodo, BindingFlags.Instance | BindingFlags.Public, null, tipi, null).Invoke(c.target, argomenti);
         }
     }
 
@@ -41,7 +48,11 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { ascoltatori.Add(call); }
         public void RemoveListener(UnityAction call) { ascoltatori.Remove(call); }
         public void RemoveAllListeners() { ascoltatori.Clear(); }
-        public void Invoke() { InvocaPersistenti(); foreach (UnityAction a in ascoltatori.ToArray()) a(); }
+        public void Invoke()
+        {
+            InvocaPersistenti(Type.EmptyTypes, null);
+            foreach (UnityAction a in ascoltatori.ToArray()) a();
+        }
     }
 
     [Serializable]

@@ -1,6 +1,8 @@
 using System.Reflection;
 using MoreMountains.NiceVibrations;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Rendering;
 using UnityEngine.Rendering.Universal;
 using Xunit;
 
@@ -46,6 +48,34 @@ namespace Gioco.Tests
             AudioManager.Instance.Play(AudioClip.Create("suono", 44100, 1, 44100, false));
             Assert.Equal(0.25f, AudioManager.Instance.GetComponents<AudioSource>()[0].volume, 3);
         }
+
+        [Fact]
+        public void IlGiocatoreCambiaLeOpzioniNelMenuELeRitrovaAllaSecondaAccensione()
+        {
+            MenuOptions menu = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out _);
+            Assert.Equal(1f, menu.sliderVolume.value);
+            TrascinaCursore(menu.sliderVolume, -300);
+            TrascinaCursore(menu.sliderMusica, -150);
+            TrascinaCursore(menu.sliderRisoluzione, 100);
+            EventSystem.Clicca(menu.toggleVibrazione.gameObject, new Vector2(540, 900), 0);
+            EventSystem.Clicca(menu.toggleBatterySave.gameObject, new Vector2(540, 900), 0);
+            Assert.Equal(0.5f, OpzioniManager.Instance.opzioniAudio.volume, 3);
+            Assert.Equal(1.25f, ((UniversalRenderPipelineAsset)GraphicsSettings.defaultRenderPipeline).renderScale, 3);
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.False(VibrationManager.Instance.vibrazioneAttiva);
+
+            Motore.Esci();
+            Motore.Azzera();
+            menu = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out _);
+
+            Assert.Equal(0.5f, menu.sliderVolume.value, 3);
+            Assert.Equal(0.75f, menu.sliderMusica.value, 3);
+            Assert.Equal(1.25f, menu.sliderRisoluzione.value, 3);
+            Assert.False(menu.toggleVibrazione.isOn);
+            Assert.True(menu.toggleBatterySave.isOn);
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.False(VibrationManager.Instance.vibrazioneAttiva);
+        }
     }
 
     /// <summary>Music: a track loads and fades in, pauses, and changes with a crossfade.</summary>
@@ -75,6 +105,64 @@ namespace Gioco.Tests
             Assert.True(Motore.EseguiFinche(() => cambiata, 3f));
             Assert.Equal("Livello", sorgente.clip.name);
             Assert.True(sorgente.isPlaying);
+        }
+    }
+
+    /// <summary>The music as the player hears it: the menu's track, each mode's track, at the volume of the options' music slider.</summary>
+    public class MusicaDallAvvioTest : TestMotore
+    {
+        static void Tocca(Transform padre, string nome)
+        {
+            Assert.True(EventSystem.Clicca(padre.Find(nome).gameObject, new Vector2(540, 900), 0));
+        }
+
+        static void Gioca(TipoMenu modalita)
+        {
+            MenuMain main = (MenuMain)ControllerMenu.Instance.PrendiMenu(TipoMenu.Main);
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == modalita));
+            Motore.Esegui(1f);
+            Tocca(ControllerMenu.Instance.PrendiMenu(modalita).transform, "Play");
+            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerLivello") != null, 5f));
+        }
+
+        static AudioSource Traccia(string nome)
+        {
+            Assert.True(Motore.EseguiFinche(() => MusicManager.Instance.audioSource.clip?.name == nome && !MusicManager.Instance.isAzioneInCorso, 5f));
+            Assert.True(MusicManager.Instance.audioSource.isPlaying);
+            return MusicManager.Instance.audioSource;
+        }
+
+        [Fact]
+        public void IlMenuELeModalitaSuonanoLeLoroTracceAlVolumeDelleOpzioni()
+        {
+            MenuOptions opzioni = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out Controller controller);
+            controller.salvataggio.recordArcade = 50;
+            Assert.Equal(1f, Traccia("MusicaMenu").volume);
+            TrascinaCursore(opzioni.sliderMusica, -300);
+            Motore.Esegui(0.1f);
+            Assert.Equal(0.5f, Traccia("MusicaMenu").volume, 3);
+            Input.PremiTasto(KeyCode.Escape);
+            Motore.Passo();
+            Input.RilasciaTasto(KeyCode.Escape);
+            Motore.Esegui(1f);
+
+            // The arcade level has no track of its own: it plays its setting's; from the result screen (no record, so
+            // the music goes on), home brings the menu's back.
+            Gioca(TipoMenu.Arcade);
+            Assert.Equal(0.5f, Traccia("MusicaCielo").volume, 3);
+            ControllerLivello livello = GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>();
+            Assert.True(Motore.EseguiFinche(() => livello.giocatore.canTap, 5f));
+            Swipe(Vector2.left);
+            Assert.True(Motore.EseguiFinche(() => livello.menuPostArcade.modaleRewardedAd.gameObject.activeSelf, 5f));
+            Tocca(livello.menuPostArcade.modaleRewardedAd.transform, "BottoneNo");
+            Motore.Esegui(1f);
+            Tocca(livello.menuPostArcade.gruppoInferiore.transform, "Home");
+            Assert.Equal(0.5f, Traccia("MusicaMenu").volume, 3);
+
+            // The race level has its own.
+            Motore.Esegui(1f);
+            Gioca(TipoMenu.Race);
+            Traccia("MusicaRace");
         }
     }
 

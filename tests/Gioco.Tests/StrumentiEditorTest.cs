@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using NaughtyAttributes.Editor;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering.Universal;
@@ -61,6 +62,17 @@ namespace Gioco.Tests
             Assert.Equal(1.2f, editorCurve.curva.Evaluate(0.2f), 3);
             Assert.Equal(4, editorCurve.keyframesCurva.Length);
             Assert.Equal(0.2f, editorCurve.keyframesCurva[1].time);
+        }
+
+        [Fact]
+        public void LAvvioCaricaGliScriptEDLImporterSalvaIPercorsiDelFramework()
+        {
+            Type importer = typeof(FalloffGenerator).Assembly.GetType("LorrariaImporter");
+
+            Avvio.Scena.Prepara();
+
+            Assert.Equal(Path.Combine(NaughtyAttributesLocator.GetPackagePath(), "account/framework"), importer.GetField("percorsoFramework").GetValue(null));
+            Assert.Equal(Path.Combine(NaughtyAttributesLocator.GetPackagePath(), "account/Scripts"), importer.GetField("cartellaScripts").GetValue(null));
         }
 
         [Fact]
@@ -143,6 +155,21 @@ namespace Gioco.Tests
             Motore.DurataFrame = 1f / 64f;
             Motore.Esegui(5f);
             Assert.Equal(1f, pipeline.renderScale, 3);
+        }
+
+        [Fact]
+        public void NellaPrimaScenaIFrameLentiPassanoLaScalaDiRenderingAllaRisoluzioneDinamica()
+        {
+            Avvio.Scena.Prepara();
+            Avvio.Scena.CostruisciPrimaScena();
+            UniversalRenderPipelineAsset pipeline = (UniversalRenderPipelineAsset)UnityEngine.Rendering.GraphicsSettings.defaultRenderPipeline;
+            Motore.Esegui(5f);
+            Assert.Equal(1f, pipeline.renderScale);
+
+            Motore.DurataFrame = 1f / 16f;
+            Motore.Esegui(15f);
+
+            Assert.Equal(0.5f, pipeline.renderScale, 3);
         }
     }
 }
