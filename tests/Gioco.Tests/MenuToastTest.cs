@@ -139,9 +139,9 @@ namespace Gioco.Tests
         [Fact]
         public void NeiCreditiLaCorniceGiraECambiaFoto()
         {
-            AvviaFinoAlMenu();
+            MenuInterfaccia opzioni = ApriDalMenuPrincipale(TipoMenu.Options, out _);
             MenuCredits crediti = (MenuCredits)ControllerMenu.Instance.PrendiMenu(TipoMenu.Credits);
-            ControllerMenu.Instance.CambiaMenu(TipoMenu.Credits);
+            Assert.True(EventSystem.Clicca(opzioni.transform.Find("Crediti").gameObject, new Vector2(540, 900), 0));
 
             Motore.Esegui(crediti.tempoGirata + 0.3f);
             Assert.True(crediti.fotoGarvedex.activeSelf);
