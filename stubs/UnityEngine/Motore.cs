@@ -225,7 +225,7 @@ namespace UnityEngine
             foreach (GameObject go in oggetti.ToList()) { go.distrutto = true; foreach (Component c in go.componenti) c.distrutto = true; }
             oggetti.Clear(); asset.Clear(); coroutine.Clear(); invocazioni.Clear(); daDistruggere.Clear();
             svegli.Clear(); avviati.Clear(); fineFrame.Clear();
-            Time.frameCount = 0; Time.time = Time.unscaledTime = Time.fixedTime = 0; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f;
+            Time.frameCount = 0; Time.time = Time.unscaledTime = Time.fixedTime = 0; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; DurataFrame = 1f / 60f;
             Time.deltaTime = Time.unscaledDeltaTime = 0; accumuloFisso = 0; inizioScena = 0;
             Errori = 0; Uscito = false;
             foreach (Action a in azzeramenti.ToList()) a();

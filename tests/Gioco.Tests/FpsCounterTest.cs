@@ -12,14 +12,6 @@ namespace Gioco.Tests
     /// </summary>
     public class FpsCounterTest : TestMotore
     {
-        readonly float durataFrame = Motore.DurataFrame;
-
-        public override void Dispose()
-        {
-            Motore.DurataFrame = durataFrame;
-            base.Dispose();
-        }
-
         [Fact]
         public void IlContatoreMostraFpsEMillisecondi()
         {

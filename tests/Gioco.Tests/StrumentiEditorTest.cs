@@ -18,14 +18,6 @@ namespace Gioco.Tests
     /// </summary>
     public class StrumentiEditorTest : TestMotore
     {
-        readonly float durataFrame = Motore.DurataFrame;
-
-        public override void Dispose()
-        {
-            Motore.DurataFrame = durataFrame;
-            base.Dispose();
-        }
-
         [Fact]
         public void IlFalloffGeneratorSalvaIlGradienteDellaCurvaInPng()
         {
