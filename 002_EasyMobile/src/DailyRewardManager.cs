@@ -55,65 +55,65 @@ public class DailyRewardManager : SingletonIstanziabile<DailyRewardManager>
     public void AggiornaDailyReward()
     {
         ProgressoDailyReward progresso = controller.salvataggio.dailyReward;
-        oggiController = DateTime.Now.DayOfYear + 365 * DateTime.Now.Year;
+            oggiController = DateTime.Now.DayOfYear + 365 * DateTime.Now.Year;
 
-        if (progresso.oggi != oggiController)
-        {
-            progresso.ieri = progresso.oggi;
-            progresso.AzzeraObiettivi();
+            if (progresso.oggi != oggiController)
+            {
+                progresso.ieri = progresso.oggi;
+                progresso.AzzeraObiettivi();
 
 #if !REMOVE_GENERIC_NO_GUI
-            if (obiettivoArcade.isAttivo)
-            {
-                if (obiettivoArcade.eventoUno == EventoDailyReward.PartitaArcadeCompletata)
+                if (obiettivoArcade.isAttivo)
                 {
-                    obiettivoArcade.valoreEventoUno = 3;
+                    if (obiettivoArcade.eventoUno == EventoDailyReward.PartitaArcadeCompletata)
+                    {
+                        obiettivoArcade.valoreEventoUno = 3;
+                    }
+                    if (obiettivoArcade.eventoDue == EventoDailyReward.OttieniStelle)
+                    {
+                        obiettivoArcade.valoreEventoDue = 50;
+                    }
                 }
-                if (obiettivoArcade.eventoDue == EventoDailyReward.OttieniStelle)
-                {
-                    obiettivoArcade.valoreEventoDue = 50;
-                }
-            }
 #endif 
 
-            if (obiettivoRace.isAttivo)
-            {
-                switch (UnityEngine.Random.Range(0, 2))
+                if (obiettivoRace.isAttivo)
                 {
-                    case 0:
-                        obiettivoRace.eventoUno = EventoDailyReward.CorsaCompletata;
-                        obiettivoRace.valoreEventoUno = 5;
-                        obiettivoRace.eventoDue = EventoDailyReward.SuperaCorsaArrivandoSecondo;
-                        obiettivoRace.valoreEventoDue = 0;
-                        break;
-                    case 1:
-                        obiettivoRace.eventoUno = EventoDailyReward.PiazzaCorsaPrimo;
-                        obiettivoRace.valoreEventoUno = 3;
-                        obiettivoRace.eventoDue = EventoDailyReward.PiazzaCorsaSuiPodio;
-                        obiettivoRace.valoreEventoDue = 0;
-                        break;
+                    switch (UnityEngine.Random.Range(0, 2))
+                    {
+                        case 0:
+                            obiettivoRace.eventoUno = EventoDailyReward.CorsaCompletata;
+                            obiettivoRace.valoreEventoUno = 5;
+                            obiettivoRace.eventoDue = EventoDailyReward.SuperaCorsaArrivandoSecondo;
+                            obiettivoRace.valoreEventoDue = 0;
+                            break;
+                        case 1:
+                            obiettivoRace.eventoUno = EventoDailyReward.PiazzaCorsaPrimo;
+                            obiettivoRace.valoreEventoUno = 3;
+                            obiettivoRace.eventoDue = EventoDailyReward.PiazzaCorsaSuiPodio;
+                            obiettivoRace.valoreEventoDue = 0;
+                            break;
+                    }
                 }
+
             }
 
-        }
+            progresso.oggi = oggiController;
+            controller.Salva();
 
-        progresso.oggi = oggiController;
-        controller.Salva();
+            Notifications.CancelAllPendingLocalNotifications();
 
-        Notifications.CancelAllPendingLocalNotifications();
-
-        for (int w = 0; w < obiettivoStoria.giorniUnLocco.Count; w++)
-        {
-            ProgrammaNotifica(stringaSottotitoloStoriaParteUno, stringaSottotitoloStoriaParteDue, obiettivoStoria.giorniUnLocco[w]);
-        }
-        for (int w = 0; w < obiettivoArcade.giorniUnLocco.Count; w++)
-        {
-            ProgrammaNotifica(stringaSottotitoloArcadeParteUno, stringaSottotitoloArcadeParteDue, obiettivoArcade.giorniUnLocco[w]);
-        }
-        for (int w = 0; w < obiettivoRace.giorniUnLocco.Count; w++)
-        {
-            ProgrammaNotifica(stringaSottotitoloRace, stringaSottotitoloArcadeParteDue, obiettivoRace.giorniUnLocco[w]);
-        }
+            for (int w = 0; w < obiettivoStoria.giorniUnLocco.Count; w++)
+            {
+                ProgrammaNotifica(stringaSottotitoloStoriaParteUno, stringaSottotitoloStoriaParteDue, obiettivoStoria.giorniUnLocco[w]);
+            }
+            for (int w = 0; w < obiettivoArcade.giorniUnLocco.Count; w++)
+            {
+                ProgrammaNotifica(stringaSottotitoloArcadeParteUno, stringaSottotitoloArcadeParteDue, obiettivoArcade.giorniUnLocco[w]);
+            }
+            for (int w = 0; w < obiettivoRace.giorniUnLocco.Count; w++)
+            {
+                ProgrammaNotifica(stringaSottotitoloRace, stringaSottotitoloArcadeParteDue, obiettivoRace.giorniUnLocco[w]);
+            }
     }
 
     private void ProgrammaNotifica(StringaTradotta titolo, StringaTradotta testo, int giorniDaOggi)

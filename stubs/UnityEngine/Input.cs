@@ -53,7 +53,7 @@ namespace UnityEngine
         {
             tasti.Clear(); dita.Clear(); ultimiTocchi.Clear();
             mousePosition = Vector3.zero; acceleration = Vector3.zero;
-            touchSupported = true; multiTouchEnabled = true; simulateMouseWithTouches = true; ditoMouse = -1;
+            touchSupported = true; multiTouchEnabled = true; ditoMouse = -1;
         }
 
         // ---- the game's side ----------------------------------------------------------------------------
@@ -73,7 +73,6 @@ namespace UnityEngine
         public static bool touchSupported { get; set; } = true;
         public static bool multiTouchEnabled { get; set; } = true;
         /// <summary>As in Unity, the first finger down also holds and moves the mouse's left button.</summary>
-        public static bool simulateMouseWithTouches { get; set; } = true;
         static int ditoMouse = -1;
 
         public static int touchCount { get { return Dita().Count; } }
@@ -128,7 +127,7 @@ namespace UnityEngine
             ultimiTocchi[dito] = (Time.unscaledTime, posizione, tocchi);
             dita.Remove(vecchio);
             dita.Add(new Dito { id = dito, inizio = Prossimo, posizione = posizione, tocchi = tocchi });
-            if (simulateMouseWithTouches && ditoMouse < 0) { ditoMouse = dito; PremiMouse(0, posizione); }
+            if (ditoMouse < 0) { ditoMouse = dito; PremiMouse(0, posizione); }
         }
 
         /// <summary>Host side: a touching finger moves to a position; the delta adds up until the next frame.</summary>

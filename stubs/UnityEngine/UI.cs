@@ -189,7 +189,7 @@ namespace UnityEngine.UI
 
         public virtual void OnDrag(PointerEventData eventData)
         {
-            float larghezza = transform is RectTransform area ? area.rect.width : 0f;
+            float larghezza = ((RectTransform)transform).rect.width;
             if (!IsActive() || !IsInteractable() || eventData.button != PointerEventData.InputButton.Left || larghezza <= 0f) return;
             float corsa = transform.InverseTransformVector(eventData.position - eventData.pressPosition).x;
             Imposta(valoreAllaPressione + corsa / larghezza * (m_MaxValue - m_MinValue));

@@ -33,40 +33,13 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void IlTapSullaSchedaApreIlSuoMenuEIndietroTorna()
-        {
-            MenuMain main = AvviaFinoAlMenu();
-            Bottone schedaInFocus = main.carosello.listaSchede[main.carosello.numeroInFocus].GetComponentInChildren<Bottone>();
-            MenuInterfaccia arcade = ControllerMenu.Instance.PrendiMenu(TipoMenu.Arcade);
-
-            Assert.True(EventSystem.Clicca(schedaInFocus.gameObject, new Vector2(200, 300)));
-            // The menus change through their transitions: the main menu shrinks out while the arcade grows in.
-            Motore.Esegui(0.1f);
-            Assert.True(main.gameObject.activeSelf);
-            Assert.InRange(main.transizione.transform.localScale.x, 0.55f, 0.95f);
-            Assert.InRange(arcade.transizione.transform.localScale.x, 0.55f, 0.95f);
-            Motore.Esegui(0.2f);
-            Assert.Equal(Vector3.one, arcade.transizione.transform.localScale);
-            Assert.True(arcade.gameObject.activeSelf);
-            Assert.False(main.gameObject.activeSelf);
-            Assert.Equal(TipoMenu.Arcade, ControllerMenu.Instance.tipoMenuAttivo);
-
-            Indietro();
-            Assert.True(main.gameObject.activeSelf);
-            Assert.False(arcade.gameObject.activeSelf);
-            Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
-            Assert.DoesNotContain(Controller.Instance.poolToast.GetComponentsInChildren<Toast>(), t => t.isAttivo);
-            Assert.Equal(0, Motore.Errori);
-        }
-
-        [Fact]
         public void IndietroMentreIlMenuPrincipaleEsceLoRiportaIndietro()
         {
             MenuMain main = AvviaFinoAlMenu();
             Assert.True(EventSystem.Clicca(main.carosello.listaSchede[main.carosello.numeroInFocus].GetComponentInChildren<Bottone>().gameObject, new Vector2(200, 300)));
             Motore.Esegui(0.05f);
 
-            // The main menu's entrance takes over from its exit, which no longer switches it off.
+            // The main menu's entrance stops its exit still running, so the menu stays on.
             Indietro();
             Motore.Esegui(0.5f);
             Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
@@ -80,12 +53,26 @@ namespace Gioco.Tests
             for (int i = main.datiSchedeCarosello.Count - 1; i >= 0; i--)
             {
                 TipoMenu destinazione = main.datiSchedeCarosello[i].destinazione;
-                ScorriETocca(main.carosello, i);
+                MenuInterfaccia menu = ControllerMenu.Instance.PrendiMenu(destinazione);
+                Scorri(main.carosello, i);
+                Assert.True(EventSystem.Clicca(main.carosello.listaSchede[i].GetComponentInChildren<Bottone>().gameObject, new Vector2(540, 900), 0));
+                // The menus change through their transitions: the main menu shrinks out while the card's menu grows in.
+                Motore.Esegui(0.1f);
+                Assert.True(main.gameObject.activeSelf);
+                Assert.InRange(main.transizione.transform.localScale.x, 0.55f, 0.95f);
+                Assert.InRange(menu.transizione.transform.localScale.x, 0.55f, 0.95f);
+                Motore.Esegui(0.4f);
                 Assert.Equal(destinazione, ControllerMenu.Instance.tipoMenuAttivo);
-                Assert.True(ControllerMenu.Instance.PrendiMenu(destinazione).gameObject.activeSelf);
+                Assert.Equal(Vector3.one, menu.transizione.transform.localScale);
+                Assert.True(menu.gameObject.activeSelf);
+                Assert.False(main.gameObject.activeSelf);
                 Indietro();
                 Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
+                Assert.True(main.gameObject.activeSelf);
+                Assert.False(menu.gameObject.activeSelf);
+                Assert.DoesNotContain(Controller.Instance.poolToast.GetComponentsInChildren<Toast>(), t => t.isAttivo);
             }
+            Assert.Equal(0, Motore.Errori);
         }
 
         [Fact]

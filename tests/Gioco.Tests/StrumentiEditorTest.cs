@@ -13,8 +13,8 @@ using Xunit;
 namespace Gioco.Tests
 {
     /// <summary>
-    /// The editor tools (falloff texture to PNG, curve inspector, time scale, the test components) and the
-    /// performance tools (FPS tuner, dynamic resolution).
+    /// The editor tools (falloff texture to PNG, curve inspector, importer, time scale, the test components) and
+    /// the performance tools (FPS tuner, dynamic resolution).
     /// </summary>
     public class StrumentiEditorTest : TestMotore
     {
