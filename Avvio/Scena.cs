@@ -115,6 +115,7 @@ namespace Avvio
             controller.gestoreMateriali = Manager<GestoreMateriali>(oggettoController);
             controller.gestoreMateriali.materialeCieloMenu = Resources.Load<Material>("CieloMenu");
             Manager<AudioManager>(oggettoController);
+            controller.suonoIndietro = ScenaNegozio.Suono("Indietro");
             Manager<VibrationManager>(oggettoController).vibrazioneAttiva = true;
             OpzioniManager opzioniManager = Manager<OpzioniManager>(oggettoController);
             typeof(OpzioniManager).GetField("impostazioniRenderPipeline", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(opzioniManager, GraphicsSettings.defaultRenderPipeline);
@@ -159,8 +160,8 @@ namespace Avvio
             controller.dailyRewardManager.controller = controller;
             DailyRewardManager dailyRewardManager = controller.dailyRewardManager;
             dailyRewardManager.obiettivoStoria = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.LivelloStoriaCompletato, valoreEventoUno = 1, giorniUnLocco = new List<int> { 1, 3 } };
-            dailyRewardManager.obiettivoArcade = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.PartitaArcadeCompletata, eventoDue = EventoDailyReward.OttieniStelle, giorniUnLocco = new List<int> { 2 } };
-            dailyRewardManager.obiettivoRace = new DailyReward { isAttivo = true, giorniUnLocco = new List<int> { 4 } };
+            dailyRewardManager.obiettivoArcade = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.PartitaArcadeCompletata, eventoDue = EventoDailyReward.OttieniStelle, valoreEventoUno = 3, valoreEventoDue = 50, giorniUnLocco = new List<int> { 2 } };
+            dailyRewardManager.obiettivoRace = new DailyReward { isAttivo = true, eventoUno = EventoDailyReward.CorsaCompletata, valoreEventoUno = 5, eventoDue = EventoDailyReward.SuperaCorsaArrivandoSecondo, giorniUnLocco = new List<int> { 4 } };
             dailyRewardManager.toastDailyReward = DatiToast("ToastDailyReward");
             dailyRewardManager.modaleDailyReward = Modale("ModaleDailyReward", canvas.transform);
             ScenaModalita.Pulsante(dailyRewardManager.modaleDailyReward.transform, "BottoneSi", dailyRewardManager.modaleDailyReward.Chiudi);

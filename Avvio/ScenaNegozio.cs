@@ -276,7 +276,7 @@ namespace Avvio
             return vista;
         }
 
-        static AudioClip Suono(string nome)
+        internal static AudioClip Suono(string nome)
         {
             return Resources.Load<AudioClip>("Suoni/" + nome);
         }

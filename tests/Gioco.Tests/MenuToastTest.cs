@@ -52,6 +52,7 @@ namespace Gioco.Tests
             Assert.Equal(TipoMenu.Arcade, ControllerMenu.Instance.tipoMenuAttivo);
 
             Indietro();
+            Assert.Contains(AudioManager.Instance.GetComponents<AudioSource>(), s => s.clip != null && s.clip == Controller.Instance.suonoIndietro);
             Assert.True(main.gameObject.activeSelf);
             Assert.False(arcade.gameObject.activeSelf);
             Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);

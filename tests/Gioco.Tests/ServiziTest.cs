@@ -111,6 +111,18 @@ namespace Gioco.Tests
             Assert.Equal(StatoDailyReward.DaFare, controller.salvataggio.dailyReward.story);
             Assert.Equal(StatoDailyReward.DaFare, controller.salvataggio.dailyReward.race);
         }
+
+        [Fact]
+        public void UnSecondoAvvioDelloStessoGiornoTieneGliObiettivi()
+        {
+            PrimaScena.Avvia();
+            Motore.Esci();
+            Motore.Azzera();
+            DailyRewardManager manager = PrimaScena.Avvia().dailyRewardManager;
+
+            Assert.Equal((3, 50), (manager.obiettivoArcade.valoreEventoUno, manager.obiettivoArcade.valoreEventoDue));
+            Assert.Contains(manager.obiettivoRace.eventoUno, new[] { EventoDailyReward.CorsaCompletata, EventoDailyReward.PiazzaCorsaPrimo });
+        }
     }
 
     /// <summary>Cloud save: the save goes up to the saved-game service; the options menu's buttons sign out and in and bring it back, newer only.</summary>
