@@ -67,6 +67,7 @@ namespace Gioco.Tests
                 Assert.True(menu.gameObject.activeSelf);
                 Assert.False(main.gameObject.activeSelf);
                 Indietro();
+                Assert.Contains(AudioManager.Instance.GetComponents<AudioSource>(), s => s.clip != null && s.clip == Controller.Instance.suonoIndietro);
                 Assert.Equal(TipoMenu.Main, ControllerMenu.Instance.tipoMenuAttivo);
                 Assert.True(main.gameObject.activeSelf);
                 Assert.False(menu.gameObject.activeSelf);
