@@ -81,6 +81,14 @@ namespace Avvio
             modaleValutazione.scrittaSottotitolo = Testo("Sottotitolo", modaleValutazione.transform);
             modaleValutazione.scrittaBottoneSi = Testo("Si", modaleValutazione.transform);
             modaleValutazione.scrittaBottoneNo = Testo("No", modaleValutazione.transform);
+            // The buttons' words are the game's now and later texts, in the player's language.
+            foreach (TMP_Text scritta in new[] { modaleValutazione.scrittaBottoneSi, modaleValutazione.scrittaBottoneNo })
+            {
+                scritta.gameObject.AddComponent<Scritta>();
+                Traduzione_UI traduzione = scritta.gameObject.AddComponent<Traduzione_UI>();
+                traduzione.usaStringaGlobale = true;
+                traduzione.assetTraduzione = Resources.Load<StringaTradotta>("Traduzioni/ShopEquipaggia" + scritta.name);
+            }
             ApriLinkUrl paginaStore = null;
             paginaStore = ScenaModalita.Pulsante(modaleValutazione.transform, "BottoneSi", () => { paginaStore.ApriLink(); modaleValutazione.Chiudi(); }).AddComponent<ApriLinkUrl>();
             ScenaModalita.Pulsante(modaleValutazione.transform, "BottoneNo", modaleValutazione.Chiudi);

@@ -120,6 +120,7 @@ namespace Avvio
             versoLeaderboard.menuDestinazione = TipoMenu.Leaderboard;
 
             MenuLeaderboard leaderboard = (MenuLeaderboard)controllerMenu.PrendiMenu(TipoMenu.Leaderboard);
+            leaderboard.transform.Find("Indietro").GetComponent<ComandoMenu>().menuDestinazione = TipoMenu.Achievement;
             leaderboard.offsetRighe = 300f;
             leaderboard.distanzaRighe = -150f;
             leaderboard.container = Nuovo("Righe", leaderboard.transform, typeof(RectTransform)).transform;
@@ -269,6 +270,7 @@ namespace Avvio
             scheda.bottone = grafica.GetComponent<Bottone>();
             scheda.bottone.AttivaInterazione();
             foreach (Transform t in prefab.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(true);
+            scheda.badge.SetActive(false);
             return prefab;
         }
 

@@ -83,6 +83,7 @@ namespace Avvio
             SchedaCaroselloStory scheda = grafica.GetComponent<SchedaCaroselloStory>();
             scheda.sfondo = grafica.GetComponent<SpriteRenderer>();
             scheda.bottone = grafica.GetComponent<Bottone>();
+            scheda.bottone.Attiva(true);
             scheda.scritta = Nuovo("Scritta", grafica.transform, typeof(TextMeshPro)).GetComponent<TMP_Text>();
             scheda.stelline = new GameObject[3];
             for (int i = 0; i < 3; i++) scheda.stelline[i] = Nuovo("Stellina_" + i, grafica.transform);

@@ -1208,6 +1208,12 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
         Anima(TipoAnimazione.Disattiva, animazioneIstantantea);
     }
     public void Disattiva() { Disattiva(false); }
+
+    /// <summary>
+    /// Anima il bottone come attivato o disattivato senza cambiare se prende i tocchi
+    /// </summary>
+    public void EntraInFocus() { Anima(TipoAnimazione.Attiva); }
+    public void EsciDaFocus() { Anima(TipoAnimazione.Disattiva); }
     #endregion
 
     #region ATTIVA/DISATTIVA INTERAZIONE

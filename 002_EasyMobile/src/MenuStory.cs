@@ -81,9 +81,9 @@ public partial class MenuStory : MenuInterfaccia {
 	public void SchedaCaroselloInFocus(int numeroScheda) {
 		foreach (SchedaCaroselloStory scheda in listaSchede) {
 			if (scheda.numeroScheda != numeroScheda) {
-				scheda.bottone.Disattiva();
+				scheda.bottone.EsciDaFocus();
 			} else {
-				scheda.bottone.Attiva();
+				scheda.bottone.EntraInFocus();
 			}
 		}
 

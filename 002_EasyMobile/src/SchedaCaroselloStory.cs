@@ -94,7 +94,7 @@ public class SchedaCaroselloStory : ElementoCarosello
     public override void FocusElemento(bool parametroUno = true)
     {
 	base.FocusElemento(parametroUno);
-	bottone.Attiva();
+	bottone.EntraInFocus();
 	menu.SchedaCaroselloInFocus(numeroScheda);
 	// The effect only plays while the game is in the menu state, so cards focused during other
 	// states stay silent.
@@ -128,6 +128,6 @@ public class SchedaCaroselloStory : ElementoCarosello
     public override void UnfocusElemento(bool parametroUno = true)
     {
 	base.UnfocusElemento(parametroUno);
-	bottone.Disattiva();
+	bottone.EsciDaFocus();
     }
 }

@@ -10,7 +10,7 @@ namespace Gioco.Tests
     /// <summary>
     /// Navigation from the start: the menu scene the start loads opens on the main menu, a tap on its card in focus
     /// opens that card's menu through the menus' transitions and the back key returns; the achievements menu leads to
-    /// the service's view and to the leaderboards; the credits' photo turns; back on the main menu asks with a toast before quitting; a
+    /// the service's view and to the leaderboards, whose back returns to it; the credits' photo turns; back on the main menu asks with a toast before quitting; a
     /// toast slides in, expires and goes back to the pool.
     /// </summary>
     public class MenuToastTest : TestMotore
@@ -38,6 +38,8 @@ namespace Gioco.Tests
             MenuMain main = AvviaFinoAlMenu();
             Bottone schedaInFocus = main.carosello.listaSchede[main.carosello.numeroInFocus].GetComponentInChildren<Bottone>();
             MenuInterfaccia arcade = ControllerMenu.Instance.PrendiMenu(TipoMenu.Arcade);
+            // Only the cards the main menu sets show a badge: arcade, shop and black market show none.
+            Assert.All(new[] { TipoMenu.Arcade, TipoMenu.Shop, TipoMenu.BlackMarket }, t => Assert.False(main.carosello.listaSchede[main.datiSchedeCarosello.FindIndex(d => d.destinazione == t)].GetComponentInChildren<SchedaCaroselloMain>().badge.activeSelf));
 
             Assert.True(EventSystem.Clicca(schedaInFocus.gameObject, new Vector2(200, 300)));
             // The menus change through their transitions: the main menu shrinks out while the arcade grows in.
@@ -117,6 +119,8 @@ namespace Gioco.Tests
             Assert.Equal(menu.datiLeaderboard[1].nome.GetStringaTradotta(), righe[1].scrittaTitolo.text);
             Assert.True(EventSystem.Clicca(righe[1].transform.Find("Premi").gameObject, new Vector2(540, 900)));
             Assert.Equal("Leaderboard:leaderboard_arcade", EasyMobile.GameServices.SchermateMostrate.Last());
+            Indietro();
+            Assert.Equal(TipoMenu.Achievement, ControllerMenu.Instance.tipoMenuAttivo);
             Assert.Equal(0, Motore.Errori);
         }
 

@@ -134,7 +134,7 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void LaStorySiApreSulLivelloDaGiocareELoScorrimentoCambiaLivello()
+        public void LaStorySiApreSulLivelloDaGiocareELoScorrimentoOIlTapCambiaLivello()
         {
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             controller.salvataggio.listaProgressoLivelli[0].isDone = true;
@@ -143,17 +143,21 @@ namespace Gioco.Tests
             SchedaCaroselloStory[] schede = menu.carosello.blocco.GetComponentsInChildren<SchedaCaroselloStory>(true);
             Assert.Equal(controller.listaLivelli.Length, schede.Length);
 
-            // The story select opens on the level to play, the second: only its card's button answers.
+            // The story select opens on the level to play, the second; a swipe brings the first level to the centre.
             Assert.Equal(1, menu.carosello.numeroInFocus);
-            Assert.True(schede[1].bottone.IsAttivo());
-            Assert.False(schede[0].bottone.IsAttivo());
-
-            // A swipe brings the first level to the centre, and back.
             Scorri(menu.carosello, 0);
-            Assert.True(schede[0].bottone.IsAttivo());
-            Assert.False(schede[1].bottone.IsAttivo());
-            Scorri(menu.carosello, 1);
-            Assert.True(schede[1].bottone.IsAttivo());
+
+            // A tap on the card beside it brings it to the centre; the locked third card takes no tap; a second tap plays.
+            EventSystem.Clicca(schede[1].gameObject, Vector2.zero);
+            Motore.Esegui(1f);
+            Assert.Equal(1, menu.carosello.numeroInFocus);
+            EventSystem.Clicca(schede[2].gameObject, Vector2.zero);
+            Motore.Esegui(1f);
+            Assert.Equal(1, menu.carosello.numeroInFocus);
+            Assert.Null(GameObject.Find("ControllerLivello"));
+            EventSystem.Clicca(schede[1].gameObject, Vector2.zero);
+            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerLivello") != null, 5f));
+            Assert.Same(schede[1].datiLivello, GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>().livello);
             Assert.Equal(0, Motore.Errori);
         }
     }

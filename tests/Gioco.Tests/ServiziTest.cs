@@ -242,6 +242,9 @@ namespace Gioco.Tests
             controller.livelloStoriaMinimoPerValutazione = 1;
             Assert.True(Motore.EseguiFinche(() => controller.modaleValutazione.gameObject.activeSelf, 5f));
             Assert.True(controller.salvataggio.valutazioneChiesta);
+            Motore.Passo();
+            Assert.Equal(Resources.Load<StringaTradotta>("Traduzioni/ShopEquipaggiaSi").GetStringaTradotta(), controller.modaleValutazione.scrittaBottoneSi.text);
+            Assert.Equal(Resources.Load<StringaTradotta>("Traduzioni/ShopEquipaggiaNo").GetStringaTradotta(), controller.modaleValutazione.scrittaBottoneNo.text);
             Assert.True(EventSystem.Clicca(controller.modaleValutazione.transform.Find("BottoneNo").gameObject, new Vector2(540, 900), 0));
             Assert.False(controller.modaleValutazione.gameObject.activeSelf);
 
