@@ -251,6 +251,7 @@ public class Controller : SingletonIstanziabile<Controller>
     public void Toast(DatiToast datiToast, float durataToast = 3, TipoToast? tipoToast = null)
     {
         GameObject animToast = this.poolToast.GetItemDisponibile();
+        if (animToast == null) return;
 
         if (tipoToast == null) tipoToast = TipoToast.Alto;
 
@@ -720,6 +721,8 @@ public class Controller : SingletonIstanziabile<Controller>
         }
 
         int recordRace = this.salvataggio.recordRace[giorno - 1];
+        // 0 is a day with no race run, not a time: on its board the lower time ranks first.
+        if (recordRace <= 0) return;
 
         string leader = DaGiornoALeaderboard(giorno);
 

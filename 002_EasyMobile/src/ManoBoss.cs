@@ -170,9 +170,9 @@ public partial class ManoBoss : MonoBehaviour, IBersaglioPerMissile
 					if(azione != TipoAzioneBoss.None) {
 						manoGrafica.AttivaOrologio(direzione == Direzione.Right ? TipoMano.Destra : TipoMano.Sinistra, TipoOrologio.Cronometro, "O");
 						// The hands stand still while the boss is still (a tutorial shows) and while the player
-						// is dead or respawning.
+						// is dead or respawning; a hand that died or began dying meanwhile picks nothing.
 						yield return new WaitWhile(() => boss.isFermo || !boss.controllerLivello.partitaIniziata || boss.controllerLivello.giocatore.isMorto);
-						ScegliProssimaAzione();
+						if(!isMorto && !isMorendo) ScegliProssimaAzione();
 					}
 				}
 				yield break;

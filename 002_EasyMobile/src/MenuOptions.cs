@@ -167,7 +167,7 @@ public class MenuOptions : MenuInterfaccia
 		    Controller.SalvataggioClimbTheLadder salvataggioCloud = JsonUtility.FromJson<Controller.SalvataggioClimbTheLadder>(Encoding.UTF8.GetString(salvataggioInByte));
 		    Controller.Instance.Carica(salvataggioCloud);
 		    Controller.Instance.Salva(false);
-		    Controller.Instance.Toast(toastSalvataggioCaricato);
+		    Controller.Instance.Toast(Controller.Instance.salvataggio == salvataggioCloud ? toastSalvataggioCaricato : toastLoginFallito);
 		}
 		else
 		{

@@ -138,7 +138,8 @@ public class Touchable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
     /// <summary>
     /// The release always comes first; then a quick long drag is a swipe, and a touch that did not
     /// drag, long press or leave the object is a tap (and a double tap when it follows a tap close
-    /// by). A finger lifted during a gesture ends the gesture instead.
+    /// by). A finger lifted during a gesture ends the gesture instead, and the gesture's fingers
+    /// with it.
     /// </summary>
     public void OnPointerUp(PointerEventData pointer)
     {
@@ -151,6 +152,8 @@ public class Touchable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
         if (this.gesture != null)
         {
             this.gesture.Distruggi();
+            foreach (Tocco dito in new[] { this.gesture.tocco_1, this.gesture.tocco_2 })
+                if (this.tocchi.Remove(dito.idDito)) dito.Rimuovi();
             this.gesture = null;
         }
         else if (tocco.isTrascinando)

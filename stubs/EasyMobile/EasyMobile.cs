@@ -77,7 +77,7 @@ namespace EasyMobile
 
     /// <summary>
     /// The plug-in's settings asset, read from Resources/EM_Settings.json. Each service counts as enabled when
-    /// its flag is set in the asset.
+    /// its flag is set in the asset; the asset also holds each leaderboard's order, as the service is set up for it.
     /// </summary>
     public class EM_Settings : ScriptableObject
     {
@@ -92,6 +92,15 @@ namespace EasyMobile
         [SerializeField] bool isGameServiceModuleEnable;
         [SerializeField] bool isNotificationModuleEnable;
         [SerializeField] bool isSharingModuleEnable;
+        [SerializeField] Classifica[] classifiche;
+
+        /// <summary>A leaderboard's id and order: ascending (crescente) when the lower score, a time, is the better.</summary>
+        [Serializable]
+        sealed class Classifica
+        {
+            public string id;
+            public bool crescente;
+        }
 
         /// <summary>The settings asset already loaded, without loading it (null before).</summary>
         public static EM_Settings InstanceNoAutoInit { get { return istanza ? istanza : null; } }
@@ -103,6 +112,13 @@ namespace EasyMobile
         public bool IsAnyMediaSharingEnabled { get { return isSharingModuleEnable; } }
 
         void OnEnable() { istanza = this; }
+
+        /// <summary>Whether that leaderboard is set up in ascending order, the lower score ranking first.</summary>
+        internal static bool IsCrescente(string leaderboardName)
+        {
+            EM_Settings impostazioni = istanza ? istanza : Resources.Load<EM_Settings>(ASSET_NAME);
+            return impostazioni.classifiche != null && impostazioni.classifiche.Any(c => c.id == leaderboardName && c.crescente);
+        }
     }
 
     /// <summary>In-app purchases through the Purchasing stand-in's billing service: unpaid unless a test set NegozioDiProva.RispostaPagata.</summary>

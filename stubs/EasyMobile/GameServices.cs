@@ -1,6 +1,7 @@
 // Stand-in for EasyMobile's game services (Game Center / Google Play Games): a sign-in service with one local
-// user, signed in a frame after Init. Scores (the best per leaderboard), achievement progress and saved games are
-// kept in files under Application.persistentDataPath/GameServices; answers come a frame later. The leaderboard
+// user, signed in a frame after Init. Scores (the best per leaderboard, by the order the settings asset gives it: the
+// lower time on a race board), achievement progress and saved games are kept in files under
+// Application.persistentDataPath/GameServices; answers come a frame later. The leaderboard
 // and achievement screens are recorded and shown by printing what they hold (each leaderboard's score, each
 // achievement's progress). Motore.Azzera signs the user out (the files stay).
 using System;
@@ -70,12 +71,12 @@ namespace EasyMobile
 
         public static void SignOut() { autenticato = false; Debug.Log("Game services stand-in: signed out"); }
 
-        /// <summary>Keeps the score if it beats the user's best on that leaderboard; answers true a frame later (false when signed out).</summary>
+        /// <summary>Keeps the score if it beats the user's best on that leaderboard by its order; answers true a frame later (false when signed out).</summary>
         public static void ReportScore(long score, string leaderboardName, Action<bool> callback = null)
         {
             if (!Autenticato("report score")) { Rispondi(() => callback?.Invoke(false)); return; }
             Profilo p = Leggi();
-            if (!p.punteggi.TryGetValue(leaderboardName, out long migliore) || score > migliore) { p.punteggi[leaderboardName] = score; Scrivi(p); }
+            if (!p.punteggi.TryGetValue(leaderboardName, out long migliore) || (EM_Settings.IsCrescente(leaderboardName) ? score < migliore : score > migliore)) { p.punteggi[leaderboardName] = score; Scrivi(p); }
             Rispondi(() => callback?.Invoke(true));
         }
 

@@ -33,9 +33,10 @@ namespace Gioco.Tests
             Assert.NotNull(GameObject.Find("MenuStorySelection"));
             Assert.True(controller);
             Assert.True(GameServices.IsInitialized());
-            // Once sign-in has answered every board gets the save's score.
+            // Once sign-in has answered every board gets the save's score, but a race day with no time yet.
             string profilo = File.ReadAllText(Path.Combine(GameServices.Cartella, "Profilo.json"));
-            Assert.All(new[] { "story", "arcade", "mano_migliore", "mano_peggiore", "corsa_1", "corsa_7" }, id => Assert.Contains("\"leaderboard_" + id + "\"", profilo));
+            Assert.All(new[] { "story", "arcade", "mano_migliore", "mano_peggiore" }, id => Assert.Contains("\"leaderboard_" + id + "\"", profilo));
+            Assert.DoesNotContain("\"leaderboard_corsa_", profilo);
             Assert.Equal(0, Motore.Errori);
         }
 

@@ -117,8 +117,9 @@ namespace Gioco.Tests
         public void ColpendoLeDueManiFinoAllaMorteSiVince()
         {
             // The hands choose their actions at random (a plug can cap a launcher for seconds): a fixed
-            // seed plays the same fight at every run.
-            Random.InitState(1);
+            // seed plays the same fight at every run, one where the right hand dies while its next action
+            // waits for the player to respawn.
+            Random.InitState(3);
             AvviaBoss();
             int vitaIniziale = boss.manoDestra.vita;
             Assert.True(vitaIniziale > 0);
@@ -128,7 +129,13 @@ namespace Gioco.Tests
             // land kill the player, who is back after the countdown.
             foreach ((ManoBoss mano, float x) in new[] { (boss.manoDestra, destra), (boss.manoSinistra, sinistra) })
             {
-                for (int i = 0; i < 240 && !mano.isMorto; i++) { Tap(x); Motore.Esegui(0.5f); }
+                for (int i = 0; i < 240 && !mano.isMorto; i++)
+                {
+                    Tap(x);
+                    Motore.Esegui(0.5f);
+                    // The dead right hand throws no more meteors while the left one fights on.
+                    Assert.False(mano == boss.manoSinistra && System.Array.Exists(boss.manoDestra.listaProiettili, p => p.attivo));
+                }
                 Assert.True(mano.isMorto);
                 Assert.True(mano.vita <= 0);
             }

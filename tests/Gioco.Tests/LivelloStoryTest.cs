@@ -7,8 +7,8 @@ namespace Gioco.Tests
 {
     /// <summary>
     /// Story level play as the program runs it: the Controller loads the first story level, the countdown
-    /// runs, the gestures on the screen climb the rungs, deaths respawn at the checkpoint, the top wins and
-    /// the stars go into the save and onto the post-story screen.
+    /// runs, the gestures on the screen climb the rungs (a two-finger pinch moves nothing), deaths respawn at the
+    /// checkpoint, the top wins and the stars go into the save and onto the post-story screen.
     /// </summary>
     public class LivelloStoryTest : TestMotore
     {
@@ -119,6 +119,25 @@ namespace Gioco.Tests
             Assert.All(livello.menuPostStory.incaviStelle, incavo => Assert.True(incavo.particella.gameObject.activeSelf));
             Assert.Equal("Livello_2", controller.listaLivelli[controller.salvataggio.PrendiLivelloDaGiocare() - 1].name);
             Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
+        public void UnPinchADueDitaNonEUnoSwipeQuandoSiAlzanoLeDita()
+        {
+            AvviaLivello();
+            Vector3 sinistra = giocatore.manoSinistra.transform.position, destra = giocatore.manoDestra.transform.position;
+
+            // Two fingers pinch outwards; the finger lifted second, dragged quickly and far, ends with the gesture: no swipe.
+            EventSystem.Premi(Schermo(), new Vector2(500, 500), 0);
+            EventSystem.Premi(Schermo(), new Vector2(700, 500), 1);
+            Motore.Passo();
+            EventSystem.Trascina(new Vector2(300, 500), 0);
+            Motore.Passo();
+            EventSystem.Rilascia(1);
+            EventSystem.Rilascia(0);
+            Motore.Esegui(1f);
+            Assert.Equal(sinistra, giocatore.manoSinistra.transform.position);
+            Assert.Equal(destra, giocatore.manoDestra.transform.position);
         }
 
         [Theory]

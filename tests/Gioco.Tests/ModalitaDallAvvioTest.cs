@@ -107,6 +107,9 @@ namespace Gioco.Tests
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             int giorno = (int)System.DateTime.Now.DayOfWeek.ConvertiGiornoSettimana();
             controller.salvataggio.recordRace[giorno] = 60;
+            // The day's board holds a slower time from an earlier race.
+            string classifica = controller.DaGiornoALeaderboard(giorno + 1);
+            EasyMobile.GameServices.ReportScore(90, classifica);
             MenuRace menu = (MenuRace)Entra(controllerMenu, TipoMenu.Race);
             // The round button shows the service's leaderboards (a board a weekday: all of them).
             Assert.True(EventSystem.Clicca(menu.bottoneLeaderboard.gameObject, Vector2.zero));
@@ -126,6 +129,7 @@ namespace Gioco.Tests
             Assert.True(livello.risultatiRace.tempoOttenuto > 60);
             Assert.Equal(livello.risultatiRace.tempoOttenuto.ConvertiInStringaRecordCorsa(), livello.menuPostRace.scrittaTempo.text);
             Assert.Equal(60, controller.salvataggio.recordRace[giorno]);
+            Assert.Contains("\"" + classifica + "\": 60", System.IO.File.ReadAllText(System.IO.Path.Combine(EasyMobile.GameServices.Cartella, "Profilo.json")));
             Assert.Equal(60.ConvertiInStringaRecordCorsa(), livello.menuPostRace.scrittaTempoMigliore.text);
             Assert.True(livello.menuPostRace.bloccoYourBest.activeSelf);
             Assert.True(EventSystem.Clicca(livello.menuPostRace.bottoneLeaderboard.gameObject, Vector2.zero));

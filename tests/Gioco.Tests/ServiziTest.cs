@@ -113,7 +113,7 @@ namespace Gioco.Tests
         }
     }
 
-    /// <summary>Cloud save: the save goes up to the saved-game service; the options menu's buttons sign out and in and bring it back, newer only.</summary>
+    /// <summary>Cloud save: the save goes up to the saved-game service; the options menu's buttons sign out and in and bring it back, newer only, saying whether it did.</summary>
     public class SalvataggioCloudTest : TestMotore
     {
         static void Tocca(GameObject bottone)
@@ -138,14 +138,20 @@ namespace Gioco.Tests
             Tocca(menu.bottoneLogin);
             Assert.True(EasyMobileProManager.Instance.isLoggedIn);
 
-            // A save on the phone newer than the cloud copy stays; an older one gives way to it.
+            // A save on the phone newer than the cloud copy stays, and the toast says the load failed; an older one gives
+            // way to it, and the toast says it loaded.
+            string[] ToastAttivi() => controller.poolToast.GetComponentsInChildren<Toast>().Where(t => t.isAttivo).Select(t => t.scritta.text).ToArray();
             controller.salvataggio.diamanti = 0;
             controller.salvataggio.timeStampSalvataggio = uint.MaxValue;
             Tocca(menu.bottoneCaricaDalCloud);
             Assert.Equal(0, controller.salvataggio.diamanti);
+            Assert.Contains(menu.toastLoginFallito.scritta.GetStringaTradotta(), ToastAttivi());
+            Assert.DoesNotContain(menu.toastSalvataggioCaricato.scritta.GetStringaTradotta(), ToastAttivi());
+            Motore.Esegui(3f);
             controller.salvataggio.timeStampSalvataggio = 0;
             Tocca(menu.bottoneCaricaDalCloud);
             Assert.Equal(33, controller.salvataggio.diamanti);
+            Assert.Equal(new[] { menu.toastSalvataggioCaricato.scritta.GetStringaTradotta() }, ToastAttivi());
         }
     }
 
