@@ -339,15 +339,15 @@ namespace Avvio
             return transizione;
         }
 
-        /// <summary>The touch surface of a carousel: a finger's press, drag and release scroll it.</summary>
+        /// <summary>The touch surface of a carousel: a finger's press, drag and release scroll it (inspector calls, which a menu made afresh keeps).</summary>
         internal static Touchable AreaTocco(GestoreCarosello carosello)
         {
             Touchable area = Nuovo("AreaTocco", carosello.transform, typeof(RectTransform), typeof(Touchable)).GetComponent<Touchable>();
             area.Inizializza();
-            area.eventiTocco.onPress.AddListener(carosello.OnPressScroller);
-            area.eventiTocco.onBeginDrag.AddListener(carosello.OnBeginDragScroller);
-            area.eventiTocco.onDrag.AddListener(carosello.OnKeepScroller);
-            area.eventiTocco.onRelease.AddListener(carosello.OnReleaseScroller);
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(area.eventiTocco.onPress, carosello.OnPressScroller);
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(area.eventiTocco.onBeginDrag, carosello.OnBeginDragScroller);
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(area.eventiTocco.onDrag, carosello.OnKeepScroller);
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(area.eventiTocco.onRelease, carosello.OnReleaseScroller);
             return area;
         }
 

@@ -62,7 +62,7 @@ namespace Avvio
                 ComandoMenu indietro = Nuovo("Indietro", altroMenu.transform, typeof(ComandoMenu)).GetComponent<ComandoMenu>();
                 indietro.comando = ComandoMenu.TipoComando.Cambia;
                 indietro.menuDestinazione = TipoMenu.Main;
-                altroMenu.GetComponent<TastoBack>().callback.AddListener(indietro.Esegui);
+                UnityEditor.Events.UnityEventTools.AddPersistentListener(altroMenu.GetComponent<TastoBack>().callback, indietro.Esegui);
                 spenti.Add(altroMenu.gameObject);
             }
             ((MenuArcade)controllerMenu.PrendiMenu(TipoMenu.Arcade)).scrittaPunteggio = Testo("Punteggio", controllerMenu.PrendiMenu(TipoMenu.Arcade).transform);
@@ -113,9 +113,10 @@ namespace Avvio
         static void MenuServizi(ControllerMenu controllerMenu)
         {
             MenuAchievement achievement = (MenuAchievement)controllerMenu.PrendiMenu(TipoMenu.Achievement);
-            achievement.bottoneAchievement = ScenaModalita.Pulsante(achievement.transform, "BottoneAchievement", () => achievement.bottoneAchievement.Apri()).AddComponent<BottoneAchievement>();
-            ComandoMenu versoLeaderboard = null;
-            versoLeaderboard = ScenaModalita.Pulsante(achievement.transform, "Leaderboard", () => versoLeaderboard.Esegui()).AddComponent<ComandoMenu>();
+            achievement.bottoneAchievement = Nuovo("BottoneAchievement", achievement.transform, typeof(RectTransform), typeof(BottoneAchievement)).GetComponent<BottoneAchievement>();
+            ScenaModalita.Pulsante(achievement.bottoneAchievement.gameObject, achievement.bottoneAchievement.Apri);
+            ComandoMenu versoLeaderboard = Nuovo("Leaderboard", achievement.transform, typeof(RectTransform), typeof(ComandoMenu)).GetComponent<ComandoMenu>();
+            ScenaModalita.Pulsante(versoLeaderboard.gameObject, versoLeaderboard.Esegui);
             versoLeaderboard.comando = ComandoMenu.TipoComando.Cambia;
             versoLeaderboard.menuDestinazione = TipoMenu.Leaderboard;
 
@@ -223,8 +224,8 @@ namespace Avvio
             opzioni.bottoneSignOut = ScenaModalita.Pulsante(opzioni.transform, "SignOut", opzioni.BottoneSignOutPremuto);
             opzioni.bottoneCaricaDalCloud = ScenaModalita.Pulsante(opzioni.transform, "CaricaDalCloud", opzioni.BottoneCaricaDalCloudPremuto);
             ScenaModalita.Pulsante(opzioni.transform, "CheckMyGames", opzioni.BottoneCheckMyGames);
-            ComandoMenu versoCrediti = null;
-            versoCrediti = ScenaModalita.Pulsante(opzioni.transform, "Crediti", () => versoCrediti.Esegui()).AddComponent<ComandoMenu>();
+            ComandoMenu versoCrediti = Nuovo("Crediti", opzioni.transform, typeof(RectTransform), typeof(ComandoMenu)).GetComponent<ComandoMenu>();
+            ScenaModalita.Pulsante(versoCrediti.gameObject, versoCrediti.Esegui);
             versoCrediti.comando = ComandoMenu.TipoComando.Cambia;
             versoCrediti.menuDestinazione = TipoMenu.Credits;
             opzioni.toastLoginFallito = Resources.Load<DatiToast>("Toast/ToastLoginFallito");
@@ -240,7 +241,7 @@ namespace Avvio
             slider.GetComponent<RectTransform>().sizeDelta = new Vector2(600f, 60f);
             slider.minValue = minimo;
             slider.maxValue = massimo;
-            slider.onValueChanged.AddListener(cambia);
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(slider.onValueChanged, cambia);
             return slider;
         }
 
@@ -248,7 +249,7 @@ namespace Avvio
         static Toggle Interruttore(Transform padre, string nome, UnityAction<bool> cambia)
         {
             Toggle toggle = Nuovo(nome, padre, typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>();
-            toggle.onValueChanged.AddListener(cambia);
+            UnityEditor.Events.UnityEventTools.AddPersistentListener(toggle.onValueChanged, cambia);
             return toggle;
         }
 

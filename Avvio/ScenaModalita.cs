@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -67,8 +68,8 @@ namespace Avvio
         /// <summary>A mode menu's daily reward button, with its badge and its "come back tomorrow" text.</summary>
         static void BottoneDailyReward(Transform menu, Modalita modalita)
         {
-            BottoneRotondo bottone = null;
-            bottone = Pulsante(menu, "DailyReward", () => bottone.RitiraDailyReward()).AddComponent<BottoneRotondo>();
+            BottoneRotondo bottone = Nuovo("DailyReward", menu, typeof(RectTransform), typeof(BottoneRotondo)).GetComponent<BottoneRotondo>();
+            Pulsante(bottone.gameObject, bottone.RitiraDailyReward);
             bottone.tipoBottone = BottoneRotondo.TipoBottone.DailyReward;
             bottone.modalita = modalita;
             bottone.badge = Nuovo("Badge", bottone.transform, typeof(RectTransform));
@@ -95,13 +96,23 @@ namespace Avvio
         }
 
         /// <summary>A button of a menu, modal or result screen that calls premi on a tap.</summary>
-        internal static GameObject Pulsante(Transform padre, string nome, Action premi)
+        internal static GameObject Pulsante(Transform padre, string nome, UnityAction premi)
         {
-            Bottone bottone = Nuovo(nome, padre, typeof(RectTransform), typeof(Bottone)).GetComponent<Bottone>();
+            return Pulsante(Nuovo(nome, padre, typeof(RectTransform)), premi);
+        }
+
+        /// <summary>
+        /// Makes the object a button that calls premi on a tap: an inspector call where premi is a public method of an
+        /// object of the scene, which a menu made afresh from its copy keeps, else a listener the scene adds.
+        /// </summary>
+        internal static GameObject Pulsante(GameObject oggetto, UnityAction premi)
+        {
+            Bottone bottone = oggetto.AddComponent<Bottone>();
             bottone.Attiva(true);
             bottone.AttivaInterazione();
-            bottone.callback.onTap.AddRuntimeListener(() => premi());
-            return bottone.gameObject;
+            if (premi.Target is UnityEngine.Object && premi.Method.IsPublic) UnityEditor.Events.UnityEventTools.AddPersistentListener(bottone.callback.onTap.evento, premi);
+            else bottone.callback.onTap.AddRuntimeListener(premi);
+            return oggetto;
         }
 
         /// <summary>
@@ -210,8 +221,8 @@ namespace Avvio
         /// </summary>
         static BottoneRotondo BottoneLeaderboard(Transform padre)
         {
-            BottoneLeaderboard bottone = null;
-            bottone = Pulsante(padre, "BottoneLeaderboard", () => bottone.Apri()).AddComponent<BottoneLeaderboard>();
+            BottoneLeaderboard bottone = Nuovo("BottoneLeaderboard", padre, typeof(RectTransform), typeof(BottoneLeaderboard)).GetComponent<BottoneLeaderboard>();
+            Pulsante(bottone.gameObject, bottone.Apri);
             bottone.idLeaderboard = null;
             BottoneRotondo rotondo = bottone.gameObject.AddComponent<BottoneRotondo>();
             rotondo.tipoBottone = BottoneRotondo.TipoBottone.Leaderboard;
@@ -220,7 +231,7 @@ namespace Avvio
         }
 
         /// <summary>The result screen's lower bar: the buttons that restart the mode, go home and open the shop.</summary>
-        static void PulsantiRisultati(Transform gruppoInferiore, Action reset, Action home, Action shop)
+        static void PulsantiRisultati(Transform gruppoInferiore, UnityAction reset, UnityAction home, UnityAction shop)
         {
             Pulsante(gruppoInferiore, "Reset", reset);
             Pulsante(gruppoInferiore, "Home", home);

@@ -70,8 +70,8 @@ namespace Avvio
         }
 
         /// <summary>
-        /// The shop's views (static: they show and hide without switching their object off), the wheel of hands under
-        /// TapView/Mani, the new hand's description and polaroid, and the equip and retry modals.
+        /// The shop's views (all but the buy view leave as the shop enters), the wheel of hands under TapView/Mani with the
+        /// tap button under the view's title, the new hand's description and polaroid, and the equip and retry modals.
         /// </summary>
         static void Negozio(MenuShop negozio, List<GameObject> spenti)
         {
@@ -86,9 +86,10 @@ namespace Avvio
 
             negozio.viewTap = Vista("TapView", oggetto);
             Scena.Nuovo("Mani", negozio.viewTap.transform);
-            Bottone(Scena.Nuovo("Tap", negozio.viewTap.transform, typeof(RectTransform)), negozio.Tap);
-            Bottone(Scena.Nuovo("Aargh", negozio.viewTap.transform, typeof(RectTransform)), negozio.BottoneAarghPremuto);
             negozio.titolo = Vista("Titolo", negozio.viewTap.transform);
+            // A tap spins the wheel once: the title leaves with the button until the next spin is paid.
+            Bottone(Scena.Nuovo("Tap", negozio.titolo.transform, typeof(RectTransform)), negozio.Tap, negozio.titolo.BottoneScompari);
+            Bottone(Scena.Nuovo("Aargh", negozio.viewTap.transform, typeof(RectTransform)), negozio.BottoneAarghPremuto);
             negozio.fascioLuce = Vista("FascioLuce", negozio.viewTap.transform);
             negozio.prefabManoRuota = PrefabMano("ManoRuota");
             negozio.distanzaTraMani = 3f;
@@ -114,7 +115,12 @@ namespace Avvio
             negozio.viewResult = Vista("ResultView", oggetto);
             negozio.modaleEquipaggia = Modale("ModaleEquipaggia", oggetto, "ShopEquipaggia", negozio.BottoneEquipaggiaOraPremuto, negozio.BottoneNonEquipaggiarePremuto);
             negozio.modaleRetry = Modale("ModaleRetry", oggetto, "ShopRetry", negozio.BottoneRetryPremuto, negozio.BottoneAdRifiutato);
+            // The retry modal's yes asks for the ad and closes the modal.
+            UnityEventTools.AddPersistentListener(negozio.modaleRetry.transform.Find("BottoneSi").GetComponent<Bottone>().callback.onTap.evento, negozio.modaleRetry.Chiudi);
             negozio.modaleRetry.impostaOnStart = true;
+            // As the shop enters through its transition, every view but the buy one leaves.
+            foreach (Transizione vista in new[] { negozio.viewTap, negozio.viewAgain, negozio.viewNewHand, negozio.viewResult })
+                UnityEventTools.AddPersistentListener(oggetto.GetChild(0).GetComponent<Transizione>().animazioneEntrata.eventoAnimazioneIniziata.evento, vista.BottoneScompari);
             spenti.AddRange(new[] { negozio.modaleEquipaggia.gameObject, negozio.modaleRetry.gameObject, negozio.polaroidCondividiMano.gameObject });
 
             // The species shop: the two purses, the hourglass the species go to, and a button for each species at its price.
@@ -123,15 +129,15 @@ namespace Avvio
             soldi.Denaroso = 100f;
             negozio.clessidra = Scena.Nuovo("Clessidra", oggetto, typeof(Clessidra)).GetComponent<Clessidra>();
             Transform specie = Scena.Nuovo("Specie", oggetto, typeof(RectTransform)).transform;
-            Bottone(Scena.Nuovo(EVAS.Singorum.ToString(), specie, typeof(RectTransform)), () => negozio.IlDenaro(40f));
-            Bottone(Scena.Nuovo(EVAS.Raxador.ToString(), specie, typeof(RectTransform)), () => negozio.IlDenaro2(60f));
-            Bottone(Scena.Nuovo(EVAS.Tarmaker.ToString(), specie, typeof(RectTransform)), () => negozio.IlDenaro3(80f));
-            Bottone(Scena.Nuovo(EVAS.Motendon.ToString(), specie, typeof(RectTransform)), () => negozio.IlDenaro4(100f));
+            UnityEventTools.AddFloatPersistentListener(Bottone(Scena.Nuovo(EVAS.Singorum.ToString(), specie, typeof(RectTransform))).callback.onTap.evento, negozio.IlDenaro, 40f);
+            UnityEventTools.AddFloatPersistentListener(Bottone(Scena.Nuovo(EVAS.Raxador.ToString(), specie, typeof(RectTransform))).callback.onTap.evento, negozio.IlDenaro2, 60f);
+            UnityEventTools.AddFloatPersistentListener(Bottone(Scena.Nuovo(EVAS.Tarmaker.ToString(), specie, typeof(RectTransform))).callback.onTap.evento, negozio.IlDenaro3, 80f);
+            UnityEventTools.AddFloatPersistentListener(Bottone(Scena.Nuovo(EVAS.Motendon.ToString(), specie, typeof(RectTransform))).callback.onTap.evento, negozio.IlDenaro4, 100f);
         }
 
         /// <summary>
         /// The collections' two views: the choice of the hand type and the skin carousel, which opens on a placeholder
-        /// card that the menu replaces with the cards of the skins.
+        /// card that the menu replaces with the cards of the skins, and whose button goes back to the choice.
         /// </summary>
         static void Collezioni(MenuCollections menu)
         {
@@ -154,6 +160,7 @@ namespace Avvio
             menu.stringaTradottaRight = Resources.Load<StringaTradotta>("Traduzioni/ManoDestra");
             menu.scrittaTitolo = Nuovo<TextMeshProUGUI>("Titolo", menu.viewSelectLeftRight.transform);
             menu.bloccoDescrizioneMano = BloccoDescrizione(menu.viewSelectLeftRight.transform);
+            Bottone(Scena.Nuovo("SceltaMano", menu.viewSelectLeftRight.transform, typeof(RectTransform)), menu.TornaAllaSelezioneLeftRight);
         }
 
         /// <summary>
@@ -183,13 +190,14 @@ namespace Avvio
             return Nuovo<TextMeshProUGUI>("Quantita", riga.transform);
         }
 
-        /// <summary>A button that calls azione when tapped.</summary>
-        static void Bottone(GameObject oggetto, UnityAction azione)
+        /// <summary>A button that calls azioni when tapped: inspector calls, which a menu made afresh from its copy keeps.</summary>
+        static Bottone Bottone(GameObject oggetto, params UnityAction[] azioni)
         {
             Bottone bottone = oggetto.AddComponent<Bottone>();
             bottone.AttivaInterazione();
             bottone.Attiva(true);
-            bottone.callback.onTap.AddRuntimeListener(azione);
+            foreach (UnityAction azione in azioni) UnityEventTools.AddPersistentListener(bottone.callback.onTap.evento, azione);
+            return bottone;
         }
 
         static ProdottoIAP Prodotto(string id, ProductType tipo, UnityAction callback)
@@ -268,11 +276,14 @@ namespace Avvio
             return modale;
         }
 
-        /// <summary>A view of the shop: Transizione.Appari does not switch an inactive object back on, so it stays on.</summary>
+        /// <summary>
+        /// A view: it enters growing from nothing and leaves shrinking to nothing, staying on (Transizione.Appari does not
+        /// switch an inactive object back on).
+        /// </summary>
         static Transizione Vista(string nome, Transform padre)
         {
-            Transizione vista = Nuovo<Transizione>(nome, padre);
-            vista.statico = true;
+            Transizione vista = Scena.Animata(Nuovo<Transizione>(nome, padre), true);
+            vista.animazioneEntrata.scala.scala = vista.animazioneUscita.scala.scala = Vector3.zero;
             return vista;
         }
 

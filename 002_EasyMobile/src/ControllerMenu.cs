@@ -29,8 +29,10 @@ public class ControllerMenu : SingletonIstanziabile<ControllerMenu>
     }
 
     /// <summary>
-    /// Leaves the active menu (kept in the scene) and enters the one of that type; with
-    /// aspettaCheSiaUscito the new menu enters only once the old one has gone.
+    /// Leaves the active menu and enters the one of that type; with aspettaCheSiaUscito the new
+    /// menu enters only once the old one has gone. A menu left is destroyed once out (the main
+    /// menu, which the scene holds, stays): its next entry is the copy taken before it entered,
+    /// which starts afresh.
     /// </summary>
     public void CambiaMenu(TipoMenu tipoMenu, bool aspettaCheSiaUscito = false)
     {
@@ -48,7 +50,9 @@ public class ControllerMenu : SingletonIstanziabile<ControllerMenu>
         tipoMenuAttivo = menu.tipoMenu;
         if (menuPrecedente != null && menuPrecedente != menu)
         {
-            menuPrecedente.Esci(false);
+            if (menu.tipoMenu != TipoMenu.Main) listaMenu.Insert(listaMenu.IndexOf(menu) + 1, Instantiate(menu, menu.transform.parent));
+            bool distruggi = menuPrecedente.tipoMenu != TipoMenu.Main && listaMenu.Remove(menuPrecedente);
+            menuPrecedente.Esci(distruggi);
             if (aspettaCheSiaUscito) yield return new WaitWhile(() => menuPrecedente != null && menuPrecedente.gameObject.activeSelf);
         }
         menu.SetMenuPadre(menuPrecedente);

@@ -410,7 +410,6 @@ public partial class MenuShop : MenuInterfaccia {
 	}
 
 	public void BottoneRetryPremuto() {
-		modaleRetry.Chiudi();
 		// AD!!
 		//mostra l'ad
 		Controller.Instance.ShowRewardedAd(AdSuccesso, AdFallimento);

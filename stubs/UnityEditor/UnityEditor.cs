@@ -141,8 +141,25 @@ namespace UnityEditor.Events
         /// <summary>The call's target must be an object of the scene or prefab, and its method public, as in Unity.</summary>
         public static void AddPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction call)
         {
+            unityEvent.AggiungiPersistente(Target(call), call.Method.Name);
+        }
+
+        /// <summary>A call that takes the event's argument.</summary>
+        public static void AddPersistentListener<T0>(UnityEngine.Events.UnityEvent<T0> unityEvent, UnityEngine.Events.UnityAction<T0> call)
+        {
+            unityEvent.AggiungiPersistente(Target(call), call.Method.Name);
+        }
+
+        /// <summary>A call that takes the float written with it.</summary>
+        public static void AddFloatPersistentListener(UnityEngine.Events.UnityEventBase unityEvent, UnityEngine.Events.UnityAction<float> call, float argument)
+        {
+            unityEvent.AggiungiPersistente(Target(call), call.Method.Name, argument);
+        }
+
+        static Object Target(Delegate call)
+        {
             if (!(call.Target is Object target) || !call.Method.IsPublic) throw new ArgumentException("Could not register callback " + call.Method.Name + ": its target is not a UnityEngine.Object or the method is not public.");
-            unityEvent.AggiungiPersistente(target, call.Method.Name);
+            return target;
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for Unity's event system (UnityEngine.UI package, UnityEngine.EventSystems): the handler interfaces,
 // the pointer event data and an EventSystem whose static Italian methods are the host's finger: they press,
-// drag and release on a GameObject that the host names (there is no graphic raycast), and deliver the
-// IPointer*/I*Drag events up the parents as Unity's input module does; the same press is seen by Input.
+// drag and release on a GameObject that the host names (there is no graphic raycast, but a target it would miss
+// takes nothing), and deliver the IPointer*/I*Drag events up the parents as Unity's input module does; the same
+// press is seen by Input.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -96,7 +97,8 @@ namespace UnityEngine.EventSystems
         /// Host side: the pointer (-1 the mouse's left button, 0 and up a finger) goes down on the target at a
         /// screen position. The target gets PointerEnter, then PointerDown goes to the first object up its parents
         /// that handles it (or, failing that, the click handler); the drag handler is noted for a later drag.
-        /// Returns false when the target cannot receive it: inactive, or behind a CanvasGroup that blocks no raycasts.
+        /// Returns false when the target cannot receive it: inactive, scaled to nothing (as a hidden view is, which a
+        /// graphic raycast misses), or behind a CanvasGroup that blocks no raycasts.
         /// </summary>
         public static bool Premi(GameObject bersaglio, Vector2 posizione, int pointerId = -1)
         {
@@ -193,10 +195,10 @@ namespace UnityEngine.EventSystems
             return p;
         }
 
-        /// <summary>An active object that no CanvasGroup above it hides from raycasts.</summary>
+        /// <summary>An active object of some size that no CanvasGroup above it hides from raycasts.</summary>
         static bool Raggiungibile(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy) return false;
+            if (go == null || !go.activeInHierarchy || go.transform.lossyScale.x == 0f || go.transform.lossyScale.y == 0f) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 CanvasGroup g = t.GetComponent<CanvasGroup>();

@@ -22,22 +22,27 @@ namespace UnityEngine.Events
         {
             public Object target;
             public string metodo;
+            public bool conFloat;
+            public float argomentoFloat;
         }
 
         [SerializeField] List<ChiamataPersistente> m_PersistentCalls = new List<ChiamataPersistente>();
 
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
 
-        internal void AggiungiPersistente(Object target, string metodo)
+        internal void AggiungiPersistente(Object target, string metodo, float? argomentoFloat = null)
         {
-            m_PersistentCalls.Add(new ChiamataPersistente { target = target, metodo = metodo });
+            m_PersistentCalls.Add(new ChiamataPersistente { target = target, metodo = metodo, conFloat = argomentoFloat.HasValue, argomentoFloat = argomentoFloat ?? 0f });
         }
 
-        /// <summary>Each persistent call's public method, taking the event's arguments, on its target; a destroyed target is skipped.</summary>
+        /// <summary>
+        /// Each persistent call's public method on its target, taking the event's arguments, or the float written with a
+        /// float call; a destroyed target is skipped.
+        /// </summary>
         protected void InvocaPersistenti(Type[] tipi, object[] argomenti)
         {
             foreach (ChiamataPersistente c in m_PersistentCalls.ToArray())
-                if (c.target != null) c.target.GetType().GetMethod(c.metodo, BindingFlags.Instance | BindingFlags.Public, null, tipi, null).Invoke(c.target, argomenti);
+                if (c.target != null) c.target.GetType().GetMethod(c.metodo, BindingFlags.Instance | BindingFlags.Public, null, c.conFloat ? new[] { typeof(float) } : tipi, null).Invoke(c.target, c.conFloat ? new object[] { c.argomentoFloat } : argomenti);
         }
     }
 
@@ -62,6 +67,10 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { ascoltatori.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { ascoltatori.Remove(call); }
         public void RemoveAllListeners() { ascoltatori.Clear(); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in ascoltatori.ToArray()) a(arg0); }
+        public void Invoke(T0 arg0)
+        {
+            InvocaPersistenti(new[] { typeof(T0) }, new object[] { arg0 });
+            foreach (UnityAction<T0> a in ascoltatori.ToArray()) a(arg0);
+        }
     }
 }

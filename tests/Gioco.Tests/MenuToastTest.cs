@@ -24,7 +24,7 @@ namespace Gioco.Tests
             return Object.FindObjectOfType<MenuMain>();
         }
 
-        static void Indietro()
+        internal static void Indietro()
         {
             Input.PremiTasto(KeyCode.Escape);
             Motore.Passo();

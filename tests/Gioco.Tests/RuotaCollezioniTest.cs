@@ -12,7 +12,7 @@ namespace Gioco.Tests
 {
     /// <summary>
     /// The shop wheel (MenuShop) and the collections (MenuCollections), opened by their cards in the menu scene the
-    /// start reaches, with the Controller's save.
+    /// start reaches, with the Controller's save, which a menu entered again shows as it is then.
     /// </summary>
     public class RuotaCollezioniTest : TestMotore
     {
@@ -40,16 +40,16 @@ namespace Gioco.Tests
             Assert.True(EventSystem.Clicca(menu.Find(percorso).gameObject, new Vector2(540, 900), 0));
         }
 
-        /// <summary>A spin, paid for with the button at that path if any: the tap on the wheel, Aargh, the hand won and its polaroid.</summary>
+        /// <summary>A spin, paid for with the button at that path if any: the tap on the wheel, Aargh, the hand won, the again view and the polaroid.</summary>
         static void Gira(MenuShop negozio, string bottone = null)
         {
             int giri = Controller.Instance.salvataggio.tentativiTotaliAcquistoMani;
             if (bottone != null) Tocca(negozio.transform, bottone);
             Motore.Esegui(1f);
-            Tocca(negozio.transform, "TapView/Tap");
+            Tocca(negozio.transform, "TapView/Titolo/Tap");
             Motore.Esegui(1f);
             Tocca(negozio.transform, "TapView/Aargh");
-            Assert.True(Motore.EseguiFinche(() => Controller.Instance.salvataggio.tentativiTotaliAcquistoMani > giri && negozio.polaroidCondividiMano.isPronto, 8f));
+            Assert.True(Motore.EseguiFinche(() => Controller.Instance.salvataggio.tentativiTotaliAcquistoMani > giri && negozio.viewAgain.transform.localScale == Vector3.one && negozio.polaroidCondividiMano.isPronto, 8f));
         }
 
         [Fact]
@@ -64,7 +64,7 @@ namespace Gioco.Tests
             SchedaCaroselloCollection punk = menu.listaSchede.Single(s => s.skin == Skin.Punk);
             Assert.True(punk.bloccoLock.activeSelf);
 
-            menu.ManoSelezionata(TipoMano.Sinistra);
+            Tocca(menu.transform, "SelectLeftRight/SceltaMano");
             Motore.Esegui(1f);
             ElementoManoSelezioneDirezione destra = menu.GetComponentsInChildren<ElementoManoSelezioneDirezione>().Single(e => e.GetComponent<ManoGrafica>().tipo == TipoMano.Destra);
             Assert.True(EventSystem.Clicca(destra.gameObject, Vector2.zero));
@@ -82,6 +82,38 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void UnMenuRientratoMostraIlSalvataggioDiOra()
+        {
+            Controller controller = Avvia();
+            Random.InitState(2);
+            controller.salvataggio.diamanti = 250;
+            // A menu entered again is made afresh: once a hand is won, the shop, the black market and the collections
+            // left before show what the save holds.
+            foreach (TipoMenu tipo in new[] { TipoMenu.Collection, TipoMenu.BlackMarket })
+            {
+                Apri<MenuInterfaccia>(tipo);
+                MenuToastTest.Indietro();
+            }
+            Gira(Apri<MenuShop>(TipoMenu.Shop), "BuyView/Compra");
+            ManoSbloccata vinta = controller.salvataggio.listaManiSbloccate.Single(m => m.sbloccata && m.skin != Skin.Normale);
+            MenuToastTest.Indietro();
+
+            MenuShop negozio = Apri<MenuShop>(TipoMenu.Shop);
+            Assert.Equal("150", negozio.scrittaDiamantiPosseduti.text);
+            Assert.Equal("3/36", negozio.scrittaManiPossedute.text);
+            MenuToastTest.Indietro();
+            Assert.Equal("150", Apri<MenuBlackMarket>(TipoMenu.BlackMarket).scrittaDiamantiAttuali.text);
+            MenuToastTest.Indietro();
+            MenuCollections collezioni = Apri<MenuCollections>(TipoMenu.Collection);
+            Motore.Esegui(2f);
+            SchedaCaroselloCollection scheda = collezioni.listaSchede.Single(s => s.skin == vinta.skin);
+            Assert.False(scheda.bloccoLock.activeSelf);
+            ScorriETocca(collezioni.carosello, collezioni.carosello.listaSchede.IndexOf(scheda.transform));
+            Assert.Equal(vinta.skin, controller.salvataggio.manoSinistraEquipaggiata);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
         public void LaRuotaSiGiraConIDiamantiLaManoVintaSiEquipaggiaESenzaDiamantiSiOffreLaPubblicita()
         {
             Controller controller = Avvia();
@@ -91,16 +123,21 @@ namespace Gioco.Tests
             Assert.Equal("250", negozio.scrittaDiamantiPosseduti.text);
             Assert.Equal("2/36", negozio.scrittaManiPossedute.text);
 
-            // A spin: the hand won joins the collection, its polaroid is shared, "Nice" shows it and it is equipped.
+            // The wheel's Tap takes no tap before a spin is paid, nor a second time. A spin: the hand won joins the
+            // collection, "Nice" shows it, its polaroid is shared and it is equipped.
+            GameObject tap = negozio.transform.Find("TapView/Titolo/Tap").gameObject;
+            Assert.False(EventSystem.Clicca(tap, new Vector2(540, 900), 0));
             Gira(negozio, "BuyView/Compra");
+            Assert.False(EventSystem.Clicca(tap, new Vector2(540, 900), 0));
             Assert.Equal(150, controller.salvataggio.diamanti);
             Assert.Equal(7, negozio.viewTap.transform.Find("Mani").GetComponentsInChildren<ManoGrafica>().Length);
             ManoSbloccata vinta = controller.salvataggio.listaManiSbloccate.Single(m => m.sbloccata && m.skin != Skin.Normale);
+            Tocca(negozio.transform, "AgainView/Nice");
+            Assert.Equal(Risorse.PrendiDatiSkin(vinta.skin).nomeSkin.GetStringaTradotta().ToUpper(), negozio.bloccoDescrizioneMano.scrittaNomeMano.text);
+            Motore.Esegui(0.3f);
             Tocca(negozio.polaroidCondividiMano.transform, "Condividi");
             Assert.True(Motore.EseguiFinche(() => !ShareManager.Instance.isExportingGIF, 5f));
             Assert.EndsWith(".gif", Assert.Single(Sharing.Condivisioni));
-            Tocca(negozio.transform, "AgainView/Nice");
-            Assert.Equal(Risorse.PrendiDatiSkin(vinta.skin).nomeSkin.GetStringaTradotta().ToUpper(), negozio.bloccoDescrizioneMano.scrittaNomeMano.text);
             Tocca(negozio.transform, "NewHandView/Equipaggia");
             Tocca(negozio.modaleEquipaggia.transform, "BottoneSi");
             Motore.Esegui(0.5f);
