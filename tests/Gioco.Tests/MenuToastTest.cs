@@ -11,7 +11,7 @@ namespace Gioco.Tests
     /// Navigation from the start: the menu scene the start loads opens on the main menu, a tap on its card in focus
     /// opens that card's menu through the menus' transitions and the back key returns; the achievements menu leads to
     /// the service's view and to the leaderboards, whose back returns to it; the credits' photo turns; back on the main menu asks with a toast before quitting; a
-    /// toast slides in, expires and goes back to the pool, and one asked for with the pool full is not shown and stops nothing.
+    /// toast slides in, expires and goes back to the pool.
     /// </summary>
     public class MenuToastTest : TestMotore
     {
@@ -160,22 +160,6 @@ namespace Gioco.Tests
             Motore.Esegui(1f);
             Assert.False(toast.gameObject.activeSelf);
             Assert.Same(toast.gameObject, controller.poolToast.GetItemDisponibile());
-        }
-
-        [Fact]
-        public void UnQuartoToastColPoolPienoNonSiMostraENonFermaIlLogin()
-        {
-            MenuOptions menu = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out Controller controller);
-
-            // Sign out, in, out and in within three seconds: the fourth toast finds the pool of three full and is not shown.
-            foreach (GameObject bottone in new[] { menu.bottoneSignOut, menu.bottoneLogin, menu.bottoneSignOut, menu.bottoneLogin })
-            {
-                Assert.True(EventSystem.Clicca(bottone, new Vector2(540, 900), 0));
-                Motore.Esegui(0.5f);
-            }
-            Assert.True(EasyMobileProManager.Instance.isLoggedIn);
-            Assert.Equal(3, controller.poolToast.GetComponentsInChildren<Toast>().Count(t => t.isAttivo));
-            Assert.Equal(0, Motore.Errori);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using MoreMountains.NiceVibrations;
 using UnityEngine;
@@ -8,7 +9,7 @@ using Xunit;
 
 namespace Gioco.Tests
 {
-    /// <summary>Options: the setters apply the value and keep it in Settings.json, and a second start finds it.</summary>
+    /// <summary>Options: the setters apply the value and keep it in Settings.json, and a second start finds it; a toast asked for with the pool full is not shown and stops nothing.</summary>
     public class OpzioniTest : TestMotore
     {
         static OpzioniManager CostruisciOpzioni(UniversalRenderPipelineAsset pipeline)
@@ -75,6 +76,22 @@ namespace Gioco.Tests
             Assert.True(menu.toggleBatterySave.isOn);
             Assert.Equal(30, Application.targetFrameRate);
             Assert.False(VibrationManager.Instance.vibrazioneAttiva);
+        }
+
+        [Fact]
+        public void UnQuartoToastColPoolPienoNonSiMostraENonFermaIlLogin()
+        {
+            MenuOptions menu = (MenuOptions)ApriDalMenuPrincipale(TipoMenu.Options, out Controller controller);
+
+            // Sign out, in, out and in within three seconds: the fourth toast finds the pool of three full and is not shown.
+            foreach (GameObject bottone in new[] { menu.bottoneSignOut, menu.bottoneLogin, menu.bottoneSignOut, menu.bottoneLogin })
+            {
+                Assert.True(EventSystem.Clicca(bottone, new Vector2(540, 900), 0));
+                Motore.Esegui(0.5f);
+            }
+            Assert.True(EasyMobileProManager.Instance.isLoggedIn);
+            Assert.Equal(3, controller.poolToast.GetComponentsInChildren<Toast>().Count(t => t.isAttivo));
+            Assert.Equal(0, Motore.Errori);
         }
     }
 
