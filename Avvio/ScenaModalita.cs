@@ -103,16 +103,17 @@ namespace Avvio
         }
 
         /// <summary>
-        /// Makes the object a button that calls premi on a tap: an inspector call where premi is a public method of an
+        /// Makes the object a button that calls each of premi on a tap: an inspector call where it is a public method of an
         /// object of the scene, which a menu made afresh from its copy keeps, else a listener the scene adds.
         /// </summary>
-        internal static GameObject Pulsante(GameObject oggetto, UnityAction premi)
+        internal static GameObject Pulsante(GameObject oggetto, params UnityAction[] premi)
         {
             Bottone bottone = oggetto.AddComponent<Bottone>();
             bottone.Attiva(true);
             bottone.AttivaInterazione();
-            if (premi.Target is UnityEngine.Object && premi.Method.IsPublic) UnityEditor.Events.UnityEventTools.AddPersistentListener(bottone.callback.onTap.evento, premi);
-            else bottone.callback.onTap.AddRuntimeListener(premi);
+            foreach (UnityAction azione in premi)
+                if (azione.Target is UnityEngine.Object && azione.Method.IsPublic) UnityEditor.Events.UnityEventTools.AddPersistentListener(bottone.callback.onTap.evento, azione);
+                else bottone.callback.onTap.AddRuntimeListener(azione);
             return oggetto;
         }
 

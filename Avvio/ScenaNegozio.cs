@@ -193,11 +193,7 @@ namespace Avvio
         /// <summary>A button that calls azioni when tapped: inspector calls, which a menu made afresh from its copy keeps.</summary>
         static Bottone Bottone(GameObject oggetto, params UnityAction[] azioni)
         {
-            Bottone bottone = oggetto.AddComponent<Bottone>();
-            bottone.AttivaInterazione();
-            bottone.Attiva(true);
-            foreach (UnityAction azione in azioni) UnityEventTools.AddPersistentListener(bottone.callback.onTap.evento, azione);
-            return bottone;
+            return ScenaModalita.Pulsante(oggetto, azioni).GetComponent<Bottone>();
         }
 
         static ProdottoIAP Prodotto(string id, ProductType tipo, UnityAction callback)
