@@ -103,6 +103,49 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void UnArcadeEIlDiciassettesimoLivelloATreStelleDannoIlDiamanteDellArcade()
+        {
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out Controller controller);
+            for (int i = 0; i < 16; i++) { controller.salvataggio.listaProgressoLivelli[i].isDone = true; controller.salvataggio.listaProgressoLivelli[i].stelline = 3; }
+            controller.NuovoPunteggioArcade(4);
+            Assert.Equal(StatoDailyReward.DaFare, controller.salvataggio.dailyReward.arcade);
+
+            // The story select opens on the 17th level; its card's tap plays it, and the climb to the top wins it with 3 stars.
+            Motore.Esegui(0.2f);
+            MenuStory story = RuotaCollezioniTest.Apri<MenuStory>(TipoMenu.Story);
+            Assert.Equal(16, story.carosello.numeroInFocus);
+            EventSystem.Clicca(story.carosello.blocco.GetComponentsInChildren<SchedaCaroselloStory>(true)[16].gameObject, Vector2.zero);
+            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerLivello") != null, 5f));
+            ControllerLivello livello = GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>();
+            Assert.Equal("Livello_16", livello.livello.name);
+            Assert.True(Motore.EseguiFinche(() => livello.giocatore.canTap, 5f));
+            Transform ultimo = livello.pioli[livello.pioli.Length - 1].transform;
+            while (livello.giocatore.PrendiManoPiuInAlto().transform.position.y < ultimo.position.y - 0.01f)
+            {
+                Swipe(Vector2.up);
+                Assert.True(Motore.EseguiFinche(() => livello.giocatore.canTap, 3f));
+                Motore.Esegui(0.05f);
+            }
+            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
+            Motore.Esegui(0.6f);
+            EventSystem.Rilascia();
+            Assert.True(Motore.EseguiFinche(() => livello.menuPostStory.gameObject.activeSelf, 3f));
+            Assert.Equal(51, controller.salvataggio.ContaStelle());
+            Assert.Equal(StatoDailyReward.DaRitirareDiamante, controller.salvataggio.dailyReward.arcade);
+
+            // Home, then the arcade menu's daily button pays the diamond.
+            Motore.Esegui(1.5f);
+            Assert.True(EventSystem.Clicca(livello.menuPostStory.gruppoInferiore.transform.Find("PulsanteHome").gameObject, Vector2.zero));
+            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerMenu") != null, 5f));
+            Motore.Esegui(0.2f);
+            int diamanti = controller.salvataggio.diamanti;
+            Assert.True(EventSystem.Clicca(RuotaCollezioniTest.Apri<MenuArcade>(TipoMenu.Arcade).transform.Find("DailyReward").gameObject, Vector2.zero));
+            Assert.Equal(diamanti + 1, controller.salvataggio.diamanti);
+            Assert.Equal(StatoDailyReward.Completata, controller.salvataggio.dailyReward.arcade);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
         public void UnNuovoGiornoRiparteGliObiettivi()
         {
             Controller controller = PrimaScena.Avvia(c => c.salvataggio.dailyReward = new ProgressoDailyReward { oggi = 5, story = StatoDailyReward.Completata, race = StatoDailyReward.DaRitirareDiamante });
