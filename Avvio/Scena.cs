@@ -123,7 +123,7 @@ namespace Avvio
             controller.gestoreMateriali = Manager<GestoreMateriali>(oggettoController);
             controller.gestoreMateriali.materialeCieloMenu = Resources.Load<Material>("CieloMenu");
             Manager<AudioManager>(oggettoController);
-            controller.suonoIndietro = ScenaNegozio.Suono("Indietro");
+            controller.suonoIndietro = Suono("Indietro");
             Manager<VibrationManager>(oggettoController).vibrazioneAttiva = true;
             OpzioniManager opzioniManager = Manager<OpzioniManager>(oggettoController);
             typeof(OpzioniManager).GetField("impostazioniRenderPipeline", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(opzioniManager, GraphicsSettings.defaultRenderPipeline);
@@ -298,6 +298,11 @@ namespace Avvio
         static T Manager<T>(GameObject padre) where T : Component
         {
             return Nuovo(typeof(T).Name, padre.transform, typeof(T)).GetComponent<T>();
+        }
+
+        internal static AudioClip Suono(string nome)
+        {
+            return Resources.Load<AudioClip>("Suoni/" + nome);
         }
 
         internal static TMP_Text Testo(string nome, Transform padre)

@@ -81,8 +81,8 @@ namespace Avvio
             timerCooldown.scrittaTre = Transizione("Tre", timerCooldown.transform);
             timerCooldown.scrittaDue = Transizione("Due", timerCooldown.transform);
             timerCooldown.scrittaUno = Transizione("Uno", timerCooldown.transform);
-            timerCooldown.suonoContoRovescia = ScenaNegozio.Suono("ContoRovescia");
-            timerCooldown.suonoStart = ScenaNegozio.Suono("Start");
+            timerCooldown.suonoContoRovescia = Suono("ContoRovescia");
+            timerCooldown.suonoStart = Suono("Start");
             controllerLivello.timerCooldown = timerCooldown;
 
             controllerLivello.interfaccia = CostruisciInterfaccia(canvas.transform, controllerLivello);

@@ -133,7 +133,7 @@ namespace Avvio
             logica.scrittaTitolo = Testo("Titolo", riga.transform);
             logica.scrittaDescrizione = Testo("Descrizione", riga.transform);
             logica.immagine = Nuovo("Immagine", riga.transform, typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
-            PulsantePrefab(riga.transform, "Premi", logica.Premi);
+            ScenaModalita.Pulsante(riga.transform, "Premi", logica.Premi);
             AttivaFigli(riga);
             leaderboard.prefabRigaLeaderboard = riga;
         }
@@ -163,7 +163,7 @@ namespace Avvio
             moreGames.limiteVideoAlto.localPosition = new Vector3(0f, 900f, 0f);
             moreGames.limiteVideoBasso = Nuovo("LimiteVideoBasso", moreGames.transizione.transform, typeof(RectTransform)).transform;
             moreGames.limiteVideoBasso.localPosition = new Vector3(0f, -900f, 0f);
-            PulsantePrefab(moreGames.transizione.transform, "Chiudi", moreGames.ChiudiMoreGames);
+            ScenaModalita.Pulsante(moreGames.transizione.transform, "Chiudi", moreGames.ChiudiMoreGames);
             moreGames.gapTraSchede = 40f;
             moreGames.prefabScheda = PrefabSchedaMoreGames();
             moreGames.listaGiochi = new List<GiocoMoreGames> { GiocoSegnaposto("Gioco uno", "giocouno"), GiocoSegnaposto("Gioco due", "giocodue") };
@@ -184,18 +184,9 @@ namespace Avvio
             scheda.rawImage = scheda.videoStreaming.rawImage = Nuovo("Anteprima", prefab.transform, typeof(RectTransform), typeof(RawImage)).GetComponent<RawImage>();
             scheda.scrittaTitolo = Nuovo("Titolo", prefab.transform, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
             scheda.scriptLinkUrl = prefab.AddComponent<ApriLinkUrl>();
-            PulsantePrefab(prefab.transform, "Apri", scheda.scriptLinkUrl.ApriLink);
+            ScenaModalita.Pulsante(prefab.transform, "Apri", scheda.scriptLinkUrl.ApriLink);
             AttivaFigli(prefab);
             return prefab;
-        }
-
-        /// <summary>A button of a prefab: its tap is an inspector call, which the copies of the prefab make on their own objects.</summary>
-        static void PulsantePrefab(Transform padre, string nome, UnityAction premi)
-        {
-            Bottone bottone = Nuovo(nome, padre, typeof(RectTransform), typeof(Bottone)).GetComponent<Bottone>();
-            bottone.Attiva(true);
-            bottone.AttivaInterazione();
-            UnityEditor.Events.UnityEventTools.AddPersistentListener(bottone.callback.onTap.evento, premi);
         }
 
         /// <summary>A placeholder game with its video and store links.</summary>

@@ -180,8 +180,8 @@ namespace Avvio
             menu.bloccoNewRecord = Transizione("NewRecord", menu.transform);
             menu.bloccoYourBest = Transizione("YourBest", menu.transform);
             menu.particelleNewRecord = Nuovo("ParticelleNewRecord", menu.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-            menu.suonoNewRecord = ScenaNegozio.Suono("NewRecord");
-            menu.suonoMeh = ScenaNegozio.Suono("Meh");
+            menu.suonoNewRecord = Suono("NewRecord");
+            menu.suonoMeh = Suono("Meh");
             menu.gruppoInferiore = Transizione("GruppoInferiore", menu.transform);
             menu.gruppoSuperiore = Transizione("GruppoSuperiore", menu.transform);
             PulsantiRisultati(menu.gruppoInferiore.transform, menu.PulsanteReset, menu.PulsanteHome, menu.PulsanteShop);
@@ -207,8 +207,8 @@ namespace Avvio
             menu.bloccoNewRecord = Nuovo("NewRecord", menu.transform, typeof(RectTransform));
             menu.bloccoYourBest = Nuovo("YourBest", menu.transform, typeof(RectTransform));
             menu.particelleNewRecord = Nuovo("ParticelleNewRecord", menu.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-            menu.suonoNewRecord = ScenaNegozio.Suono("NewRecord");
-            menu.suonoMeh = ScenaNegozio.Suono("Meh");
+            menu.suonoNewRecord = Suono("NewRecord");
+            menu.suonoMeh = Suono("Meh");
             menu.gruppoInferiore = Transizione("GruppoInferiore", menu.transform);
             menu.gruppoSuperiore = Transizione("GruppoSuperiore", menu.transform);
             menu.gruppoPunteggio = Transizione("GruppoPunteggio", menu.transform);

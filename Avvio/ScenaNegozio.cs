@@ -82,7 +82,7 @@ namespace Avvio
             negozio.bottoneCompra = Scena.Nuovo("Compra", negozio.viewBuy.transform, typeof(RectTransform));
             Bottone(negozio.bottoneCompra, negozio.BottoneCompraPremuto);
             negozio.bottoneTuttoSbloccato = Scena.Nuovo("TuttoSbloccato", negozio.viewBuy.transform);
-            negozio.suonoMoneta = Suono("Moneta");
+            negozio.suonoMoneta = Scena.Suono("Moneta");
 
             negozio.viewTap = Vista("TapView", oggetto);
             Scena.Nuovo("Mani", negozio.viewTap.transform);
@@ -99,11 +99,11 @@ namespace Avvio
             negozio.numeroManiOscurate = 2;
             negozio.particelleVittoria = Scena.Nuovo("ParticelleVittoria", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
             negozio.particelleSconfitta = Scena.Nuovo("ParticelleSconfitta", negozio.viewTap.transform, typeof(ParticleSystem), typeof(AudioSource)).GetComponent<ParticleSystem>();
-            negozio.suonoRuota = Suono("Ruota");
-            negozio.suonoManoNuova = Suono("ManoNuova");
-            negozio.suonoEpslosioneNuova = Suono("EsplosioneNuova");
-            negozio.suonoEpslosioneVecchia = Suono("EsplosioneVecchia");
-            negozio.suonoManoVecchia = Suono("ManoVecchia");
+            negozio.suonoRuota = Scena.Suono("Ruota");
+            negozio.suonoManoNuova = Scena.Suono("ManoNuova");
+            negozio.suonoEpslosioneNuova = Scena.Suono("EsplosioneNuova");
+            negozio.suonoEpslosioneVecchia = Scena.Suono("EsplosioneVecchia");
+            negozio.suonoManoVecchia = Scena.Suono("ManoVecchia");
 
             negozio.viewAgain = Vista("AgainView", oggetto);
             Bottone(Scena.Nuovo("Nice", negozio.viewAgain.transform, typeof(RectTransform)), negozio.BottoneNicePremuto);
@@ -281,11 +281,6 @@ namespace Avvio
             Transizione vista = Scena.Animata(Nuovo<Transizione>(nome, padre), true);
             vista.animazioneEntrata.scala.scala = vista.animazioneUscita.scala.scala = Vector3.zero;
             return vista;
-        }
-
-        internal static AudioClip Suono(string nome)
-        {
-            return Resources.Load<AudioClip>("Suoni/" + nome);
         }
 
         static T Nuovo<T>(string nome, Transform padre) where T : Component
