@@ -38,13 +38,6 @@ namespace Gioco.Tests
             EventSystem.Rilascia();
         }
 
-        static void PressioneLunga()
-        {
-            EventSystem.Premi(Schermo(), new Vector2(500, 500));
-            Motore.Esegui(0.6f);
-            EventSystem.Rilascia();
-        }
-
         /// <summary>Waits until the hands have landed and the player can move again.</summary>
         void Atterra()
         {

@@ -117,12 +117,10 @@ namespace Gioco.Tests
             Gioca(menu);
             Assert.Equal(menu.linkVideo[0], menu.playerVideo.url);
 
-            while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) SwipeEAtterra(Vector2.up);
+            SaliInCima(livello);
             Assert.False(livello.menuPostRace.gameObject.activeSelf);
             // At the top a long press hangs the lower hand on the last rung too: the race is over.
-            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
-            Motore.Esegui(0.6f);
-            EventSystem.Rilascia();
+            PressioneLunga();
             Assert.True(Motore.EseguiFinche(() => livello.menuPostRace.gameObject.activeSelf, 3f));
             Motore.Esegui(1.5f);
 

@@ -111,10 +111,8 @@ namespace Gioco.Tests
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
             Assert.Equal(EventoDailyReward.PiazzaCorsaPrimo, controller.dailyRewardManager.obiettivoRace.eventoUno);
             Gioca(controllerMenu, TipoMenu.Race);
-            while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f) SwipeEAtterra(Vector2.up);
-            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
-            Motore.Esegui(0.6f);
-            EventSystem.Rilascia();
+            SaliInCima(livello);
+            PressioneLunga();
 
             MenuPostRace menu = livello.menuPostRace;
             Assert.True(Motore.EseguiFinche(() => menu.polaroid.isPronto, 5f));

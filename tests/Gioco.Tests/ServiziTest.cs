@@ -119,16 +119,8 @@ namespace Gioco.Tests
             ControllerLivello livello = GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>();
             Assert.Equal("Livello_16", livello.livello.name);
             Assert.True(Motore.EseguiFinche(() => livello.giocatore.canTap, 5f));
-            Transform ultimo = livello.pioli[livello.pioli.Length - 1].transform;
-            while (livello.giocatore.PrendiManoPiuInAlto().transform.position.y < ultimo.position.y - 0.01f)
-            {
-                Swipe(Vector2.up);
-                Assert.True(Motore.EseguiFinche(() => livello.giocatore.canTap, 3f));
-                Motore.Esegui(0.05f);
-            }
-            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
-            Motore.Esegui(0.6f);
-            EventSystem.Rilascia();
+            SaliInCima(livello);
+            PressioneLunga();
             Assert.True(Motore.EseguiFinche(() => livello.menuPostStory.gameObject.activeSelf, 3f));
             Assert.Equal(51, controller.salvataggio.ContaStelle());
             Assert.Equal(StatoDailyReward.DaRitirareDiamante, controller.salvataggio.dailyReward.arcade);

@@ -100,6 +100,26 @@ namespace Gioco.Tests
             Assert.Equal(indice, carosello.numeroInFocus);
         }
 
+        /// <summary>Swipes up, each time until the hands have landed, until the higher hand is on the level's last rung.</summary>
+        protected static void SaliInCima(ControllerLivello livello)
+        {
+            Giocatore giocatore = livello.giocatore;
+            while (giocatore.PrendiManoPiuInAlto().transform.position.y < livello.pioli[livello.pioli.Length - 1].transform.position.y - 0.01f)
+            {
+                Swipe(Vector2.up);
+                Assert.True(Motore.EseguiFinche(() => giocatore.canTap || giocatore.isMorto, 3f));
+                Motore.Esegui(0.05f);
+            }
+        }
+
+        /// <summary>A finger held on the level's input area; at the top it hangs the lower hand on the last rung too.</summary>
+        protected static void PressioneLunga()
+        {
+            EventSystem.Premi(GameObject.Find("InputGiocatore"), new Vector2(500, 500));
+            Motore.Esegui(0.6f);
+            EventSystem.Rilascia();
+        }
+
         /// <summary>A finger swiping on the level's input area (the "InputGiocatore" Touchable).</summary>
         protected static void Swipe(Vector2 direzione)
         {
