@@ -261,6 +261,7 @@ public class GestoreCarosello : MonoBehaviour
 
     public void OnKeepScroller(Tocco tocco)
     {
+        if (!this.inizializzato) return;
         // How far the finger moved along x since the last frame, in world units.
         float deltaPosizione = tocco.posizioneWorld.x - tocco.posizioneWorldPrecedente.x;
 
@@ -281,6 +282,7 @@ public class GestoreCarosello : MonoBehaviour
     public void OnReleaseScroller(Tocco tocco)
     {
         this.isScrolling = false;
+        if (this.inizializzato)
         {
             if (!this.IsInerziaInCorso())
             {
@@ -402,7 +404,7 @@ public class GestoreCarosello : MonoBehaviour
 
     private void VaiAllaScheda(float durata)
     {
-        if (this.listaSchede.Count == 0) return;
+        if (!this.inizializzato || this.listaSchede.Count == 0) return;
         this.numeroInFocus = Mathf.Clamp(this.numeroInFocus, 0, this.listaSchede.Count - 1);
         this.MuoviBlocco(-this.listaSchede[this.numeroInFocus].localPosition.x, durata);
     }

@@ -162,5 +162,39 @@ namespace Gioco.Tests
             Assert.Same(schede[1].datiLivello, GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>().livello);
             Assert.Equal(0, Motore.Errori);
         }
+
+        [Fact]
+        public void UnTapOUnoScorrimentoMentreArrivanoLeSchedeStoryNonDannoErrori()
+        {
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
+            MenuMain main = (MenuMain)controllerMenu.PrendiMenu(TipoMenu.Main);
+            Assert.True(Motore.EseguiFinche(() => main.carosello.inizializzato, 1f));
+            int story = main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Story);
+            Scorri(main.carosello, story);
+            EventSystem.Clicca(main.carosello.listaSchede[story].GetComponentInChildren<Bottone>().gameObject, new Vector2(540, 900), 0);
+            MenuStory menu = (MenuStory)controllerMenu.PrendiMenu(TipoMenu.Story);
+            Assert.True(Motore.EseguiFinche(() => menu.carosello.listaSchede.Count > 0, 2f));
+
+            // While the cards still come in, a tap on the level card and a drag on the touch area move nothing.
+            Assert.False(menu.carosello.inizializzato);
+            Assert.True(EventSystem.Clicca(menu.carosello.listaSchede[0].GetComponentInChildren<Bottone>().gameObject, new Vector2(540, 900), 0));
+            GameObject area = menu.carosello.transform.Find("AreaTocco").gameObject;
+            EventSystem.Premi(area, new Vector2(540, 900), 0);
+            Motore.Passo();
+            EventSystem.Trascina(new Vector2(300, 900), 0);
+            Motore.Passo();
+            EventSystem.Rilascia(0);
+            Motore.Passo();
+            Assert.False(menu.carosello.inizializzato);
+
+            Assert.True(Motore.EseguiFinche(() => menu.carosello.inizializzato, 2f));
+            Motore.Esegui(1f);
+            Assert.Equal(0, Motore.Errori);
+            Assert.Equal(controller.salvataggio.PrendiLivelloDaGiocare() - 1, menu.carosello.numeroInFocus);
+            SchedaCaroselloStory scheda = menu.carosello.listaSchede[menu.carosello.numeroInFocus].GetComponentInChildren<SchedaCaroselloStory>();
+            EventSystem.Clicca(scheda.gameObject, Vector2.zero);
+            Assert.True(Motore.EseguiFinche(() => GameObject.Find("ControllerLivello") != null, 5f));
+            Assert.Same(scheda.datiLivello, GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>().livello);
+        }
     }
 }
