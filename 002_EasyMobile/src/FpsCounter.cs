@@ -40,7 +40,7 @@ public partial class FpsCounter : MonoBehaviour
             fps = (int)(1.0f / Time.deltaTime);
 
             if (normalizzaFPS)
-                fpsNormalizzati = (int)(fps / Time.timeScale);
+                fpsNormalizzati = (int)(fps * Time.timeScale);
 
             timer = 0;
         }

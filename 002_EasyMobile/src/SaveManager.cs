@@ -92,12 +92,12 @@ public static class SaveManager
         return contenitore != null ? contenitore.valore : default(T);
     }
 
-    public static bool Esiste(string chiave, bool criptato = true)
+    public static bool Esiste(string chiave, bool criptato = false)
     {
         return File.Exists(PrendiPercorsoFile(chiave, criptato));
     }
 
-    public static bool Cancella(string chiave, bool nomeFileCriptato = true)
+    public static bool Cancella(string chiave, bool nomeFileCriptato = false)
     {
         string file = PrendiPercorsoFile(chiave, nomeFileCriptato);
 

@@ -88,7 +88,8 @@ public class VideoStreaming : MonoBehaviour
         {
             isInizializzando = true;
             videoPlayer.Prepare();
-            while (!videoPlayer.isPrepared)
+            float limite = Time.unscaledTime + timeOutRichiestaConnessione;
+            while (!videoPlayer.isPrepared && Time.unscaledTime < limite)
                 yield return null;
             inizializzato = true;
         }

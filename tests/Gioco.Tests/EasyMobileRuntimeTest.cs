@@ -67,6 +67,23 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void RuntimeHelperNonPerdeLeAzioniAccodateDaUnAltroThread()
+        {
+            Type helper = gioco.GetType("EasyMobile.Internal.RuntimeHelper");
+            var esegui = (Action<Action>)Delegate.CreateDelegate(typeof(Action<Action>), helper.GetMethod("RunOnMainThread"));
+            int eseguite = 0;
+            esegui(() => eseguite++);
+
+            var plugin = new System.Threading.Thread(() => { for (int i = 0; i < 2000000; i++) esegui(() => eseguite++); });
+            plugin.Start();
+            while (plugin.IsAlive)
+                Motore.Passo();
+            Motore.Esegui(0.1f);
+
+            Assert.Equal(2000001, eseguite);
+        }
+
+        [Fact]
         public void NegozioFacebookUsabileFuoriDaiDispositivi()
         {
             Type tipo = gioco.GetType("UnityEngine.Purchasing.FacebookStoreBindings");

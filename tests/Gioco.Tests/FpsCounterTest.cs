@@ -33,6 +33,22 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void GliFpsNormalizzatiSonoQuelliVeriColTempoRallentato()
+        {
+            FpsCounter contatore = new GameObject("Fps").AddComponent<FpsCounter>();
+            contatore.sogliaTimer = 0.1f;
+            contatore.normalizzaFPS = true;
+            contatore.eventoAggiornaScritta = new UnityEventStringa();
+
+            Time.timeScale = 0.5f;
+            Motore.DurataFrame = 1f / 32f;
+            Motore.Esegui(0.5f);
+
+            Assert.Equal(64, contatore.fps);
+            Assert.Equal(32, contatore.fpsNormalizzati);
+        }
+
+        [Fact]
         public void NellaPrimaScenaIlContatoreSiVedeSoloInModalitaSviluppo()
         {
             for (int avvio = 0; avvio < 2; avvio++)

@@ -20,5 +20,17 @@ namespace Gioco.Tests
             Assert.True(SaveManager.Cancella("record", nomeFileCriptato: false));
             Assert.Equal(0, SaveManager.Carica<int>("record", valoreCriptato: false));
         }
+
+        [Fact]
+        public void EsisteECancellaTrovanoLaChiaveSalvataConGliArgomentiDiSalva()
+        {
+            SaveManager.Inizializza(TipoPercorsoSalvataggio.Manuale, cartellaDati);
+            string file = SaveManager.Salva("partita", 7);
+
+            Assert.True(SaveManager.Esiste("partita"));
+            Assert.True(SaveManager.Cancella("partita"));
+            Assert.False(File.Exists(file));
+            Assert.False(SaveManager.Esiste("partita"));
+        }
     }
 }

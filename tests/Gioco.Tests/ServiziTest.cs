@@ -251,6 +251,22 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void UnVideoCheNonSiPreparaLasciaIlSegnapostoDopoIlTempoMassimo()
+        {
+            GameObject go = new GameObject("Video");
+            VideoStreaming video = go.AddComponent<VideoStreaming>();
+            video.onStart = false;
+            video.videoPlayer = go.AddComponent<UnityEngine.Video.VideoPlayer>();
+            video.rawImage = new GameObject("Segnaposto").AddComponent<UnityEngine.UI.RawImage>();
+            bool richiamato = false;
+            video.Play(() => richiamato = true);
+
+            Motore.Esegui(video.timeOutRichiestaConnessione + 2f);
+            Assert.True(richiamato);
+            Assert.False(video.rawImage.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void SottoLeAccensioniNonCompare()
         {
             Controller controller = PrimaScena.Avvia();

@@ -136,7 +136,8 @@ namespace EasyMobile.Internal
             #region wrapper
             Action bok = () =>
             {
-                mToMainThreadQueue.Add(act);
+                lock (mToMainThreadQueue)
+                    mToMainThreadQueue.Add(act);
             };
             #endregion
 
@@ -157,6 +158,7 @@ namespace EasyMobile.Internal
 
             Action<T> bok = (T arg) =>
             {
+                lock (mToMainThreadQueue)
                 mToMainThreadQueue.Add(() =>
                 {
                     act(arg);
@@ -182,6 +184,7 @@ namespace EasyMobile.Internal
 
             Action<T1, T2> bok = (T1 arg1, T2 arg2) =>
             {
+                lock (mToMainThreadQueue)
                 mToMainThreadQueue.Add(() =>
                 {
                     act(arg1, arg2);
@@ -208,6 +211,7 @@ namespace EasyMobile.Internal
 
             Action<T1, T2, T3> bok = (T1 arg1, T2 arg2, T3 arg3) =>
             {
+                lock (mToMainThreadQueue)
                 mToMainThreadQueue.Add(() =>
                 {
                     act(arg1, arg2, arg3);
@@ -341,8 +345,11 @@ namespace EasyMobile.Internal
             if (!mIsToMainThreadQueueEmpty)
             {
                 localToMainThreadQueue.Clear();
-                localToMainThreadQueue.AddRange(mToMainThreadQueue);
-                mToMainThreadQueue.Clear();
+                lock (mToMainThreadQueue)
+                {
+                    localToMainThreadQueue.AddRange(mToMainThreadQueue);
+                    mToMainThreadQueue.Clear();
+                }
 
                 foreach (Action cb in localToMainThreadQueue)
                 {
