@@ -94,6 +94,12 @@ public class MenuOptions : MenuInterfaccia
 
     private IEnumerator LoginCoroutine()
     {
+	// With no social manager in the scene the login fails at once, and the menu can still close.
+	if (EasyMobileProManager.Instance == null)
+	{
+	    Controller.Instance.Toast(toastLoginFallito);
+	    yield break;
+	}
 	isLoading = true;
 	// The login callback resets isLoading whether it succeeds or fails; without that, the menu
 	// could never be closed again.

@@ -95,6 +95,32 @@ namespace Gioco.Tests
         }
     }
 
+    public class OpzioniSenzaServiziTest : TestMotore
+    {
+        [Fact]
+        public void SenzaIlManagerDeiServiziIlLoginFallisceEIlMenuSiChiude()
+        {
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out _);
+            typeof(SingletonIstanziabile<EasyMobileProManager>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Motore.Esegui(0.2f);
+            MenuMain main = (MenuMain)controllerMenu.PrendiMenu(TipoMenu.Main);
+            ScorriETocca(main.carosello, main.datiSchedeCarosello.FindIndex(d => d.destinazione == TipoMenu.Options));
+            Motore.Esegui(1f);
+            MenuOptions menu = (MenuOptions)controllerMenu.PrendiMenu(TipoMenu.Options);
+
+            Assert.True(EventSystem.Clicca(menu.bottoneLogin, new Vector2(540, 900), 0));
+            Motore.Esegui(0.5f);
+            Input.PremiTasto(KeyCode.Escape);
+            Motore.Passo();
+            Input.RilasciaTasto(KeyCode.Escape);
+            Motore.Esegui(1f);
+
+            Assert.True(menu == null);
+            Assert.True(controllerMenu.PrendiMenu(TipoMenu.Main).gameObject.activeSelf);
+            Assert.Equal(0, Motore.Errori);
+        }
+    }
+
     /// <summary>Music: a track loads and fades in, pauses, and changes with a crossfade.</summary>
     public class MusicaTest : TestMotore
     {
