@@ -704,15 +704,16 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
     /// <summary>
     /// The release must run before the tap check. OnRelease returns early when premuto is false,
     /// and OnTap clears premuto. Swapping these two calls would drop the release callback and its
-    /// animation.
+    /// animation. A press that fired a long press ends with the release alone, not a tap.
     /// </summary>
     public void OnPointerUp()
     {
         if (!attivo || !IsInteractable() || hasCanceled) return;
         OnRelease();
 
-        if (premuto)
+        if (premuto && !hasLongPressed)
             OnTap();
+        premuto = false;
     }
     /// <summary>
     /// Drags are ignored inside a scroll rect and while inactive or not interactable.
@@ -944,7 +945,9 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
         inspector_spaceAttribute_2636 = false;
         inspector_bottone_196 = false;
 
-        touchable = GetComponent<Touchable>() ?? gameObject.AddComponent<Touchable>();
+        touchable = GetComponent<Touchable>();
+        if (touchable == null)
+            touchable = gameObject.AddComponent<Touchable>();
         touchable.Inizializza();
 
 
@@ -1079,6 +1082,7 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
             #endregion
 
             // Costante per eseguire le animazioni in base alle variabili inserite nell'editor
+            // (the scale's; movement, rotation and colour take the duration of their own slot)
             float runtimeFattoreMoltiplicazione = istantaneo ? 0 : pm.durata;
 
 
@@ -1099,7 +1103,7 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
                 tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.movimento.onCancel.curva != null ||
                 tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.movimento.onActivate.curva != null ||
                 tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.movimento.onDeactivate.curva != null)
-                ) StartCoroutine(AnimaMovimento(elemento.gameObject, posizioneDaImpostareDalluogo, runtimeFattoreMoltiplicazione));
+                ) StartCoroutine(AnimaMovimento(elemento.gameObject, posizioneDaImpostareDalluogo, istantaneo ? 0 : pmL.durata));
             #endregion
 
             #region ROTAZIONE
@@ -1109,7 +1113,7 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
                tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.rotazione.onCancel.curva != null ||
                tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.rotazione.onActivate.curva != null ||
                tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.rotazione.onDeactivate.curva != null)
-               ) StartCoroutine(AnimaRotazione(elemento.gameObject, rotazioneDaImpostareDalluogo, runtimeFattoreMoltiplicazione));
+               ) StartCoroutine(AnimaRotazione(elemento.gameObject, rotazioneDaImpostareDalluogo, istantaneo ? 0 : pmR.durata));
             #endregion
 
             #region COLORE
@@ -1119,7 +1123,7 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
                tipoAnimazione.Equals(TipoAnimazione.Cancella) && elemento.colore.onCancel.curva != null ||
                tipoAnimazione.Equals(TipoAnimazione.Attiva) && elemento.colore.onActivate.curva != null ||
                tipoAnimazione.Equals(TipoAnimazione.Disattiva) && elemento.colore.onDeactivate.curva != null)
-               ) StartCoroutine(AnimaColore(elemento.graphic, coloreDaImpostareDalluogo, elemento.graphic ? elemento.graphic.color : Color.black, runtimeFattoreMoltiplicazione));
+               ) StartCoroutine(AnimaColore(elemento.graphic, coloreDaImpostareDalluogo, elemento.graphic ? elemento.graphic.color : Color.black, istantaneo ? 0 : pmC.durata));
             #endregion
 
         });

@@ -41,18 +41,64 @@ namespace Gioco.Tests
         }
 
         [Fact]
-        public void IlLongPressScattaUnaVoltaDopoLaSoglia()
+        public void IlLongPressScattaUnaVoltaDopoLaSogliaESenzaTap()
         {
-            Bottone bottone = NuovoBottone("Bottone", new int[1]);
+            int[] tap = { 0 };
+            Bottone bottone = NuovoBottone("Bottone", tap);
             bottone.sogliaLongPress = 0.5f;
-            int lungo = 0;
+            int lungo = 0, rilasciato = 0;
             bottone.callback.onLongPress.AddRuntimeListener(() => lungo++);
+            bottone.callback.onRelease.AddRuntimeListener(() => rilasciato++);
             EventSystem.Premi(bottone.gameObject, Vector2.zero);
             Motore.Esegui(0.3f);
             Assert.Equal(0, lungo);
             Motore.Esegui(1f);
             EventSystem.Rilascia();
             Assert.Equal(1, lungo);
+            // The held press ends in a release, not in a tap.
+            Assert.Equal(1, rilasciato);
+            Assert.Equal(0, tap[0]);
+            EventSystem.Clicca(bottone.gameObject, Vector2.zero);
+            Assert.Equal(1, tap[0]);
+        }
+
+        [Fact]
+        public void AttivaEDisattivaChiamanoIlLoroEvento()
+        {
+            Bottone bottone = NuovoBottone("Bottone", new int[1]);
+            int attivato = 0, disattivato = 0;
+            bottone.callback.onAttiva.AddRuntimeListener(() => attivato++);
+            bottone.callback.onDisattiva.AddRuntimeListener(() => disattivato++);
+            bottone.Disattiva();
+            bottone.Disattiva();
+            bottone.Attiva();
+            Assert.Equal(1, disattivato);
+            Assert.Equal(1, attivato);
+        }
+
+        [Fact]
+        public void OgniCanaleDellElementoDuraIlSuoTempo()
+        {
+            Bottone bottone = NuovoBottone("Bottone", new int[1]);
+            var figlio = new GameObject("Icona", typeof(RectTransform));
+            figlio.transform.SetParent(bottone.transform);
+            figlio.transform.localPosition = new Vector3(10, 0, 0);
+            // Only the movement is on: its press slot lasts 1 s and ends at twice the start position.
+            ParametriAnimazione Slot(float durata) => new ParametriAnimazione { durata = durata, curva = AnimationCurve.Linear(0, 0, 1, 2) };
+            bottone.AggiungiElementoRuntime(new Bottone.Elemento
+            {
+                gameObject = figlio, MOVIMENTO = true,
+                scala = new Bottone.Elemento.Scala { onPress = Slot(0) },
+                movimento = new Bottone.Elemento.Movimento { onPress = Slot(1) },
+                rotazione = new Bottone.Elemento.Rotazione { onPress = Slot(0) },
+                colore = new Bottone.Elemento.Colore { onPress = Slot(0) },
+            });
+
+            EventSystem.Premi(bottone.gameObject, Vector2.zero);
+            Motore.Esegui(0.3f);
+            Assert.InRange(figlio.transform.localPosition.x, 11f, 19f);
+            Motore.Esegui(1f);
+            Assert.Equal(20f, figlio.transform.localPosition.x, 3);
         }
 
         [Fact]
