@@ -46,9 +46,9 @@ public partial class MenuCollections : MenuInterfaccia
 	CreaManiSelezioneDirezione();
 	CreaCarosello();
 	EquipaggiaMano((int)Controller.Instance.salvataggio.manoDestraEquipaggiata);		//Equipaggia mano di destra
-	// The left hand's skin is passed negated, because EquipaggiaMano sends negative values to the
-	// left hand and non-negative ones to the right.
-	EquipaggiaMano(-(int)Controller.Instance.salvataggio.manoSinistraEquipaggiata);	//Equipaggia mano di sinistra
+	// The left hand's skin is passed negated and less one, so that skin 0 is negative too, because
+	// EquipaggiaMano sends negative values to the left hand and non-negative ones to the right.
+	EquipaggiaMano(-(int)Controller.Instance.salvataggio.manoSinistraEquipaggiata - 1);	//Equipaggia mano di sinistra
 	int manoScelta = PlayerPrefs.GetInt("ManoSceltaFantasma", 0);
 	// A stored 0 selects fantasma; any other value, including the -1 written for moro, selects
 	// moro.
@@ -99,8 +99,8 @@ public partial class MenuCollections : MenuInterfaccia
     private void EquipaggiaMano(int skin)
     {
 	Debug.Log("Skin: " + skin);
-	// Zero and positive values equip the right hand; negative values are flipped and equip the
-	// left hand.
+	// Zero and positive values equip the right hand; negative values are flipped back (-1 is skin
+	// 0) and equip the left hand.
 	if (skin >= 0)
 	{
 	    ManoGrafica mano = manoDestra;
@@ -110,7 +110,7 @@ public partial class MenuCollections : MenuInterfaccia
 	else if (skin < 0)
 	{
 	    ManoGrafica mano = manoSinistra;
-	    skin = -skin;
+	    skin = -skin - 1;
 	    mano.skin = (Skin)skin;
 	    mano.Inizializza(mano.skin);
 	}
@@ -123,9 +123,9 @@ public partial class MenuCollections : MenuInterfaccia
 
     private IEnumerator ManoSelezionataCoroutine(TipoMano tipoMano)
     {
-	// Runs the full transition on the first call even when the hand type is unchanged, so the
-	// carousel is built once.
-	if (this.tipoMano != tipoMano || !caroselloInizializzato)
+	// Runs the full transition on the first call, and on a choice from the hand selection, even
+	// when the hand type is unchanged; the carousel is still built once.
+	if (this.tipoMano != tipoMano || !caroselloInizializzato || isSelezionandoMano)
 	{
 	    this.tipoMano = tipoMano;
 	    DaSelezioneManiACarosello(tipoMano);
@@ -167,7 +167,7 @@ public partial class MenuCollections : MenuInterfaccia
 	}
 	else
 	{
-	    ElementoInFocus(default(Skin), isSelezionandoMano ? TipoMano.Destra : TipoMano.Sinistra);
+	    ElementoInFocus(default(Skin), tipoMano);
 	    TornaAllaSelezioneLeftRight();
 	}
     }
@@ -221,7 +221,7 @@ public partial class MenuCollections : MenuInterfaccia
 
 	// Re-equips the saved skin only if that hand already has a sprite.
 	if (tipoMano == TipoMano.Sinistra && manoSinistra.scriptSkin != null)
-	    EquipaggiaMano(-(int)Controller.Instance.salvataggio.manoSinistraEquipaggiata);            //Equipaggio vecchia mano fantasma
+	    EquipaggiaMano(-(int)Controller.Instance.salvataggio.manoSinistraEquipaggiata - 1);            //Equipaggio vecchia mano fantasma
 	else if (tipoMano == TipoMano.Destra && manoDestra.scriptSkin != null)
 	    EquipaggiaMano((int)Controller.Instance.salvataggio.manoDestraEquipaggiata);           //Equipaggio vecchia mano morta
     }

@@ -82,6 +82,28 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void LaManoSinistraMostraLaSuaSkinESceltaDiNuovoRiapreIlCarosello()
+        {
+            Avvia();
+            MenuCollections menu = Apri<MenuCollections>(TipoMenu.Collection);
+            Motore.Esegui(2f);
+            // Back at the choice of the hand, the left hand wears its saved skin, Normale (0), as the right one does.
+            Tocca(menu.transform, "SelectLeftRight/SceltaMano");
+            Motore.Esegui(1f);
+            ManoGrafica sinistra = menu.GetComponentsInChildren<ElementoManoSelezioneDirezione>().Select(e => e.GetComponent<ManoGrafica>()).Single(m => m.tipo == TipoMano.Sinistra);
+            Assert.NotNull(sinistra.scriptSkin);
+
+            // The same hand type chosen again opens the carousel again.
+            Assert.True(EventSystem.Clicca(sinistra.gameObject, Vector2.zero));
+            Motore.Esegui(2f);
+            Assert.True(menu.viewSelectLeftRight.gameObject.activeSelf);
+            Assert.False(menu.viewSelectHand.gameObject.activeSelf);
+            Assert.False(sinistra.gameObject.activeSelf);
+            Assert.Equal("Collezione: Sinistra", menu.scrittaTitolo.text);
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
         public void UnMenuRientratoMostraIlSalvataggioDiOra()
         {
             Controller controller = Avvia();
