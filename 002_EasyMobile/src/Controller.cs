@@ -313,7 +313,7 @@ public class Controller : SingletonIstanziabile<Controller>
 
         this.isCambiandoScena = true;
 
-        this.controllerMenu.CambiaScena("Spostamento", new object[] { nomeScena, null });
+        this.controllerMenu.CambiaScena("Spostamento", new object[] { nomeScena, (System.Action)(() => this.isCambiandoScena = false) });
 
         yield break;
     }

@@ -87,9 +87,8 @@ public class ControllerCamera : MonoBehaviour
 
 		isInPanoramica = true;
 
-		// The pan always ends halfway between the two reference heights, whatever the starting
-		// coordinate.
-		float coordinataFinale = .5f;
+		// The pan always ends at the top reference height, whatever the starting coordinate.
+		float coordinataFinale = 1f;
 
 		float timer = 0;
 
@@ -113,8 +112,7 @@ public class ControllerCamera : MonoBehaviour
 			yield return null;
 		}
 
-		// Snaps to the full top reference height rather than the 0.5 midpoint the loop reached, so
-		// the camera can jump at the end.
+		// Snaps to the top reference height the loop eased towards.
 		transform.position = new Vector3(0f, rotazioneVelocitaMassima.position.y, 0f) + offsetIniziale;
 
 		isInPanoramica = false;

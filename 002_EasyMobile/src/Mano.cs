@@ -486,8 +486,10 @@ public class Mano : MonoBehaviour
         #region Animazioni
         // The jump starts by running a 2-rung descent. The y move below covers only pioli - 2, so
         // the total is the full jump. Scendi's own tweenScala and tweenMovimento references are
-        // replaced by the ones set here.
+        // replaced by the ones set here; the descent's move ends without completing an action, as
+        // the jump's completion does that.
         Scendi(2);
+        tweenMovimento.SetOnComplete(null);
 
         //Setto l'index dell'animazione in base al centro delle mani
         int index = (int)((giocatore.posizioneAttuale.y / distanzaPioliY));

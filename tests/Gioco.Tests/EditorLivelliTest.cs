@@ -139,6 +139,13 @@ namespace Gioco.Tests
             Assert.Null(editor.PrendiPiolo(2));
             Assert.NotNull(editor.PrendiPiolo(1));
             Assert.Equal(2, editor.containerPioli.childCount);
+
+            // The selected rung goes alone: the one after it stays.
+            editor.PosizionaCursore(0);
+            editor.SelezionaPiolo();
+            editor.CancellaPioloSelezionato();
+            Assert.Null(editor.PrendiPiolo(0));
+            Assert.NotNull(editor.PrendiPiolo(1));
             Assert.Equal(0, Motore.Errori);
         }
 

@@ -84,6 +84,7 @@ namespace Gioco.Tests
                     Assert.True(piolo.moduloGhost.particella.isPlaying);
                     Assert.Equal(-0.004f, piolo.moduloGhost.pezzoDestra.transform.localPosition.x, 4);
                     livello.pioli[9].Inizializza(livello, new DatiPiolo { tipo = TipoPiolo.Ghost });
+                    livello.pioli[9].Inizializza(livello);    // Again without data: the rung keeps its own.
                     Motore.Passo();
                     Assert.False(livello.pioli[9].moduloGhost.apparso);
                     break;

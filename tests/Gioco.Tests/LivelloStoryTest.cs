@@ -220,6 +220,40 @@ namespace Gioco.Tests
             Assert.False(livello.menuPostStory.incaviStelle[2].particella.gameObject.activeSelf);
         }
 
+        [Fact]
+        public void LaPanoramicaSaleFinoInCimaSenzaScattoAllaFine()
+        {
+            AvviaLivello();
+            ControllerCamera telecamera = giocatore.controllerCamera;
+            // The pan's reference heights: the ladder's foot and its top rung.
+            telecamera.rotazioneVelocitaNormale.SetParent(null);
+            telecamera.rotazioneVelocitaMassima.SetParent(null);
+            telecamera.rotazioneVelocitaNormale.position = Vector3.zero;
+            telecamera.rotazioneVelocitaMassima.position = new Vector3(0f, Piolo(9), 0f);
+
+            float? fine = null;
+            telecamera.Panoramica(0.5f, 1f, AnimationCurve.Linear(0, 0, 1, 1), 0f, () => fine = telecamera.transform.position.y);
+            float ultima = telecamera.transform.position.y;
+            while (fine == null) { ultima = telecamera.transform.position.y; Motore.Passo(); }
+
+            // From mid ladder up to the top: the last frame of the ease is already there, no jump to it.
+            Assert.True(fine.Value - ultima < 0.2f, "scatto di " + (fine.Value - ultima));
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
+        public void LaDiscesaConCuiParteIlSaltoNonCompletaUnAzionePrimaDellAtterraggio()
+        {
+            AvviaLivello();
+
+            // Taps locked for the jump, as the player's own jump does; the hand's descent ends at 0.7 s, the jump at 1 s.
+            giocatore.canTap = false;
+            giocatore.manoDestra.Salta();
+            Motore.Esegui(0.85f);
+            Assert.False(giocatore.canTap);
+            Assert.False(giocatore.isMorto);
+        }
+
         [Theory]
         [InlineData(0, 3)]
         [InlineData(2, 2)]
