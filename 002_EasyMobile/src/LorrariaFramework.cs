@@ -837,7 +837,7 @@ public static class LorrariaFramework
         var posizioneDaRitornare = posizioneUno;
 
         if (posizioneUno.x < posizioneDue.x)
-            posizioneDaRitornare = posizioneDaRitornare.Modifica(Asse.X, posizioneDue.x);
+            posizioneDaRitornare = posizioneDue;
 
         return posizioneDaRitornare;
     }
@@ -847,7 +847,7 @@ public static class LorrariaFramework
         var posizioneDaRitornare = posizioneUno;
 
         if (posizioneUno.y < posizioneDue.y)
-            posizioneDaRitornare = posizioneDaRitornare.Modifica(Asse.Y, posizioneDue.y);
+            posizioneDaRitornare = posizioneDue;
 
         return posizioneDaRitornare;
     }
@@ -857,7 +857,7 @@ public static class LorrariaFramework
         var posizioneDaRitornare = posizioneUno;
 
         if (posizioneUno.z < posizioneDue.z)
-            posizioneDaRitornare = posizioneDaRitornare.Modifica(Asse.Z, posizioneDue.z);
+            posizioneDaRitornare = posizioneDue;
 
         return posizioneDaRitornare;
     }
@@ -888,7 +888,7 @@ public static class LorrariaFramework
         var posizioneDaRitornare = posizioneUno;
 
         if (posizioneUno.x > posizioneDue.x)
-            posizioneDaRitornare = posizioneDaRitornare.Modifica(Asse.X, posizioneDue.x);
+            posizioneDaRitornare = posizioneDue;
 
         return posizioneDaRitornare;
     }
@@ -898,7 +898,7 @@ public static class LorrariaFramework
         var posizioneDaRitornare = posizioneUno;
 
         if (posizioneUno.y > posizioneDue.y)
-            posizioneDaRitornare = posizioneDaRitornare.Modifica(Asse.Y, posizioneDue.y);
+            posizioneDaRitornare = posizioneDue;
 
         return posizioneDaRitornare;
     }
@@ -908,7 +908,7 @@ public static class LorrariaFramework
         var posizioneDaRitornare = posizioneUno;
 
         if (posizioneUno.z > posizioneDue.z)
-            posizioneDaRitornare = posizioneDaRitornare.Modifica(Asse.Z, posizioneDue.z);
+            posizioneDaRitornare = posizioneDue;
 
         return posizioneDaRitornare;
     }
@@ -1296,9 +1296,10 @@ public static class LorrariaFramework
             {
                 var raggio = posizioneCasuale.IsInside(posizioniDaNonIntersecare[i], raggioPosizioniDaNonIntersecare);
 
-                if (raggio)
+                if (raggio && tentativiMassimi > 0)
                 {
-                    posizioneCasuale = RandomInsideBox(posizioniDaNonIntersecare, raggioPosizioniDaNonIntersecare, box);
+                    posizioneCasuale = RandomInsideBox(posizioniDaNonIntersecare, raggioPosizioniDaNonIntersecare, box, tentativiMassimi - 1);
+                    break;
                 }
 
             }
@@ -2002,9 +2003,9 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
 
     public static void SetAlpha(this Renderer renderer, float alfa, bool istanziaNuovoMaterial = true, string nomeProprietaColore = null)
     {
-        if (renderer.materials.Length > 1)
+        if (renderer.sharedMaterials.Length > 1)
         {
-            for (int i = 0; i < renderer.materials.Length; i++)
+            for (int i = 0; i < renderer.sharedMaterials.Length; i++)
             {
                 if (istanziaNuovoMaterial)
                     renderer.materials[i].SetAlpha(alfa, nomeProprietaColore);

@@ -56,7 +56,7 @@ public class PoolSystem : MonoBehaviour
         // Each run keeps the objects already made (those in use too) and adds up to numeroOggetti.
         int oggettiGiaCreati = oggettiPool != null ? oggettiPool.Length : 0;
         System.Array.Resize(ref oggettiPool, numeroOggetti);
-        for (int i = oggettiGiaCreati; i < numeroOggetti; i++)
+        for (int i = oggettiGiaCreati, oggettiDaCreare = numeroOggetti; i < oggettiDaCreare; i++)
         {
             GameObject obj = Instantiate(prefab, transform.position, transform.rotation);
             // worldPositionStays keeps the spawn pose, and the scale is then forced to 1 under the
@@ -87,7 +87,7 @@ public class PoolSystem : MonoBehaviour
         {
             // An object counts as free while it is inactive, so callers return items by
             // deactivating them.
-            if (oggettiPool[i].activeSelf == false)
+            if (oggettiPool[i] != null && oggettiPool[i].activeSelf == false)
             {
                 return oggettiPool[i];
             }
@@ -176,7 +176,7 @@ public class PoolSystem : MonoBehaviour
         // Throws if called before initialization, while oggettiPool is still null.
         foreach (GameObject item in oggettiPool)
         {
-            item.SetActive(false);
+            if (item != null) item.SetActive(false);
         }
     }
 

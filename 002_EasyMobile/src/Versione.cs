@@ -103,6 +103,7 @@ public class Versione
     /// </summary>
     public static bool operator == (Versione uno, Versione due)
     {
+        if (ReferenceEquals(uno, null) || ReferenceEquals(due, null)) return ReferenceEquals(uno, due);
         if(uno.majorVersion != due.majorVersion || uno.minorVersion != due.minorVersion || uno.hotfixVersion != due.hotfixVersion)
         {
             return false;
@@ -118,6 +119,7 @@ public class Versione
     /// </summary>
     public static bool operator != (Versione uno, Versione due)
     {
+        if (ReferenceEquals(uno, null) || ReferenceEquals(due, null)) return !ReferenceEquals(uno, due);
         if (uno.majorVersion != due.majorVersion || uno.minorVersion != due.minorVersion || uno.hotfixVersion != due.hotfixVersion)
         {
             return true;

@@ -42,6 +42,11 @@ namespace Gioco.Tests
             Assert.Equal(new Vector3(0, 2, 3), new Vector3(1, 2, 3).AzzeraAsse(Asse.X));
             Assert.Equal(2f, 7f.Modulo(5f), 4);
             Assert.Equal(0.5f, 5.5f.Modulo(1f), 4);
+
+            Vector3 uno = new Vector3(1, 5, 0), due = new Vector3(2, 0, 3);
+            Assert.Equal(due, LorrariaFramework.PrendiPosizioneConCoordinataMaggiore(uno, due, Asse.X));
+            Assert.Equal(due, LorrariaFramework.PrendiPosizioneConCoordinataMinore(uno, due, Asse.Y));
+            Assert.Equal(uno, LorrariaFramework.PrendiPosizioneConCoordinataMaggioreY(uno, due));
         }
 
         [Fact]
@@ -64,6 +69,9 @@ namespace Gioco.Tests
             Vector3[] distanti = LorrariaFramework.RandomInsideBox(4, 0.5f, box);
             Assert.Equal(4, distanti.Length);
             Assert.All(distanti, p => Assert.True(p.IsInside(box)));
+
+            // An excluded sphere that covers the whole box: the attempts run out and a point of the box comes back.
+            Assert.True(LorrariaFramework.RandomInsideBox(new Vector3(11, 0, 100.5f), 10f, box).IsInside(box));
         }
 
         [Fact]
@@ -79,6 +87,12 @@ namespace Gioco.Tests
             Assert.Equal(new Color(1, 0, 0, 0.25f), renderer.sharedMaterial.GetColore());
             Assert.Equal(new[] { 0.25f }, renderer.GetAlpha());
             Assert.Equal(Color.white, condiviso.GetColor("_Color"));
+
+            var muro = new GameObject("Muro").AddComponent<MeshRenderer>();
+            muro.sharedMaterial = condiviso;
+            muro.SetAlpha(0.5f, istanziaNuovoMaterial: false);
+            Assert.Same(condiviso, muro.sharedMaterial);
+            Assert.Equal(0.5f, condiviso.GetColor("_Color").a);
         }
 
         [Fact]

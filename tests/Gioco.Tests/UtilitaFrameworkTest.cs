@@ -7,7 +7,7 @@ namespace Gioco.Tests
 {
     public class UtilitaFrameworkTest : TestMotore
     {
-        static PoolSystem CreaPool(int numeroOggetti, bool canExpand)
+        static PoolSystem CreaPool(int numeroOggetti, bool canExpand, float tempoYieldCiclo = 0)
         {
             var prefab = Motore.NuovoPrefab("Toast");
             var oggetto = new GameObject("Pool");
@@ -18,6 +18,7 @@ namespace Gioco.Tests
             pool.disattivaOggettiPool = true;
             pool.container = oggetto.transform;
             pool.canExpand = canExpand;
+            pool.tempoYieldCiclo = tempoYieldCiclo;
             pool.callbackInizializzazione = new UnityEvent();
             oggetto.SetActive(true);
             Motore.Passo();
@@ -49,6 +50,21 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void PoolCreatoSuPiuFrameDaQuelliGiaProntiESiEspandeSenzaDoppioni()
+        {
+            var pool = CreaPool(2, canExpand: true, tempoYieldCiclo: 0.1f);
+            GameObject primo = pool.Istanzia(Vector3.zero);
+            Assert.NotNull(primo);
+            // The second slot is still empty: nothing free yet, so the pool grows.
+            Assert.Null(pool.Istanzia(Vector3.zero));
+            Motore.Esegui(2f);
+
+            Assert.Equal(12, pool.container.childCount);
+            Assert.Equal(12, pool.oggettiPool.Where(o => o != null).Distinct().Count());
+            Assert.Same(primo, pool.oggettiPool[0]);
+        }
+
+        [Fact]
         public void RandomizerNonRipeteEstraeTuttiPrimaDiRicominciare()
         {
             var randomizer = new RandomizerNonRipete();
@@ -71,6 +87,9 @@ namespace Gioco.Tests
             Assert.False(v123 > v130 || v123 != altra123);
             Assert.True(v123.Equals(altra123) && v123.GetHashCode() == altra123.GetHashCode());
             Assert.Equal("1.3.0", v130.ToString());
+
+            Versione nessuna = null;
+            Assert.True(nessuna == null && v123 != null && !(v123 == null) && !(nessuna != null));
         }
 
         [Fact]
@@ -81,6 +100,8 @@ namespace Gioco.Tests
             Assert.Equal(Modalita.Race, TipoMenu.Race.ConvertiInModalita());
             Assert.True(Modalita.TutorialArcade.IsArcade() && Modalita.TutorialStory.IsStory() && !Modalita.Race.IsStory());
             Assert.Equal(GiornoDellaSettimana.Sabato, System.DayOfWeek.Saturday.ConvertiGiornoSettimana());
+            Assert.Equal(System.DayOfWeek.Sunday, GiornoDellaSettimana.Domenica.ConvertiGiornoSettimana());
+            Assert.Equal(System.DayOfWeek.Monday, GiornoDellaSettimana.Lunedi.ConvertiGiornoSettimana());
             Assert.Equal("02:03:04", 7384.ConvertiInStringaRecordCorsa());
             Ambientazione ultima = (Ambientazione)(System.Enum.GetNames(typeof(Ambientazione)).Length - 1);
             Assert.Equal((Ambientazione)0, ultima.PrendiAmbientazioneSuccessiva());
