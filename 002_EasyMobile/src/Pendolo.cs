@@ -192,9 +192,9 @@ public class Pendolo : MonoBehaviour
 
 	void BottonePlayOneShot() {
 		inspector_bottone_PlayOneShot = true;
-		if(!Application.isPlaying) {
+		if(Application.isPlaying) {
 			isPlaying = false;
-			animazioneOneShotConclusa = false;
+			PlayOneShot();
 		}
 	}
 

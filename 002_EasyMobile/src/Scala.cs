@@ -27,7 +27,7 @@ public class Scala : MonoBehaviour
 	[Tooltip("Disattiva la scala ogni frame, utile quando vuoi settare la scala su action\nConseguenze:\n\t- Se TRUE e isPlaying è TRUE, la scala iniziale è Vector.zero fino al momento in cui non viene chiamata l'action\n\t- Se scalaFinale modificata durante l'esecuzione dell'animazione, OnValidate non funziona")]
 	public bool dontRunEveryFrame;
 	[Tooltip("Quante volte al secondo deve aggiornare la rotazione\nDi base si 50/sec"), EnableIf("dontRunEveryFrame")]
-	public float frequenzaAggiornamento;
+	public float frequenzaAggiornamento = 50;
 
 	[Tooltip("Frequenza di aggiornamento della rotazione")]
 	public AnimationCurve curva;

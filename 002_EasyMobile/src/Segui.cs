@@ -47,7 +47,7 @@ public class Segui : MonoBehaviour
 		{
 			if (copiaRotazione)
 			{
-				rotazioneIniziale = target.rotation;
+				rotazioneIniziale = myTrans.rotation;
 			}
 
 			// The offset is captured once at Start. If there is no target at that point, it stays
@@ -112,7 +112,7 @@ public class Segui : MonoBehaviour
 
             if (copiaRotazione)
 			{
-				// Applies the target's rotation on top of the rotation the target had at Start.
+				// Applies the target's rotation on top of the rotation this object had at Start.
 				myTrans.rotation = target.rotation * rotazioneIniziale;
 			}
 		}

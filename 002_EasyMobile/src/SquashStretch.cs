@@ -132,23 +132,18 @@ public partial class SquashStretch : MonoBehaviour
 
         if (isVelocityBased)
         {
-            // Here progress is replaced by the curve value, so this path reads the curve as a
-            // position in time rather than scaling by it.
-            percentualeProgresso = curva.Evaluate((percentualeProgresso + offsetAnimazione) % 1);
-
             #region progresso In grezzo - EseguiEventi
             //Fatto per ANIMAZIONI AVANTI E DIETRO, in modo da eseguire gli eventi al momento giusto
             //Bisogna fare prima il controllo in modo che nell esecuzione completa riusciamo a saltareil 99% dell'esecuzione 
 
-            if (curva.Evaluate((oldPercentualeProgresso + offsetAnimazione) % 1) > curva.Evaluate(percentualeProgresso))
+            if (curva.Evaluate((oldPercentualeProgresso + offsetAnimazione) % 1) > curva.Evaluate((percentualeProgresso + offsetAnimazione) % 1))
             { grezzo = -1; }
             else
             { grezzo = 1; }
             #endregion
 
-            // A narrower window than the normal path, so the one-shot ends only very close to
-            // either end of the cycle.
-            if (percentualeProgresso > 0.99f || percentualeProgresso < 0.02f)
+            // The cycle ends when the progress wraps round.
+            if (Mathf.Abs(percentualeProgresso - oldPercentualeProgresso) > 0.5f)
             {
                 EseguiEventi(0);
                 animazioneOneShotConclusa = true;
@@ -185,7 +180,7 @@ public partial class SquashStretch : MonoBehaviour
             #region progresso In grezzo - EseguiEventi
             //Fatto per ANIMAZIONI AVANTI E DIETRO, in modo da eseguire gli eventi al momento giusto
             //Bisogna fare prima il controllo in modo che nell esecuzione completa riusciamo a saltare il 99% dell'esecuzione 
-            if (curva.Evaluate((oldPercentualeProgresso + offsetAnimazione) % 1) > curva.Evaluate(percentualeProgresso))
+            if (curva.Evaluate((oldPercentualeProgresso + offsetAnimazione) % 1) > curva.Evaluate((percentualeProgresso + offsetAnimazione) % 1))
             { grezzo = -1; }
             else
             { grezzo = 1; }
