@@ -64,16 +64,18 @@ public class GestoreMateriali : SingletonIstanziabile<GestoreMateriali> {
         foreach (Material m in materialiConCielo)
             m.shader = materiale.shader;
 
-        // Setting the materials of the main objects
+        // Setting the materials of the main objects, each protagonist's sphere the one of its index
         List <GameObject> protagonisti = new List<GameObject>(GameObject.FindGameObjectsWithTag(Costanti.TAG_PROTAGONISTA));
-        foreach (Material m in materialiProt)
+        for (int i = 0; i < materialiProt.Length; i++)
             foreach (GameObject protagonista in protagonisti)
-                protagonista.transform.Find(Costanti.NOME_SFERA + protagonista.GetComponent<Protagonista>().Indice).GetComponent<MeshRenderer>().material = m;
+                if (protagonista.GetComponent<Protagonista>().Indice == i)
+                    protagonista.transform.Find(Costanti.NOME_SFERA + protagonista.GetComponent<Protagonista>().Indice).GetComponent<MeshRenderer>().material = materialiProt[i];
 
+        // Each obstacle takes the whole list, one material a slot
         List <GameObject> iostruzzi = new List<GameObject>(GameObject.FindGameObjectsWithTag(Costanti.TAG_IOSTRUZZO));
-        foreach (Material m in materialiIostruzz)
+        if (materialiIostruzz.Length > 0)
             foreach (GameObject iostruzzo in iostruzzi)
-                iostruzzo.GetComponentInChildren<MeshRenderer>().material = m;
+                iostruzzo.GetComponentInChildren<MeshRenderer>().materials = materialiIostruzz;
 
         // The setting's sky: bottom colour first, top colour last.
         ImpostaColoreInBasso(asset.coloreCielo.coloreInBasso);
