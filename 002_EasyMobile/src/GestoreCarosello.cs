@@ -171,7 +171,7 @@ public class GestoreCarosello : MonoBehaviour
 
     /// <summary>
     /// Scale depends on each card's x relative to the block across the whole row; with a single
-    /// card distanzaMassima is 0 and the division becomes infinite.
+    /// card distanzaMassima is 0 and the card takes the curve's value at 0.
     /// </summary>
     private void ApplicaScala()
     {
@@ -184,7 +184,7 @@ public class GestoreCarosello : MonoBehaviour
             Transform scheda = this.listaSchede[i];
             float scala = 1;
 
-            float normalizzazioneDistanza = curvaIngrandimento.Evaluate((1 / distanzaMassima) * (scheda.position.x - offset));
+            float normalizzazioneDistanza = curvaIngrandimento.Evaluate((distanzaMassima > 0 ? 1 / distanzaMassima : 0) * (scheda.position.x - offset));
 
             // With modificatore 0.2 and minimum 0.2, scale runs from 0.8 to 1.0 as the curve goes
             // 0 to 1.
@@ -457,8 +457,8 @@ public class GestoreCarosello : MonoBehaviour
         if (this.schedeCreate)
         {
             int daRimuovere=schedeCreate?this.blocco.childCount:0;
-            // Destroy is deferred, so GetChild(0) keeps returning the same child within this loop.
-            for (int i = 0; i < daRimuovere; i++) GameObject.Destroy(this.blocco.GetChild(0).gameObject);
+            // Destroy is deferred, so the children stay in place within this loop and each is taken by its index.
+            for (int i = 0; i < daRimuovere; i++) GameObject.Destroy(this.blocco.GetChild(i).gameObject);
         }
     }
     #endregion

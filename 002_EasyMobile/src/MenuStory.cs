@@ -62,13 +62,12 @@ public partial class MenuStory : MenuInterfaccia {
 	}
 		
 	public void SchedaCaroselloPremuta(int numeroLivello) {
-		// Each step moves the focus by one card while the target still lies at least i cards away
-		// in that direction.
-		for (int i = 0; i < Mathf.Abs(listaSchede[0].numeroScheda - numeroLivello) + 1; i++) {
-			if (numeroLivello - TrovaSchedaInFocus() >= i) {
+		// Each step moves the focus by one card towards the target until the target is in focus.
+		for (int i = 0; i < listaSchede.Count; i++) {
+			if (numeroLivello - TrovaSchedaInFocus() > 0) {
 				carosello.numeroInFocus++;
 				carosello.Fwd();
-			} else if (numeroLivello - TrovaSchedaInFocus() <= -i) {
+			} else if (numeroLivello - TrovaSchedaInFocus() < 0) {
 				carosello.numeroInFocus--;
 				carosello.Back();
 			}

@@ -164,6 +164,29 @@ namespace Gioco.Tests
         }
 
         [Fact]
+        public void UnTapSuUnaSchedaPiuLontanaLaPortaInCentro()
+        {
+            ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
+            for (int i = 0; i < 3; i++) controller.salvataggio.listaProgressoLivelli[i].isDone = true;
+            MenuStory menu = (MenuStory)Entra(controllerMenu, TipoMenu.Story);
+            Motore.Esegui(1f);
+            SchedaCaroselloStory[] schede = menu.carosello.blocco.GetComponentsInChildren<SchedaCaroselloStory>(true);
+            Scorri(menu.carosello, 2);
+
+            // A tap on the first card, two to the left of the third, brings the first to the centre.
+            EventSystem.Clicca(schede[0].gameObject, Vector2.zero);
+            Motore.Esegui(1.5f);
+            Assert.Equal(0, menu.carosello.numeroInFocus);
+
+            // A tap on the fourth card, three to the right, brings the fourth there; no level starts.
+            EventSystem.Clicca(schede[3].gameObject, Vector2.zero);
+            Motore.Esegui(1.5f);
+            Assert.Equal(3, menu.carosello.numeroInFocus);
+            Assert.Null(GameObject.Find("ControllerLivello"));
+            Assert.Equal(0, Motore.Errori);
+        }
+
+        [Fact]
         public void UnTapOUnoScorrimentoMentreArrivanoLeSchedeStoryNonDannoErrori()
         {
             ControllerMenu controllerMenu = AvviaFinoAlMenu(out controller);
