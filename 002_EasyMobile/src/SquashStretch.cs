@@ -132,6 +132,9 @@ public partial class SquashStretch : MonoBehaviour
 
         if (isVelocityBased)
         {
+            // Here the curve value is read at the progress, which stays a position in time.
+            valoreCurva = curva.Evaluate((percentualeProgresso + offsetAnimazione) % 1);
+
             #region progresso In grezzo - EseguiEventi
             //Fatto per ANIMAZIONI AVANTI E DIETRO, in modo da eseguire gli eventi al momento giusto
             //Bisogna fare prima il controllo in modo che nell esecuzione completa riusciamo a saltareil 99% dell'esecuzione 
