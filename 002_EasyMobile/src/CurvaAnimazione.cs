@@ -8,8 +8,8 @@ public static class CurvaAnimazione {
     public static AnimationCurve Lineare() {
         AnimationCurve curva = new AnimationCurve();
         // Arguments are time, value, inTangent, outTangent. curva.length is the key count before
-        // AddKey, so the out tangent is 0 for the first key and 1 for the second.
-        curva.AddKey(new Keyframe(0, 0, 1f, curva.length));
+        // AddKey, so the second key's out tangent is 1; the first leaves with slope 1 as well.
+        curva.AddKey(new Keyframe(0, 0, 1f, 1f));
         curva.AddKey(new Keyframe(1, 1, 1f, curva.length));
 
         return curva;
@@ -41,7 +41,7 @@ public static class CurvaAnimazione {
 
     public static AnimationCurve Logaritmica() {
         AnimationCurve curva = new AnimationCurve();
-        curva.AddKey(new Keyframe(0, 0, 4, curva.length));
+        curva.AddKey(new Keyframe(0, 0, 4, 4));
         curva.AddKey(new Keyframe(1, 1, 0, curva.length));
 
         return curva;

@@ -230,7 +230,8 @@ public class ElementoGrafico : MonoBehaviour
                 }
 
                 // Edits go into the array, and the whole array must be assigned back for the
-                // renderer to use it.
+                // renderer to use it; the renderer's instance a new copy replaces is released.
+                if (materiale != materiali[i]) Destroy(materiali[i]);
                 materiali[i] = materiale;
             }
 

@@ -206,7 +206,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween> {
 	static Tween TweenColore( GameObject gameObject, ElementoGrafico elementoGrafico, Material material, Color coloreIniziale, Color coloreDaRaggiungere, float tempo ){
 		Tween tween = CreaTween( gameObject, Tween.TipoTween.Colore, Vector3.zero, Vector3.one, tempo );
 		tween.elementoGrafico = elementoGrafico;
-		tween.usaSharedMaterial = true;
+		tween.usaSharedMaterial = elementoGrafico != ElementoGrafico.Null;
 		tween.myMaterial = material;
 		tween.valoreColoreIniziale = coloreIniziale;
 		tween.valoreColoreDaRaggiungere = coloreDaRaggiungere;

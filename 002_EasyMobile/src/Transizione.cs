@@ -448,6 +448,7 @@ public partial class Transizione : MonoBehaviour {
     public void Scompari (bool disattiva = true, Action callbackScompariRuntime = null) {
         if (gameObject.activeInHierarchy) {
             CancellaAnimazione ();
+            StopAllCoroutines ();
             if (disattiva)
                 StartCoroutine (Lancia (disattiva, callbackScompariRuntime));
             else

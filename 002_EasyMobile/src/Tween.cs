@@ -135,6 +135,9 @@ public class Tween
         eliminaOnComplete = true;
 
         agisceSuiChildren = false;
+        elementoGrafico = null;
+        nomeProprietaColore = null;
+        isChildren = false;
 
         delayedCall = null;
 
@@ -573,6 +576,12 @@ public class Tween
                     }
                 case TipoTween.Alfa:
                     {
+                        if (gameObject == null)
+                        {
+                            Cancella();
+                            return;
+                        }
+
                         // The first frame builds per-object material instances and switches the
                         // first one to transparent rendering, so later frames can change alpha
                         // without touching a shared asset.
@@ -801,12 +810,11 @@ public class Tween
                             }
                             else
                             {
-                                // Without a property name only alpha is written, from
-                                // valoreFloatTweening, which is not updated in this branch unless
-                                // isChildren is set.
+                                // Without a property name the colour goes to the material's own
+                                // colour property, the one its start colour was read from.
                                 for (int i = 0; i < numeroMaterialiPresentiSulRenderer; i++)
                                 {
-                                    listaMaterialiSulRenderer[i].SetAlpha(valoreFloatTweening);
+                                    listaMaterialiSulRenderer[i].SetColore(valoreColoreTweening);
                                 }
                             }
 
@@ -839,6 +847,12 @@ public class Tween
                     }
                 case TipoTween.Salto:
                     {
+                        if (gameObject == null)
+                        {
+                            Cancella();
+                            return;
+                        }
+
                         if (delayTrascorso >= delay)
                         {
                             if (curvaBezierMovimento != null)
