@@ -6,7 +6,7 @@ namespace UnityEngine.Purchasing {
 		bool Check ();
 
 		void Init ();
-		void SetUnityPurchasingCallback (UnityPurchasingCallback AsyncCallback);
+		void SetUnityPurchasingCallback (UnityPurchasingCallback callback);
 	}
 
 	class FacebookStoreBindings : INativeFacebookStore {
@@ -35,7 +35,7 @@ namespace UnityEngine.Purchasing {
 		public void Init () {
 		}
 
-		public void SetUnityPurchasingCallback (UnityPurchasingCallback AsyncCallback){
+		public void SetUnityPurchasingCallback (UnityPurchasingCallback callback){
 		}
 	}
 }
