@@ -20,7 +20,7 @@ namespace Gioco.Tests
 
         static string CartellaRisorse([CallerFilePath] string questoFile = "")
         {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(questoFile), "..", "..", "002_EasyMobile", "Resources"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(questoFile), "..", "..", "Resources"));
         }
 
         protected TestMotore()
