@@ -6,7 +6,7 @@ using Xunit;
 namespace Gioco.Tests
 {
     /// <summary>
-    /// The species shop (MenuShop.2) in the shop the start's menu scene holds: its buttons buy the species with the two
+    /// The species shop (MenuShop.Specie) in the shop the start's menu scene holds: its buttons buy the species with the two
     /// purses of GestioneSoldi.
     /// </summary>
     public class NegozioTest : TestMotore
