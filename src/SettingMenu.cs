@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Il2CppDummyDll;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,21 +9,17 @@ using UnityEngine.UI;
 /// </summary>
 public class SettingMenu : MonoBehaviour
 {
-	[FieldOffset(Offset = "0xC")]
 	public Transizione transizionePersonale;
 
-	[FieldOffset(Offset = "0x10")]
-	[Attribute(Name = "ButtonInspector", RVA = "0x276294", Offset = "0x276294")]
+	[ButtonInspector]
 	[SerializeField]
 	private bool inspector_bottone_7;
 
 	/// <summary>
 	/// Extra transitions besides transizionePersonale.
 	/// </summary>
-	[FieldOffset(Offset = "0x14")]
 	public List<Transizione> transizioni;
 
-	[Address(RVA = "0x49C808", Offset = "0x49C808", VA = "0x49C808")]
 	public void Imposta()
 	{
 		// Takes the object's own transition and every other one below it.
@@ -36,14 +31,12 @@ public class SettingMenu : MonoBehaviour
 	/// <summary>
 	/// Public, with no parameters, so it can be wired as a callback on an event.
 	/// </summary>
-	[Address(RVA = "0x49CDD4", Offset = "0x49CDD4", VA = "0x49CDD4")]
 	public void AppariCallback()
 	{
 		if (this.transizionePersonale != null) this.transizionePersonale.Appari();
 		foreach (Transizione transizione in this.transizioni) transizione.Appari();
 	}
 
-	[Address(RVA = "0x49CE90", Offset = "0x49CE90", VA = "0x49CE90")]
 	public void ScompariCallback()
 	{
 		foreach (Transizione transizione in this.transizioni) transizione.Scompari();

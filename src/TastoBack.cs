@@ -1,4 +1,3 @@
-using Il2CppDummyDll;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -8,16 +7,13 @@ using UnityEngine.UI;
 /// </summary>
 public class TastoBack : MonoBehaviour
 {
-	[FieldOffset(Offset = "0xC")]
 	public bool suono;
 
-	[FieldOffset(Offset = "0x10")]
 	public UnityEvent callback;
 
 	/// <summary>
 	/// Runs once per frame while the component is enabled, so key input is polled here.
 	/// </summary>
-	[Address(RVA = "0x4A158C", Offset = "0x4A158C", VA = "0x4A158C")]
 	private void Update()
 	{
 		if (!Input.GetKeyDown(KeyCode.Escape)) return;

@@ -1,5 +1,4 @@
 using System;
-using Il2CppDummyDll;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,44 +8,33 @@ using UnityEngine.UI;
 /// </summary>
 public class Toast : MonoBehaviour
 {
-	[FieldOffset(Offset = "0xC")]
 	public TMP_Text scritta;
 
-	[FieldOffset(Offset = "0x10")]
 	public TMP_Text scrittaIcona;
 
-	[FieldOffset(Offset = "0x14")]
 	public Image icona;
 
-	[FieldOffset(Offset = "0x18")]
 	public RectTransform myRectTransform;
 
-	[FieldOffset(Offset = "0x1C")]
-	[Attribute(Name = "ReadOnly", RVA = "0x276374", Offset = "0x276374")]
+	[ReadOnly]
 	public bool isAttivo;
 
-	[FieldOffset(Offset = "0x20")]
 	private float durata;
 
-	[FieldOffset(Offset = "0x24")]
 	private Coroutine coroutineAppari;
 
-	[FieldOffset(Offset = "0x28")]
 	private Tween tweenMovimento;
 
 	/// <summary>
 	/// Holds a TipoToast value. It sets the direction the notice moves.
 	/// </summary>
-	[FieldOffset(Offset = "0x2C")]
 	private TipoToast direzione;
 
-	[FieldOffset(Offset = "0x30")]
 	private Controller controller;
 
 	/// <summary>
 	/// Counts up each frame in Update and is compared with durata.
 	/// </summary>
-	[FieldOffset(Offset = "0x34")]
 	private float timerVita;
 
 	/// <summary>
@@ -63,7 +51,6 @@ public class Toast : MonoBehaviour
 	/// <summary>
 	/// durata defaults to 3 seconds of display.
 	/// </summary>
-	[Address(RVA = "0x4A29E0", Offset = "0x4A29E0", VA = "0x4A29E0")]
 	public void Inizializza(DatiToast datiToast, TipoToast direzione, Controller controller, float durata = 3f)
 	{
 		this.controller = controller;
@@ -78,7 +65,6 @@ public class Toast : MonoBehaviour
 		this.Appari();
 	}
 
-	[Address(RVA = "0x4A2E50", Offset = "0x4A2E50", VA = "0x4A2E50")]
 	private void Update()
 	{
 		if (!this.isAttivo) return;
@@ -90,7 +76,6 @@ public class Toast : MonoBehaviour
 	/// Unity calls OnDisable when the object is deactivated or destroyed, so a running tween or
 	/// coroutine must end here, not at the end of its animation.
 	/// </summary>
-	[Address(RVA = "0x4A2FE8", Offset = "0x4A2FE8", VA = "0x4A2FE8")]
 	private void OnDisable()
 	{
 		if (this.tweenMovimento != null) LorrariaTween.Cancella(this.tweenMovimento);
@@ -101,7 +86,6 @@ public class Toast : MonoBehaviour
 		this.faiScadereIlToast = false;
 	}
 
-	[Address(RVA = "0x4A2E14", Offset = "0x4A2E14", VA = "0x4A2E14")]
 	private void Appari()
 	{
 		// Alto hangs from the top edge of the screen and slides down; Basso stands on the bottom
@@ -133,7 +117,6 @@ public class Toast : MonoBehaviour
 			.SetOnComplete(() => { this.myRectTransform.anchoredPosition = destinazione; callback?.Invoke(); });
 	}
 
-	[Address(RVA = "0x4A2EAC", Offset = "0x4A2EAC", VA = "0x4A2EAC")]
 	public void Scompari()
 	{
 		// Deactivating the notice gives it back to the Controller's pool.
