@@ -3,14 +3,12 @@ using System;
 [Serializable]
 public class DatiPiolo
 {
-	// Nested type: Lato
 	public enum Lato
 	{
 		Sinistra = 0,
 		Destra = 1
 	}
 	
-	// Nested type: LatoCentrale
 	public enum LatoCentrale
 	{
 		Sinistra = 0,
@@ -18,7 +16,6 @@ public class DatiPiolo
 		Centro = 2
 	}
 	
-	// Nested type: MovimentoMobile
 	public enum MovimentoMobile
 	{
 		Sinistra = 0,
@@ -31,27 +28,26 @@ public class DatiPiolo
 	}
 	
 	
-	// Fields
 	[NoLabel]
-	public TipoPiolo tipo; // 0x8
+	public TipoPiolo tipo;
 	/// <summary>
 	/// lato applies only to the listed one-sided kinds; central kinds use latoCentrale instead.
 	/// </summary>
 	[EnableIf("tipo", TipoPiolo.Normale, TipoPiolo.ScaleNormali, TipoPiolo.Mobile, TipoPiolo.MobileAlternato, TipoPiolo.RitardiNormali, TipoPiolo.LentoNormali, TipoPiolo.AccelerazioneNormali, TipoPiolo.DecelerazioneNormali, TipoPiolo.DistanzeNormali)]
-	public DatiPiolo.Lato lato; // 0xC
+	public DatiPiolo.Lato lato;
 	[EnableIf("tipo", TipoPiolo.CentraloTriangolo, TipoPiolo.MobileCentrale, TipoPiolo.MobileCentraleAlternato)]
-	public DatiPiolo.LatoCentrale latoCentrale; // 0x10
+	public DatiPiolo.LatoCentrale latoCentrale;
 	/// <summary>
 	/// Movement is editable only for moving kinds and DistanzeNormali.
 	/// </summary>
 	[EnableIf("tipo", TipoPiolo.Mobile, TipoPiolo.MobileAlternato, TipoPiolo.MobileCentrale, TipoPiolo.MobileCentraleAlternato, TipoPiolo.DistanzeNormali)]
-	public DatiPiolo.MovimentoMobile movimento; // 0x14
+	public DatiPiolo.MovimentoMobile movimento;
 	/// <summary>
 	/// Phase is limited to the 0 to 1 range and editable only for Mobile and Ghiacciato.
 	/// </summary>
 	[RangeStackable(0f, 1f)]
 	[EnableIf("tipo", TipoPiolo.Mobile, TipoPiolo.Ghiacciato)]
-	public float fase; // 0x18
+	public float fase;
 
 	// Posizioni e distanze del piolo (Piolo.Posizione e la sincronizzazione dell'editor)
 	public float posizioneOrigineDelPiolo;
