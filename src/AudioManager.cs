@@ -26,11 +26,11 @@ public partial class AudioManager : Singleton<AudioManager>
         canali = new AudioSource[numeroCanali];
         for (int i = 0; i < numeroCanali; i++)
         {
-            AudioSource audi = gameObject.AddComponent<AudioSource>();
+            AudioSource canale = gameObject.AddComponent<AudioSource>();
             // Channels are 2D sources that stay silent until Play is called on them.
-            audi.playOnAwake = false;
-            audi.spatialBlend = 0;
-            canali[i] = audi;
+            canale.playOnAwake = false;
+            canale.spatialBlend = 0;
+            canali[i] = canale;
         }
     }
     //__________________________________________PLAY
