@@ -905,14 +905,14 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
         // Example: pitch 1 with randomPitch 0.1 gives a pitch between 0.9 and 1.1 on each play.
         float pitchToSet = parametriSuono.pitch + UnityEngine.Random.Range(-parametriSuono.randomPitch, parametriSuono.randomPitch);
 
-        AudioSource musicaSotto = this.gameObject.AddComponent<AudioSource>();
-        musicaSotto.playOnAwake = false;
-        musicaSotto.clip = parametriSuono.suono;
-        musicaSotto.volume = parametriSuono.volume;
-        musicaSotto.pitch = pitchToSet;
-        musicaSotto.Play();
+        AudioSource sorgenteSuono = this.gameObject.AddComponent<AudioSource>();
+        sorgenteSuono.playOnAwake = false;
+        sorgenteSuono.clip = parametriSuono.suono;
+        sorgenteSuono.volume = parametriSuono.volume;
+        sorgenteSuono.pitch = pitchToSet;
+        sorgenteSuono.Play();
 
-        Destroy(musicaSotto, parametriSuono.suono.length);
+        Destroy(sorgenteSuono, parametriSuono.suono.length);
 
     }
     #endregion
