@@ -30,8 +30,8 @@ public class CrossPromotion : MonoBehaviour
         if (accensioniGiaFatte >= accensioniNecessarie)
         {
             //Scelgo un gioco a caso
-            int randomica = UnityEngine.Random.Range(0, listaGiochi.Length);
-            giocoDaPubblicizzare = listaGiochi[randomica];
+            int indiceGioco = UnityEngine.Random.Range(0, listaGiochi.Length);
+            giocoDaPubblicizzare = listaGiochi[indiceGioco];
 
             video.videoPlayer.clip = giocoDaPubblicizzare.videoClip;
             video.videoPlayer.url = giocoDaPubblicizzare.urlVideoClip;
