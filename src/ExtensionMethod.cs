@@ -126,9 +126,9 @@ public static class ExtensionMethod
     /// </summary>
     public static string ConvertiInStringaRecordCorsa(this int centesimiDiSecondo)
     {
-        int minuti = (int)centesimiDiSecondo / (60 * 60);
-        int secondi = (int)(centesimiDiSecondo % (60 * 60)) / 60;
-        int centesimi = (int)((centesimiDiSecondo % (60 * 60)) % 60);
+        int minuti = centesimiDiSecondo / (60 * 60);
+        int secondi = (centesimiDiSecondo % (60 * 60)) / 60;
+        int centesimi = (centesimiDiSecondo % (60 * 60)) % 60;
 
         return (minuti >= 10 ? "" + minuti : "0" + minuti) + ":" + (secondi >= 10 ? "" + secondi : "0" + secondi) + ":" + (centesimi >= 10 ? "" + centesimi : "0" + centesimi);
     }
