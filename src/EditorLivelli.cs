@@ -327,8 +327,7 @@ public class EditorLivelli : MonoBehaviour {
     #region Piolo
 
     private Vector3 GetPosizioneCursore() {
-        Vector3 posizione = ControllerLivello.GetPosizionePiolo(cursore, controllerLivello.altezzaVeraBase);
-        return posizione;
+        return ControllerLivello.GetPosizionePiolo(cursore, controllerLivello.altezzaVeraBase);
     }
 
     public void Avanza() { MuoviCursore(1); }

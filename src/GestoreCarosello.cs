@@ -229,13 +229,10 @@ public class GestoreCarosello : MonoBehaviour
         {
             sommaDelta += this.listaDeltaToccoSmooth[i];
         }
-        float media=0;
-        
+
         // Average of the last frameSamplingDirezioneInerzia deltas, used both for dragging and for
         // release speed.
-        media= sommaDelta / this.listaDeltaToccoSmooth.Length;
-
-        return media;
+        return sommaDelta / this.listaDeltaToccoSmooth.Length;
     }
 
     private void AzzeraSpostamentoDeltaTocco()
