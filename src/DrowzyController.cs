@@ -131,13 +131,13 @@ public class DrowzyController : MonoBehaviour
                 isBlinking = true;
                 while (isBlinking)
                 {
-                        float brainCalculation = 0;
-                        aperturaPalpebre = Mathf.Lerp(1, 0, curvaAnimazioneChiusura.Evaluate(brainCalculation));
+                        float tempoCurva = 0;
+                        aperturaPalpebre = Mathf.Lerp(1, 0, curvaAnimazioneChiusura.Evaluate(tempoCurva));
                         while (true)
                         {
-                                blinkerSu.transform.localScale = Vector3.Lerp(blinkerSu.transform.localScale, scalaBlinkerOcchioChiuso, aperturaPalpebre * Time.deltaTime * velocitaBlinkChiuso * curvaAnimazioneChiusura.Evaluate(brainCalculation));
-                                blinkerGiu.transform.localScale = Vector3.Lerp(blinkerGiu.transform.localScale, scalaBlinkerOcchioChiuso, aperturaPalpebre * Time.deltaTime * velocitaBlinkChiuso * curvaAnimazioneChiusura.Evaluate(brainCalculation));
-                                brainCalculation += Time.deltaTime;
+                                blinkerSu.transform.localScale = Vector3.Lerp(blinkerSu.transform.localScale, scalaBlinkerOcchioChiuso, aperturaPalpebre * Time.deltaTime * velocitaBlinkChiuso * curvaAnimazioneChiusura.Evaluate(tempoCurva));
+                                blinkerGiu.transform.localScale = Vector3.Lerp(blinkerGiu.transform.localScale, scalaBlinkerOcchioChiuso, aperturaPalpebre * Time.deltaTime * velocitaBlinkChiuso * curvaAnimazioneChiusura.Evaluate(tempoCurva));
+                                tempoCurva += Time.deltaTime;
 
                                 if (aperturaPalpebre >= 1)
                                 {
@@ -145,7 +145,7 @@ public class DrowzyController : MonoBehaviour
                                         StopCoroutine("BlinkCoroutine");
                                 }
 
-                                if (brainCalculation >= curvaAnimazioneChiusura.keys[curvaAnimazioneChiusura.keys.Length - 1].time)
+                                if (tempoCurva >= curvaAnimazioneChiusura.keys[curvaAnimazioneChiusura.keys.Length - 1].time)
                                 {
                                         break;
                                 }
@@ -154,13 +154,13 @@ public class DrowzyController : MonoBehaviour
 
 
 
-                        brainCalculation = 0;
-                        aperturaPalpebre = Mathf.Lerp(0, 1, curvaAnimazioneAperta.Evaluate(brainCalculation));
+                        tempoCurva = 0;
+                        aperturaPalpebre = Mathf.Lerp(0, 1, curvaAnimazioneAperta.Evaluate(tempoCurva));
                         while (true)
                         {
-                                blinkerSu.transform.localScale = Vector3.Lerp(blinkerSu.transform.localScale, Vector3.one, aperturaPalpebre * Time.deltaTime * velocitaBlinkAperto * curvaAnimazioneAperta.Evaluate(brainCalculation));
-                                blinkerGiu.transform.localScale = Vector3.Lerp(blinkerGiu.transform.localScale, Vector3.one, aperturaPalpebre * Time.deltaTime * velocitaBlinkAperto * curvaAnimazioneAperta.Evaluate(brainCalculation));
-                                brainCalculation += Time.deltaTime;
+                                blinkerSu.transform.localScale = Vector3.Lerp(blinkerSu.transform.localScale, Vector3.one, aperturaPalpebre * Time.deltaTime * velocitaBlinkAperto * curvaAnimazioneAperta.Evaluate(tempoCurva));
+                                blinkerGiu.transform.localScale = Vector3.Lerp(blinkerGiu.transform.localScale, Vector3.one, aperturaPalpebre * Time.deltaTime * velocitaBlinkAperto * curvaAnimazioneAperta.Evaluate(tempoCurva));
+                                tempoCurva += Time.deltaTime;
 
                                 if (aperturaPalpebre <= 0)
                                 {
@@ -168,7 +168,7 @@ public class DrowzyController : MonoBehaviour
                                         StopCoroutine("BlinkCoroutine");
                                 }
 
-                                if (brainCalculation >= curvaAnimazioneAperta.keys[curvaAnimazioneAperta.keys.Length - 1].time)
+                                if (tempoCurva >= curvaAnimazioneAperta.keys[curvaAnimazioneAperta.keys.Length - 1].time)
                                 {
                                         break;
                                 }
