@@ -162,14 +162,14 @@ public partial class FpsPerformanceTuner : MonoBehaviour
 
     private void OrdinaEventi()
     {
-        List<int> listaDict = new List<int>();
+        List<int> soglie = new List<int>();
 
         for (int i = 0; i < listaEventi.Length; i++)
         {
-            listaDict.Add(listaEventi[i].sogliaFPS);
+            soglie.Add(listaEventi[i].sogliaFPS);
         }
 
-        listaDict.Sort();
+        soglie.Sort();
 
         EventoFPS[] listaTemp = new EventoFPS[listaEventi.Length];
 
@@ -177,7 +177,7 @@ public partial class FpsPerformanceTuner : MonoBehaviour
         {
             foreach (EventoFPS evento in listaEventi)
             {
-                if (evento.sogliaFPS == listaDict[i] && System.Array.IndexOf(listaTemp, evento) < 0)
+                if (evento.sogliaFPS == soglie[i] && System.Array.IndexOf(listaTemp, evento) < 0)
                 {
                     listaTemp[i] = evento;
                     break;
