@@ -134,7 +134,7 @@ namespace EasyMobile.Internal
         public static Action ToMainThread(Action act)
         {
             #region wrapper
-            Action bok = () =>
+            Action wrapper = () =>
             {
                 lock (mToMainThreadQueue)
                     mToMainThreadQueue.Add(act);
@@ -143,7 +143,7 @@ namespace EasyMobile.Internal
 
             InitIfNeeded();
 
-            return bok;
+            return wrapper;
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace EasyMobile.Internal
         {
             #region wrapper
 
-            Action<T> bok = (T arg) =>
+            Action<T> wrapper = (T arg) =>
             {
                 lock (mToMainThreadQueue)
                 mToMainThreadQueue.Add(() =>
@@ -168,7 +168,7 @@ namespace EasyMobile.Internal
 
             InitIfNeeded();
 
-            return bok;
+            return wrapper;
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace EasyMobile.Internal
         {
             #region wrapper
 
-            Action<T1, T2> bok = (T1 arg1, T2 arg2) =>
+            Action<T1, T2> wrapper = (T1 arg1, T2 arg2) =>
             {
                 lock (mToMainThreadQueue)
                 mToMainThreadQueue.Add(() =>
@@ -194,7 +194,7 @@ namespace EasyMobile.Internal
 
             InitIfNeeded();
 
-            return bok;
+            return wrapper;
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace EasyMobile.Internal
         {
             #region wrapper
 
-            Action<T1, T2, T3> bok = (T1 arg1, T2 arg2, T3 arg3) =>
+            Action<T1, T2, T3> wrapper = (T1 arg1, T2 arg2, T3 arg3) =>
             {
                 lock (mToMainThreadQueue)
                 mToMainThreadQueue.Add(() =>
@@ -221,7 +221,7 @@ namespace EasyMobile.Internal
 
             InitIfNeeded();
 
-            return bok;
+            return wrapper;
         }
 
         /// <summary>
