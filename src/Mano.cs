@@ -1609,7 +1609,7 @@ public class Mano : MonoBehaviour
 
                 //Se è sinistra sottraggo la distanza piolo destra
                 case TipoMano.Sinistra:
-                    // With Snap, the left hand starts its search one rung lower. Line 1607 adds
+                    // With Snap, the left hand starts its search one rung lower. The Snap block after the loop adds
                     // that rung back, so both hands report on the same rung grid.
                     pioloFocale -= distanzaPioliY;
                     break;
@@ -1696,7 +1696,7 @@ public class Mano : MonoBehaviour
 
                 //Se è sinistra aggiungo la distanza piolo destra
                 case TipoMano.Sinistra:
-                    // Undoes the shift from line 1534. Without it, a snapped left hand would
+                    // Undoes the shift made before the loop. Without it, a snapped left hand would
                     // report a height one spacing too low.
                     pioloFocale += distanzaPioliY;
                     break;
