@@ -1846,8 +1846,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
     public static string ToBase64(this string stringa, bool safeMode = false)
     {
         var bytes = Encoding.UTF8.GetBytes(stringa);
-        var bytesa41 = Convert.ToBase64String(bytes);
-        return bytesa41;
+        return Convert.ToBase64String(bytes);
     }
 
     public static string FromBase64(this string stringa, bool safeMode = false)
@@ -2110,22 +2109,19 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
         {
             if (campo != null)
             {
-                var valory = ConvertiGeneric<T>(campo.GetValue(null), nomeCampo);
-                return valory;
+                return ConvertiGeneric<T>(campo.GetValue(null), nomeCampo);
             }
 
             var propertro1 = tipo.GetProperty(nomeCampo);
             if (propertro1 != null)
             {
-                var valory = ConvertiGeneric<T>(propertro1.GetValue(null, null), nomeCampo);
-                return valory;
+                return ConvertiGeneric<T>(propertro1.GetValue(null, null), nomeCampo);
             }
 
             var methodo1 = tipo.GetMethod(nomeCampo);
             if (methodo1 != null)
             {
-                var valory = ConvertiGeneric<T>(methodo1.Invoke(null, null), nomeCampo);
-                return valory;
+                return ConvertiGeneric<T>(methodo1.Invoke(null, null), nomeCampo);
             }
 
             return default;
@@ -2162,8 +2158,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
 
         try
         {
-            var valy = (T) valore;
-            return valy;
+            return (T) valore;
         }
         catch (Exception e)
         {
