@@ -2421,7 +2421,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
 
                 if (oggetto is Type)
                 {
-                    verita = PrendiValore<bool>((Type)(object)oggetto, InformazioniSulCampo.NomeCampo, null);
+                    verita = PrendiValore<bool>((Type)oggetto, InformazioniSulCampo.NomeCampo, null);
                 }
 
                 var campoTipo = oggetto.GetType().GetField(InformazioniSulCampo.NomeCampo);
