@@ -481,7 +481,7 @@ public class Mano : MonoBehaviour
     #endregion
 
     #region Metodo per saltare
-    public void Salta(int pioli = 12)
+    public void Salta(int pioli = Costanti.distanzaSalto)
     {
         #region Animazioni
         // The jump starts by running a 2-rung descent. The y move below covers only pioli - 2, so
@@ -600,7 +600,7 @@ public class Mano : MonoBehaviour
     /// <summary>
     /// The hand is first placed at the given x, then does the normal jump from there.
     /// </summary>
-    public void SaltaSecondario(float coordinataDiPartenza, int pioli = 12)
+    public void SaltaSecondario(float coordinataDiPartenza, int pioli = Costanti.distanzaSalto)
     {
         //Setto la nuova coordianta x
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, coordinataDiPartenza);
