@@ -136,7 +136,7 @@ public class LanciaRazzi : MonoBehaviour
 
         // The overheated check stops a shot at full heat from triggering the overheat again.
         if (riscaldamento >= sogliaRiscaldamento && !isSurriscaldato)
-            ahi(1f);
+            Surriscalda(1f);
 
         yield return new WaitForSeconds(tempoCaricamento);
 
@@ -146,7 +146,7 @@ public class LanciaRazzi : MonoBehaviour
     /// <summary>
     /// Surriscaldamento: il calore è portato a intensita volte la soglia e il cannone si fa rosso; Update lo raffredda.
     /// </summary>
-    void ahi(float intensita)
+    void Surriscalda(float intensita)
     {
         isSurriscaldato = true;
         riscaldamento = sogliaRiscaldamento * intensita;
