@@ -1898,8 +1898,8 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
     {
         JsonDateTime jdt = new JsonDateTime();
         
-        if (long.TryParse(dateTime, out long irt))
-            jdt.value = irt;
+        if (long.TryParse(dateTime, out long valoreFileTime))
+            jdt.value = valoreFileTime;
         else
             return DateTime.Parse(dateTime, CultureInfo.InvariantCulture);
 
