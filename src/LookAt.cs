@@ -135,24 +135,24 @@ public class LookAt : MonoBehaviour
             }
             else
             {
-                Vector3 assePresoDaMaterials;
+                Vector3 asseUp;
 
                 if (target.eulerAngles.y > 0 && target.eulerAngles.y < 180)
                 {
-                    assePresoDaMaterials = Traduci(asseLocalUp);
+                    asseUp = Traduci(asseLocalUp);
                 }
                 else
                 {
-                    assePresoDaMaterials = -Traduci(asseLocalUp);
+                    asseUp = -Traduci(asseLocalUp);
                 }
 
                 if (allineaAsseTarget)
                 {
-                    myTrans.rotation = Quaternion.LookRotation(Vector3.Scale(invert, posizioneTarget - myTrans.position), assePresoDaMaterials);
+                    myTrans.rotation = Quaternion.LookRotation(Vector3.Scale(invert, posizioneTarget - myTrans.position), asseUp);
                 }
                 else
                 {
-                    myTrans.rotation = Quaternion.LookRotation(Vector3.Scale(invert, posizioneTarget - myTrans.position), assePresoDaMaterials);
+                    myTrans.rotation = Quaternion.LookRotation(Vector3.Scale(invert, posizioneTarget - myTrans.position), asseUp);
                 }
             }
         }
