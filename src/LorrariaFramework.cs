@@ -331,17 +331,14 @@ public static class LorrariaFramework
         foreach (Vector3 vettore in vettori)
             somma += vettore;
 
-        Vector3 media = somma / vettori.Length;
-
-        return media;
+        return somma / vettori.Length;
     }
 
 
     /// <summary>Restituisce il punto medio tra 2 Vector3</summary>
     public static Vector3 PuntoMedio(Vector3 vettoreUno, Vector3 vettoreDue)
     {
-        Vector3 puntoMedio = Vector3.Lerp(vettoreUno, vettoreDue, .5f);
-        return puntoMedio;
+        return Vector3.Lerp(vettoreUno, vettoreDue, .5f);
     }
 
     #endregion
@@ -1159,10 +1156,7 @@ public static class LorrariaFramework
     {
         float divisione = numero / numeroDaDividere;
         double calcoloModulo = (divisione - Mathf.Floor(divisione));
-        float risultato = (float)(calcoloModulo * numeroDaDividere);
-
-
-        return risultato;
+        return (float)(calcoloModulo * numeroDaDividere);
 
 
     }
@@ -1246,9 +1240,7 @@ public static class LorrariaFramework
         yRandomizzato = UnityEngine.Random.Range(box.yMinima, box.yMassima);
         zRandomizzato = UnityEngine.Random.Range(box.zMinima, box.zMassima);
 
-        Vector3 posizioneRandomizzata = new Vector3(xRandomizzato, yRandomizzato, zRandomizzato);
-
-        return posizioneRandomizzata;
+        return new Vector3(xRandomizzato, yRandomizzato, zRandomizzato);
     }
 
     public static Vector3 RandomInsideBox(float xMinima, float xMassima, float yMinima, float yMassima, float zMinima, float zMassima)
@@ -2093,8 +2085,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
         if (tipo == default) throw new Exception($"Can't find type {nomeEvento}.");
         if (tipo.IsPrimitive) throw new Exception($"Can easly check the default value by typing myVar == default");
 
-        var istanza = Activator.CreateInstance(tipo, false);
-        return istanza;
+        return Activator.CreateInstance(tipo, false);
     }
 
     public static T SendMessage<T>(string nomeEvento, object destinatario = null)
