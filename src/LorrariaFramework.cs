@@ -331,17 +331,14 @@ public static class LorrariaFramework
         foreach (Vector3 vettore in vettori)
             somma += vettore;
 
-        Vector3 media = somma / vettori.Length;
-
-        return media;
+        return somma / vettori.Length;
     }
 
 
     /// <summary>Restituisce il punto medio tra 2 Vector3</summary>
     public static Vector3 PuntoMedio(Vector3 vettoreUno, Vector3 vettoreDue)
     {
-        Vector3 puntoMedio = Vector3.Lerp(vettoreUno, vettoreDue, .5f);
-        return puntoMedio;
+        return Vector3.Lerp(vettoreUno, vettoreDue, .5f);
     }
 
     #endregion
@@ -1159,10 +1156,7 @@ public static class LorrariaFramework
     {
         float divisione = numero / numeroDaDividere;
         double calcoloModulo = (divisione - Mathf.Floor(divisione));
-        float risultato = (float)(calcoloModulo * numeroDaDividere);
-
-
-        return risultato;
+        return (float)(calcoloModulo * numeroDaDividere);
 
 
     }
@@ -1246,9 +1240,7 @@ public static class LorrariaFramework
         yRandomizzato = UnityEngine.Random.Range(box.yMinima, box.yMassima);
         zRandomizzato = UnityEngine.Random.Range(box.zMinima, box.zMassima);
 
-        Vector3 posizioneRandomizzata = new Vector3(xRandomizzato, yRandomizzato, zRandomizzato);
-
-        return posizioneRandomizzata;
+        return new Vector3(xRandomizzato, yRandomizzato, zRandomizzato);
     }
 
     public static Vector3 RandomInsideBox(float xMinima, float xMassima, float yMinima, float yMassima, float zMinima, float zMassima)
@@ -1846,8 +1838,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
     public static string ToBase64(this string stringa, bool safeMode = false)
     {
         var bytes = Encoding.UTF8.GetBytes(stringa);
-        var bytesa41 = Convert.ToBase64String(bytes);
-        return bytesa41;
+        return Convert.ToBase64String(bytes);
     }
 
     public static string FromBase64(this string stringa, bool safeMode = false)
@@ -1899,8 +1890,8 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
     {
         JsonDateTime jdt = new JsonDateTime();
         
-        if (long.TryParse(dateTime, out long irt))
-            jdt.value = irt;
+        if (long.TryParse(dateTime, out long valoreFileTime))
+            jdt.value = valoreFileTime;
         else
             return DateTime.Parse(dateTime, CultureInfo.InvariantCulture);
 
@@ -2094,8 +2085,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
         if (tipo == default) throw new Exception($"Can't find type {nomeEvento}.");
         if (tipo.IsPrimitive) throw new Exception($"Can easly check the default value by typing myVar == default");
 
-        var istanza = Activator.CreateInstance(tipo, false);
-        return istanza;
+        return Activator.CreateInstance(tipo, false);
     }
 
     public static T SendMessage<T>(string nomeEvento, object destinatario = null)
@@ -2110,22 +2100,19 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
         {
             if (campo != null)
             {
-                var valory = ConvertiGeneric<T>(campo.GetValue(null), nomeCampo);
-                return valory;
+                return ConvertiGeneric<T>(campo.GetValue(null), nomeCampo);
             }
 
             var propertro1 = tipo.GetProperty(nomeCampo);
             if (propertro1 != null)
             {
-                var valory = ConvertiGeneric<T>(propertro1.GetValue(null, null), nomeCampo);
-                return valory;
+                return ConvertiGeneric<T>(propertro1.GetValue(null, null), nomeCampo);
             }
 
             var methodo1 = tipo.GetMethod(nomeCampo);
             if (methodo1 != null)
             {
-                var valory = ConvertiGeneric<T>(methodo1.Invoke(null, null), nomeCampo);
-                return valory;
+                return ConvertiGeneric<T>(methodo1.Invoke(null, null), nomeCampo);
             }
 
             return default;
@@ -2162,8 +2149,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
 
         try
         {
-            var valy = (T) valore;
-            return valy;
+            return (T) valore;
         }
         catch (Exception e)
         {
@@ -2426,7 +2412,7 @@ public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
 
                 if (oggetto is Type)
                 {
-                    verita = PrendiValore<bool>((Type)(object)oggetto, InformazioniSulCampo.NomeCampo, null);
+                    verita = PrendiValore<bool>((Type)oggetto, InformazioniSulCampo.NomeCampo, null);
                 }
 
                 var campoTipo = oggetto.GetType().GetField(InformazioniSulCampo.NomeCampo);

@@ -481,7 +481,7 @@ public class Mano : MonoBehaviour
     #endregion
 
     #region Metodo per saltare
-    public void Salta(int pioli = 12)
+    public void Salta(int pioli = Costanti.distanzaSalto)
     {
         #region Animazioni
         // The jump starts by running a 2-rung descent. The y move below covers only pioli - 2, so
@@ -600,7 +600,7 @@ public class Mano : MonoBehaviour
     /// <summary>
     /// The hand is first placed at the given x, then does the normal jump from there.
     /// </summary>
-    public void SaltaSecondario(float coordinataDiPartenza, int pioli = 12)
+    public void SaltaSecondario(float coordinataDiPartenza, int pioli = Costanti.distanzaSalto)
     {
         //Setto la nuova coordianta x
         CoordinateUtility.ImpostaCoordinata(CoordinateUtility.TipoCoordinata.X, myTransform, coordinataDiPartenza);
@@ -1609,7 +1609,7 @@ public class Mano : MonoBehaviour
 
                 //Se è sinistra sottraggo la distanza piolo destra
                 case TipoMano.Sinistra:
-                    // With Snap, the left hand starts its search one rung lower. Line 1607 adds
+                    // With Snap, the left hand starts its search one rung lower. The Snap block after the loop adds
                     // that rung back, so both hands report on the same rung grid.
                     pioloFocale -= distanzaPioliY;
                     break;
@@ -1696,7 +1696,7 @@ public class Mano : MonoBehaviour
 
                 //Se è sinistra aggiungo la distanza piolo destra
                 case TipoMano.Sinistra:
-                    // Undoes the shift from line 1534. Without it, a snapped left hand would
+                    // Undoes the shift made before the loop. Without it, a snapped left hand would
                     // report a height one spacing too low.
                     pioloFocale += distanzaPioliY;
                     break;
