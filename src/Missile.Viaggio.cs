@@ -17,7 +17,7 @@ public partial class Missile : MonoBehaviour
 	/// <summary>
 	/// Angoli di Eulero che girano l'asse destro del missile lungo la direzione data, nel piano del gioco.
 	/// </summary>
-	private Vector3 AnglesAttBerli(Vector3 direzione)
+	private Vector3 AngoliDaDirezione(Vector3 direzione)
 	{
 		return new Vector3(0f, 0f, Mathf.Atan2(direzione.y, direzione.x) * Mathf.Rad2Deg);
 	}

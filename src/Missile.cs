@@ -71,8 +71,8 @@ public partial class Missile : MonoBehaviour
 
 			// Atan of deltaY/deltaX gives only -90 to 90 degrees, so targets on opposite sides
 			// give the same angle.
-			float angoloSeghetto = Mathf.Atan(deltaY/deltaX) * Mathf.Rad2Deg;
-			float angoloDifferenza = angoloSeghetto - traiettoria.manigliaInizialeTransform.rotation.eulerAngles.z;
+			float angoloBersaglio = Mathf.Atan(deltaY/deltaX) * Mathf.Rad2Deg;
+			float angoloDifferenza = angoloBersaglio - traiettoria.manigliaInizialeTransform.rotation.eulerAngles.z;
 
 			differenzialeDirezione = angoloDifferenza;
 		}
@@ -111,14 +111,14 @@ public partial class Missile : MonoBehaviour
 				Vector3 direzioneIstantanea = posizioneTraiettoriaCorrettaNormalizzata;
 				Vector3 direzioneIstantanea2 = posizioneTraiettoriaCorrettaNormalizzataConDifferenzaDiDestinazione;
 
-				Vector3 normale = AnglesAttBerli(direzioneIstantanea);
-				Vector3 normale2 = AnglesAttBerli(direzioneIstantanea2);
+				Vector3 normale = AngoliDaDirezione(direzioneIstantanea);
+				Vector3 normale2 = AngoliDaDirezione(direzioneIstantanea2);
 				
 				// Negative z angles are mapped to 0 to 360; for example, -30 becomes 330.
-				float normale2LJ = (normale2.z < 0) ? normale2.z + 360 : normale2.z;
+				float normale2ZPositivo = (normale2.z < 0) ? normale2.z + 360 : normale2.z;
 
 				// Rotation eases toward the target at a rate of 5 times the frame time each frame.
-				mio.rotation = Quaternion.Slerp(mio.rotation, Quaternion.Euler(normale2.x, normale2.y, normale2LJ), Time.deltaTime * 5);
+				mio.rotation = Quaternion.Slerp(mio.rotation, Quaternion.Euler(normale2.x, normale2.y, normale2ZPositivo), Time.deltaTime * 5);
 
 				Debug.DrawLine(mio.position, mio.position + (normale2 * 3f), Color.white);
 				Debug.DrawLine(mio.position, mio.position + (normale * 3f), Color.black);
