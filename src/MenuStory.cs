@@ -26,7 +26,7 @@ public partial class MenuStory : MenuInterfaccia {
 	}
 
 	private IEnumerator InizializzaCaroselloCoroutine(int livelloDaGiocare) {
-		bool hoGiacutoIlMioLivelloAttuale = false;
+		bool hoPosizionatoIlLivelloDaGiocare = false;
 
 		Controller.SalvataggioClimbTheLadder salvataggio = Controller.Instance.salvataggio;
 		// Levels that already have a card are skipped, so a later pass only adds the new ones.
@@ -38,12 +38,12 @@ public partial class MenuStory : MenuInterfaccia {
 			carosello.AggiungiScheda(oggettoScheda);
 			listaSchede.Add(scheda);
 
-			if (hoGiacutoIlMioLivelloAttuale == false) {
+			if (hoPosizionatoIlLivelloDaGiocare == false) {
 				// Only cards up to and including livelloDaGiocare are placed here; later cards
 				// keep the place AggiungiScheda gives them until carosello.Resetta.
 				oggettoScheda.transform.localPosition = Vector3.right * carosello.distanzaOggetti * (livelloDaGiocare - (salvataggio.PrendiLivelloDaGiocare() - 1));
 				if (i + 1 == livelloDaGiocare) {
-					hoGiacutoIlMioLivelloAttuale = true;
+					hoPosizionatoIlLivelloDaGiocare = true;
 				}
 			}
 
