@@ -41,13 +41,13 @@ public class MenuPostArcade : MenuInterfaccia
         // throws here.
         if (controllerLivello == null) controllerLivello = GameObject.Find("ControllerLivello").GetComponent<ControllerLivello>();
 
-        bool risultatoPonteggio = controllerLivello.punteggioArcade;
+        bool risultatoPunteggio = controllerLivello.punteggioArcade;
 
         // The score of the run and the record the save now holds.
         scrittaPunteggio.text = "" + controllerLivello.risultatiArcade.metriPercorsi;
         scrittaPunteggioRecord.text = "" + Controller.Instance.salvataggio.recordArcade;
 
-        if (risultatoPonteggio)
+        if (risultatoPunteggio)
         {
             particelleNewRecord.Play();
             AudioManager.Instance.Play(suonoNewRecord);
@@ -63,7 +63,7 @@ public class MenuPostArcade : MenuInterfaccia
 
         // Only one entry path runs: the snapshot path brings both bars in itself once it is
         // dismissed; otherwise the revive is offered first and the bars enter on a refusal.
-        if (risultatoPonteggio) StartCoroutine(ApriPolaroid());
+        if (risultatoPunteggio) StartCoroutine(ApriPolaroid());
 
         else ApriModaleRinasci();
     }
