@@ -210,17 +210,17 @@ public class Piolo : MonoBehaviour {
     }
     
     /// <summary>
-    /// Starts the launch compression. The tween drives the scale through Func, and the coroutine
+    /// Starts the launch compression. The tween drives the scale through ComprimiRazzo, and the coroutine
     /// stops the tween after moduloRazzo.delay seconds.
     /// </summary>
     public void PartenzaRazzo(Mano mano) {
-        Tween tweenCompressioneRazzo = LorrariaTween.Valore(moduloRazzo.containerRazzo, 0f, 1f, moduloRazzo.delay).SetOnUpdate((float valore) => Func(valore));
+        Tween tweenCompressioneRazzo = LorrariaTween.Valore(moduloRazzo.containerRazzo, 0f, 1f, moduloRazzo.delay).SetOnUpdate((float valore) => ComprimiRazzo(valore));
         StartCoroutine(PartenzaRazzoCoroutine(mano, tweenCompressioneRazzo));
         return;
 
         // This squashes on x and stretches on y by the same amount. For example, valore 1 gives
         // scale (0.6, 1.4, 1), and valore 0.5 gives (0.8, 1.2, 1).
-        float Func(float valore) {
+        float ComprimiRazzo(float valore) {
             moduloRazzo.containerRazzo.transform.localScale = new Vector3(1 - valore * 0.40f, 1 + valore * 0.40f, 1);
             return valore;
         }
