@@ -65,15 +65,15 @@ public class ProiettileBoss : MonoBehaviour, IBersaglioPerMissile
         scia.gameObject.SetActive(true);
 
         // The meteor flies from the spawn point to the target, speeding up on the way.
-        Tween tweenMovimentoMissileAtomico = LorrariaTween.Muovi(gameObject, bersaglio.transform.position, tempo).SetCurvaAnimazione(TipoCurvaAnimazione.Esponenziale);
-        tweenMovimento = tweenMovimentoMissileAtomico;
+        Tween tweenMovimentoMeteora = LorrariaTween.Muovi(gameObject, bersaglio.transform.position, tempo).SetCurvaAnimazione(TipoCurvaAnimazione.Esponenziale);
+        tweenMovimento = tweenMovimentoMeteora;
 
         LorrariaTween.Scala(gameObject, Vector3.one * 3f, 0.5f).SetCurvaAnimazione(TipoCurvaAnimazione.BackOut);
 
-        if (tweenMovimentoMissileAtomico != null)
+        if (tweenMovimentoMeteora != null)
         {
             // On arrival the meteor explodes and the callback tells of the hit.
-            tweenMovimentoMissileAtomico.SetOnComplete(() =>
+            tweenMovimentoMeteora.SetOnComplete(() =>
             {
                 Distruggi();
                 callbackColpito?.Invoke();
