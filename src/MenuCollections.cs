@@ -58,14 +58,14 @@ public partial class MenuCollections : MenuInterfaccia
 
     private void CreaManiSelezioneDirezione()
     {
-	GameObject gameObjectManoDestra = (GameObject)Instantiate(prefabManoSelezioneDirezione, posizioneManoDestra.position, Quaternion.Euler(-90, 0, 0), transform);
+	GameObject gameObjectManoDestra = Instantiate(prefabManoSelezioneDirezione, posizioneManoDestra.position, Quaternion.Euler(-90, 0, 0), transform);
 	manoDestra = gameObjectManoDestra.GetComponent<ManoGrafica>();
 	manoDestra.tipo = TipoMano.Destra;
 	ElementoManoSelezioneDirezione elementoDestra = manoDestra.gameObject.AddComponent<ElementoManoSelezioneDirezione>();
 	elementoDestra.Inizializza(this, TipoMano.Destra);
 	manoDestra.gameObject.SetActive(true);
 
-	GameObject gameObjectManoSinistra = (GameObject)Instantiate(prefabManoSelezioneDirezione, posizioneManoSinistra.position, Quaternion.Euler(-90, 180, 0), transform);
+	GameObject gameObjectManoSinistra = Instantiate(prefabManoSelezioneDirezione, posizioneManoSinistra.position, Quaternion.Euler(-90, 180, 0), transform);
 	manoSinistra = gameObjectManoSinistra.GetComponent<ManoGrafica>();
 	manoSinistra.tipo = TipoMano.Sinistra;
 	ElementoManoSelezioneDirezione elementoSinistra = manoSinistra.gameObject.AddComponent<ElementoManoSelezioneDirezione>();

@@ -17,7 +17,7 @@ public class MenuLeaderboard : MenuInterfaccia
 	// throws.
 	for (int i = 0; i < 5; i++)
 	{
-	    GameObject rigaLeaderboard = (GameObject)Instantiate(prefabRigaLeaderboard, container);
+	    GameObject rigaLeaderboard = Instantiate(prefabRigaLeaderboard, container);
 	    // Row i sits at offsetRighe + distanzaRighe * (i - 1), so row 0 is one spacing below the
 	    // offset.
 	    rigaLeaderboard.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, offsetRighe - distanzaRighe + (distanzaRighe * i), 0);

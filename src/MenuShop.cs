@@ -161,7 +161,7 @@ public partial class MenuShop : MenuInterfaccia {
 			// 7.
 			int random = Random.Range(0, maniTotali);
 			TipoMano direzione = (random < listaSkinBase.Count) ? TipoMano.Sinistra : TipoMano.Destra;
-			int index = (int)Mathf.Abs(random - (direzione == TipoMano.Destra ? listaSkinBase.Count : 0));
+			int index = Mathf.Abs(random - (direzione == TipoMano.Destra ? listaSkinBase.Count : 0));
 			ManoGrafica manoGrafica = Instantiate(prefabManoRuota, transform.Find("TapView").Find("Mani")).GetComponent<ManoGrafica>();
 			listaManiRuota.Add(manoGrafica);
 			manoGrafica.tipo = direzione;
