@@ -132,8 +132,7 @@ public class Piolo : MonoBehaviour {
         // This maps height linearly between origin (0) and suspension (1). For example, origin 2,
         // suspension 6 and local y 3 give (3 - 2) / (6 - 2) = 0.25. Heights outside that range
         // give values below 0 or above 1, because nothing clamps the result.
-        float posizione      = (altezzaInMetri - minimo) / (massimo - minimo);
-        return               posizione;
+        return (altezzaInMetri - minimo) / (massimo - minimo);
     }
 
     /// <summary>
@@ -180,8 +179,7 @@ public class Piolo : MonoBehaviour {
     /// stops the compression.
     /// </summary>
     private IEnumerator PartenzaRazzoCoroutine(Mano mano, Tween tweenCompressioneRazzo) {
-        YieldInstruction waitTempoAttesa = new WaitForSeconds(moduloRazzo.delay);
-        yield return      waitTempoAttesa;
+        yield return new WaitForSeconds(moduloRazzo.delay);
         tweenCompressioneRazzo.Cancella();
     }
 

@@ -16,10 +16,9 @@ public static class Risorse
         caricareAssetAmbientazione += "_AssetAmbientazione";
 
         // Tiramo fuori la risorsa, e restituiamola
-        var assetAmbiantazioneCercato = Resources.Load<AssetAmbientazione>("Asset_Ambientazioni/" + caricareAssetAmbientazione);
         // Null when there is no asset with that name; no error is logged here, unlike
         // PrendiLivello.
-        return assetAmbiantazioneCercato;
+        return Resources.Load<AssetAmbientazione>("Asset_Ambientazioni/" + caricareAssetAmbientazione);
     }
 
     /// <summary>
@@ -27,8 +26,7 @@ public static class Risorse
     /// </summary>
     public static AssetAmbientazione[] PrendiTuttiAssetAmbientazione()
     {
-        var asset = Resources.LoadAll<AssetAmbientazione>("Asset_Ambientazioni");
-        return asset;
+        return Resources.LoadAll<AssetAmbientazione>("Asset_Ambientazioni");
     }
 
     /// <summary>
@@ -68,15 +66,13 @@ public static class Risorse
             nomeFolder = "Asset_Livelli";
 
         // Ci cerchiamo tutti gli asset livello, non vogliamo che per errore venga caricato anche una pecora o roba così
-        var livelli = Resources.LoadAll<Livello>(nomeFolder);
-        return livelli;
+        return Resources.LoadAll<Livello>(nomeFolder);
     }
 
     public static DatiSkin PrendiDatiSkin(Skin skin)
     {
         // Tiramo fuori la risorsa, e restituiamola
-        var datiSkinCercato = Resources.Load<DatiSkin>("Asset_Skin/DatiSkin_" + Enum.GetName(typeof(Skin), skin));
-        return datiSkinCercato;
+        return Resources.Load<DatiSkin>("Asset_Skin/DatiSkin_" + Enum.GetName(typeof(Skin), skin));
     }
 
     public static DatiSkin[] PrendiTuttiDatiSkin()
