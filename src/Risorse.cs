@@ -35,10 +35,10 @@ public static class Risorse
     public static Livello PrendiLivello(int numeroLivello)
     {
         // Formattiamo con 2 interi, quindi se il numero è 9 diventa 09, basta questo
-        string ints = numeroLivello.ToString("0#");
+        string numeroADueCifre = numeroLivello.ToString("0#");
 
         // Formattiamo
-        string loadScena = "livello_" + ints;
+        string loadScena = "livello_" + numeroADueCifre;
 
         // Tiramo fuori la risorsa, e restituiamola
         var scenaCercata = Resources.Load<Livello>("Asset_Livelli/" + loadScena);
