@@ -910,19 +910,19 @@ public class Tween
     /// </summary>
     public Tween Play()
     {
-        LorrariaTween dOTween = LorrariaTween.Instance;
+        LorrariaTween gestoreTween = LorrariaTween.Instance;
 
         Inizializza();
 
         bool giaCiSonoTweenSimiliAQuestoInPlay = LorrariaTween.IsTweening(gameObject, tipoTween, this);
-        bool giaCiSonoUnoStessoTipoDiTween = dOTween.listaTween.Contains(this);
+        bool questoTweenGiaInLista = gestoreTween.listaTween.Contains(this);
 
-        if (giaCiSonoTweenSimiliAQuestoInPlay && giaCiSonoUnoStessoTipoDiTween)
+        if (giaCiSonoTweenSimiliAQuestoInPlay && questoTweenGiaInLista)
         {
             return this;
         }
 
-        dOTween.AggiungiTween(this);
+        gestoreTween.AggiungiTween(this);
 
         return this;
     }
@@ -947,7 +947,7 @@ public class Tween
     /// </summary>
     public void PlayTween()
     {
-        LorrariaTween dOTween = LorrariaTween.Instance;
+        LorrariaTween gestoreTween = LorrariaTween.Instance;
 
         Inizializza();
 
@@ -989,7 +989,7 @@ public class Tween
 
         }
 
-        dOTween.AggiungiTween(this);
+        gestoreTween.AggiungiTween(this);
 
         if (agisceSuiChildren)
         {
