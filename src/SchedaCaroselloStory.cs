@@ -107,10 +107,10 @@ public class SchedaCaroselloStory : ElementoCarosello
 	    p.startDelay = parametroUno ? 0.3f : 0.0f;
 	    p.transform.position = gameObject.transform.position;
 	    p.Play();
-	    void Foo(AudioSource a) => a.PlayOneShot(suonoCambiaElemento);
+	    void SuonaCambioElemento(AudioSource sorgente) => sorgente.PlayOneShot(suonoCambiaElemento);
 	    // The sound goes through the background music source as a one-shot, so it mixes over the
 	    // music instead of replacing it.
-	    LorrariaTween.DelayedCall(gameObject, () => Foo(MusicManager.Instance.audioSource), parametroUno ? 0.3f : 0.0f);
+	    LorrariaTween.DelayedCall(gameObject, () => SuonaCambioElemento(MusicManager.Instance.audioSource), parametroUno ? 0.3f : 0.0f);
 	}
 
 	//Stelline
