@@ -31,8 +31,7 @@ public class StringaTradotta : ScriptableObject
         {
             if (traduzione.lingua == lingua)
             {
-                s = traduzione.testo;
-                return s;
+                return traduzione.testo;
             }
         }
         // fallimento : se l'italiano c'e ne fotte delle altre lingue tanto viene riscritto
@@ -54,8 +53,7 @@ public class StringaTradotta : ScriptableObject
             {
                 if (traduzione.lingua == tmpLingua)
                 {
-                    s = traduzione.testo;
-                    return s;
+                    return traduzione.testo;
                 }
             }
         }

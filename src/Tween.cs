@@ -77,9 +77,7 @@ public class Tween
     {
         get
         {
-            bool stoPlayando = !completato && !prontoPerEssereEliminato;
-
-            return stoPlayando;
+            return !completato && !prontoPerEssereEliminato;
         }
     }
 
@@ -352,9 +350,7 @@ public class Tween
     /// </summary>
     float GetDeltaTime()
     {
-        float deltaTime = runOnFixedUpdate ? Time.fixedDeltaTime : (!usaUnscaledTimeScale ? Time.deltaTime : Time.unscaledDeltaTime);
-
-        return deltaTime;
+        return runOnFixedUpdate ? Time.fixedDeltaTime : (!usaUnscaledTimeScale ? Time.deltaTime : Time.unscaledDeltaTime);
     }
 
     /// <summary>
