@@ -289,9 +289,9 @@ public class Shaker : MonoBehaviour
 
         #region Somma valori shake singoli
         // Siccome mettiamo un modificatore aumenta moltiplicando la componente per il suo valore
-        Vector3 intensitaCostanteModificata = new Vector3((float)(intensitaCostante * (10.0f + modificatoreIntensita.x) / 10.0f),
-                                                            (float)(intensitaCostante * (10.0f + modificatoreIntensita.y) / 10.0f),
-                                                            (float)(intensitaCostante * (10.0f + modificatoreIntensita.z) / 10.0f));
+        Vector3 intensitaCostanteModificata = new Vector3(intensitaCostante * (10.0f + modificatoreIntensita.x) / 10.0f,
+                                                            intensitaCostante * (10.0f + modificatoreIntensita.y) / 10.0f,
+                                                            intensitaCostante * (10.0f + modificatoreIntensita.z) / 10.0f);
         //Moltiplichiamo in decimal per problemi di calcolo con i floating point e si evita cosi la notazione scientifica
         //Dato che posso' essere due numeri floating vanno convertiti in decimali
         Vector3 intensitaGlobale = new Vector3((float)((decimal)probabilita * (decimal)intensitaCostanteModificata.x),

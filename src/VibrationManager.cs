@@ -113,7 +113,7 @@ public class VibrationManager : SingletonIstanziabile<VibrationManager>
     {
         isVibrating = true;
         MMVibrationManager.Haptic(tipo);
-        yield return new WaitForSeconds(((float)millisecondi) / 1000.0f);
+        yield return new WaitForSeconds(millisecondi / 1000.0f);
         isVibrating = false;
     }
 }
