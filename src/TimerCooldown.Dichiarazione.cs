@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.AI;
 
 /// <summary>
-/// Cooldown timer component with no behaviour yet.
+/// Cooldown timer component; its fields and the countdown are in TimerCooldown.cs.
 /// </summary>
 public partial class TimerCooldown : MonoBehaviour
 {
