@@ -77,9 +77,7 @@ public class Tween
     {
         get
         {
-            bool stoPlayando = !completato && !prontoPerEssereEliminato;
-
-            return stoPlayando;
+            return !completato && !prontoPerEssereEliminato;
         }
     }
 
@@ -352,9 +350,7 @@ public class Tween
     /// </summary>
     float GetDeltaTime()
     {
-        float deltaTime = runOnFixedUpdate ? Time.fixedDeltaTime : (!usaUnscaledTimeScale ? Time.deltaTime : Time.unscaledDeltaTime);
-
-        return deltaTime;
+        return runOnFixedUpdate ? Time.fixedDeltaTime : (!usaUnscaledTimeScale ? Time.deltaTime : Time.unscaledDeltaTime);
     }
 
     /// <summary>
@@ -910,19 +906,19 @@ public class Tween
     /// </summary>
     public Tween Play()
     {
-        LorrariaTween dOTween = LorrariaTween.Instance;
+        LorrariaTween gestoreTween = LorrariaTween.Instance;
 
         Inizializza();
 
         bool giaCiSonoTweenSimiliAQuestoInPlay = LorrariaTween.IsTweening(gameObject, tipoTween, this);
-        bool giaCiSonoUnoStessoTipoDiTween = dOTween.listaTween.Contains(this);
+        bool questoTweenGiaInLista = gestoreTween.listaTween.Contains(this);
 
-        if (giaCiSonoTweenSimiliAQuestoInPlay && giaCiSonoUnoStessoTipoDiTween)
+        if (giaCiSonoTweenSimiliAQuestoInPlay && questoTweenGiaInLista)
         {
             return this;
         }
 
-        dOTween.AggiungiTween(this);
+        gestoreTween.AggiungiTween(this);
 
         return this;
     }
@@ -947,7 +943,7 @@ public class Tween
     /// </summary>
     public void PlayTween()
     {
-        LorrariaTween dOTween = LorrariaTween.Instance;
+        LorrariaTween gestoreTween = LorrariaTween.Instance;
 
         Inizializza();
 
@@ -989,7 +985,7 @@ public class Tween
 
         }
 
-        dOTween.AggiungiTween(this);
+        gestoreTween.AggiungiTween(this);
 
         if (agisceSuiChildren)
         {
