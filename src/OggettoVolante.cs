@@ -4,33 +4,32 @@ using UnityEngine;
 
 public class OggettoVolante : MonoBehaviour
 {
-	// Fields
-	public bool isMenu; // 0xC
-	public bool statico; // 0xD
+	public bool isMenu;
+	public bool statico;
 	[HideInInspector]
-	public Transform manoGiocatore; // 0x10
+	public Transform manoGiocatore;
 	/// <summary>
 	/// Only editable when statico is false; the spawn and deactivation distances apply only when it
 	/// is true.
 	/// </summary>
 	[EnableIf("statico", false)]
-	public float frequenzaAggiornamentoControllo; // 0x14
+	public float frequenzaAggiornamentoControllo;
 	[EnableIf("statico", true)]
 	[Tooltip("Distanza di spawn dell'oggetto")]
-	public int distanzaSpawn; // 0x18
+	public int distanzaSpawn;
 	[EnableIf("statico", true)]
 	[Tooltip("distanza di disattivazione dell'oggetto")]
-	public int distanzaDisattivazione; // 0x1C
+	public int distanzaDisattivazione;
 	/// <summary>
 	/// Each entry pairs one Ambientazione with the object shown for it; the active pair is cached
 	/// below and is not serialized.
 	/// </summary>
-	public List<CoppiaAmbientazioneGameObject> listaOggettiSpawnati; // 0x20
+	public List<CoppiaAmbientazioneGameObject> listaOggettiSpawnati;
 	[ReadOnly]
-	public bool inizializzato; // 0x24
-	private float timerAggiornamento; // 0x28
+	public bool inizializzato;
+	private float timerAggiornamento;
 	[NonSerialized]
-	private CoppiaAmbientazioneGameObject ambientazioneAttiva; // 0x2C
+	private CoppiaAmbientazioneGameObject ambientazioneAttiva;
 
 	private void Start()
 	{
@@ -82,8 +81,7 @@ public class OggettoVolante : MonoBehaviour
 	[Serializable]
 	public class CoppiaAmbientazioneGameObject
 	{
-		// Fields
-		public Ambientazione ambientazione; // 0x8
-		public GameObject oggettoSpawnato; // 0xC
+		public Ambientazione ambientazione;
+		public GameObject oggettoSpawnato;
 	}
 }

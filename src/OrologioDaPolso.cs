@@ -20,15 +20,14 @@ public class OrologioDaPolso : MonoBehaviour
 		public float durataTicchettio = 1f;
 	}
 
-	// Fields
-	public GameObject orologio; // 0xC
-	public AudioSource miccia; // 0x10
-	public GameObject esplosiviOrologio; // 0x14
-	public LanciaRazzi lanciaRazzi; // 0x18
-	public SquashStretch dinamiteDestra; // 0x1C
-	public SquashStretch dinamiteSinistra; // 0x20
-	public TMP_Text scrittaSecondi; // 0x24
-	private int ticchettiEffettuati; // 0x28
+	public GameObject orologio;
+	public AudioSource miccia;
+	public GameObject esplosiviOrologio;
+	public LanciaRazzi lanciaRazzi;
+	public SquashStretch dinamiteDestra;
+	public SquashStretch dinamiteSinistra;
+	public TMP_Text scrittaSecondi;
+	private int ticchettiEffettuati;
 
 	/// <summary>
 	/// Accende l'orologio del tipo dato e fa partire il conto alla rovescia, solo se l'orologio non è già in uso.
