@@ -5,11 +5,11 @@ public abstract class ElementoCarosello : MonoBehaviour
     [HideInInspector] public bool isInFocus = false;
     [HideInInspector] public bool wasInFocus = false;
 
-    public virtual void FocusElemento(bool parametroUno = false)
+    public virtual void FocusElemento(bool primaAccensione = false)
     {
     }
 
-    public virtual void UnfocusElemento(bool parametroUno = false)
+    public virtual void UnfocusElemento(bool primaAccensione = false)
     {
     }
 
@@ -17,15 +17,15 @@ public abstract class ElementoCarosello : MonoBehaviour
     /// The subclass hook runs before isInFocus changes, so overrides still see the previous state
     /// and can ignore a repeated focus.
     /// </summary>
-    public void SetFocus(bool valore, bool parametroUno = false)
+    public void SetFocus(bool valore, bool primaAccensione = false)
     {
         if (valore)
         {
-            this.FocusElemento(parametroUno);
+            this.FocusElemento(primaAccensione);
         }
         else
         {
-            this.UnfocusElemento(parametroUno);
+            this.UnfocusElemento(primaAccensione);
         }
         this.wasInFocus = this.isInFocus;
         this.isInFocus = valore;

@@ -77,7 +77,7 @@ public class SchedaCaroselloCollection : ElementoCarosello
         this.ImpostaDirezione();
     }
 
-    public override void FocusElemento(bool parametroUno = false)
+    public override void FocusElemento(bool primaAccensione = false)
     {
         // Refocusing an already focused card plays no sound and leaves the button as it is.
         if (this.isInFocus)
@@ -104,7 +104,7 @@ public class SchedaCaroselloCollection : ElementoCarosello
         }
     }
 
-    public override void UnfocusElemento(bool parametroUno = false)
+    public override void UnfocusElemento(bool primaAccensione = false)
     {
         this.manoGrafica.SetStatoAnimazione(StatoAnimazione.Aspetto, false);
 

@@ -98,7 +98,7 @@ public class SchedaCaroselloMain : ElementoCarosello
         this.sfondo.color = Color.white;
     }
 
-    public override void FocusElemento(bool parametroUno = true)
+    public override void FocusElemento(bool primaAccensione = true)
     {
         if (this.isInFocus)
         {
@@ -126,7 +126,7 @@ public class SchedaCaroselloMain : ElementoCarosello
         this.scriptPendolo.PlayOneShot();
     }
 
-    public override void UnfocusElemento(bool parametroUno = true)
+    public override void UnfocusElemento(bool primaAccensione = true)
     {
         if (this.bottone.IsAttivo() == false)
         {

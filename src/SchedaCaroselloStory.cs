@@ -91,9 +91,9 @@ public class SchedaCaroselloStory : ElementoCarosello
 	    sfondo.color = coloreBloccato;
     }
 
-    public override void FocusElemento(bool parametroUno = true)
+    public override void FocusElemento(bool primaAccensione = true)
     {
-	base.FocusElemento(parametroUno);
+	base.FocusElemento(primaAccensione);
 	bottone.EntraInFocus();
 	menu.SchedaCaroselloInFocus(numeroScheda);
 	// The effect only plays while the game is in the menu state, so cards focused during other
@@ -102,15 +102,15 @@ public class SchedaCaroselloStory : ElementoCarosello
 	{
 	    var p = Controller.Instance.particleGridCarosello;
 	    p.gameObject.SetActive(true);
-	    // With parametroUno true, the particles and the sound both wait 0.3 s so they start
+	    // With primaAccensione true, the particles and the sound both wait 0.3 s so they start
 	    // together; false starts them at once.
-	    p.startDelay = parametroUno ? 0.3f : 0.0f;
+	    p.startDelay = primaAccensione ? 0.3f : 0.0f;
 	    p.transform.position = gameObject.transform.position;
 	    p.Play();
 	    void SuonaCambioElemento(AudioSource sorgente) => sorgente.PlayOneShot(suonoCambiaElemento);
 	    // The sound goes through the background music source as a one-shot, so it mixes over the
 	    // music instead of replacing it.
-	    LorrariaTween.DelayedCall(gameObject, () => SuonaCambioElemento(MusicManager.Instance.audioSource), parametroUno ? 0.3f : 0.0f);
+	    LorrariaTween.DelayedCall(gameObject, () => SuonaCambioElemento(MusicManager.Instance.audioSource), primaAccensione ? 0.3f : 0.0f);
 	}
 
 	//Stelline
@@ -125,9 +125,9 @@ public class SchedaCaroselloStory : ElementoCarosello
 	}
     }
 
-    public override void UnfocusElemento(bool parametroUno = true)
+    public override void UnfocusElemento(bool primaAccensione = true)
     {
-	base.UnfocusElemento(parametroUno);
+	base.UnfocusElemento(primaAccensione);
 	bottone.EsciDaFocus();
     }
 }
