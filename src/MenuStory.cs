@@ -101,24 +101,24 @@ public partial class MenuStory : MenuInterfaccia {
 	public void CambiaAmbientazione(Ambientazione ambientazione, bool soloCielo = false) {
 		// Once a sky tween exists, most settings also recolour the horizon even when soloCielo is
 		// asked for.
-		bool isTappewCambiatoColore = tweenColoreCielo != null;
+		bool isTweenCieloEsistente = tweenColoreCielo != null;
 		Color coloreDaInserire;
 		switch (ambientazione) {
 			default:
 				coloreDaInserire = Color.white;
 				break;
 			case Ambientazione.Cielo:
-				if (isTappewCambiatoColore)
+				if (isTweenCieloEsistente)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x05 / 255f, 0x64 / 255f, 0x98 / 255f);
 				break;
 			case Ambientazione.Spooky:
-				if (isTappewCambiatoColore)
+				if (isTweenCieloEsistente)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x29 / 255f, 0x21 / 255f, 0x13 / 255f);
 				break;
 			case Ambientazione.Pirati:
-				if (isTappewCambiatoColore)
+				if (isTweenCieloEsistente)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x0D / 255f, 0x3A / 255f, 0x74 / 255f);
 				break;
@@ -126,27 +126,27 @@ public partial class MenuStory : MenuInterfaccia {
 				coloreDaInserire = new Color(0x9D / 255f, 0x32 / 255f, 0x00 / 255f);
 				break;
 			case Ambientazione.Sottacqua:
-				if (isTappewCambiatoColore)
+				if (isTweenCieloEsistente)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x65 / 255f, 0x36 / 255f, 0x15 / 255f);
 				break;
 			case Ambientazione.Matrix:
-				if (isTappewCambiatoColore)
+				if (isTweenCieloEsistente)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x19 / 255f, 0x47 / 255f, 0x88 / 255f);
 				break;
 			case Ambientazione.Fantasy:
-				if (isTappewCambiatoColore)
+				if (isTweenCieloEsistente)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x3d / 255f, 0x00 / 255f, 0x26 / 255f);
 				break;
 			case Ambientazione.Egitto:
-				if (isTappewCambiatoColore)
+				if (isTweenCieloEsistente)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x8f / 255f, 0x2a / 255f, 0x00 / 255f);
 				break;
 			case Ambientazione.Cina:
-				if (isTappewCambiatoColore)
+				if (isTweenCieloEsistente)
 					soloCielo = false;
 				coloreDaInserire = new Color(0x05 / 255f, 0x64 / 255f, 0x98 / 255f);
 				break;
