@@ -156,7 +156,7 @@ public class NetworkManager
             yield return webRequest.SendWebRequest();
 
             if (webRequest.isNetworkError || webRequest.isHttpError) {
-                Debug.Log("L118: " + webRequest.error);
+                Debug.Log(webRequest.error);
 
                 // As in the other overload, failure passes an empty string, not webRequest.error.
                 if (callbackFallimento != null) callbackFallimento.Invoke(risposta);
