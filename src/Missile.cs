@@ -111,17 +111,17 @@ public partial class Missile : MonoBehaviour
 				Vector3 direzioneIstantanea = posizioneTraiettoriaCorrettaNormalizzata;
 				Vector3 direzioneIstantanea2 = posizioneTraiettoriaCorrettaNormalizzataConDifferenzaDiDestinazione;
 
-				Vector3 normale = AngoliDaDirezione(direzioneIstantanea);
-				Vector3 normale2 = AngoliDaDirezione(direzioneIstantanea2);
+				Vector3 angoli = AngoliDaDirezione(direzioneIstantanea);
+				Vector3 angoli2 = AngoliDaDirezione(direzioneIstantanea2);
 				
 				// Negative z angles are mapped to 0 to 360; for example, -30 becomes 330.
-				float normale2ZPositivo = (normale2.z < 0) ? normale2.z + 360 : normale2.z;
+				float angolo2ZPositivo = (angoli2.z < 0) ? angoli2.z + 360 : angoli2.z;
 
 				// Rotation eases toward the target at a rate of 5 times the frame time each frame.
-				mio.rotation = Quaternion.Slerp(mio.rotation, Quaternion.Euler(normale2.x, normale2.y, normale2ZPositivo), Time.deltaTime * 5);
+				mio.rotation = Quaternion.Slerp(mio.rotation, Quaternion.Euler(angoli2.x, angoli2.y, angolo2ZPositivo), Time.deltaTime * 5);
 
-				Debug.DrawLine(mio.position, mio.position + (normale2 * 3f), Color.white);
-				Debug.DrawLine(mio.position, mio.position + (normale * 3f), Color.black);
+				Debug.DrawLine(mio.position, mio.position + (angoli2 * 3f), Color.white);
+				Debug.DrawLine(mio.position, mio.position + (angoli * 3f), Color.black);
 
 				Debug.DrawLine(mio.position, mio.position + (fumo.transform.forward * 3f), Color.grey);
 				Debug.DrawLine(mio.position, mio.position + (direzioneIstantanea2 * 3f), Color.grey);
