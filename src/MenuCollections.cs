@@ -83,12 +83,12 @@ public partial class MenuCollections : MenuInterfaccia
 	listaSchede = new SchedaCaroselloCollection[System.Enum.GetValues(typeof(Skin)).Length];
 	for (int i = -1; i < listaSchede.Length - 1; i++)
 	{
-	    GameObject stile = Instantiate(prefabSchedaCarosello);
-	    stile.name = "SchedaCarosello" + (i + 2);
-	    stile.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 90.0f);
-	    stile.transform.localScale = new Vector3(stile.transform.localScale.x * 1.5f, stile.transform.localScale.y * 1.5f, stile.transform.localScale.z);
-	    carosello.AggiungiScheda(stile);
-	    listaSchede[i + 1] = stile.GetComponent<SchedaCaroselloCollection>();
+	    GameObject scheda = Instantiate(prefabSchedaCarosello);
+	    scheda.name = "SchedaCarosello" + (i + 2);
+	    scheda.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 90.0f);
+	    scheda.transform.localScale = new Vector3(scheda.transform.localScale.x * 1.5f, scheda.transform.localScale.y * 1.5f, scheda.transform.localScale.z);
+	    carosello.AggiungiScheda(scheda);
+	    listaSchede[i + 1] = scheda.GetComponent<SchedaCaroselloCollection>();
 	    listaSchede[i + 1].Inizializza(this, (Skin)(i + 1), Controller.Instance.salvataggio.IsManoPosseduta((Skin)(i + 1), tipoMano), tipoMano);
 	}
 	// Cards are created in the locked state and only receive real content once a hand type has
